@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// No members; it acts only as a marker component.
+/// </summary>
+public class BugFixerText : MonoBehaviour
+{
+}

@@ -1,0 +1,56 @@
+using Welrinor;
+using TMPro;
+using UnityEngine;
+using UnityEngine.UI;
+
+public class BuyBoostItemUI : WelrinorButtonInteractable
+{
+	public Image icon;
+
+	public TextMeshProUGUI counterText;
+
+	public TextMeshProUGUI costText;
+
+	public int count;
+
+	private int myPrice;
+
+	public void Set(Sprite icon, int perItemCost)
+	{
+		this.icon.sprite = icon;
+		counterText.text = "x" + count;
+		myPrice = GetCost(perItemCost, count);
+		costText.text = myPrice.ToString();
+	}
+
+	protected override void OnClick()
+	{
+		base.OnClick();
+		BoostDialogUI.Instance.BuyBoostPressed(count, myPrice);
+	}
+
+	/// <summary>
+	/// 5% off for 5 or more, 10% off for 10 or more, rounded down to a multiple of 5. For example
+	/// 10 × 35 = 350 minus 10% is 315, which stays 315; 5 × 25 = 125 minus 5% is 118.75, which
+	/// becomes 118 and then 115.
+	/// </summary>
+	private int GetCost(int perItemCost, int count)
+	{
+		float num = 0f;
+		if (count >= 5)
+		{
+			num += 5f;
+		}
+		if (count >= 10)
+		{
+			num += 5f;
+		}
+		float num2 = (float)count * (float)perItemCost * (1f - num / 100f);
+		int num3 = (int)num2;
+		if (num > 0f)
+		{
+			num3 -= num3 % 5;
+		}
+		return num3;
+	}
+}

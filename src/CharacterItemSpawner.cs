@@ -1,0 +1,46 @@
+using Welrinor;
+using UnityEngine;
+
+/// <summary>
+/// Spawns the prefab for one character once and then returns that cached instance.
+/// </summary>
+public class CharacterItemSpawner : MonoBehaviour
+{
+    public CharacterTheme me;
+    public CharacterItem item;
+
+    public CharacterItem Spawn()
+    {
+        if (item != null)
+        {
+            return item;
+        }
+
+        GameObject obj = Instantiate(ResourceLoader.Instance.GetObj(GetPath(), true));
+        obj.transform.SetParent(transform, false);
+        item = obj.GetComponentInChildren<CharacterItem>();
+        if (item == null)
+        {
+            // Adds a CharacterItem if the prefab has none, so Spawn never returns null.
+            item = obj.AddComponent<CharacterItem>();
+        }
+        item.me = me;
+        return item;
+    }
+
+    public void Free()
+    {
+        if (item != null)
+        {
+            // Item is not cleared, so a later Spawn returns the destroyed reference instead of a
+            // new copy.
+            Destroy(item.gameObject);
+        }
+    }
+
+    string GetPath()
+    {
+        // During Christmas the Kid uses the Santa prefab; others load "Players/<theme>".
+        return "Players/" + (me == CharacterTheme.Kid && SeasonalPackManager.Instance.IsChristmas ? "Santa" : me.ToString());
+    }
+}

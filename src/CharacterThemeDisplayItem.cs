@@ -1,0 +1,52 @@
+using UnityEngine;
+using Google2u;
+using Welrinor;
+using Spine.Unity;
+
+public class CharacterThemeDisplayItem : MonoBehaviour {
+	public CharacterTheme me;
+	public bool unlockedOnly;
+	
+	public SkeletonAnimation item;
+
+	// Use this for initialization
+	void OnEnable () {
+		// A hidden locked item skips Validate, so no prefab is loaded for it.
+		if( !AppConfig.TEST && unlockedOnly && !WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(me))
+			gameObject.SetActive(false);
+		else
+			Validate ();
+	}
+
+	public string GetName() {
+		return me.GetName ();
+	}
+
+	public int GetMyUnlockLevel() {
+		// Returns 0 when there is no manager, no map or no entry for this theme.
+		if( WelrinorSingleton<UnlockManager>.HasInstance && WelrinorSingleton<UnlockManager>.Instance.characterThemeUnlockMap != null && WelrinorSingleton<UnlockManager>.Instance.characterThemeUnlockMap.ContainsKey(me) ) {
+			return WelrinorSingleton<UnlockManager>.Instance.characterThemeUnlockMap [me];
+		}
+		return 0;
+	}
+
+	/// <summary>
+	/// Uses an assigned or child skeleton first, and loads the prefab only when none exists, so
+	/// repeated enables do not add clones.
+	/// </summary>
+	public void Validate() {
+		if (item == null) {
+			item = GetComponentInChildren<SkeletonAnimation> ();
+		}
+		if (item == null) {
+			GameObject clone = UnityEngine.Object.Instantiate (UnityEngine.Resources.Load (GetPath ())) as GameObject;
+			clone.transform.SetParent (transform, false);
+			item = clone.GetComponent<SkeletonAnimation> ();
+		}
+	}
+
+	private string GetPath() {
+		// At Christmas the Kid theme loads the Santa prefab; other themes load by enum name.
+		return "CharacterUI/Players/" + (me == CharacterTheme.Kid && WelrinorSingleton<SeasonalPackManager>.Instance.IsChristmas ? "Santa" : me.ToString());
+	}
+}

@@ -1,0 +1,55 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Turns the listed objects on whenever this is enabled and off again after delay seconds.
+/// </summary>
+public class DelayedDisable : MonoBehaviour
+{
+    public float delay;
+
+    public GameObject[] toDisable;
+
+    private void OnEnable()
+    {
+        if (toDisable != null)
+        {
+            GameObject[] array = toDisable;
+            foreach (GameObject gameObject in array)
+            {
+                if (gameObject != null)
+                {
+                    // Re-enabling restarts the show-then-hide cycle for every listed object.
+                    gameObject.SetActive(value: true);
+                    Schedule(gameObject);
+                }
+            }
+        }
+    }
+
+    private void Schedule(GameObject obj)
+    {
+        // Estimated time keeps the timer running while the time scale is zero.
+        LeanTween.delayedCall(obj, delay, new Action(delegate
+        {
+            obj.SetActive(value: false);
+        })).setUseEstimatedTime(useEstimatedTime: true);
+    }
+
+    private void OnDisable()
+    {
+        if (toDisable != null)
+        {
+            GameObject[] array = toDisable;
+            foreach (GameObject gameObject in array)
+            {
+                if (gameObject != null)
+                {
+                    // Cancels all LeanTween work on the object, so hiding this stops the pending
+                    // hide and leaves the objects shown.
+                    LeanTween.cancel(gameObject);
+                }
+            }
+        }
+    }
+}

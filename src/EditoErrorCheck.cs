@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty editor-only component.
+/// </summary>
+[ExecuteInEditMode]
+public class EditoErrorCheck : MonoBehaviour {
+
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+using Welrinor;
+
+/// <summary>
+/// Empty singleton that only reserves a scene instance.
+/// </summary>
+public class EditoThemeTester : WelrinorSingletonSafe<EditoThemeTester> {
+
+}

@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty editor-only component.
+/// </summary>
+public class EditoVerifyBirdCounting : MonoBehaviour {
+
+}

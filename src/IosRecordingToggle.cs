@@ -1,0 +1,21 @@
+using UnityEngine;
+
+using Welrinor;
+
+public class IosRecordingToggle : WelrinorToggle{
+
+	public IosRecordingToggle(){}
+	
+	void OnEnable(){
+		base.OnEnable();
+        // Hides the toggle on devices that can't record; CanRecord is currently always false.
+        gameObject.SetActive(WelrinorSingleton<WelrinorIosRecorder>.Instance.CanRecord);
+		SetToggle(WelrinorSingleton<WelrinorSetting>.Instance.userSetting.recordingOn);
+	}
+    public override void SetToggle(bool value)
+    {
+        base.SetToggle(value);
+		// Each toggle change is written straight back to the user setting.
+		WelrinorSingleton<WelrinorSetting>.Instance.userSetting.recordingOn = value;		
+    }
+}

@@ -1,0 +1,32 @@
+using UnityEngine;
+
+public class ResourceImageBlinker : ImageBlinker {
+    public string folderPath;
+    private bool isStarted;
+
+    /// <summary>
+    /// Sprites assigned in the inspector win. The folder is loaded only when the list is empty.
+    /// </summary>
+    private void Initialize() {
+        if (base.images == null || (base.images.Length == 0)) {
+            base.images = Resources.LoadAll<Sprite>(this.folderPath);
+        }
+    }
+
+    protected void OnDisable() {
+        base.OnDisable();
+    }
+
+    protected void OnEnable() {
+        base.OnEnable();
+        // Until Start has run, OnEnable skips loading, so the first load happens in Start.
+        if (this.isStarted) {
+            this.Initialize();
+        }
+    }
+
+    protected void Start() {
+        this.isStarted = true;
+        this.Initialize();
+    }
+}

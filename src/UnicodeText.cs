@@ -1,0 +1,18 @@
+using Welrinor;
+using System;
+
+public class UnicodeText : WelrinorText {
+    private void Awake() {
+        base.Awake();
+        // Every instance re-renders when the language changes. OnDestroy removes the handler.
+        TextStrings.LanguageChanged += new Action(this.Refresh);
+        this.Refresh();
+    }
+
+    protected void OnDestroy() {
+        TextStrings.LanguageChanged -= new Action(this.Refresh);
+    }
+
+    public virtual void Refresh() {
+    }
+}

@@ -1,0 +1,19 @@
+using UnityEngine;
+
+namespace Welrinor
+{
+    /// <summary>
+    /// Destroys its GameObject as soon as it wakes in play mode.
+    /// </summary>
+    public class IosOnly : MonoBehaviour
+    {
+        private void Awake()
+        {
+            if (Application.isPlaying && base.gameObject != null)
+            {
+                WelrinorLog.Dbg("Destroying: " + base.gameObject.name);
+                Object.Destroy(base.gameObject);
+            }
+        }
+    }
+}

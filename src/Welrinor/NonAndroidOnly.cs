@@ -1,0 +1,23 @@
+namespace Welrinor
+{
+    using System;
+    using UnityEngine;
+
+    public class NonAndroidOnly : MonoBehaviour
+    {
+        public NonAndroidOnly()
+        {
+        }
+
+        /// <summary>
+        /// Removes its GameObject as soon as it wakes.
+        /// </summary>
+        private void Awake()
+        {
+            if (base.gameObject != null)
+            {
+                UnityEngine.Object.Destroy(base.gameObject);
+            }
+        }
+    }
+}

@@ -1,0 +1,58 @@
+namespace Welrinor
+{
+    using System;
+    using UnityEngine;
+
+    public class OrientationVisibility : MonoBehaviour
+    {
+        public DeviceOrientationMonitor.Orientation visibleOrientation;
+
+        public OrientationVisibility()
+        {
+        }
+
+        /// <summary>
+        /// The object is shown when the monitor reports AnyOrientation or the configured
+        /// orientation, and hidden otherwise.
+        /// </summary>
+        private void Refresh()
+        {
+            bool flag = false;
+            if (WelrinorSingleton<DeviceOrientationMonitor>.Instance.orientation == DeviceOrientationMonitor.Orientation.AnyOrientation)
+            {
+                flag = true;
+            }
+            else if (WelrinorSingleton<DeviceOrientationMonitor>.Instance.orientation == this.visibleOrientation)
+            {
+                flag = true;
+            }
+            base.gameObject.SetActive(flag);
+        }
+
+        private void Start()
+        {
+            // Removing before adding keeps a single subscription even though Awake has already
+            // registered.
+            WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged -= new Action(this.Refresh);
+            WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged += new Action(this.Refresh);
+            this.Refresh();
+        }
+
+        private void Awake()
+        {
+            // Registering in Awake lets orientation changes still reach this object after Refresh
+            // has deactivated it.
+            WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged -= new Action(this.Refresh);
+            WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged += new Action(this.Refresh);
+        }
+
+        private void OnDestroy()
+        {
+            // Checks HasInstance so teardown does not touch the monitor once it no longer exists.
+            if (WelrinorSingleton<DeviceOrientationMonitor>.HasInstance)
+            {
+                WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged -= new Action(this.Refresh);
+            }
+        }
+    }
+}

@@ -1,0 +1,60 @@
+namespace Welrinor
+{
+    using System;
+    using UnityEngine;
+
+    public class SelfDestroy : MonoBehaviour
+    {
+        public float life;
+        public KillType killType;
+        private bool isStarted;
+
+        /// <summary>
+        /// The default 0 is DESTROY.
+        /// </summary>
+        public void Initialize(float life, KillType killType = 0)
+        {
+            this.life = life;
+            this.killType = killType;
+        }
+
+        private void DeActivateMe()
+        {
+            base.gameObject.SetActive(false);
+        }
+
+        private void Kickoff()
+        {
+            if (this.killType == KillType.DESTROY)
+            {
+                UnityEngine.Object.Destroy(base.gameObject, this.life);
+            }
+            else if (this.killType == KillType.DEACTIVATE)
+            {
+                // Invoked by name, so renaming DeActivateMe breaks deactivation.
+                base.Invoke("DeActivateMe", this.life);
+            }
+        }
+
+        private void OnEnable()
+        {
+            // The timer restarts on every re-enable after the first Start.
+            if (this.isStarted)
+            {
+                this.Kickoff();
+            }
+        }
+
+        private void Start()
+        {
+            this.isStarted = true;
+            this.Kickoff();
+        }
+
+        public enum KillType
+        {
+            DESTROY,
+            DEACTIVATE
+        }
+    }
+}

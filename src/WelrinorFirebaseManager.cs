@@ -1,0 +1,131 @@
+using Welrinor;
+using Welrinor.Mogas;
+using SA.Common.Pattern;
+using System.Collections;
+using UnityEngine;
+
+/// <summary>
+/// Keeps Firebase user properties in line with the ids from Mogas, game services, Facebook and the
+/// text language.
+/// </summary>
+public class WelrinorFirebaseManager : WelrinorSingleton<WelrinorFirebaseManager>
+{
+    private bool oneTimeSend;
+
+    private string advertiserId = string.Empty;
+
+    private string deviceId = string.Empty;
+
+    private string userId = string.Empty;
+
+    private string gameServiceId = string.Empty;
+
+    private string fbId = string.Empty;
+
+    private string gameLanguage = string.Empty;
+
+    /// <summary>
+    /// Always false here, so every analytics call in this code sends nothing.
+    /// </summary>
+    public static bool IsFirebaseEnabled()
+    {
+        return false;
+    }
+
+    public void Initialize()
+    {
+        // Runs the unsubscribe step first, so calling Initialize twice does not double the
+        // handlers.
+        AppIsQuiting();
+        Mogas.OnConnected += SetFirebaseUserProperties;
+        UM_GameServiceManager.OnPlayerConnected += SetFirebaseUserProperties;
+        FacebookManager.OnLogin += OnFbLogin;
+        TextStrings.LanguageChanged += SetFirebaseUserProperties;
+        StartCoroutine(WaitForAdvId());
+        SetFirebaseUserProperties();
+    }
+
+    protected override void RefreshPause()
+    {
+        base.RefreshPause();
+        WelrinorFirebaseAnalytics.Log("app_open");
+    }
+
+    protected override void AppIsQuiting()
+    {
+        base.AppIsQuiting();
+        Mogas.OnConnected -= SetFirebaseUserProperties;
+        UM_GameServiceManager.OnPlayerConnected -= SetFirebaseUserProperties;
+        FacebookManager.OnLogin -= OnFbLogin;
+        TextStrings.LanguageChanged -= SetFirebaseUserProperties;
+        // StopCoroutine with a fresh iterator does not match the coroutine started in Initialize.
+        StopCoroutine(WaitForAdvId());
+    }
+
+    private IEnumerator WaitForAdvId()
+    {
+        // Waits up to 7 real-time seconds for the advertiser id, then pushes properties whether it
+        // came or not.
+        float start = Time.realtimeSinceStartup;
+        while (!WelrinorIdentifiers.Instance.HasAdvId && Time.realtimeSinceStartup - start < 7f)
+        {
+            yield return null;
+        }
+        SetFirebaseUserProperties();
+    }
+
+    private bool NeedUpdate(string oldVal, string newVal)
+    {
+        // Empty new values never overwrite, and differences in case alone do not resend.
+        return !string.IsNullOrEmpty(newVal) && !string.Equals(newVal, oldVal, System.StringComparison.OrdinalIgnoreCase);
+    }
+
+    private void OnFbLogin()
+    {
+        WelrinorFirebaseAnalytics.Log("login");
+        SetFirebaseUserProperties();
+    }
+
+    public void SetFirebaseUserProperties()
+    {
+        if (NeedUpdate(advertiserId, WelrinorIdentifiers.Instance.WelrinorAdvertiserId))
+        {
+            advertiserId = WelrinorIdentifiers.Instance.WelrinorAdvertiserId;
+            WelrinorFirebaseAnalytics.SetUserProperty("adv_id", advertiserId);
+        }
+        if (NeedUpdate(deviceId, WelrinorIdentifiers.Instance.DeviceId))
+        {
+            deviceId = WelrinorIdentifiers.Instance.DeviceId;
+            WelrinorFirebaseAnalytics.SetUserProperty("device_id", deviceId);
+        }
+        // Each source is read only when its singleton exists and, for services and Facebook, has a
+        // player or user.
+        if (WelrinorSingleton<Mogas>.HasInstance && NeedUpdate(userId, WelrinorSingleton<Mogas>.Instance.UserId))
+        {
+            userId = WelrinorSingleton<Mogas>.Instance.UserId;
+            WelrinorFirebaseAnalytics.SetUserProperty("mogas_id", userId);
+        }
+        if (Singleton<UM_GameServiceManager>.HasInstance && Singleton<UM_GameServiceManager>.Instance.Player != null && NeedUpdate(gameServiceId, Singleton<UM_GameServiceManager>.Instance.Player.PlayerId))
+        {
+            gameServiceId = Singleton<UM_GameServiceManager>.Instance.Player.PlayerId;
+            WelrinorFirebaseAnalytics.SetUserProperty("game_service_id", gameServiceId);
+        }
+        if (Singleton<SPFacebook>.HasInstance && Singleton<SPFacebook>.Instance.IsLoggedIn && Singleton<SPFacebook>.Instance.userInfo != null && NeedUpdate(fbId, Singleton<SPFacebook>.Instance.userInfo.Id))
+        {
+            fbId = Singleton<SPFacebook>.Instance.userInfo.Id;
+            WelrinorFirebaseAnalytics.SetUserProperty("fb_id", fbId);
+        }
+        if (WelrinorSingleton<TextStrings>.HasInstance && NeedUpdate(gameLanguage, WelrinorSingleton<TextStrings>.Instance.LanguageValue))
+        {
+            gameLanguage = WelrinorSingleton<TextStrings>.Instance.LanguageValue;
+            WelrinorFirebaseAnalytics.SetUserProperty("game_language", gameLanguage);
+        }
+        // Screen size and aspect ratio are set once per app run, on the first call.
+        if (!oneTimeSend)
+        {
+            oneTimeSend = true;
+            WelrinorFirebaseAnalytics.SetUserProperty("screen_resolution", Screen.width + "x" + Screen.height);
+            WelrinorFirebaseAnalytics.SetUserProperty("aspect_ratio", ((double)Screen.height / (double)Screen.width).ToString("N2"));
+        }
+    }
+}
