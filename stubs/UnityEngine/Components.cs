@@ -1,0 +1,206 @@
+// Stand-in for the game engine (Unity): assets and the components that play, show or collide. They hold their state
+// (what was asked to play, whether it plays); nothing is drawn and no sound is made.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
+    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+
+    public class Texture : Object
+    {
+        public int width { get; protected set; }
+        public int height { get; protected set; }
+        public FilterMode filterMode { get; set; }
+    }
+
+    public class Texture2D : Texture
+    {
+        internal Texture2D() { }
+        public Texture2D(int width, int height) { this.width = width; this.height = height; }
+        public Texture2D(int width, int height, TextureFormat format, bool mipChain) : this(width, height) { }
+        public void Apply() { }
+    }
+
+    public sealed class Sprite : Object
+    {
+        internal Sprite() { }
+        public Texture2D texture { get; private set; }
+        public Rect rect { get; private set; }
+        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot)
+        {
+            return new Sprite { texture = texture, rect = rect, name = texture != null ? texture.name : "" };
+        }
+    }
+
+    public sealed class AudioClip : Object
+    {
+        internal AudioClip() { }
+        /// <summary>A blank clip lasts one second.</summary>
+        public float length { get { return 1f; } }
+    }
+
+    public class Font : Object { }
+    public class Material : Object { }
+    public class Shader : Object { }
+    public class RuntimeAnimatorController : Object { }
+
+    public class Renderer : Component
+    {
+        public bool enabled { get; set; } = true;
+        public Material material { get; set; }
+        public int sortingOrder { get; set; }
+        public string sortingLayerName { get; set; } = "Default";
+    }
+
+    public sealed class SpriteRenderer : Renderer
+    {
+        public Sprite sprite { get; set; }
+        public Color color { get; set; } = Color.white;
+        public bool flipX { get; set; }
+        public bool flipY { get; set; }
+    }
+
+    public sealed class Camera : Behaviour
+    {
+        public static Camera main
+        {
+            get
+            {
+                Camera[] all = FindObjectsOfType<Camera>();
+                foreach (Camera c in all) if (c.CompareTag("MainCamera")) return c;
+                return all.Length > 0 ? all[0] : null;
+            }
+        }
+        public float orthographicSize { get; set; } = 5f;
+        public bool orthographic { get; set; } = true;
+        public Color backgroundColor { get; set; }
+        public CameraClearFlags clearFlags { get; set; }
+        public float aspect { get { return (float)Screen.width / Screen.height; } }
+
+        public Vector3 WorldToScreenPoint(Vector3 p)
+        {
+            Vector3 v = p - transform.position;
+            float unit = Screen.height / (2f * orthographicSize);
+            return new Vector3(v.x * unit + Screen.width / 2f, v.y * unit + Screen.height / 2f, v.z);
+        }
+
+        public Vector3 ScreenToWorldPoint(Vector3 p)
+        {
+            float unit = Screen.height / (2f * orthographicSize);
+            return transform.position + new Vector3((p.x - Screen.width / 2f) / unit, (p.y - Screen.height / 2f) / unit, p.z);
+        }
+    }
+
+    public sealed class Animator : Behaviour
+    {
+        readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
+        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
+        public float speed { get; set; } = 1f;
+        /// <summary>The state last asked to play, and the triggers set since.</summary>
+        public string playing { get; private set; }
+        public readonly List<string> triggers = new List<string>();
+
+        public void Play(string stateName) { playing = stateName; }
+        public void Play(string stateName, int layer, float normalizedTime) { playing = stateName; }
+        public void SetTrigger(string name) { triggers.Add(name); }
+        public void ResetTrigger(string name) { triggers.Remove(name); }
+        public void SetBool(string name, bool value) { parameters[name] = value; }
+        public void SetInteger(string name, int value) { parameters[name] = value; }
+        public void SetFloat(string name, float value) { parameters[name] = value; }
+        public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
+        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
+        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
+    }
+
+    public sealed class AnimationClip : Object
+    {
+        public float length { get { return 1f; } }
+    }
+
+    public sealed class Animation : Behaviour
+    {
+        string current;
+        float startedAt = -1f;
+        public AnimationClip clip { get; set; }
+        public bool playAutomatically { get; set; } = true;
+        /// <summary>The clip last asked to play; a clip plays for its length (one second for a blank clip).</summary>
+        public string playing { get { return isPlaying ? current : null; } }
+        public bool isPlaying { get { return startedAt >= 0f && Time.time - startedAt < 1f; } }
+        public bool Play() { return Play(clip != null ? clip.name : "default"); }
+        public bool Play(string animation) { current = animation; startedAt = Time.time; return true; }
+        public bool IsPlaying(string name) { return isPlaying && current == name; }
+        public void Stop() { startedAt = -1f; }
+        public void Rewind() { }
+        public void Sample() { }
+    }
+
+    /// <summary>Plays nothing aloud: a clip plays for its length, a looping one until stopped.</summary>
+    public sealed class AudioSource : Behaviour
+    {
+        float startedAt = -1f;
+        float oneShotUntil = -1f;
+        public AudioClip clip { get; set; }
+        public float volume { get; set; } = 1f;
+        public float pitch { get; set; } = 1f;
+        public bool loop { get; set; }
+        public bool mute { get; set; }
+        public bool playOnAwake { get; set; } = true;
+        /// <summary>The clips played with PlayOneShot, oldest first.</summary>
+        public readonly List<AudioClip> oneShots = new List<AudioClip>();
+
+        public bool isPlaying
+        {
+            get
+            {
+                if (startedAt >= 0f && (loop || Time.unscaledTime - startedAt < (clip != null ? clip.length : 0f))) return true;
+                return Time.unscaledTime < oneShotUntil;
+            }
+        }
+
+        public void Play() { if (clip != null) startedAt = Time.unscaledTime; }
+        public void Stop() { startedAt = -1f; }
+        public void Pause() { startedAt = -1f; }
+        public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
+        public void PlayOneShot(AudioClip c, float volumeScale)
+        {
+            if (c == null) return;
+            oneShots.Add(c);
+            oneShotUntil = Mathf.Max(oneShotUntil, Time.unscaledTime + c.length);
+        }
+    }
+
+    public sealed class ParticleSystem : Component
+    {
+        public bool isPlaying { get; private set; }
+        public bool isStopped { get { return !isPlaying; } }
+        public void Play() { isPlaying = true; }
+        public void Play(bool withChildren) { isPlaying = true; }
+        public void Stop() { isPlaying = false; }
+        public void Stop(bool withChildren) { isPlaying = false; }
+        public void Clear() { }
+    }
+
+    public class Collider2D : Behaviour { }
+    public sealed class BoxCollider2D : Collider2D { }
+
+    public sealed class Rigidbody2D : Component
+    {
+        public Vector2 velocity { get; set; }
+        public float gravityScale { get; set; } = 1f;
+        public bool isKinematic { get; set; }
+    }
+
+    public static class Physics2D
+    {
+        /// <summary>No collider has a shape here, so no point falls inside one.</summary>
+        public static Collider2D OverlapPoint(Vector2 point) { return null; }
+    }
+
+    public static class GUI
+    {
+        /// <summary>Nothing is drawn, so no on-screen button is ever pressed.</summary>
+        public static bool Button(Rect position, string text) { return false; }
+    }
+}

@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+namespace Game.Tests
+{
+    /// <summary>Each test starts from an empty engine and builds the few objects its job needs, as the scene or prefab holds them.</summary>
+    public abstract class GameTest
+    {
+        protected readonly List<string> logs = new List<string>();
+
+        protected GameTest()
+        {
+            Host.Reset();
+            Application.logMessageReceived += (text, stack, type) => logs.Add(text);
+        }
+
+        /// <summary>An object holding the component, its fields set before it wakes, as a scene holds it.</summary>
+        protected static T Make<T>(Action<T> setup = null, Transform parent = null, bool active = true) where T : Component
+        {
+            var go = new GameObject(typeof(T).Name, typeof(RectTransform));
+            go.SetActive(false);
+            if (parent != null) go.transform.SetParent(parent, false);
+            T c = go.AddComponent<T>();
+            setup?.Invoke(c);
+            go.SetActive(active);
+            return c;
+        }
+
+        /// <summary>Sets a serialized field, as the scene file would.</summary>
+        protected static void Set(object target, string field, object value)
+        {
+            Field(target.GetType(), field).SetValue(target, value);
+        }
+
+        protected static T Get<T>(object target, string field) { return (T)Field(target.GetType(), field).GetValue(target); }
+
+        static FieldInfo Field(Type t, string name)
+        {
+            for (; t != null; t = t.BaseType)
+            {
+                FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic);
+                if (f != null) return f;
+            }
+            throw new MissingFieldException(name);
+        }
+
+        protected static AnimationCurve Linear() { return AnimationCurve.Linear(0, 0, 1, 1); }
+    }
+}
