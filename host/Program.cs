@@ -5,6 +5,7 @@ using System.IO;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Welrinor;
 
 /// <summary>
@@ -48,8 +49,46 @@ public static class Program
         return 0;
     }
 
-    /// <summary>The persistent objects that the preloader scene holds.</summary>
+    /// <summary>The persistent objects that the preloader scene holds, under one root kept across scenes.</summary>
     static void CreatePersistentObjects()
     {
+        var root = new GameObject("Preloader");
+        UnityEngine.Object.DontDestroyOnLoad(root);
+        root.SetActive(false);
+        foreach (Type manager in new[] { typeof(WelrinorSetting), typeof(WelrinorEscape), typeof(WelrinorUpdateManager), typeof(WelrinorTween), typeof(TimeScalor), typeof(DeviceOrientationMonitor) })
+        {
+            Child(root, manager.Name).AddComponent(manager);
+        }
+
+        BaseManager sounds = Child(root, "BaseManager").AddComponent<BaseManager>();
+        sounds.mySource = sounds.gameObject.AddComponent<WelrinorAudioSource>();
+        sounds.sfxButton = Resources.Load<AudioClip>("Sounds/button");
+        sounds.open = Resources.Load<AudioClip>("Sounds/open");
+        sounds.close = Resources.Load<AudioClip>("Sounds/close");
+
+        WelrinorToast toast = Child(root, "Toast").AddComponent<WelrinorToast>();
+        toast.textUI = toast.gameObject.AddComponent<Text>();
+        toast.canvasGroup = Child(toast.gameObject, "Group").AddComponent<CanvasGroup>();
+
+        WelrinorLoading loading = Child(root, "Loading").AddComponent<WelrinorLoading>();
+        loading.content = Child(loading.gameObject, "Content");
+        loading.bground = loading.content.AddComponent<Image>();
+
+        PopupCanvas popups = Child(root, "PopupCanvas").AddComponent<PopupCanvas>();
+        popups.settingPlane = Child(popups.gameObject, "Setting").AddComponent<PlaneTweener>();
+        popups.lifeShop = Child(popups.gameObject, "LifeShop").AddComponent<PlaneTweener>();
+        popups.mogasLeaderboardPlane = Child(popups.gameObject, "Leaderboard").AddComponent<PlaneTweener>();
+        popups.mogasLeaderboardPlane.gameObject.AddComponent<MogasLBCanvas>();
+        ShopUI shop = Child(root, "Shop").AddComponent<ShopUI>();
+        shop.content = Child(shop.gameObject, "Content").AddComponent<PlaneTweener>();
+
+        root.SetActive(true);
+    }
+
+    static GameObject Child(GameObject parent, string name)
+    {
+        var go = new GameObject(name, typeof(RectTransform));
+        go.transform.SetParent(parent.transform, false);
+        return go;
     }
 }

@@ -2,6 +2,7 @@ using System;
 using UnityEngine;
 using UnityEngine.SceneManagement;
 using Welrinor;
+using Mogas = Welrinor.Mogas;
 
 /// <summary>
 /// Opens shop, settings and leaderboard popups, and disables all planes on every scene load.

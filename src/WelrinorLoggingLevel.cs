@@ -1,3 +1,4 @@
+using Welrinor;
 using UnityEngine;
 
 /// <summary>

@@ -15,7 +15,8 @@ namespace Welrinor
         {
             NONE,
             LANDSCAPE,
-            PORTRAIT
+            PORTRAIT,
+            AnyOrientation
         };
 
         public Orientation orientation;

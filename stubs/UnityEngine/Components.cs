@@ -6,6 +6,7 @@ namespace UnityEngine
 {
     public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
     public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
+    public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
     public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
     public class Texture : Object
@@ -42,7 +43,12 @@ namespace UnityEngine
     }
 
     public class Font : Object { }
-    public class Material : Object { }
+    public class Material : Object
+    {
+        readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
+        public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
+        public Vector2 GetTextureOffset(string name) { return offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero; }
+    }
     public class Shader : Object { }
     public class RuntimeAnimatorController : Object { }
 
@@ -147,6 +153,7 @@ namespace UnityEngine
         public bool loop { get; set; }
         public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
+        public AudioRolloffMode rolloffMode { get; set; }
         /// <summary>The clips played with PlayOneShot, oldest first.</summary>
         public readonly List<AudioClip> oneShots = new List<AudioClip>();
 

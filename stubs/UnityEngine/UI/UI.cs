@@ -10,7 +10,9 @@ namespace UnityEngine.UI
     public abstract class Graphic : UIBehaviour
     {
         public Color color { get; set; } = Color.white;
-        public Material material { get; set; }
+        Material mat;
+        /// <summary>The default material until one is set.</summary>
+        public Material material { get { return mat ?? (mat = new Material { name = "Default UI Material" }); } set { mat = value; } }
         public bool raycastTarget { get; set; } = true;
         public RectTransform rectTransform { get { return transform as RectTransform; } }
         public Canvas canvas { get { return GetComponentInParent<Canvas>(); } }
@@ -104,6 +106,9 @@ namespace UnityEngine.UI
         public float verticalNormalizedPosition { get; set; }
         public float horizontalNormalizedPosition { get; set; }
     }
+
+    /// <summary>Takes the canvas's taps while enabled.</summary>
+    public class GraphicRaycaster : UIBehaviour { }
 
     public class CanvasScaler : UIBehaviour
     {

@@ -1,0 +1,163 @@
+using UnityEngine;
+
+namespace Welrinor
+{
+    /// <summary>
+    /// Persistent singleton: the first instance is kept across scene loads and later copies destroy
+    /// themselves. Instance finds the one in the scene or creates it when there is none.
+    /// Save runs when the app pauses or quits, RefreshPause when it comes back.
+    /// </summary>
+    public class WelrinorSingleton<T> : MonoBehaviour where T : MonoBehaviour
+    {
+        private static T instance;
+
+        public static bool HasInstance
+        {
+            get { return instance != null || (instance = FindObjectOfType<T>()) != null; }
+        }
+
+        public static T Instance
+        {
+            get
+            {
+                if (!HasInstance)
+                {
+                    new GameObject(typeof(T).Name).AddComponent<T>();
+                }
+                return instance;
+            }
+        }
+
+        public bool IsMe()
+        {
+            return instance == this;
+        }
+
+        protected void Awake()
+        {
+            if (instance == null || instance == this)
+            {
+                instance = this as T;
+                DontDestroyOnLoad(gameObject);
+            }
+            else
+            {
+                WelrinorLog.Warn("Duplicate " + typeof(T).Name + " destroyed: " + gameObject.name);
+                Destroy(gameObject);
+            }
+        }
+
+        protected void OnApplicationPause(bool pauseStatus)
+        {
+            if (!IsMe())
+            {
+                return;
+            }
+            if (pauseStatus)
+            {
+                Save();
+            }
+            else
+            {
+                RefreshPause();
+            }
+        }
+
+        protected void OnApplicationQuit()
+        {
+            if (IsMe())
+            {
+                Save();
+                AppIsQuiting();
+            }
+        }
+
+        protected virtual void Save() { }
+
+        protected virtual void RefreshPause() { }
+
+        protected virtual void AppIsQuiting() { }
+    }
+
+    /// <summary>
+    /// Singleton of an object that the scene holds with its references set: Instance finds it but never
+    /// creates one, so callers check HasInstance where it may be missing.
+    /// </summary>
+    public class WelrinorSingletonSafe<T> : MonoBehaviour where T : MonoBehaviour
+    {
+        private static T instance;
+
+        public static bool HasInstance
+        {
+            get { return instance != null || (instance = FindObjectOfType<T>()) != null; }
+        }
+
+        public static T Instance
+        {
+            get
+            {
+                if (!HasInstance)
+                {
+                    WelrinorLog.Error(typeof(T).Name + " is not in the scene");
+                }
+                return instance;
+            }
+        }
+
+        public bool IsMe()
+        {
+            return instance == this;
+        }
+
+        protected void Awake()
+        {
+            if (instance == null || instance == this)
+            {
+                instance = this as T;
+            }
+            else
+            {
+                WelrinorLog.Warn("Duplicate " + typeof(T).Name + " destroyed: " + gameObject.name);
+                Destroy(gameObject);
+            }
+        }
+    }
+
+    /// <summary>
+    /// Singleton that lives and dies with its scene: Instance finds the one in the current scene or creates
+    /// it there.
+    /// </summary>
+    public class WelrinorSingletonScene<T> : MonoBehaviour where T : MonoBehaviour
+    {
+        private static T instance;
+
+        public static bool HasInstance
+        {
+            get { return instance != null || (instance = FindObjectOfType<T>()) != null; }
+        }
+
+        public static T Instance
+        {
+            get
+            {
+                if (!HasInstance)
+                {
+                    new GameObject(typeof(T).Name).AddComponent<T>();
+                }
+                return instance;
+            }
+        }
+
+        protected void Awake()
+        {
+            if (instance == null || instance == this)
+            {
+                instance = this as T;
+            }
+            else
+            {
+                Destroy(gameObject);
+            }
+        }
+    }
+}

@@ -1,0 +1,12 @@
+// Stand-in for the Google Mobile Ad plugin (rewarded video): no ad is ever loaded here, so none is ready and these events
+// are never raised.
+using System;
+
+public static class GoogleMobileAd
+{
+    public static event Action OnRewardedVideoLoaded;
+    public static event Action OnRewardedVideoAdClosed;
+
+    /// <summary>No rewarded video is ever loaded.</summary>
+    public static bool IsRewardedVideoReady { get { return false; } }
+}

@@ -1,0 +1,38 @@
+// Stand-in for Stan's Assets Ultimate Mobile game services (sign-in, leaderboards, achievements): no player is signed
+// in, so every request is logged and refused.
+using System;
+using UnityEngine;
+
+public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceManager>
+{
+    /// <summary>Raised when a player signs in, which does not happen here.</summary>
+    public static event Action OnPlayerConnected;
+
+    /// <summary>The signed-in player; null, as nobody is signed in.</summary>
+    public UM_Player Player { get; private set; }
+
+    public void Connect() { Refuse("sign-in"); }
+    public void ShowLeaderBoardsUI() { Refuse("leaderboards UI"); }
+    public void ShowLeaderBoardUI(string leaderboardId) { Refuse("leaderboard UI " + leaderboardId); }
+    public void ShowAchievementsUI() { Refuse("achievements UI"); }
+    public void UnlockAchievement(string achievementId) { Refuse("unlock achievement " + achievementId); }
+    public void RevealAchievement(string achievementId) { Refuse("reveal achievement " + achievementId); }
+
+    /// <summary>Progress in percent: no achievement is ever unlocked without a signed-in player, so 0.</summary>
+    public float GetAchievementProgress(string achievementId)
+    {
+        return 0f;
+    }
+
+    void Refuse(string asked)
+    {
+        Debug.Log("[GameServices] " + asked + " asked: " + (Player == null ? "not signed in" : "not available"));
+    }
+}
+
+public class UM_Player
+{
+    public UM_Player(string playerId) { PlayerId = playerId; }
+
+    public string PlayerId { get; private set; }
+}
