@@ -55,7 +55,7 @@ public static class Program
         var root = new GameObject("Preloader");
         UnityEngine.Object.DontDestroyOnLoad(root);
         root.SetActive(false);
-        foreach (Type manager in new[] { typeof(WelrinorSetting), typeof(WelrinorEscape), typeof(WelrinorUpdateManager), typeof(WelrinorTween), typeof(TimeScalor), typeof(DeviceOrientationMonitor) })
+        foreach (Type manager in new[] { typeof(WelrinorSetting), typeof(WelrinorEscape), typeof(WelrinorUpdateManager), typeof(WelrinorTween), typeof(TimeScalor), typeof(DeviceOrientationMonitor), typeof(TextStrings) })
         {
             Child(root, manager.Name).AddComponent(manager);
         }

@@ -8,6 +8,10 @@ using TMPro;
 /// </summary>
 public class WelrinorText : MonoBehaviour
 {
+    /// <summary>
+    /// Lays a TextMesh Pro text out right to left, for a right-to-left language.
+    /// </summary>
+    public bool allowRTL;
     protected Font origFont;
     protected TMP_FontAsset origFontPro;
     private Text uiText;
@@ -40,6 +44,7 @@ public class WelrinorText : MonoBehaviour
         }
         if (proText != null)
         {
+            proText.isRightToLeftText = allowRTL;
             proText.text = value;
         }
     }

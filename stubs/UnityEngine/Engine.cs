@@ -177,9 +177,10 @@ namespace UnityEngine
                 if (Host.Prefabs.TryGetValue(path, out Func<GameObject> build))
                 {
                     if (assets.TryGetValue((typeof(GameObject), path), out Object made) && made) return made;
-                    GameObject prefab = build();
-                    prefab.SetActiveQuiet(prefab.activeSelf);
-                    Host.objects.Remove(prefab);
+                    Host.buildingPrefab = true;
+                    GameObject prefab;
+                    try { prefab = build(); }
+                    finally { Host.buildingPrefab = false; }
                     assets[(typeof(GameObject), path)] = prefab;
                     return prefab;
                 }
@@ -199,6 +200,8 @@ namespace UnityEngine
             }
             return asset;
         }
+
+        internal static void Clear() { assets.Clear(); }
 
         public static T[] LoadAll<T>(string path) where T : Object { return new[] { Load<T>(path) }; }
 

@@ -29,7 +29,7 @@ namespace UnityEngine
         internal static readonly List<Object> destroyQueue = new List<Object>();
         internal static readonly List<Invocation> invokes = new List<Invocation>();
         internal static readonly List<Coroutine> endOfFrame = new List<Coroutine>();
-        internal static bool inFrame;
+        internal static bool inFrame, buildingPrefab;
         internal static int? pendingScene;
         internal static AsyncOperation pendingOperation;
 
@@ -126,7 +126,9 @@ namespace UnityEngine
 
         static void Wipe()
         {
-            foreach (GameObject go in objects.ToArray()) Kill(go, false);
+            // What the destroy messages create on the way goes in a later pass.
+            for (int pass = 0; pass < 10 && objects.Count > 0; pass++)
+                foreach (GameObject go in objects.ToArray()) Kill(go, true);
             objects.Clear();
             destroyQueue.Clear();
             invokes.Clear();
@@ -137,6 +139,7 @@ namespace UnityEngine
             Time.Clear();
             SceneManager.Clear();
             Application.Clear();
+            Resources.Clear();
         }
 
         /// <summary>Holds the key down in the next frame, as a person pressing it.</summary>

@@ -9,17 +9,6 @@ namespace Game.Tests
 {
     public class FrameworkTests : GameTest
     {
-        /// <summary>The sound-effect pool as the preloader scene holds it.</summary>
-        static BaseManager SoundPool()
-        {
-            Make<WelrinorSetting>();
-            return Make<BaseManager>(b =>
-            {
-                b.mySource = b.gameObject.AddComponent<WelrinorAudioSource>();
-                b.sfxButton = Resources.Load<AudioClip>("Sounds/button");
-            });
-        }
-
         /// <summary>A popup plane with a close button that answers the back key.</summary>
         static WelrinorEscapeButton Popup(string name)
         {

@@ -49,6 +49,17 @@ namespace Game.Tests
             throw new MissingFieldException(name);
         }
 
+        /// <summary>The settings and the sound-effect pool, as the preloader scene holds them; every button click plays through them.</summary>
+        protected static BaseManager SoundPool()
+        {
+            Make<Welrinor.WelrinorSetting>();
+            return Make<BaseManager>(b =>
+            {
+                b.mySource = b.gameObject.AddComponent<Welrinor.WelrinorAudioSource>();
+                b.sfxButton = Resources.Load<AudioClip>("Sounds/button");
+            });
+        }
+
         protected static AnimationCurve Linear() { return AnimationCurve.Linear(0, 0, 1, 1); }
     }
 }
