@@ -55,7 +55,8 @@ public static class Program
         var root = new GameObject("Preloader");
         UnityEngine.Object.DontDestroyOnLoad(root);
         root.SetActive(false);
-        foreach (Type manager in new[] { typeof(WelrinorSetting), typeof(WelrinorEscape), typeof(WelrinorUpdateManager), typeof(WelrinorTween), typeof(TimeScalor), typeof(DeviceOrientationMonitor), typeof(TextStrings) })
+        foreach (Type manager in new[] { typeof(WelrinorSetting), typeof(WelrinorEscape), typeof(WelrinorUpdateManager), typeof(WelrinorTween), typeof(TimeScalor), typeof(DeviceOrientationMonitor), typeof(TextStrings),
+            typeof(LocalAnalytics), typeof(CoinManager), typeof(SeasonalPackManager), typeof(ConfigDownloader) })
         {
             Child(root, manager.Name).AddComponent(manager);
         }
@@ -83,6 +84,15 @@ public static class Program
         shop.content = Child(shop.gameObject, "Content").AddComponent<PlaneTweener>();
 
         root.SetActive(true);
+
+        // What the preloader does before the menu: load the saved items, the level data and the services.
+        ItemManager.Instance.Initialize();
+        LevelsConfigDownloader.Instance.Initialize();
+        GlobalData.LoadLevelData();
+        BillingManager.Instance.Initialize();
+        WelrinorGoogleAnalytics.Instance.Initialize();
+        WelrinorFirebaseManager.Instance.Initialize();
+        GameServiceManager.Instance.Initialize();
     }
 
     static GameObject Child(GameObject parent, string name)

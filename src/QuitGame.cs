@@ -1,7 +1,7 @@
 using Google2u;
 using Welrinor;
 using System;
-using TweenMe;
+using static TweenMe;
 using UnityEngine;
 using rowIds = Google2u.Localization.rowIds;
 

@@ -1,5 +1,5 @@
-// Stand-in for Stan's Assets Ultimate Mobile billing: the store is not available here, so connecting fails and every
-// purchase is refused; only a test's own call (TestPurchaseSucceeds) opens the store and lets one purchase succeed.
+// Stand-in for Stan's Assets Ultimate Mobile billing: the store connects and lists the products of the app's settings,
+// and answers every purchase unpaid; only a test's own call (TestPurchaseSucceeds) lets one purchase succeed.
 using System;
 using System.Collections.Generic;
 using SA.Common.Models;
@@ -7,8 +7,10 @@ using UnityEngine;
 
 public class UM_InAppPurchaseManager : SA.Common.Pattern.Singleton<UM_InAppPurchaseManager>
 {
-    readonly Dictionary<string, UM_InAppProduct> products = new Dictionary<string, UM_InAppProduct>();
-    readonly List<string> paidByTest = new List<string>();
+    /// <summary>The app's product list, as the plugin's settings hold it: lines of "id,localized price".</summary>
+    const string SETTINGS_PATH = "UM_InAppProducts";
+    static readonly List<string> paidByTest = new List<string>();
+    Dictionary<string, UM_InAppProduct> products;
     int transactions;
 
     public static UM_InAppPurchaseManager Client { get { return Instance; } }
@@ -16,43 +18,56 @@ public class UM_InAppPurchaseManager : SA.Common.Pattern.Singleton<UM_InAppPurch
     public event Action<UM_BillingConnectionResult> OnServiceConnected;
     public event Action<UM_PurchaseResult> OnPurchaseFinished;
 
-    /// <summary>False until a test opens the store.</summary>
+    /// <summary>False until Connect is asked.</summary>
     public bool IsConnected { get; private set; }
 
-    /// <summary>The store lists only the products that a test put there; any other id answers null.</summary>
+    /// <summary>A product of the settings list; any other id answers null.</summary>
     public static UM_InAppProduct GetProductById(string id)
     {
         UM_InAppProduct product;
-        return id != null && Client.products.TryGetValue(id, out product) ? product : null;
+        return id != null && Client.Products.TryGetValue(id, out product) ? product : null;
     }
 
-    /// <summary>Asks the store to connect; the answer comes at once: failed, unless a test opened the store.</summary>
+    Dictionary<string, UM_InAppProduct> Products
+    {
+        get
+        {
+            if (products == null)
+            {
+                products = new Dictionary<string, UM_InAppProduct>();
+                TextAsset settings = Resources.Load<TextAsset>(SETTINGS_PATH);
+                foreach (string line in settings == null ? new string[0] : settings.text.Split('\n'))
+                {
+                    string[] cells = line.Trim().Split(',');
+                    if (cells.Length == 2) products[cells[0]] = new UM_InAppProduct(cells[0], cells[1]);
+                }
+            }
+            return products;
+        }
+    }
+
+    /// <summary>Connects to the store; the answer comes at once.</summary>
     public void Connect()
     {
-        Debug.Log("[Billing] connect asked: " + (IsConnected ? "connected" : "billing is not available"));
-        OnServiceConnected?.Invoke(new UM_BillingConnectionResult(IsConnected, IsConnected ? "" : "Billing is not available"));
+        IsConnected = true;
+        Debug.Log("[Billing] connected");
+        OnServiceConnected?.Invoke(new UM_BillingConnectionResult(true, ""));
     }
 
-    /// <summary>Answers at once through OnPurchaseFinished: refused, unless a test let this product's next purchase succeed.</summary>
+    /// <summary>Answers at once through OnPurchaseFinished: not paid, unless a test let this product's next purchase succeed.</summary>
     public void Purchase(string productId)
     {
         bool paid = IsConnected && paidByTest.Remove(productId);
-        string error = paid ? null : IsConnected ? "Purchase refused" : "Billing is not available";
+        string error = paid ? null : IsConnected ? "Purchase not paid" : "Billing is not available";
         Debug.Log("[Billing] purchase of " + productId + " asked: " + (paid ? "paid (test)" : error));
         string transaction = paid ? "test-" + productId + "-" + (++transactions) : null;
         OnPurchaseFinished?.Invoke(new UM_PurchaseResult(paid, productId, transaction, error));
     }
 
-    /// <summary>Test only, used by no game code: opens the store (connected, OnServiceConnected raised if it was closed),
-    /// lists the product at the given price and lets the product's next purchase succeed.</summary>
-    public static void TestPurchaseSucceeds(string productId, string localizedPrice)
+    /// <summary>Test only, used by no game code: lets the product's next purchase succeed.</summary>
+    public static void TestPurchaseSucceeds(string productId)
     {
-        UM_InAppPurchaseManager store = Client;
-        store.products[productId] = new UM_InAppProduct(productId, localizedPrice);
-        store.paidByTest.Add(productId);
-        if (store.IsConnected) return;
-        store.IsConnected = true;
-        store.OnServiceConnected?.Invoke(new UM_BillingConnectionResult(true, ""));
+        paidByTest.Add(productId);
     }
 }
 

@@ -4,6 +4,17 @@ using UnityEngine;
 
 public class UM_NotificationController : SA.Common.Pattern.Singleton<UM_NotificationController>
 {
+    int lastId;
+
+    /// <summary>Schedules a local notification in the given seconds; nothing is shown, the request is logged. Returns its
+    /// id, one more than the last one given out.</summary>
+    public int ScheduleLocalNotification(string title, string message, int seconds)
+    {
+        lastId++;
+        Debug.Log("[Notifications] schedule local notification " + lastId + " in " + seconds + " s: " + title + ": " + message);
+        return lastId;
+    }
+
     public void CancelLocalNotification(int id)
     {
         Debug.Log("[Notifications] cancel local notification " + id);

@@ -9,7 +9,7 @@ namespace UnityEngine
     public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
     public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 
-    public class Texture : Object
+    public partial class Texture : Object
     {
         public int width { get; protected set; }
         public int height { get; protected set; }

@@ -157,6 +157,8 @@ namespace UnityEngine
         public TextAsset(string text) { this.text = text; }
         public string text { get; private set; }
         public byte[] bytes { get { return Encoding.UTF8.GetBytes(text); } }
+        /// <summary>The text, as the engine gives it.</summary>
+        public override string ToString() { return text; }
     }
 
     /// <summary>Loads what lies under Resources: prefabs from Host.Prefabs, text files from the Resources folder beside the

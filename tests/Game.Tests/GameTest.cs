@@ -31,6 +31,19 @@ namespace Game.Tests
             return c;
         }
 
+        /// <summary>A prefab that Resources.Load answers under its name: built once, never awake, copied by Instantiate.</summary>
+        protected static T Prefab<T>(string name, Action<T> setup = null) where T : Component
+        {
+            Host.Prefabs[name] = () => Make(setup).gameObject;
+            return Resources.Load<GameObject>(name).GetComponent<T>();
+        }
+
+        /// <summary>A UI text of the game's own kind, with the engine text it writes to.</summary>
+        protected static T Label<T>(Transform parent = null, Action<T> setup = null) where T : WelrinorText
+        {
+            return Make<T>(t => { t.gameObject.AddComponent<UnityEngine.UI.Text>(); setup?.Invoke(t); }, parent);
+        }
+
         /// <summary>Sets a serialized field, as the scene file would.</summary>
         protected static void Set(object target, string field, object value)
         {

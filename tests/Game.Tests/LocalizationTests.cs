@@ -9,11 +9,6 @@ namespace Game.Tests
 {
     public class LocalizationTests : GameTest
     {
-        static T Label<T>(System.Action<T> setup = null) where T : Component
-        {
-            return Make<T>(t => { t.gameObject.AddComponent<Text>(); setup?.Invoke(t); });
-        }
-
         static string Shown(Component c) { return c.GetComponent<Text>().text; }
 
         [Fact]
@@ -52,8 +47,8 @@ namespace Game.Tests
         [Fact]
         public void TextsShowTheirRowsInTheCurrentLanguage()
         {
-            var play = Label<G2UText>(t => { t.rowId = "ID_PLAY"; t.prepend = "ab "; });
-            var both = Label<MultiTagG2UText>(t => { Set(t, "rowIds", new[] { "ID_YES", "ID_NO" }); Set(t, "addNewLine", true); });
+            var play = Label<G2UText>(null, t => { t.rowId = "ID_PLAY"; t.prepend = "ab "; });
+            var both = Label<MultiTagG2UText>(null, t => { Set(t, "rowIds", new[] { "ID_YES", "ID_NO" }); Set(t, "addNewLine", true); });
             var language = Label<CurrentLanguage>();
             Host.Step();
             Assert.Equal("ab Play", Shown(play));
@@ -71,7 +66,7 @@ namespace Game.Tests
         {
             Font unicode = Resources.Load<Font>("Fonts/Unicode"), plain = Resources.Load<Font>("Fonts/Plain");
             TextStrings.Instance.unicodeFont = unicode;
-            var text = Label<UnicodeManualText>(t => t.GetComponent<Text>().font = plain);
+            var text = Label<UnicodeManualText>(null, t => t.GetComponent<Text>().font = plain);
             text.SetUnicode("a");
             Assert.Same(plain, text.GetFont());
             TextStrings.Instance.Initialize("JA");
@@ -84,7 +79,7 @@ namespace Game.Tests
         [Fact]
         public void AnUnknownRowNameLogsItsError()
         {
-            var text = Label<MultiTagG2UText>(t => Set(t, "rowIds", new[] { "ID_NOPE" }));
+            var text = Label<MultiTagG2UText>(null, t => Set(t, "rowIds", new[] { "ID_NOPE" }));
             Assert.Contains("Invalid text Row Id :ID_NOPE on MultiTagG2UText", logs);
             Assert.Equal(Localization.rowIds.HEADER_CODE, text.getRowId("ID_NOPE"));
         }
@@ -106,7 +101,7 @@ namespace Game.Tests
                 }, content.transform);
                 return content;
             };
-            var play = Label<G2UText>(t => t.rowId = "ID_PLAY");
+            var play = Label<G2UText>(null, t => t.rowId = "ID_PLAY");
             var popup = Make<LanguagePopup>();
             Make<LanguageUIButton>().GetComponent<Button>().onClick.Invoke();
             LanguageButton[] buttons = popup.GetComponentsInChildren<LanguageButton>().Where(l => l.gameObject.activeSelf).ToArray();

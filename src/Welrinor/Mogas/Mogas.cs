@@ -1,3 +1,5 @@
+using System;
+
 namespace Welrinor.Mogas
 {
     /// <summary>
@@ -6,6 +8,16 @@ namespace Welrinor.Mogas
     /// </summary>
     public class Mogas : WelrinorSingleton<Mogas>
     {
+        /// <summary>
+        /// Raised when the client connects to the server, which never happens here.
+        /// </summary>
+        public static Action OnConnected = delegate { };
+
         public bool ENABLED = true;
+
+        /// <summary>
+        /// The player's id on the server; empty, as the client never connects.
+        /// </summary>
+        public string UserId { get; private set; } = string.Empty;
     }
 }

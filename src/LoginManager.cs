@@ -1,0 +1,34 @@
+using SA.Common.Pattern;
+using Welrinor;
+
+/// <summary>
+/// The player's sign-in to the platform's game services (leaderboards, achievements).
+/// </summary>
+public class LoginManager : WelrinorSingleton<LoginManager>
+{
+    /// <summary>
+    /// True while a player is signed in to the game services.
+    /// </summary>
+    public bool IsConnected
+    {
+        get { return Singleton<UM_GameServiceManager>.HasInstance && Singleton<UM_GameServiceManager>.Instance.Player != null; }
+    }
+
+    /// <summary>
+    /// Asks the game services to sign the player in. The answer comes later; a player who is
+    /// already signed in is left as is.
+    /// </summary>
+    public void Connect()
+    {
+        if (IsConnected)
+        {
+            return;
+        }
+        WelrinorLog.Info("LoginManager: asking the game services to sign in");
+        Singleton<UM_GameServiceManager>.Instance.Connect();
+        if (!IsConnected)
+        {
+            WelrinorLog.Warn("LoginManager: not signed in to the game services");
+        }
+    }
+}
