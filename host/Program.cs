@@ -75,6 +75,13 @@ public static class Program
         loading.content = Child(loading.gameObject, "Content");
         loading.bground = loading.content.AddComponent<Image>();
 
+        BgMusicManager music = Child(root, "Music").AddComponent<BgMusicManager>();
+        music.s1 = Child(music.gameObject, "Source1").AddComponent<WelrinorAudioSource>();
+        music.s2 = Child(music.gameObject, "Source2").AddComponent<WelrinorAudioSource>();
+        music.s1.loop = music.s2.loop = true;
+        music.menuMusic = Resources.Load<AudioClip>("Music/menu");
+        music.mapMusic = Resources.Load<AudioClip>("Music/map");
+
         PopupCanvas popups = Child(root, "PopupCanvas").AddComponent<PopupCanvas>();
         popups.settingPlane = Child(popups.gameObject, "Setting").AddComponent<PlaneTweener>();
         popups.lifeShop = Child(popups.gameObject, "LifeShop").AddComponent<PlaneTweener>();

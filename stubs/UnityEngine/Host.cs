@@ -111,6 +111,7 @@ namespace UnityEngine
             PlayerPrefs.Save();
             SystemLanguage = SystemLanguage.English;
             Platform = RuntimePlatform.Android;
+            SetScreen(1080, 1920);
             Random.InitState(1);
         }
 
@@ -140,6 +141,13 @@ namespace UnityEngine
             SceneManager.Clear();
             Application.Clear();
             Resources.Clear();
+        }
+
+        /// <summary>Turns the device to another screen size (1080 x 1920 until then).</summary>
+        public static void SetScreen(int width, int height)
+        {
+            Screen.width = width;
+            Screen.height = height;
         }
 
         /// <summary>Holds the key down in the next frame, as a person pressing it.</summary>

@@ -11,11 +11,6 @@ namespace Game.Tests
 {
     public class CoreTests : GameTest
     {
-        public CoreTests()
-        {
-            UnbiasedTime.TestOffset = TimeSpan.Zero;
-        }
-
         static WelrinorDialogButton DialogButton(Transform parent = null)
         {
             Action<WelrinorDialogButton> label = b => b.myText = Label<WelrinorText>(b.transform);

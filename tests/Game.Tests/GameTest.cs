@@ -16,6 +16,7 @@ namespace Game.Tests
         protected GameTest()
         {
             Host.Reset();
+            UnbiasedTime.TestOffset = TimeSpan.Zero;
             Application.logMessageReceived += (text, stack, type) => logs.Add(text);
         }
 

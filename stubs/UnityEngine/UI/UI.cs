@@ -127,8 +127,9 @@ namespace UnityEngine.UI
         public int constraintCount { get; set; } = 2;
     }
 
-    public class HorizontalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
-    public class VerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
+    public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
+    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
+    public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class LayoutElement : UIBehaviour { }
     public class ContentSizeFitter : UIBehaviour { }
     public class Mask : UIBehaviour { }
