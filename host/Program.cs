@@ -56,7 +56,8 @@ public static class Program
         UnityEngine.Object.DontDestroyOnLoad(root);
         root.SetActive(false);
         foreach (Type manager in new[] { typeof(WelrinorSetting), typeof(WelrinorEscape), typeof(WelrinorUpdateManager), typeof(WelrinorTween), typeof(TimeScalor), typeof(DeviceOrientationMonitor), typeof(TextStrings),
-            typeof(LocalAnalytics), typeof(CoinManager), typeof(SeasonalPackManager), typeof(ConfigDownloader) })
+            typeof(LocalAnalytics), typeof(CoinManager), typeof(SeasonalPackManager), typeof(ConfigDownloader),
+            typeof(LocalNotifications), typeof(GiftManager), typeof(SaleManager) })
         {
             Child(root, manager.Name).AddComponent(manager);
         }

@@ -48,13 +48,12 @@ public class BonusFillUI : MonoBehaviour {
 
 	public void Refresh()
 	{
-		if(bonusEvent != TimelyEventsManager.BonusEvents.NONE)
+		if(bonusEvent != TimelyEventsManager.BonusEvents.None)
 		{
-			if(bonusEvent != TimelyEventsManager.BonusEvents.NONE)
+			if(bonusEvent != TimelyEventsManager.BonusEvents.None)
 			{
 				fireTime = TimelyEventsManager.BonusEventInfo[(int)bonusEvent].nextTime;
-				// refreshDelayInSeconds is multiplied by 3600 here, so it is read as hours.
-				totalSeconds = TimelyEventsManager.BonusEventInfo[(int)bonusEvent].refreshDelayInSeconds*60*60;
+				totalSeconds = TimelyEventsManager.BonusEventInfo[(int)bonusEvent].refreshDelayInSeconds;
 			}
 			
 			// A zero total passes this check, and the fill below then divides by zero.
@@ -77,9 +76,9 @@ public class BonusFillUI : MonoBehaviour {
 		// Refreshes every frame so changes to the event's next time show up at once.
 		Refresh();
 		
-		if(bonusEvent != TimelyEventsManager.BonusEvents.NONE)
+		if(bonusEvent != TimelyEventsManager.BonusEvents.None)
 		{
-			timesLeft = (float)fireTime.Subtract(UnbiasedTime.Instance.UtcNow()).TotalSeconds;
+			timesLeft = (float)fireTime.Subtract(UnbiasedTime.Instance.Now()).TotalSeconds;
 		}
 		
 		// Lets not check for Window focus as this causes flickering when loading levels!

@@ -32,7 +32,7 @@ public class BuyDialog : WelrinorSingleton<BuyDialog>
 			}
 			string title = TextStrings.Get( rowIds.ID_ENABLE_IAP );
 			string text = TextStrings.Get( rowIds.ID_ENABLE_BILLING );
-			WelrinorDialog.Instance.Show( title, text, null, true, null, TweenMe.ShowEffect.FromBottom ).Closed += (buttonText => {
+			WelrinorDialog.Instance.Show( text, title, null, true, null, TweenMe.ShowEffect.FromBottom ).Closed += (buttonText => {
 				if (stopTime) {
 					TimeScalor.Instance.StartTime();
 				}

@@ -38,4 +38,17 @@ public class CoinManager : BaseCoinManager
     {
         return ItemManager.Gems;
     }
+
+    public void Add(int count)
+    {
+        WelrinorSingleton<ItemManager>.Instance.AddGems(count, ReasonLabel.Unknown);
+    }
+
+    /// <summary>
+    /// Takes the gems if there are enough; false, and nothing taken, if not.
+    /// </summary>
+    public bool Subtract(int count)
+    {
+        return WelrinorSingleton<ItemManager>.Instance.TrySpendGems(count, ReasonLabel.Unknown);
+    }
 }

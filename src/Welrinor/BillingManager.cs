@@ -75,9 +75,27 @@ namespace Welrinor
             return AppConfig.GetOrigRewardNumber(sku);
         }
 
+        /// <summary>
+        /// The reward with the running sale's extra gems.
+        /// </summary>
         public Currency GetRewardNumber(string sku)
         {
-            return GetOrigRewardNumber(sku);
+            Currency reward = GetOrigRewardNumber(sku);
+            reward.Gold += reward.Gold * WelrinorSingleton<SaleManager>.Instance.GetIAPSale() / 100;
+            return reward;
+        }
+
+        /// <summary>
+        /// How many percent more gems per dollar the product gives than the smallest gem pack.
+        /// </summary>
+        public int GetDiscountPercentage(string sku)
+        {
+            int tier = GetTier(sku), smallTier = GetTier("GemSmall");
+            if (tier == 0 || GetBaseGems(sku) == 0)
+            {
+                return 0;
+            }
+            return GetBaseGems(sku) * smallTier * 100 / (GetBaseGems("GemSmall") * tier) - 100;
         }
 
         public int GetBaseGems(string sku)

@@ -18,7 +18,7 @@ namespace Game.Tests
         }
 
         /// <summary>The dialog hub with its three dialog prefabs, as the preloader scene holds it.</summary>
-        static WelrinorDialog DialogHub()
+        internal static WelrinorDialog DialogHub()
         {
             SoundPool();
             Make<TextStrings>();
@@ -219,7 +219,7 @@ namespace Game.Tests
             Items();
             Assert.Null(BuyDialog.Instance.BuyItem("GemMedium"));
             WelrinorDialogUI enable = hub.GetComponentInChildren<WelrinorDialogUI>();
-            Assert.Equal(TextStrings.Get(Google2u.Localization.rowIds.ID_ENABLE_IAP), enable.mainText.Get());
+            Assert.Equal(("Enable iap", "Enable billing"), (enable.titleText.Get(), enable.mainText.Get()));
             enable.closeButton.onClick.AddListener(() => enable.ButtonClicked(""));
             enable.closeButton.onClick.Invoke();
             Assert.Equal(1f, Time.timeScale);
