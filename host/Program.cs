@@ -101,6 +101,7 @@ public static class Program
         WelrinorGoogleAnalytics.Instance.Initialize();
         WelrinorFirebaseManager.Instance.Initialize();
         GameServiceManager.Instance.Initialize();
+        WelrinorMapAchievementManager.Instance.Initialize();
     }
 
     static GameObject Child(GameObject parent, string name)

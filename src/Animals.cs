@@ -3,6 +3,7 @@
 /// </summary>
 public enum Animals
 {
+    None,
     Bg_Creature_1,
     Bg_Creature_2,
     Bg_Creature_3,

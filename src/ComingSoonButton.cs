@@ -28,6 +28,6 @@ public class ComingSoonButton : WelrinorButtonInteractable
             tail += time.Subtract(System.DateTime.UtcNow).ToWelrinorString();
         }
         WelrinorSingletonSafe<WelrinorDialog>.Instance.Show(TextStrings.Get(rowIds.ID_ALL_LEVELS_COMPLETED) + tail, TextStrings.Get(rowIds.ID_THANK_YOU),
-            background: true, showEffect: TweenMe.ShowEffect.FromBottom);
+            showClose: true, showEffect: TweenMe.ShowEffect.FromBottom);
     }
 }

@@ -10,4 +10,19 @@ public class GiftManager : WelrinorSingleton<GiftManager>
         WelrinorGoogleAnalytics.Client.SendEventHit("Lifes", "Added", reason.ToString(), count);
         WelrinorSingleton<ItemManager>.Instance.AddLife(count, false, true);
     }
+
+    /// <summary>
+    /// Gems given from a place on screen fly from there to the counter and count when they land.
+    /// </summary>
+    public void AddGems(int count, ReasonLabel reason, UnityEngine.Vector3? from = null)
+    {
+        if (from.HasValue && WelrinorSingletonSafe<GlobalCoinsUI>.HasInstance)
+        {
+            WelrinorSingletonSafe<GlobalCoinsUI>.Instance.AddCoins(from.Value, count);
+        }
+        else
+        {
+            WelrinorSingleton<ItemManager>.Instance.AddGems(count, reason);
+        }
+    }
 }

@@ -112,7 +112,7 @@ public class SelectLevel : WelrinorButtonInteractable
             if (myAnimation == null) myAnimation = bgroundSprite.GetComponent<Animation>();
             this.MapName.Set(ID.ToString());
             var isPower = (ID == 5000) ||
-            WelrinorSingleton<UnlockManager>.Instance.ToUnlockAnimal(ID, false) != AnimalsID.None ||
+            WelrinorSingleton<UnlockManager>.Instance.ToUnlockAnimal(ID, false) != Animals.None ||
             WelrinorSingleton<UnlockManager>.Instance.ToUnlockBoost(ID, false) != BoostType.None ||
             WelrinorSingleton<UnlockManager>.Instance.ToUnlockCharacterTheme(ID, false) != CharacterTheme.None ||
             WelrinorSingleton<UnlockManager>.Instance.ToUnlockBabyBirdTheme(ID, false) != RescueBirdTheme.None;

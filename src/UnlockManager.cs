@@ -2,8 +2,8 @@ using System.Collections.Generic;
 using Welrinor;
 
 /// <summary>
-/// What the player's progress has unlocked: the levels reached, the boosts that open at their levels, the
-/// map regions and the dragon levels.
+/// What the player's progress has unlocked: the levels reached, the boosts, characters, baby birds and animals
+/// that join at their levels, the map regions and the dragon levels.
 /// </summary>
 public class UnlockManager : WelrinorSingleton<UnlockManager>
 {
@@ -20,6 +20,27 @@ public class UnlockManager : WelrinorSingleton<UnlockManager>
         { BoostType.ThreeBubbles, 40 }, { BoostType.DoubleScore, 50 }
     };
 
+    /// <summary>
+    /// The level at which each character, baby bird and background animal joins.
+    /// </summary>
+    public Dictionary<CharacterTheme, int> characterThemeUnlockMap = new Dictionary<CharacterTheme, int>
+    {
+        { CharacterTheme.Kid, 1 }, { CharacterTheme.Waitress, 15 }, { CharacterTheme.Vendor, 30 },
+        { CharacterTheme.ShopKeeper, 60 }, { CharacterTheme.CandyMaker, 100 }, { CharacterTheme.Chef, 150 }
+    };
+
+    private static readonly Dictionary<RescueBirdTheme, int> babyBirdUnlockLevel = new Dictionary<RescueBirdTheme, int>
+    {
+        { RescueBirdTheme.FlyAway_Bird_Blue, 1 }, { RescueBirdTheme.FlyAway_Bird_Red, 5 }, { RescueBirdTheme.FlyAway_Bird_Yellow, 9 },
+        { RescueBirdTheme.FlyAway_Bird_Green, 13 }, { RescueBirdTheme.FlyAway_Bird_Pink, 20 }, { RescueBirdTheme.FlyAway_Bird_Purple, 27 },
+        { RescueBirdTheme.Attacking_Bird_First, 25 }, { RescueBirdTheme.Attacking_Bird_Second, 75 }
+    };
+
+    private static readonly Dictionary<Animals, int> animalUnlockLevel = new Dictionary<Animals, int>
+    {
+        { Animals.Bg_Creature_1, 3 }, { Animals.Bg_Creature_2, 8 }, { Animals.Bg_Creature_3, 16 }, { Animals.Bg_Creature_4, 22 }
+    };
+
     private List<int> dragonLevels;
 
     public int MaxLevelUnlocked
@@ -31,6 +52,45 @@ public class UnlockManager : WelrinorSingleton<UnlockManager>
     {
         int level;
         return boostUnlockLevel.TryGetValue(boost, out level) && MaxLevelUnlocked >= level;
+    }
+
+    /// <summary>
+    /// What joins at the level; with onlyNew, only while the level is the newest one reached, so that it is
+    /// shown the first time the level is played.
+    /// </summary>
+    private T ToUnlock<T>(Dictionary<T, int> unlockLevels, int level, bool onlyNew, T none)
+    {
+        if (!onlyNew || level == MaxLevelUnlocked)
+        {
+            foreach (KeyValuePair<T, int> pair in unlockLevels)
+            {
+                if (pair.Value == level)
+                {
+                    return pair.Key;
+                }
+            }
+        }
+        return none;
+    }
+
+    public BoostType ToUnlockBoost(int level, bool onlyNew)
+    {
+        return ToUnlock(boostUnlockLevel, level, onlyNew, BoostType.None);
+    }
+
+    public CharacterTheme ToUnlockCharacterTheme(int level, bool onlyNew)
+    {
+        return ToUnlock(characterThemeUnlockMap, level, onlyNew, CharacterTheme.None);
+    }
+
+    public RescueBirdTheme ToUnlockBabyBirdTheme(int level, bool onlyNew)
+    {
+        return ToUnlock(babyBirdUnlockLevel, level, onlyNew, RescueBirdTheme.None);
+    }
+
+    public Animals ToUnlockAnimal(int level, bool onlyNew)
+    {
+        return ToUnlock(animalUnlockLevel, level, onlyNew, Animals.None);
     }
 
     /// <summary>

@@ -92,6 +92,12 @@ namespace UnityEngine
             return new Vector3(v.x * unit + Screen.width / 2f, v.y * unit + Screen.height / 2f, v.z);
         }
 
+        public Vector3 WorldToViewportPoint(Vector3 p)
+        {
+            Vector3 s = WorldToScreenPoint(p);
+            return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
+        }
+
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
             float unit = Screen.height / (2f * orthographicSize);
