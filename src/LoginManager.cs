@@ -7,6 +7,14 @@ using Welrinor;
 public class LoginManager : WelrinorSingleton<LoginManager>
 {
     /// <summary>
+    /// This build has game services to sign in to.
+    /// </summary>
+    public bool IsEnabled
+    {
+        get { return true; }
+    }
+
+    /// <summary>
     /// True while a player is signed in to the game services.
     /// </summary>
     public bool IsConnected

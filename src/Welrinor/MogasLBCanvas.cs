@@ -1,15 +1,24 @@
 using System;
-using UnityEngine;
 
 namespace Welrinor
 {
     /// <summary>
-    /// The friends leaderboard inside its popup plane.
+    /// The friends leaderboard inside its popup plane, and the player's own photo. The game server can't be
+    /// reached, so there are no friends to list and no photo.
     /// </summary>
-    public class MogasLBCanvas : MonoBehaviour
+    public class MogasLBCanvas : WelrinorSingletonSafe<MogasLBCanvas>
     {
         /// <summary>
-        /// Calls back to show the board; the game server can't be reached, so there are no friends to list.
+        /// Raised when the server sends the board; never, here.
+        /// </summary>
+        public static Action DataRefreshed = () => { };
+
+        public UnityEngine.Texture2D MyPhoto { get; private set; }
+
+        public bool IsFbPhoto { get; private set; }
+
+        /// <summary>
+        /// Calls back to show the board.
         /// </summary>
         public void Show(Action onShown)
         {

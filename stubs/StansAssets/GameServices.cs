@@ -1,5 +1,6 @@
 // Stand-in for Stan's Assets Ultimate Mobile game services (sign-in, leaderboards, achievements): no player is signed
-// in, so every request is logged and refused.
+// in, so every request is logged and refused; only a test's own call (TestSignIn) signs a player in, and then the
+// screens asked for are logged as opened.
 using System;
 using UnityEngine;
 
@@ -12,9 +13,22 @@ public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceM
     public UM_Player Player { get; private set; }
 
     public void Connect() { Refuse("sign-in"); }
-    public void ShowLeaderBoardsUI() { Refuse("leaderboards UI"); }
-    public void ShowLeaderBoardUI(string leaderboardId) { Refuse("leaderboard UI " + leaderboardId); }
-    public void ShowAchievementsUI() { Refuse("achievements UI"); }
+    public void ShowLeaderBoardsUI() { Open("leaderboards UI"); }
+    public void ShowLeaderBoardUI(string leaderboardId) { Open("leaderboard UI " + leaderboardId); }
+    public void ShowAchievementsUI() { Open("achievements UI"); }
+
+    /// <summary>Test only, used by no game code: signs the player in.</summary>
+    public static void TestSignIn(string playerId)
+    {
+        Instance.Player = new UM_Player(playerId);
+        OnPlayerConnected?.Invoke();
+    }
+
+    void Open(string screen)
+    {
+        if (Player == null) Refuse(screen);
+        else Debug.Log("[GameServices] " + screen + " opened");
+    }
     public void UnlockAchievement(string achievementId) { Refuse("unlock achievement " + achievementId); }
     public void RevealAchievement(string achievementId) { Refuse("reveal achievement " + achievementId); }
 

@@ -1,0 +1,14 @@
+using Welrinor;
+
+/// <summary>
+/// The gift for sharing the game, given once a day.
+/// </summary>
+public class GiftSharingManager : WelrinorSingleton<GiftSharingManager>
+{
+    private const string EVENT_SHARE_GIFT = "GiftSharingManager.EVENT_SHARE_GIFT";
+
+    public bool CanAwardGift()
+    {
+        return WelrinorSingleton<WelrinorEventManager>.Instance.IsReady(EVENT_SHARE_GIFT, true);
+    }
+}
