@@ -102,6 +102,7 @@ public static class Program
         WelrinorFirebaseManager.Instance.Initialize();
         GameServiceManager.Instance.Initialize();
         WelrinorMapAchievementManager.Instance.Initialize();
+        BubbleThemeManager.Instance.Initialize();
     }
 
     static GameObject Child(GameObject parent, string name)

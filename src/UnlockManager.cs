@@ -41,6 +41,12 @@ public class UnlockManager : WelrinorSingleton<UnlockManager>
         { Animals.Bg_Creature_1, 3 }, { Animals.Bg_Creature_2, 8 }, { Animals.Bg_Creature_3, 16 }, { Animals.Bg_Creature_4, 22 }
     };
 
+    private static readonly Dictionary<EnemyTheme, int> dragonUnlockLevel = new Dictionary<EnemyTheme, int>
+    {
+        { EnemyTheme.Minion_First, 25 }, { EnemyTheme.Minion_Second, 50 }, { EnemyTheme.Minion_Third, 75 },
+        { EnemyTheme.MiniBoss_Darla, 100 }, { EnemyTheme.Boss_MadDoc, 200 }
+    };
+
     private List<int> dragonLevels;
 
     public int MaxLevelUnlocked
@@ -48,10 +54,35 @@ public class UnlockManager : WelrinorSingleton<UnlockManager>
         get { return LevelPlayerPrefs.GetMaxUnlockedLevel(); }
     }
 
-    public bool IsUnlocked(BoostType boost)
+    private bool IsUnlocked<T>(Dictionary<T, int> unlockLevels, T item)
     {
         int level;
-        return boostUnlockLevel.TryGetValue(boost, out level) && MaxLevelUnlocked >= level;
+        return unlockLevels.TryGetValue(item, out level) && MaxLevelUnlocked >= level;
+    }
+
+    public bool IsUnlocked(BoostType boost)
+    {
+        return IsUnlocked(boostUnlockLevel, boost);
+    }
+
+    public bool IsUnlocked(CharacterTheme character)
+    {
+        return IsUnlocked(characterThemeUnlockMap, character);
+    }
+
+    public bool IsUnlocked(EnemyTheme dragon)
+    {
+        return IsUnlocked(dragonUnlockLevel, dragon);
+    }
+
+    public bool IsUnlocked(RescueBirdTheme babyBird)
+    {
+        return IsUnlocked(babyBirdUnlockLevel, babyBird);
+    }
+
+    public CharacterTheme GetRandomUnlockedCharacter()
+    {
+        return WelrinorRandom.pickRandom(new List<CharacterTheme>(characterThemeUnlockMap.Keys).FindAll(IsUnlocked));
     }
 
     /// <summary>

@@ -211,9 +211,17 @@ namespace UnityEngine
         public static Collider2D OverlapPoint(Vector2 point) { return null; }
     }
 
+    /// <summary>Immediate-mode buttons: each frame's labels are kept in Host.GuiLabels, and the one that
+    /// Host.ClickGui names is pressed in the next frame.</summary>
     public static class GUI
     {
-        /// <summary>Nothing is drawn, so no on-screen button is ever pressed.</summary>
-        public static bool Button(Rect position, string text) { return false; }
+        internal static string pressed;
+        internal static int pressedFrame = -1;
+
+        public static bool Button(Rect position, string text)
+        {
+            Host.GuiLabels.Add(text);
+            return pressedFrame == Time.frameCount && pressed == text;
+        }
     }
 }

@@ -66,6 +66,8 @@ namespace UnityEngine
                     if (b is MonoBehaviour mb)
                         foreach (Coroutine co in mb.routines.ToArray()) co.Tick();
                 foreach (Behaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled && !b.destroyed) b.Call("LateUpdate");
+                GuiLabels.Clear();
+                foreach (Behaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled && !b.destroyed) b.Call("OnGUI");
                 foreach (Coroutine co in endOfFrame.ToArray()) { endOfFrame.Remove(co); co.Resume(); }
             }
             finally
@@ -148,6 +150,16 @@ namespace UnityEngine
         {
             Screen.width = width;
             Screen.height = height;
+        }
+
+        /// <summary>The labels of the on-screen (OnGUI) buttons drawn in the last frame.</summary>
+        public static readonly List<string> GuiLabels = new List<string>();
+
+        /// <summary>Presses the on-screen (OnGUI) button with that label in the next frame, as a person would.</summary>
+        public static void ClickGui(string label)
+        {
+            GUI.pressed = label;
+            GUI.pressedFrame = Time.frameCount + 1;
         }
 
         /// <summary>Holds the key down in the next frame, as a person pressing it.</summary>
