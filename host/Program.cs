@@ -103,6 +103,7 @@ public static class Program
         GameServiceManager.Instance.Initialize();
         WelrinorMapAchievementManager.Instance.Initialize();
         BubbleThemeManager.Instance.Initialize();
+        PlayGiftManager.Instance.Initialize();
     }
 
     static GameObject Child(GameObject parent, string name)
