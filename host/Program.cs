@@ -104,6 +104,7 @@ public static class Program
         WelrinorMapAchievementManager.Instance.Initialize();
         BubbleThemeManager.Instance.Initialize();
         PlayGiftManager.Instance.Initialize();
+        WelrinorQuestManager.Instance.Initialize();
     }
 
     static GameObject Child(GameObject parent, string name)
