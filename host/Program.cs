@@ -57,7 +57,7 @@ public static class Program
         root.SetActive(false);
         foreach (Type manager in new[] { typeof(WelrinorSetting), typeof(WelrinorEscape), typeof(WelrinorUpdateManager), typeof(WelrinorTween), typeof(TimeScalor), typeof(DeviceOrientationMonitor), typeof(TextStrings),
             typeof(LocalAnalytics), typeof(CoinManager), typeof(SeasonalPackManager), typeof(ConfigDownloader),
-            typeof(LocalNotifications), typeof(GiftManager), typeof(SaleManager), typeof(LoginManager), typeof(WelrinorIosRecorder) })
+            typeof(LocalNotifications), typeof(GiftManager), typeof(SaleManager), typeof(LoginManager), typeof(WelrinorIosRecorder), typeof(LevelPlayMonitor) })
         {
             Child(root, manager.Name).AddComponent(manager);
         }

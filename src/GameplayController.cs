@@ -10,6 +10,14 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
     public bool gameStarted;
     public bool gameEnded;
     public bool gamePaused;
+    public bool isBossDeathAnimationStart;
+
+    /// <summary>
+    /// The bubble ready to shoot, the one waiting after it, and the aiming line.
+    /// </summary>
+    public Bubble _loadedBubble;
+    public Bubble _waitingBubble;
+    public ArrowController _shootArrow;
 
     /// <summary>
     /// The boost of the waiting bubble, or -1 for a plain colour bubble.
@@ -24,6 +32,65 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
     /// The shots a level-up keeps the player at: a full level's worth.
     /// </summary>
     public int LevelUpMinBalls { get; private set; }
+
+    /// <summary>
+    /// The level is over and the next one is open.
+    /// </summary>
+    public bool CanPlayNextLevel
+    {
+        get { return gameEnded && LevelPlayerPrefs.GetUnlock(GlobalData.GetCurrentLevel() + 1); }
+    }
+
+    public void AddMoreBall(int count)
+    {
+        RemainBubbleShoot += count;
+    }
+
+    /// <summary>
+    /// Play goes on after a lost level was continued.
+    /// </summary>
+    public void GameContinued()
+    {
+        gameEnded = false;
+        GameplayAnimReporter.Instance.Report(actor => actor.Continue());
+    }
+
+    /// <summary>
+    /// The player did not continue: the level is lost for good.
+    /// </summary>
+    public void GameOverAfterContinue()
+    {
+        gameEnded = true;
+        GameplayAnimReporter.Instance.Report(actor => actor.GameOver());
+    }
+
+    /// <summary>
+    /// Turns the aiming line back to the loaded bubble's colour.
+    /// </summary>
+    public void ResetArrow()
+    {
+        if (_shootArrow != null && _loadedBubble != null)
+        {
+            _shootArrow.UpdateDotColor(_loadedBubble.color);
+        }
+    }
+
+    /// <summary>
+    /// A tap on the loaded or the waiting bubble swaps their colours.
+    /// </summary>
+    public bool CheckSwap(UnityEngine.Collider2D hit)
+    {
+        if (hit == null || _loadedBubble == null || _waitingBubble == null
+            || (hit.gameObject != _loadedBubble.gameObject && hit.gameObject != _waitingBubble.gameObject))
+        {
+            return false;
+        }
+        Colors.ColorType loaded = _loadedBubble.color;
+        _loadedBubble.SetBubbleColor(_waitingBubble.color);
+        _waitingBubble.SetBubbleColor(loaded);
+        ResetArrow();
+        return true;
+    }
 
     public bool IsGameActive()
     {

@@ -91,15 +91,15 @@ public class LevelPlayMonitor : WelrinorSingleton<LevelPlayMonitor>
 
         if (won && usedLevelUp == false)
         {
-            WelrinorGoogleAnalytics.Client.SendEventHit(CATEGORY, "Win", levelStr, myBallCount, label: label);
+            WelrinorGoogleAnalytics.Client.SendEventHit(CATEGORY, "Win", levelStr, myBallCount, screenName: label);
         }
         else if (won && usedLevelUp == true)
         {
-            WelrinorGoogleAnalytics.Client.SendEventHit(CATEGORY, "LevelUp", levelStr, -1, label: label);
+            WelrinorGoogleAnalytics.Client.SendEventHit(CATEGORY, "LevelUp", levelStr, -1, screenName: label);
         }
         else //lose
         {
-            WelrinorGoogleAnalytics.Client.SendEventHit(CATEGORY, "Lose", levelStr, myBallCount, label: label);
+            WelrinorGoogleAnalytics.Client.SendEventHit(CATEGORY, "Lose", levelStr, myBallCount, screenName: label);
         }
     }
 

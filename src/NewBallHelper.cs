@@ -1,6 +1,6 @@
 using UnityEngine;
 using Welrinor;
-using Google2u.Localization;
+using static Google2u.Localization;
 using System;
 using UnityEngine.UI;
 

@@ -32,4 +32,49 @@ public static class ThemeExtensions
     {
         return Spaced(animal.ToString());
     }
+
+    /// <summary>
+    /// A real character, not a choice such as Random.
+    /// </summary>
+    public static bool IsSpecific(this CharacterTheme character)
+    {
+        return character != CharacterTheme.Invalid && character != CharacterTheme.Random && character != CharacterTheme.None;
+    }
+
+    /// <summary>
+    /// A real dragon or witch, not a choice such as Random.
+    /// </summary>
+    public static bool IsSpecific(this EnemyTheme dragon)
+    {
+        return dragon != EnemyTheme.Invalid && dragon != EnemyTheme.Random;
+    }
+
+    /// <summary>
+    /// The first two creatures walk the ground; the other two fly.
+    /// </summary>
+    public static bool IsWalkAnimal(this Animals animal)
+    {
+        return animal == Animals.Bg_Creature_1 || animal == Animals.Bg_Creature_2;
+    }
+
+    public static bool IsFlyBird(this Animals animal)
+    {
+        return animal == Animals.Bg_Creature_3 || animal == Animals.Bg_Creature_4;
+    }
+
+    /// <summary>
+    /// A baby bird that flies off once freed.
+    /// </summary>
+    public static bool IsFlyBird(this RescueBirdTheme babyBird)
+    {
+        return babyBird.ToString().StartsWith("FlyAway_");
+    }
+
+    /// <summary>
+    /// A baby bird that attacks the dragon.
+    /// </summary>
+    public static bool IsDragonBird(this RescueBirdTheme babyBird)
+    {
+        return babyBird == RescueBirdTheme.Attacking_Bird_First || babyBird == RescueBirdTheme.Attacking_Bird_Second;
+    }
 }

@@ -47,6 +47,16 @@ public class UnlockManager : WelrinorSingleton<UnlockManager>
         { EnemyTheme.MiniBoss_Darla, 100 }, { EnemyTheme.Boss_MadDoc, 200 }
     };
 
+    /// <summary>
+    /// The special bubbles, each shown to the player with its card on the level where it first appears.
+    /// </summary>
+    public NewBall[] newBalls =
+    {
+        new NewBall(6, BubbleType.THUNDERBALL), new NewBall(11, BubbleType.BLACK_STONE), new NewBall(14, BubbleType.FROST_BUBBLE),
+        new NewBall(17, BubbleType.STAR_BUBBLE), new NewBall(21, BubbleType.SKELETON_BUBBLE), new NewBall(24, BubbleType.STONE_BUBBLE),
+        new NewBall(28, BubbleType.MUSHROOM), new NewBall(33, BubbleType.SMILEY_BUBBLE)
+    };
+
     private List<int> dragonLevels;
 
     public int MaxLevelUnlocked
@@ -117,6 +127,11 @@ public class UnlockManager : WelrinorSingleton<UnlockManager>
     public RescueBirdTheme ToUnlockBabyBirdTheme(int level, bool onlyNew)
     {
         return ToUnlock(babyBirdUnlockLevel, level, onlyNew, RescueBirdTheme.None);
+    }
+
+    public EnemyTheme ToUnlockDragonTheme(int level, bool onlyNew)
+    {
+        return ToUnlock(dragonUnlockLevel, level, onlyNew, EnemyTheme.Invalid);
     }
 
     public Animals ToUnlockAnimal(int level, bool onlyNew)

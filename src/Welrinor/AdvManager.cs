@@ -13,5 +13,24 @@ namespace Welrinor
         {
             return !SeasonalPackManager.Instance.IsPackPurchased(SeasonalPackManager.PackType.WELCOME);
         }
+
+        public bool HasRewardedVideo()
+        {
+            return GoogleMobileAd.IsRewardedVideoReady;
+        }
+
+        /// <summary>
+        /// Plays a rewarded video and calls onRewarded once it was watched; without a video ready nothing plays
+        /// and nothing is given.
+        /// </summary>
+        public void ShowRewardedVideo(System.Action onRewarded)
+        {
+            if (!HasRewardedVideo())
+            {
+                WelrinorLog.Warn("No rewarded video to show");
+                return;
+            }
+            onRewarded?.Invoke();
+        }
     }
 }

@@ -99,6 +99,15 @@ namespace Welrinor
             WelrinorLog.Info("LocalAnalytics: dollars in app purchase " + total);
         }
 
+        /// <summary>
+        /// Counts one more play of the level.
+        /// </summary>
+        public void ReportLevelPlay(int level)
+        {
+            string key = "LocalAnalytics.LevelPlays." + level;
+            PlayerPrefs.SetInt(key, PlayerPrefs.GetInt(key, 0) + 1);
+        }
+
         protected override void Save()
         {
             base.Save();

@@ -186,6 +186,9 @@ namespace UnityEngine
 
     public sealed class ParticleSystem : Component
     {
+        public class ColorOverLifetimeModule { public Gradient color; }
+        public Color startColor { get; set; } = Color.white;
+        public ColorOverLifetimeModule colorOverLifetime { get; } = new ColorOverLifetimeModule();
         public bool isPlaying { get; private set; }
         public bool isStopped { get { return !isPlaying; } }
         public void Play() { isPlaying = true; }
@@ -198,15 +201,28 @@ namespace UnityEngine
     public class Collider2D : Behaviour { }
     public sealed class BoxCollider2D : Collider2D { }
 
+    /// <summary>A body that gravity pulls down and forces push, moved once a frame; it collides with nothing.</summary>
     public sealed class Rigidbody2D : Component
     {
         public Vector2 velocity { get; set; }
         public float gravityScale { get; set; } = 1f;
+        public float mass { get; set; } = 1f;
         public bool isKinematic { get; set; }
+
+        /// <summary>A force applied for one physics step.</summary>
+        public void AddForce(Vector2 force) { velocity += force / mass * Time.fixedDeltaTime; }
+
+        internal void Simulate(float dt)
+        {
+            if (isKinematic) return;
+            velocity += Physics2D.gravity * gravityScale * dt;
+            transform.position += (Vector3)(velocity * dt);
+        }
     }
 
     public static class Physics2D
     {
+        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
         /// <summary>No collider has a shape here, so no point falls inside one.</summary>
         public static Collider2D OverlapPoint(Vector2 point) { return null; }
     }

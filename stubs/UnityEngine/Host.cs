@@ -54,6 +54,8 @@ namespace UnityEngine
                 foreach (Behaviour b in all)
                     if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; b.Call("Start"); }
                 foreach (Behaviour b in all) if (b.started && b.isActiveAndEnabled && !b.destroyed) b.Call("Update");
+                foreach (GameObject go in Live())
+                    if (go.activeInHierarchy) foreach (Rigidbody2D body in go.GetComponents<Rigidbody2D>()) body.Simulate(Time.deltaTime);
                 foreach (Invocation i in invokes.ToArray())
                 {
                     if (!invokes.Contains(i) || i.due > Time.time) continue;

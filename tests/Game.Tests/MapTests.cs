@@ -91,6 +91,7 @@ namespace Game.Tests
             Button(2).FireClick();
             Assert.Equal("Level 2", Dialog().titleText.Get());
             Dialog().GetComponentInChildren<WelrinorDialogButton>().FireClick();
+            Host.Step();
             Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
             Assert.Equal(2, GlobalData.GetCurrentLevel());
             Assert.Equal(3, ItemManager.Lifes);
@@ -184,6 +185,7 @@ namespace Game.Tests
         {
             SoundPool();
             Make<MenuLevelButton>().FireClick();
+            Host.Step();
             Assert.Equal(3, SceneManager.GetActiveScene().buildIndex);
 
             var menu = Make<MenuButtonsUI>(m => m.menu = Make<TweenMe>(null, m.transform));

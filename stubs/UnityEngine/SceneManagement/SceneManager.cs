@@ -25,17 +25,18 @@ namespace UnityEngine.SceneManagement
         public static int sceneCountInBuildSettings { get { return names.Length; } }
         public static Scene GetActiveScene() { return active; }
 
-        public static void LoadScene(int sceneBuildIndex) { Request(sceneBuildIndex); }
-        public static void LoadScene(string sceneName) { Request(Array.IndexOf(names, sceneName)); }
-        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Request(sceneBuildIndex); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Request(Array.IndexOf(names, sceneName)); }
+        public static void LoadScene(int sceneBuildIndex) { Request(sceneBuildIndex, false); }
+        public static void LoadScene(string sceneName) { Request(Array.IndexOf(names, sceneName), false); }
+        public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Request(sceneBuildIndex, true); }
+        public static AsyncOperation LoadSceneAsync(string sceneName) { return Request(Array.IndexOf(names, sceneName), true); }
 
-        /// <summary>Inside a frame the load happens at its end, as the engine does; outside one, at once.</summary>
-        static AsyncOperation Request(int index)
+        /// <summary>Inside a frame the load happens at its end, as the engine does; outside one, at once, unless it is an
+        /// asynchronous load, which always ends with a frame.</summary>
+        static AsyncOperation Request(int index, bool async)
         {
             if (index < 0 || index >= names.Length) throw new ArgumentException("Scene " + index + " is not in the build");
             var op = new AsyncOperation();
-            if (Host.inFrame)
+            if (Host.inFrame || async)
             {
                 Host.pendingScene = index;
                 Host.pendingOperation = op;

@@ -1,0 +1,299 @@
+using System.Linq;
+using Spine.Unity;
+using TMPro;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Welrinor;
+using Welrinor.Level;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class LevelTests : GameTest
+    {
+        /// <summary>The game scene's managers and the level being played.</summary>
+        static GameplayController Level(int level)
+        {
+            CoreTests.DialogHub();
+            Make<SpriteLoader>();
+            Make<WelrinorToast>(t => t.canvasGroup = Make<CanvasGroup>(null, t.transform));
+            Make<WelrinorLoading>(l => { l.content = new GameObject("loading"); l.bground = l.content.AddComponent<Image>(); });
+            ItemManager.Instance.Initialize();
+            GlobalData.LoadLevelData(true);
+            GlobalData.SetCurrentLevel(level);
+            LevelPlayerPrefs.SetUnlock(level);
+            return Make<GameplayController>(g => { g.gameStarted = true; g.RemainBubbleShoot = 20; });
+        }
+
+        static PopupCanvas Popups()
+        {
+            Make<ShopUI>(s => s.content = Make<PlaneTweener>(null, null, false));
+            return Make<PopupCanvas>(p => { p.settingPlane = Make<PlaneTweener>(); p.lifeShop = Make<PlaneTweener>(); p.mogasLeaderboardPlane = Make<PlaneTweener>(); });
+        }
+
+        static GameSceneController Scene()
+        {
+            return Make<GameSceneController>(s =>
+            {
+                s.PauseMenu = Make<TweenMe>(null, s.transform, false).gameObject;
+                s.PauseButton = Make<Button>(null, s.transform);
+                s.ContinueMenu = Make<ContinueUI>(c =>
+                {
+                    c.gameObject.AddComponent<PlaneTweener>();
+                    c.timer = Make<CountdownTimer>(t => { t.fillImage = t.gameObject.AddComponent<Image>(); t.timeText = Make<TextMeshProUGUI>(null, t.transform); }, c.transform, false);
+                    c.costText = Make<TextMeshProUGUI>(null, c.transform);
+                    c.description = Label<WelrinorText>(c.transform);
+                    c.videoBubbleText = Label<WelrinorText>(c.transform);
+                    Set(c, "myTweener", c.GetComponent<PlaneTweener>());
+                    Set(c, "rewardedAd", Make<TweenMe>(null, c.transform).gameObject);
+                }, s.transform, false).gameObject;
+                s.ContinueMenu.GetComponent<ContinueUI>().gameSceneController = s;
+            });
+        }
+
+        static WelrinorDialogUI Dialog() { return WelrinorDialog.Instance.GetComponentInChildren<WelrinorDialogUI>(); }
+
+        [Fact]
+        public void PauseRestartQuitAndNextLevelDoWhatTheGameMenuSays()
+        {
+            GameplayController game = Level(3);
+            GameSceneController scene = Scene();
+            scene.PauseGame();
+            Assert.True(game.gamePaused && scene.PauseMenu.activeSelf && !scene.PauseButton.enabled);
+            scene.PauseGame();
+            Assert.True(game.gamePaused);
+            Host.Run(0.5f);
+            Assert.False(game.gamePaused || scene.PauseMenu.activeSelf);
+
+            scene.RestartGameUsingLife();
+            Host.Step();
+            Assert.Equal((5, 3), (SceneManager.GetActiveScene().buildIndex, ItemManager.Lifes));
+
+            game = Level(3);
+            scene = Scene();
+            scene.QuitAndGoHome();
+            Assert.Equal("Level quit title", Dialog().titleText.Get());
+            Dialog().GetComponentsInChildren<WelrinorDialogButton>().First().FireClick();
+            Host.Step();
+            Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
+        }
+
+        [Fact]
+        public void WithoutLivesRestartOpensTheLifeShopAndNextLevelAsksForItsPlayDialog()
+        {
+            GameplayController game = Level(3);
+            PopupCanvas popups = Popups();
+            ItemManager.Instance.SpendLife(4);
+            Scene().RestartGameUsingLife();
+            Assert.True(popups.lifeShop.gameObject.activeSelf);
+
+            game.gameEnded = true;
+            LevelPlayerPrefs.SetUnlock(4);
+            Scene().NextLevel();
+            Host.Step();
+            Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
+            Assert.True(LevelSelectController.needShowPlayDialog);
+        }
+
+        [Fact]
+        public void ContinuingALostLevelCostsGemsAndGivesBalls()
+        {
+            GameplayController game = Level(3);
+            Popups();
+            GameSceneController scene = Scene();
+            var cont = scene.ContinueMenu.GetComponent<ContinueUI>();
+            scene.ContinueMenu.SetActive(true);
+            Assert.Equal("50", cont.costText.text);
+            Assert.False(Get<GameObject>(cont, "rewardedAd").activeSelf);
+            cont.ContinuePressed();
+            Assert.True(ShopUI.Instance.content.gameObject.activeSelf);
+
+            ItemManager.Instance.AddGems(60, ReasonLabel.Purchased);
+            game.gameEnded = true;
+            cont.ContinuePressed();
+            Assert.Equal((10, 29, false), (ItemManager.Gems, game.RemainBubbleShoot, game.gameEnded));
+            Assert.False(scene.ContinueMenu.activeSelf);
+        }
+
+        [Fact]
+        public void TheContinueCountdownEndsTheGameAfterItsNineSeconds()
+        {
+            GameplayController game = Level(3);
+            GameSceneController scene = Scene();
+            scene.ContinueMenu.SetActive(true);
+            cont(scene).RewardedVideoPressed();
+            Host.Run(1f);
+            Assert.False(game.gameEnded);
+            cont(scene).timer.StartTimer(ContinueUI.CONTINUE_TIME, cont(scene).ClosePressed);
+            Host.Run(8.5f);
+            Assert.Equal("0", cont(scene).timer.timeText.text);
+            Host.Run(1f);
+            Assert.True(game.gameEnded);
+        }
+
+        static ContinueUI cont(GameSceneController scene) { return scene.ContinueMenu.GetComponent<ContinueUI>(); }
+
+        [Fact]
+        public void LevelPlayIsReportedWithItsNumber()
+        {
+            Level(200);
+            LevelPlayMonitor.Instance.LevelStarted(200);
+            Assert.Equal(1, PlayerPrefs.GetInt("LocalAnalytics.LevelPlays.200"));
+            LevelPlayMonitor.Instance.LevelFinished(true, false, 5000);
+            LevelPlayMonitor.Instance.LevelFinished(false, false, 10);
+            Assert.Contains(logs, l => l.StartsWith("[GoogleAnalytics] event hit") && l.Contains("Win") && l.Contains("Level-0200"));
+            Assert.Contains(logs, l => l.StartsWith("[GoogleAnalytics] event hit") && l.Contains("Lose") && l.Contains("Level-0200"));
+            LevelPlayMonitor.Instance.LevelStarted(6000);
+            Assert.Contains("LevelStarted: Invalid level: 6000", logs);
+        }
+
+        [Fact]
+        public void BannersShowAndStarsFall()
+        {
+            Make<TextStrings>();
+            Make<GUIAnimSystem>();
+            var effects = Make<TextEffects>(t =>
+            {
+                t.gameOver = Make<GEAnim>(null, t.transform, false);
+                t.win = Make<GEAnim>(null, t.transform, false);
+                t.combo = Make<GEAnim>(null, t.transform, false);
+                t.winsfxEffect = Make<AudioSource>(null, t.transform, false);
+                t.comboText = Make<TextMeshProUGUI>(null, t.transform);
+                t.comboCountText = Make<TextMeshProUGUI>(null, t.transform);
+            });
+            effects.Combo(4);
+            Assert.True(effects.combo.gameObject.activeSelf && effects.combo.movedIn);
+            Assert.Contains(effects.comboText.text, new[] { "Good", "Cute", "Wonderful", "Great", "Awesome", "Lovable" });
+            bool over = false;
+            effects.GameOver(() => over = true);
+            Assert.True(effects.gameOver.movedIn);
+            Host.Run(4f);
+            Assert.True(over);
+            Assert.False(effects.combo.gameObject.activeSelf);
+
+            var star = Make<StarParticle>(s => s.gameObject.AddComponent<Rigidbody2D>());
+            Host.Step();
+            float top = star.transform.localPosition.y;
+            Host.Run(2f);
+            Assert.True(star.transform.localPosition.y < top);
+        }
+
+        [Fact]
+        public void TheLevelPicksItsHeroEnemyBirdsAndBackground()
+        {
+            GameplayController game = Level(25);
+            UnbiasedTime.TestOffset = new System.DateTime(System.DateTime.Now.Year, 6, 15) - System.DateTime.Now;
+            BubbleThemeManager.Instance.SetTheme(CharacterTheme.Kid);
+            Host.Prefabs["Players/Kid"] = () => Make<CharacterItem>(c => c.spineAnimator = c.gameObject.AddComponent<SkeletonAnimation>()).gameObject;
+            Host.Prefabs["Enemies/Minion_First"] = () => Make<DragonItem>().gameObject;
+            var manager = Make<LevelCharacterManager>(m =>
+            {
+                foreach (CharacterTheme hero in new[] { CharacterTheme.Kid, CharacterTheme.Chef })
+                    Make<CharacterItemSpawner>(s => s.me = hero, m.transform);
+                Make<DragonItemSpawner>(d => { d.me = EnemyTheme.Minion_First; d.dragonPath = new[] { m.transform, m.transform, m.transform }; }, m.transform);
+                Make<BabyBirdItem>(b => b.me = RescueBirdTheme.Attacking_Bird_First, m.transform, false);
+                Make<BabyBirdController>(b => { b.gameObject.AddComponent<WelrinorAudioSource>(); b.gameObject.AddComponent<MovingQueue>(); }, m.transform, false);
+            });
+            Assert.Equal(CharacterTheme.Kid, manager.selectedCharacter.me);
+            Assert.NotNull(manager.selectedDragon);
+            Assert.Equal(3, manager.dragonPath.Length);
+            var face = Make<CharacterCryingFace>(c => c.gameObject.AddComponent<Image>(), null, false);
+            SpriteLoader.Instance.characterCryingIcon.shopKeeper = Resources.Load<Sprite>("Icons/kid-crying");
+            face.gameObject.SetActive(true);
+            Assert.Equal("Icons/kid-crying", face.GetComponent<Image>().sprite.name);
+
+            SoundPool();
+            LevelCharacterManager.SpawnBabyBirdAt(new Vector3(1, 1, 0), RescueBirdTheme.FlyAway_Bird_Red);
+            Assert.Equal(2, manager.GetComponentsInChildren<BabyBirdController>().Length + manager.GetComponentsInChildren<BabyBirdController>(true).Count(b => !b.gameObject.activeSelf));
+
+            var music = Make<BgMusicManager>(b => { b.s1 = b.gameObject.AddComponent<WelrinorAudioSource>(); b.s2 = Make<WelrinorAudioSource>(null, b.transform); });
+            SpriteLoader.Instance.views = new[] { new SpriteLoader.GameView { topBgName = "Backgrounds/farm", bgClipName = "Music/farm", wallColor = WallColor.BLUE } };
+            var theme = Make<LevelThemeManager>(t =>
+            {
+                Set(t, "topBgs", new[] { t.gameObject.AddComponent<SpriteRenderer>(), Make<SpriteRenderer>(null, t.transform), Make<SpriteRenderer>(null, t.transform) });
+                Set(t, "walls", new[] { Make<SpriteRenderer>(null, t.transform) });
+            });
+            Assert.Equal("Backgrounds/farm", Get<SpriteRenderer[]>(theme, "topBgs")[0].sprite.name);
+            Assert.Equal(Color.blue, Get<SpriteRenderer[]>(theme, "walls")[0].color);
+            Host.Run(1f);
+            Assert.Contains("Music/farm", new[] { music.s1.clip, music.s2.clip }.Where(c => c != null).Select(c => c.name));
+        }
+
+        [Fact]
+        public void BubbleBurstsComeFromThePoolInTheirColour()
+        {
+            Host.Prefabs["Burst"] = () => Make<ParticleSystem>(null, null, false).gameObject;
+            var spawner = Make<BubblePfxSpawner>(b =>
+            {
+                Set(b, "bubbleBurstParticle", Resources.Load<GameObject>("Burst"));
+                Set(b, "bubbleBurstColors", new[] { Color.blue });
+                Set(b, "bubbleBurstGradient", new[] { new Gradient() });
+            });
+            Host.Step();
+            spawner.SpawnColoredParticleEffect(0, new Vector3(2, 3, 0));
+            ParticleSystem burst = spawner.GetComponentsInChildren<ParticleSystem>().Single();
+            Assert.Equal((Color.blue, new Vector3(2, 3, 0), true), (burst.startColor, burst.transform.position, burst.isPlaying));
+            Assert.Equal(10, spawner.transform.childCount);
+        }
+
+        [Fact]
+        public void TutorialsAndNewBallCardsShowOnTheirLevels()
+        {
+            GameplayController game = Level(1);
+            game._loadedBubble = Make<Bubble>();
+            game._waitingBubble = Make<Bubble>();
+            game._shootArrow = Make<ArrowController>();
+            Host.Prefabs["Tutorials/Tutorial-Aim"] = () => Make<Animator>().gameObject;
+            NewBallHelper Helper() => Make<NewBallHelper>(h =>
+            {
+                h.content = Make<PlaneTweener>(null, h.transform);
+                h.tutorialParent = Make<Button>(null, h.transform).gameObject;
+                h.icon = Make<Image>(null, h.transform);
+                h.title = Label<WelrinorText>(h.transform);
+                h.description = Label<WelrinorText>(h.transform);
+            });
+            Helper().ShowLevelHelp();
+            Assert.True(game.gamePaused);
+            Assert.Equal((Colors.ColorType.BLUE, Colors.ColorType.YELLOW), (game._loadedBubble.color, game._waitingBubble.color));
+            Assert.Contains(Object.FindObjectsOfType<Animator>(), a => a.GetBool("Play_Tutorial"));
+
+            GlobalData.SetCurrentLevel(6);
+            NewBallHelper card = Helper();
+            card.ShowLevelHelp();
+            Assert.Equal(("New ball", "Thunder ball"), (card.title.Get(), card.description.Get()));
+            bool closed = false;
+            card.ShowLevelHelp(() => closed = true);
+            card.Close();
+            Host.Run(0.5f);
+            Assert.True(card == null && closed);
+        }
+
+        [Fact]
+        public void BirdHelpExplainsTheBoostOpenedOnThisLevel()
+        {
+            Level(4);
+            Make<TextStrings>();
+            var help = Make<BirdHelp>(b =>
+            {
+                b.gameObject.AddComponent<Image>();
+                b.blinker = b.gameObject.AddComponent<ImageBlinker>();
+                b.t1 = Label<WelrinorText>(b.transform);
+                b.t2 = Label<WelrinorText>(b.transform);
+                b.heading = Label<WelrinorText>(b.transform);
+            });
+            Assert.Equal(("Bomb", "Bomb details"), (help.heading.Get(), help.t1.Get()));
+        }
+
+        [Fact]
+        public void GameTouchIsOffWhileDisableGameTouchIsActive()
+        {
+            GameplayController game = Level(3);
+            var block = Make<DisableGameTouch>();
+            Host.Step();
+            Assert.False(game.IsGameTouchActive);
+            block.gameObject.SetActive(false);
+            Assert.True(game.IsGameTouchActive);
+        }
+    }
+}
