@@ -105,6 +105,8 @@ public static class Program
         BubbleThemeManager.Instance.Initialize();
         PlayGiftManager.Instance.Initialize();
         WelrinorQuestManager.Instance.Initialize();
+        BoostManager.Instance.Initialize();
+        LevelUpMonitor.Instance.Initialize();
     }
 
     static GameObject Child(GameObject parent, string name)

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using CodeStage.AntiCheat.ObscuredTypes;
-using Google2u.Localization;
+using static Google2u.Localization;
 using Welrinor;
 using Newtonsoft.Json;
 using UnityEngine;

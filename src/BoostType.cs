@@ -31,7 +31,7 @@ public static class BoostTypeExtensions
     /// </summary>
     public static bool IsPreLevelBoost(this BoostType boost)
     {
-        return boost == BoostType.PlusBalls || boost == BoostType.DoubleScore || boost == BoostType.ThreeBubbles;
+        return boost == BoostType.Arrow || boost == BoostType.PlusBalls || boost == BoostType.DoubleScore || boost == BoostType.ThreeBubbles;
     }
 
     /// <summary>

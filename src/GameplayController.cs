@@ -20,9 +20,31 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
     public ArrowController _shootArrow;
 
     /// <summary>
-    /// The boost of the waiting bubble, or -1 for a plain colour bubble.
+    /// The board has been built and the first bubbles loaded.
     /// </summary>
+    public bool allLoadingDone;
+
+    /// <summary>
+    /// The boost of the loaded and of the waiting bubble, or -1 for a plain colour bubble.
+    /// </summary>
+    private int loadedBoost = -1;
     private int waitingBoost = -1;
+
+    private bool doubleScore;
+    private bool bonusWaitingBubble;
+
+    /// <summary>
+    /// The top of the board is shown while the peek boost runs.
+    /// </summary>
+    public bool IsPeeking { get; private set; }
+
+    /// <summary>
+    /// The shots really left to play.
+    /// </summary>
+    public int RealRemain
+    {
+        get { return RemainBubbleShoot; }
+    }
 
     public bool IsGameTouchActive { get; set; } = true;
 
@@ -117,5 +139,58 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
     public void ConvertWaitingToBoostBubble(int boost)
     {
         waitingBoost = boost;
+    }
+
+    public bool HasLoadedBubble()
+    {
+        return _loadedBubble != null;
+    }
+
+    public UnityEngine.Vector3 GetLoadedBubblePos()
+    {
+        return HasLoadedBubble() ? _loadedBubble.transform.position : transform.position;
+    }
+
+    public bool HasLoadedBoostBall(int boost)
+    {
+        return loadedBoost == boost;
+    }
+
+    public void ConvertToBoostBubble(int boost)
+    {
+        loadedBoost = boost;
+    }
+
+    public void AwardPeekUp()
+    {
+        IsPeeking = true;
+    }
+
+    public bool HasDoubleScore()
+    {
+        return doubleScore;
+    }
+
+    public void ActivateDoubleScoreBoost()
+    {
+        doubleScore = true;
+    }
+
+    public bool CanAwardBonusWaitingBubble()
+    {
+        return !bonusWaitingBubble;
+    }
+
+    /// <summary>
+    /// A third bubble waits in line.
+    /// </summary>
+    public void ActivateBonusWaitingBubbleBoost()
+    {
+        bonusWaitingBubble = true;
+    }
+
+    public void ActivatePlusBallsBoost()
+    {
+        AddMoreBall(AppConfig.PLUS_BALLS_BOOST_BALLS);
     }
 }

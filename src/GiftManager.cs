@@ -110,7 +110,7 @@ public class GiftManager : WelrinorSingleton<GiftManager>
                 WelrinorLog.Error("The jackpot is not a single gift: " + gift.reason);
                 break;
             default:
-                WelrinorLog.Warn("Boost gift " + giftBoosts[gift.type] + " waits for the boost store");
+                WelrinorSingleton<BoostManager>.Instance.AddBoost(giftBoosts[gift.type], gift.quantity, true, gift.reason);
                 break;
         }
         if (onAwarded != null)

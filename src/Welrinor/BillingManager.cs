@@ -147,6 +147,14 @@ namespace Welrinor
             {
                 WelrinorSingleton<ItemManager>.Instance.IncrementCapOfLife(reward.Hearts, true);
             }
+            if (reward.Bomb > 0)
+            {
+                WelrinorSingleton<BoostManager>.Instance.AddBoost(BoostType.Bomb, reward.Bomb, false, ReasonLabel.Purchased);
+            }
+            if (reward.Colorful > 0)
+            {
+                WelrinorSingleton<BoostManager>.Instance.AddBoost(BoostType.Magic, reward.Colorful, false, ReasonLabel.Purchased);
+            }
             if (reward.InfiniteLifeHours > 0)
             {
                 WelrinorSingleton<ItemManager>.Instance.SetInfinite(reward.InfiniteLifeHours * 60f);
