@@ -57,7 +57,9 @@ public static class Program
         root.SetActive(false);
         foreach (Type manager in new[] { typeof(WelrinorSetting), typeof(WelrinorEscape), typeof(WelrinorUpdateManager), typeof(WelrinorTween), typeof(TimeScalor), typeof(DeviceOrientationMonitor), typeof(TextStrings),
             typeof(LocalAnalytics), typeof(CoinManager), typeof(SeasonalPackManager), typeof(ConfigDownloader),
-            typeof(LocalNotifications), typeof(GiftManager), typeof(SaleManager), typeof(LoginManager), typeof(WelrinorIosRecorder), typeof(LevelPlayMonitor) })
+            typeof(LocalNotifications), typeof(GiftManager), typeof(SaleManager), typeof(LoginManager), typeof(WelrinorIosRecorder), typeof(LevelPlayMonitor),
+            typeof(WelrinorEventManager), typeof(AdvManager), typeof(AdvLocationManager), typeof(AppInstallChecker), typeof(AdminGiftChecker), typeof(FbAppRequestManager),
+            typeof(WelrinorPushManager), typeof(WelrinorPushNotification), typeof(WelrinorDynamicLink), typeof(FbAddTestDevices) })
         {
             Child(root, manager.Name).AddComponent(manager);
         }
@@ -107,6 +109,9 @@ public static class Program
         WelrinorQuestManager.Instance.Initialize();
         BoostManager.Instance.Initialize();
         LevelUpMonitor.Instance.Initialize();
+        WelrinorPushManager.Instance.Initialize();
+        WelrinorPushNotification.Instance.Initialize();
+        WelrinorDynamicLink.Instance.Initialize();
     }
 
     static GameObject Child(GameObject parent, string name)

@@ -47,6 +47,12 @@ public class GiftManager : WelrinorSingleton<GiftManager>
     /// <summary>
     /// The boost each boost gift gives.
     /// </summary>
+    /// <summary>
+    /// Gifts that GiftUI has still to give. Kept here, across scenes, so that a set cut short by a
+    /// closed scene is given later.
+    /// </summary>
+    public readonly List<GiftReward> pendingGifts = new List<GiftReward>();
+
     private static readonly Dictionary<GiftType, BoostType> giftBoosts = new Dictionary<GiftType, BoostType>
     {
         { GiftType.BOMB, BoostType.Bomb }, { GiftType.COLORFUL, BoostType.Magic }, { GiftType.ARROW, BoostType.Arrow },

@@ -6,6 +6,8 @@ using Welrinor;
 
 /// <summary>
 /// Gives a set of gifts one after another, and knows which reasons have given a gift before.
+/// Gifts wait in GiftManager's queue until given, so those that a closed scene cut short are
+/// given on the next AwardPendingGifts.
 /// </summary>
 public class GiftUI : WelrinorSingletonScene<GiftUI>
 {
@@ -29,14 +31,26 @@ public class GiftUI : WelrinorSingletonScene<GiftUI>
 
     public void GiveGifts(List<GiftManager.GiftReward> gifts)
     {
-        StartCoroutine(Give(gifts));
+        WelrinorSingleton<GiftManager>.Instance.pendingGifts.AddRange(gifts);
+        AwardPendingGifts();
     }
 
-    private IEnumerator Give(List<GiftManager.GiftReward> gifts)
+    public void AwardPendingGifts()
+    {
+        if (!awarding && WelrinorSingleton<GiftManager>.Instance.pendingGifts.Count > 0)
+        {
+            StartCoroutine(Give());
+        }
+    }
+
+    private IEnumerator Give()
     {
         awarding = true;
-        foreach (GiftManager.GiftReward gift in gifts)
+        List<GiftManager.GiftReward> pending = WelrinorSingleton<GiftManager>.Instance.pendingGifts;
+        while (pending.Count > 0)
         {
+            GiftManager.GiftReward gift = pending[0];
+            pending.RemoveAt(0);
             WelrinorSingleton<GiftManager>.Instance.GiveGift(gift, transform.position);
             yield return new WaitForSeconds(GIFT_GAP);
         }

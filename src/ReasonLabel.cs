@@ -13,5 +13,6 @@ public enum ReasonLabel
     SocialReward,
     BoostBuy,
     ContinueBuy,
-    LifeBuy
+    LifeBuy,
+    AdminGift
 }

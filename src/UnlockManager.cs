@@ -11,6 +11,17 @@ public class UnlockManager : WelrinorSingleton<UnlockManager>
     private const int DRAGON_LEVEL_GAP = 25;
 
     /// <summary>
+    /// Levels whose unlock offers the welcome pack on the map, and levels that ask for a rating.
+    /// </summary>
+    public static readonly int[] WELCOME_PACK_LEVEL = { 12, 30, 60 };
+    public static readonly int[] RATE_LEVELS = { 20, 40, 80 };
+
+    /// <summary>
+    /// From this level on, the map may show an interstitial among its popups.
+    /// </summary>
+    public const int MIN_LEVEL_FOR_AD = 20;
+
+    /// <summary>
     /// The level at which each boost opens.
     /// </summary>
     private static readonly Dictionary<BoostType, int> boostUnlockLevel = new Dictionary<BoostType, int>

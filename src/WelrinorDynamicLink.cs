@@ -1,5 +1,6 @@
 using Firebase.DynamicLinks;
 using System;
+using Welrinor;
 using UnityEngine;
 
 /// <summary>

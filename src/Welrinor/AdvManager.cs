@@ -1,3 +1,5 @@
+using UnityEngine;
+
 namespace Welrinor
 {
     /// <summary>
@@ -6,6 +8,51 @@ namespace Welrinor
     /// </summary>
     public class AdvManager : WelrinorSingleton<AdvManager>
     {
+        /// <summary>
+        /// Dollars paid that make the premium factor 1.
+        /// </summary>
+        private const float PREMIUM_DOLLARS = 20f;
+
+        /// <summary>
+        /// When the last interstitial was shown, in seconds since startup; null before the first.
+        /// </summary>
+        private float? lastAdShownAt;
+
+        /// <summary>
+        /// How much of a paying player this is, from 0 (never paid) to 1 (paid PREMIUM_DOLLARS or
+        /// more).
+        /// </summary>
+        public float GetPremimumFactor()
+        {
+            return Mathf.Clamp01(WelrinorSingleton<LocalAnalytics>.Instance.GetDollarsInAppPurchase() / PREMIUM_DOLLARS);
+        }
+
+        /// <summary>
+        /// Seconds since the last interstitial; float.MaxValue while none was shown.
+        /// </summary>
+        public float GetLastAdShownDeltaSec()
+        {
+            return lastAdShownAt.HasValue ? Time.realtimeSinceStartup - lastAdShownAt.Value : float.MaxValue;
+        }
+
+        /// <summary>
+        /// Shows an interstitial after delay seconds when one is loaded and ads are not removed.
+        /// </summary>
+        public void ShowInterstitial(float delay = 0)
+        {
+            if (!CanShowAds())
+            {
+                return;
+            }
+            if (!GoogleMobileAd.IsInterstitialReady)
+            {
+                WelrinorLog.Warn("No interstitial to show");
+                return;
+            }
+            lastAdShownAt = Time.realtimeSinceStartup;
+            LeanTween.delayedCall(gameObject, delay, GoogleMobileAd.ShowInterstitialAd);
+        }
+
         /// <summary>
         /// True unless the player has bought the welcome pack, which removes ads.
         /// </summary>

@@ -20,6 +20,7 @@ namespace Welrinor
         private const string PP_KEY_FIRST_OPEN = "LocalAnalytics.FirstOpenUtc";
         private const string PP_KEY_SESSION_COUNT = "LocalAnalytics.SessionCount";
         private const string PP_KEY_DOLLARS = "LocalAnalytics.DollarsInAppPurchase";
+        private const string PP_KEY_PLAY_SECONDS = "LocalAnalytics.TotalPlaySeconds";
 
         /// <summary>
         /// When the app went to the background; null while it is in the foreground. The resume
@@ -29,6 +30,13 @@ namespace Welrinor
         private DateTime? pausedAtUtc;
 
         private bool continuedSession;
+
+        /// <summary>
+        /// Time in the foreground: this session's until the last pause, and when the app last came
+        /// to the foreground.
+        /// </summary>
+        private double sessionSeconds;
+        private DateTime foregroundSinceUtc;
 
         /// <summary>
         /// False in a session that started at app start or after a long pause; true after the app
@@ -59,6 +67,24 @@ namespace Welrinor
         {
             ResolveResume();
             return PlayerPrefs.GetInt(PP_KEY_SESSION_COUNT, 0);
+        }
+
+        /// <summary>
+        /// Seconds this session has spent in the foreground.
+        /// </summary>
+        public float GetSessionPlayTimeInSeconds()
+        {
+            ResolveResume();
+            return (float)(sessionSeconds + GetForegroundSeconds());
+        }
+
+        /// <summary>
+        /// Minutes spent in the foreground on this install, over all sessions.
+        /// </summary>
+        public float GetTotalTimePlayed()
+        {
+            ResolveResume();
+            return (float)((PlayerPrefs.GetFloat(PP_KEY_PLAY_SECONDS, 0f) + GetForegroundSeconds()) / 60);
         }
 
         /// <summary>
@@ -111,6 +137,12 @@ namespace Welrinor
         protected override void Save()
         {
             base.Save();
+            if (!pausedAtUtc.HasValue)
+            {
+                double seconds = GetForegroundSeconds();
+                sessionSeconds += seconds;
+                PlayerPrefs.SetFloat(PP_KEY_PLAY_SECONDS, (float)(PlayerPrefs.GetFloat(PP_KEY_PLAY_SECONDS, 0f) + seconds));
+            }
             pausedAtUtc = GetUtcNow();
         }
 
@@ -128,6 +160,7 @@ namespace Welrinor
             }
             TimeSpan away = GetUtcNow().Subtract(pausedAtUtc.Value);
             pausedAtUtc = null;
+            foregroundSinceUtc = GetUtcNow();
             if (away.TotalMinutes > NEW_SESSION_AFTER_MINUTES)
             {
                 StartSession();
@@ -142,6 +175,8 @@ namespace Welrinor
         private void StartSession()
         {
             continuedSession = false;
+            sessionSeconds = 0;
+            foregroundSinceUtc = GetUtcNow();
             if (!PlayerPrefs.HasKey(PP_KEY_FIRST_OPEN))
             {
                 WelrinorPlayerPrefs.SetDate(PP_KEY_FIRST_OPEN, GetUtcNow());
@@ -149,6 +184,11 @@ namespace Welrinor
             int count = PlayerPrefs.GetInt(PP_KEY_SESSION_COUNT, 0) + 1;
             PlayerPrefs.SetInt(PP_KEY_SESSION_COUNT, count);
             WelrinorLog.Info("LocalAnalytics: session " + count + " started");
+        }
+
+        private double GetForegroundSeconds()
+        {
+            return pausedAtUtc.HasValue ? 0 : GetUtcNow().Subtract(foregroundSinceUtc).TotalSeconds;
         }
 
         private DateTime GetFirstOpenUtc()

@@ -1,5 +1,5 @@
-// Stand-in for Firebase Dynamic Links: the app is never opened through a link here, so no link arrives and the event
-// is never raised.
+// Stand-in for Firebase Dynamic Links: the app is never opened through a link here, so no link arrives by itself; only
+// a test's own TestReceive call raises the event.
 using System;
 
 namespace Firebase.DynamicLinks
@@ -21,5 +21,10 @@ namespace Firebase.DynamicLinks
     public static class DynamicLinks
     {
         public static event EventHandler<ReceivedDynamicLinkEventArgs> DynamicLinkReceived;
+
+        public static void TestReceive(Uri url)
+        {
+            DynamicLinkReceived?.Invoke(null, new ReceivedDynamicLinkEventArgs(new ReceivedDynamicLink(url)));
+        }
     }
 }

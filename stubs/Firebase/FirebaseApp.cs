@@ -1,5 +1,5 @@
-// Stand-in for Firebase (app and its dependency check): the services are not available here, so the check answers
-// Unavailable and the caller's own fallback runs.
+// Stand-in for Firebase (app and its dependency check): the stand-in services are all there, so the check answers
+// Available; none of them reaches a server.
 using System.Threading.Tasks;
 using UnityEngine;
 
@@ -13,11 +13,11 @@ namespace Firebase
 
     public class FirebaseApp
     {
-        /// <summary>A task already finished with Unavailable. A plain ContinueWith on it runs on a thread-pool thread.</summary>
+        /// <summary>A task already finished with Available. A plain ContinueWith on it runs on a thread-pool thread.</summary>
         public static Task<DependencyStatus> CheckAndFixDependenciesAsync()
         {
-            Debug.Log("[Firebase] dependency check asked: unavailable");
-            return Task.FromResult(DependencyStatus.Unavailable);
+            Debug.Log("[Firebase] dependency check asked: available");
+            return Task.FromResult(DependencyStatus.Available);
         }
     }
 }

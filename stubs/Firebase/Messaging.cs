@@ -1,5 +1,5 @@
-// Stand-in for Firebase Cloud Messaging: no push service is reachable here, so no token or message ever arrives and
-// these events are never raised.
+// Stand-in for Firebase Cloud Messaging: no push service is reachable here, so no token or message arrives by itself;
+// only a test's own TestReceive call delivers a message to the subscribers.
 using System;
 using System.Collections.Generic;
 
@@ -30,5 +30,10 @@ namespace Firebase.Messaging
     {
         public static event EventHandler<MessageReceivedEventArgs> MessageReceived;
         public static event EventHandler<TokenReceivedEventArgs> TokenReceived;
+
+        public static void TestReceive(IDictionary<string, string> data)
+        {
+            MessageReceived?.Invoke(null, new MessageReceivedEventArgs(new FirebaseMessage(data)));
+        }
     }
 }

@@ -1,5 +1,5 @@
-// Stand-in for the Google Mobile Ad plugin (rewarded video): no ad is ever loaded here, so none is ready and these events
-// are never raised.
+// Stand-in for the Google Mobile Ad plugin (rewarded video and interstitial): no ad is ever loaded here, so none is ready
+// and these events are never raised.
 using System;
 
 public static class GoogleMobileAd
@@ -9,4 +9,9 @@ public static class GoogleMobileAd
 
     /// <summary>No rewarded video is ever loaded.</summary>
     public static bool IsRewardedVideoReady { get { return false; } }
+
+    /// <summary>No interstitial is ever loaded.</summary>
+    public static bool IsInterstitialReady { get { return false; } }
+
+    public static void ShowInterstitialAd() { UnityEngine.Debug.Log("[GoogleMobileAd] interstitial asked: none loaded"); }
 }

@@ -27,6 +27,12 @@ public class SPFacebook : SA.Common.Pattern.Singleton<SPFacebook>
         Debug.Log("[Facebook] login asked: failed, not logged in");
         OnAuthCompleteAction?.Invoke(new FB_Result(false, "Facebook is not available"));
     }
+
+    /// <summary>Prints the request; nothing is sent.</summary>
+    public void SendAppRequest(string message, string[] to)
+    {
+        Debug.Log("[Facebook] app request to " + to.Length + " friends: " + message);
+    }
 }
 
 public class FB_Result : Result

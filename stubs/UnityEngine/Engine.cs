@@ -1,5 +1,6 @@
 // Stand-in for the game engine (Unity): application, log, saved preferences, screen, input, resources and attributes.
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
@@ -75,13 +76,14 @@ namespace UnityEngine
     /// <summary>Saved preferences: kept in memory, written to a file in persistentDataPath by Save() and read back at the next start.</summary>
     public static class PlayerPrefs
     {
-        static Dictionary<string, object> values;
-        static Dictionary<string, object> Values { get { if (values == null) Load(); return values; } }
+        // Concurrent, as a task's continuation may write from a thread-pool thread.
+        static ConcurrentDictionary<string, object> values;
+        static ConcurrentDictionary<string, object> Values { get { if (values == null) Load(); return values; } }
         static string FilePath { get { return Path.Combine(Application.persistentDataPath, "playerprefs.json"); } }
 
         internal static void Load()
         {
-            values = new Dictionary<string, object>();
+            values = new ConcurrentDictionary<string, object>();
             if (!File.Exists(FilePath)) return;
             foreach (var pair in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)))
             {
@@ -99,7 +101,7 @@ namespace UnityEngine
         }
 
         public static bool HasKey(string key) { return Values.ContainsKey(key); }
-        public static void DeleteKey(string key) { Values.Remove(key); }
+        public static void DeleteKey(string key) { Values.TryRemove(key, out _); }
         public static void DeleteAll() { Values.Clear(); }
         public static void SetInt(string key, int value) { Values[key] = value; }
         public static void SetFloat(string key, float value) { Values[key] = value; }

@@ -69,7 +69,7 @@ namespace Game.Tests
             return dialog.GetComponentsInChildren<WelrinorDialogButton>().Select(b => b.myText.Get()).ToArray();
         }
 
-        static void Tap(Component dialog, string label)
+        internal static void Tap(Component dialog, string label)
         {
             dialog.GetComponentsInChildren<WelrinorDialogButton>().Single(b => b.myText.Get() == label).FireClick();
         }

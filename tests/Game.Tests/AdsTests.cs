@@ -1,0 +1,271 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using AudienceNetwork;
+using Firebase.DynamicLinks;
+using Firebase.Messaging;
+using UnityEngine;
+using UnityEngine.UI;
+using Welrinor;
+using Xunit;
+
+namespace Game.Tests
+{
+    public class AdsTests : GameTest
+    {
+        /// <summary>Pictures served on this machine: each path answers the header of a 64x32 PNG, and the paths asked are kept in order.</summary>
+        sealed class PictureServer : IDisposable
+        {
+            readonly HttpListener listener = new HttpListener();
+            public readonly List<string> asked = new List<string>();
+            public readonly string url;
+
+            public PictureServer()
+            {
+                var probe = new TcpListener(IPAddress.Loopback, 0);
+                probe.Start();
+                url = "http://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
+                probe.Stop();
+                listener.Prefixes.Add(url);
+                listener.Start();
+                new Thread(Serve) { IsBackground = true }.Start();
+            }
+
+            void Serve()
+            {
+                byte[] png = { 0x89, 0x50, 0x4E, 0x47, 0x0D, 0x0A, 0x1A, 0x0A, 0, 0, 0, 13, 0x49, 0x48, 0x44, 0x52, 0, 0, 0, 64, 0, 0, 0, 32, 8, 6, 0, 0, 0 };
+                try
+                {
+                    while (true)
+                    {
+                        HttpListenerContext context = listener.GetContext();
+                        lock (asked) asked.Add(context.Request.Url.AbsolutePath);
+                        context.Response.OutputStream.Write(png, 0, png.Length);
+                        context.Response.Close();
+                    }
+                }
+                catch (HttpListenerException) { }
+                catch (ObjectDisposedException) { }
+            }
+
+            public void Dispose() { listener.Close(); }
+        }
+
+        /// <summary>Runs frames until done, for at most five seconds of real time, as downloads answer on their own thread.</summary>
+        static void RunUntil(Func<bool> done)
+        {
+            var clock = System.Diagnostics.Stopwatch.StartNew();
+            while (!done() && clock.Elapsed.TotalSeconds < 5)
+            {
+                Host.Step();
+                Thread.Sleep(2);
+            }
+        }
+
+        static ShowAdPopup MapPopups(int maxLevel, int currentLevel)
+        {
+            LevelSelectController.NewUnlockedLevel = 0;
+            LevelPlayerPrefs.SetUnlock(maxLevel);
+            GlobalData.SetCurrentLevel(currentLevel);
+            return Make<ShowAdPopup>();
+        }
+
+        [Fact]
+        public void OnTheMapARatingLevelPromptsForARatingWhoseButtonOpensTheRatePage()
+        {
+            WelrinorDialog hub = CoreTests.DialogHub();
+            MapPopups(20, 20);
+            Host.Run(1f);
+            WelrinorDialogUI rate = hub.GetComponentInChildren<WelrinorDialogUI>();
+            Assert.Equal("Rate us title", rate.titleText.Get());
+            CoreTests.Tap(rate, "Rate");
+            Assert.Contains("[UniRate] OpenRatePage: asked; no store page opened", logs);
+        }
+
+        [Fact]
+        public void WithNoLevelPopupDueTheMapOffersAPurchaseOnceTheSessionIsTenSecondsOld()
+        {
+            WelrinorDialog hub = CoreTests.DialogHub();
+            Make<SpriteLoader>();
+            ItemManager.Instance.Initialize();
+            BillingManager.Instance.Initialize();
+            LocalAnalytics.Instance.GetAppSessionCount();
+            MapPopups(12, 12);
+            Host.Run(1f);
+            Assert.Empty(hub.GetComponentsInChildren<WelrinorBuyDialogUI>());
+            Assert.Empty(hub.GetComponentsInChildren<WelrinorPackDialogUI>());
+
+            // A Wednesday, so no weekend sale comes first; the session is days old by then.
+            UnbiasedTime.TestOffset = TimeSpan.FromDays(((int)DayOfWeek.Wednesday - (int)DateTime.UtcNow.DayOfWeek + 7) % 7 + 7);
+            MapPopups(12, 12);
+            Host.Run(1f);
+            Assert.True(hub.GetComponentsInChildren<WelrinorBuyDialogUI>().Length + hub.GetComponentsInChildren<WelrinorPackDialogUI>().Length == 1);
+        }
+
+        [Fact]
+        public void APendingGiftSetCutShortByAClosedSceneIsGivenOnTheNextMapVisit()
+        {
+            CoreTests.DialogHub();
+            ItemManager.Instance.Initialize();
+            GiftUI.Instance.GiveGifts(new List<GiftManager.GiftReward>
+            {
+                new GiftManager.GiftReward(GiftManager.GiftType.GEMS, 10, ReasonLabel.SpinWheelGift),
+                new GiftManager.GiftReward(GiftManager.GiftType.GEMS, 20, ReasonLabel.SpinWheelGift)
+            });
+            Host.Step();
+            UnityEngine.Object.Destroy(GiftUI.Instance.gameObject);
+            Host.Step();
+            Assert.Equal(10, ItemManager.Gems);
+
+            MapPopups(1, 1);
+            Host.Run(2f);
+            Assert.Equal(30, ItemManager.Gems);
+            Assert.True(GiftUI.Instance.IsNotAwardingGift());
+        }
+
+        [Fact]
+        public void AMapAdIsAskedForOnlyPastTheStartDelayTheLevelAndThePlayTimeAndNeverForAPayer()
+        {
+            LocalAnalytics analytics = LocalAnalytics.Instance;
+            LevelPlayerPrefs.SetUnlock(99);
+            Assert.False(AdvLocationManager.Instance.ShowAd(AdLocation.QUEST_COMPLETE));
+            Host.Run(30.1f);
+            Assert.False(AdvLocationManager.Instance.ShowAd(AdLocation.QUEST_COMPLETE));
+
+            UnbiasedTime.TestOffset = TimeSpan.FromMinutes(31);
+            Assert.True(AdvLocationManager.Instance.ShowAd(AdLocation.QUEST_COMPLETE));
+            Assert.Contains("No interstitial to show", logs);
+            Assert.False(AdvLocationManager.Instance.ShowAd(AdLocation.MAP_FORCE));
+            LevelPlayerPrefs.SetUnlock(100);
+            Assert.True(AdvLocationManager.Instance.ShowAd(AdLocation.MAP_FORCE));
+            Assert.False(AdvLocationManager.Instance.ShowAd(AdLocation.MENU_SCREEN));
+
+            analytics.AddDollarsInAppPurchase(1);
+            Assert.False(AdvLocationManager.Instance.ShowAd(AdLocation.QUEST_COMPLETE));
+        }
+
+        [Fact]
+        public void PlayTimeCountsOnlyTheForegroundAndAddsUpOverSessions()
+        {
+            LocalAnalytics analytics = LocalAnalytics.Instance;
+            UnbiasedTime.TestOffset = TimeSpan.FromMinutes(10);
+            Host.Pause(true);
+            UnbiasedTime.TestOffset = TimeSpan.FromMinutes(70);
+            Host.Pause(false);
+            UnbiasedTime.TestOffset = TimeSpan.FromMinutes(75);
+            Assert.InRange(analytics.GetSessionPlayTimeInSeconds(), 300f, 301f);
+            Assert.InRange(analytics.GetTotalTimePlayed(), 15f, 15.1f);
+            Assert.Equal(2, analytics.GetAppSessionCount());
+        }
+
+        static CrossPromoUI PromoPopup()
+        {
+            return Make<CrossPromoUI>(c =>
+            {
+                c.myTweener = Make<PlaneTweener>(null, c.transform);
+                c.titleText = Label<UnicodeText>(c.transform);
+                c.descriptionText = Label<UnicodeText>(c.transform);
+                c.myPromoText = Label<UnicodeText>(c.transform);
+                c.img = Make<Image>(null, c.transform);
+            });
+        }
+
+        [Fact]
+        public void ThePromoButtonShowsTheAppsIconAndItsPopupOpensTheStorePage()
+        {
+            SoundPool();
+            Make<TextStrings>();
+            LevelPlayerPrefs.SetUnlock(16);
+            using (var server = new PictureServer())
+            {
+                ConfigDownloader.Instance.config.toPromote.Add(new PromoApp { name = "Gummy Pop", package = Communicator.PACKAGE });
+                ConfigDownloader.Instance.config.toPromote.Add(new PromoApp
+                {
+                    name = "Other Pop",
+                    description = "Pop more",
+                    package = "com.example.otherpop",
+                    iconUrls = new List<string> { server.url + "icon1.png", server.url + "icon2.png" },
+                    interstitialUrls = new List<string> { server.url + "inter.png" }
+                });
+                CrossPromoUI promo = PromoPopup();
+                var button = Make<AppPromoAdButton>(b => b.img = b.gameObject.AddComponent<Image>());
+                Host.Step();
+                RunUntil(() => button.gameObject.activeSelf);
+                Assert.Equal(64, button.img.sprite.texture.width);
+
+                button.FireClick();
+                RunUntil(() => promo.img.overrideSprite != null && server.asked.Count == 4);
+                Assert.Equal(("Other Pop", "Pop more"), (promo.titleText.Get(), promo.descriptionText.Get()));
+                lock (server.asked) Assert.Equal(new[] { "/icon1.png", "/icon2.png", "/inter.png", "/inter.png" }, server.asked.OrderBy(p => p));
+
+                var output = new StringWriter();
+                TextWriter console = Console.Out;
+                Console.SetOut(output);
+                try { promo.Click(); }
+                finally { Console.SetOut(console); }
+                Assert.Contains("[OpenURL] market://details?id=com.example.otherpop&referrer=utm_source", output.ToString());
+            }
+        }
+
+        [Fact]
+        public void WithoutAnAppToPromoteThePromoButtonStaysHidden()
+        {
+            LevelPlayerPrefs.SetUnlock(16);
+            ConfigDownloader.Instance.config.toPromote.Add(new PromoApp { package = Communicator.PACKAGE });
+            var button = Make<AppPromoAdButton>(b => b.img = b.gameObject.AddComponent<Image>());
+            Host.Run(0.5f);
+            Assert.False(button.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void APushCarryingAnAdminGiftAwardsItsCoinsOnce()
+        {
+            CoreTests.DialogHub();
+            ItemManager.Instance.Initialize();
+            WelrinorEventManager events = WelrinorEventManager.Instance;
+            WelrinorPushNotification.Instance.Initialize();
+            Assert.True(SpinWait.SpinUntil(() => !events.IsReady("WelrinorPushNotification.INIT_MESSAGING_EVENT"), 5000));
+
+            var message = new Dictionary<string, string> { { "adminGift", "{\"Id\":\"push-1\",\"AwardCoins\":50}" } };
+            FirebaseMessaging.TestReceive(message);
+            FirebaseMessaging.TestReceive(message);
+            Assert.Equal(50, ItemManager.Gems);
+        }
+
+        [Fact]
+        public void AnAdminGiftIsAwardedOnceWhicheverWayItComesAndABadOneIsRefused()
+        {
+            CoreTests.DialogHub();
+            ItemManager.Instance.Initialize();
+            ConfigDownloader.Instance.config.toAward.Add(new AdminGift { Id = "cfg-1", AwardCoins = 30 });
+            Assert.True(AdminGiftChecker.Instance.AwardGiftIfAny());
+            Assert.False(AdminGiftChecker.Instance.AwardGiftIfAny());
+            AdminGiftChecker.Instance.ReceivedPushAdminGift("{\"Id\":\"cfg-1\",\"AwardCoins\":30}");
+            AdminGiftChecker.Instance.ReceivedPushAdminGift("{\"AwardCoins\":30}");
+            Assert.Equal(30, ItemManager.Gems);
+            Assert.Contains("Invalid admin gift: {\"AwardCoins\":30}", logs);
+        }
+
+        [Fact]
+        public void AReceivedDynamicLinkIsLogged()
+        {
+            WelrinorDynamicLink.Instance.Initialize();
+            DynamicLinks.TestReceive(new Uri("https://gummypop.example/invite?from=friend"));
+            Assert.Contains("Dynamic Link -->> https://gummypop.example/invite?from=friend", logs);
+        }
+
+        [Fact]
+        public void TheAudienceNetworkGetsTheTestDevicesAndThisDevicesHashedId()
+        {
+            Make<FbAddTestDevices>();
+            Host.Step();
+            string[] added = logs.Where(l => l.StartsWith("[AudienceNetwork] test device added: ")).ToArray();
+            Assert.Equal(3, added.Length);
+            Assert.Equal("[AudienceNetwork] test device added: " + FbAddTestDevices.Md5Sum(SystemInfo.deviceUniqueIdentifier).ToUpper(), added[2]);
+        }
+    }
+}
