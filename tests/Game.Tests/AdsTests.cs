@@ -66,9 +66,9 @@ namespace Game.Tests
             }
         }
 
-        static ShowAdPopup MapPopups(int maxLevel, int currentLevel)
+        static ShowAdPopup MapPopups(int maxLevel, int currentLevel, int newLevel = 0)
         {
-            LevelSelectController.NewUnlockedLevel = 0;
+            LevelSelectController.NewUnlockedLevel = newLevel;
             LevelPlayerPrefs.SetUnlock(maxLevel);
             GlobalData.SetCurrentLevel(currentLevel);
             return Make<ShowAdPopup>();
@@ -87,23 +87,27 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void WithNoLevelPopupDueTheMapOffersAPurchaseOnceTheSessionIsTenSecondsOld()
+        public void TheMapOffersTheWelcomePackAtItsLevelElsePurchasesOnceTheSessionIsTenSecondsOld()
         {
             WelrinorDialog hub = CoreTests.DialogHub();
             Make<SpriteLoader>();
             ItemManager.Instance.Initialize();
             BillingManager.Instance.Initialize();
             LocalAnalytics.Instance.GetAppSessionCount();
+            MapPopups(12, 12, 12);
+            Host.Run(1f);
+            Assert.Single(hub.GetComponentsInChildren<WelrinorPackDialogUI>());
+
             MapPopups(12, 12);
             Host.Run(1f);
             Assert.Empty(hub.GetComponentsInChildren<WelrinorBuyDialogUI>());
-            Assert.Empty(hub.GetComponentsInChildren<WelrinorPackDialogUI>());
+            Assert.Single(hub.GetComponentsInChildren<WelrinorPackDialogUI>());
 
             // A Wednesday, so no weekend sale comes first; the session is days old by then.
             UnbiasedTime.TestOffset = TimeSpan.FromDays(((int)DayOfWeek.Wednesday - (int)DateTime.UtcNow.DayOfWeek + 7) % 7 + 7);
             MapPopups(12, 12);
             Host.Run(1f);
-            Assert.True(hub.GetComponentsInChildren<WelrinorBuyDialogUI>().Length + hub.GetComponentsInChildren<WelrinorPackDialogUI>().Length == 1);
+            Assert.True(hub.GetComponentsInChildren<WelrinorBuyDialogUI>().Length + hub.GetComponentsInChildren<WelrinorPackDialogUI>().Length == 2);
         }
 
         [Fact]
