@@ -15,12 +15,27 @@ public class DownloadText : WelrinorSingleton<DownloadText>
     /// </summary>
     public void Download(string url, Action<string> onDone, bool noCache)
     {
-        StartCoroutine(Fetch(url, onDone, noCache));
+        StartCoroutine(Fetch(url, noCache, "DownloadText", handler =>
+        {
+            string text = string.Empty;
+            if (handler != null)
+            {
+                text = handler.text ?? string.Empty;
+                WelrinorLog.Dbg("DownloadText: " + url + " (" + text.Length + " chars)");
+            }
+            if (onDone != null)
+            {
+                onDone(text);
+            }
+        }));
     }
 
-    private IEnumerator Fetch(string url, Action<string> onDone, bool noCache)
+    /// <summary>
+    /// Fetches url and hands onDone what arrived, or null on failure, which is logged under the
+    /// caller's name. With noCache the request asks every cache on the way for a fresh copy.
+    /// </summary>
+    internal static IEnumerator Fetch(string url, bool noCache, string caller, Action<DownloadHandler> onDone)
     {
-        string text = string.Empty;
         using (UnityWebRequest request = UnityWebRequest.Get(url))
         {
             if (noCache)
@@ -30,17 +45,13 @@ public class DownloadText : WelrinorSingleton<DownloadText>
             yield return request.SendWebRequest();
             if (request.result == UnityWebRequest.Result.Success)
             {
-                text = request.downloadHandler.text ?? string.Empty;
-                WelrinorLog.Dbg("DownloadText: " + url + " (" + text.Length + " chars)");
+                onDone(request.downloadHandler);
             }
             else
             {
-                WelrinorLog.Warn("DownloadText: " + url + " failed: " + request.error);
+                WelrinorLog.Warn(caller + ": " + url + " failed: " + request.error);
+                onDone(null);
             }
-        }
-        if (onDone != null)
-        {
-            onDone(text);
         }
     }
 }

@@ -1,7 +1,5 @@
 using System;
-using System.Collections;
 using UnityEngine;
-using UnityEngine.Networking;
 
 namespace Welrinor
 {
@@ -24,7 +22,7 @@ namespace Welrinor
         /// </summary>
         public void Download(string url, Action<Texture2D> onDone, bool noCache)
         {
-            StartCoroutine(Fetch(url, onDone, noCache, false));
+            Fetch(url, onDone, noCache, false);
         }
 
         /// <summary>
@@ -32,41 +30,32 @@ namespace Welrinor
         /// </summary>
         public void DownloadValid(string url, Action<Texture2D> onDone, bool noCache = false)
         {
-            StartCoroutine(Fetch(url, onDone, noCache, true));
+            Fetch(url, onDone, noCache, true);
         }
 
-        private IEnumerator Fetch(string url, Action<Texture2D> onDone, bool noCache, bool validOnly)
+        private void Fetch(string url, Action<Texture2D> onDone, bool noCache, bool validOnly)
         {
-            Texture2D texture = null;
-            using (UnityWebRequest request = UnityWebRequest.Get(url))
+            StartCoroutine(DownloadText.Fetch(url, noCache, "DownloadImage", handler =>
             {
-                if (noCache)
-                {
-                    request.SetRequestHeader("Cache-Control", "no-cache");
-                }
-                yield return request.SendWebRequest();
-                if (request.result == UnityWebRequest.Result.Success)
+                Texture2D texture = null;
+                if (handler != null)
                 {
                     texture = new Texture2D(2, 2);
-                    texture.LoadImage(request.downloadHandler.data);
+                    texture.LoadImage(handler.data);
                 }
-                else
+                if (validOnly && !IsValidTex2D(texture))
                 {
-                    WelrinorLog.Warn("DownloadImage: " + url + " failed: " + request.error);
+                    if (texture != null)
+                    {
+                        Destroy(texture);
+                    }
+                    return;
                 }
-            }
-            if (validOnly && !IsValidTex2D(texture))
-            {
-                if (texture != null)
+                if (onDone != null)
                 {
-                    Destroy(texture);
+                    onDone(texture);
                 }
-                yield break;
-            }
-            if (onDone != null)
-            {
-                onDone(texture);
-            }
+            }));
         }
     }
 }

@@ -3,13 +3,12 @@ using UnityEngine;
 namespace Welrinor
 {
     /// <summary>
-    /// Persistent singleton: the first instance is kept across scene loads and later copies destroy
-    /// themselves. Instance finds the one in the scene or creates it when there is none.
-    /// Save runs when the app pauses or quits, RefreshPause when it comes back.
+    /// What the singletons share: the one instance of T, found in the scene while not yet known, and
+    /// Instance creating it where there is none.
     /// </summary>
-    public class WelrinorSingleton<T> : MonoBehaviour where T : MonoBehaviour
+    public abstract class WelrinorInstance<T> : MonoBehaviour where T : MonoBehaviour
     {
-        private static T instance;
+        protected static T instance;
 
         public static bool HasInstance
         {
@@ -33,17 +32,37 @@ namespace Welrinor
             return instance == this;
         }
 
-        protected void Awake()
+        /// <summary>
+        /// Becomes the instance, or destroys this copy when another one is; true when this one is kept.
+        /// </summary>
+        protected bool Claim(bool warnDuplicate)
         {
             if (instance == null || instance == this)
             {
                 instance = this as T;
-                DontDestroyOnLoad(gameObject);
+                return true;
             }
-            else
+            if (warnDuplicate)
             {
                 WelrinorLog.Warn("Duplicate " + typeof(T).Name + " destroyed: " + gameObject.name);
-                Destroy(gameObject);
+            }
+            Destroy(gameObject);
+            return false;
+        }
+    }
+
+    /// <summary>
+    /// Persistent singleton: the first instance is kept across scene loads and later copies destroy
+    /// themselves. Instance finds the one in the scene or creates it when there is none.
+    /// Save runs when the app pauses or quits, RefreshPause when it comes back.
+    /// </summary>
+    public class WelrinorSingleton<T> : WelrinorInstance<T> where T : MonoBehaviour
+    {
+        protected void Awake()
+        {
+            if (Claim(true))
+            {
+                DontDestroyOnLoad(gameObject);
             }
         }
 
@@ -83,16 +102,9 @@ namespace Welrinor
     /// Singleton of an object that the scene holds with its references set: Instance finds it but never
     /// creates one, so callers check HasInstance where it may be missing.
     /// </summary>
-    public class WelrinorSingletonSafe<T> : MonoBehaviour where T : MonoBehaviour
+    public class WelrinorSingletonSafe<T> : WelrinorInstance<T> where T : MonoBehaviour
     {
-        private static T instance;
-
-        public static bool HasInstance
-        {
-            get { return instance != null || (instance = FindObjectOfType<T>()) != null; }
-        }
-
-        public static T Instance
+        public static new T Instance
         {
             get
             {
@@ -104,22 +116,9 @@ namespace Welrinor
             }
         }
 
-        public bool IsMe()
-        {
-            return instance == this;
-        }
-
         protected void Awake()
         {
-            if (instance == null || instance == this)
-            {
-                instance = this as T;
-            }
-            else
-            {
-                WelrinorLog.Warn("Duplicate " + typeof(T).Name + " destroyed: " + gameObject.name);
-                Destroy(gameObject);
-            }
+            Claim(true);
         }
     }
 
@@ -127,37 +126,11 @@ namespace Welrinor
     /// Singleton that lives and dies with its scene: Instance finds the one in the current scene or creates
     /// it there.
     /// </summary>
-    public class WelrinorSingletonScene<T> : MonoBehaviour where T : MonoBehaviour
+    public class WelrinorSingletonScene<T> : WelrinorInstance<T> where T : MonoBehaviour
     {
-        private static T instance;
-
-        public static bool HasInstance
-        {
-            get { return instance != null || (instance = FindObjectOfType<T>()) != null; }
-        }
-
-        public static T Instance
-        {
-            get
-            {
-                if (!HasInstance)
-                {
-                    new GameObject(typeof(T).Name).AddComponent<T>();
-                }
-                return instance;
-            }
-        }
-
         protected void Awake()
         {
-            if (instance == null || instance == this)
-            {
-                instance = this as T;
-            }
-            else
-            {
-                Destroy(gameObject);
-            }
+            Claim(false);
         }
     }
 }
