@@ -62,12 +62,17 @@ namespace Welrinor
         /// </summary>
         public void Initialize()
         {
+            Subscribe();
+            UM_InAppPurchaseManager.Client.Connect();
+        }
+
+        private void Subscribe()
+        {
             if (!subscribed)
             {
                 subscribed = true;
                 UM_InAppPurchaseManager.Client.OnPurchaseFinished += OnPurchaseFinished;
             }
-            UM_InAppPurchaseManager.Client.Connect();
         }
 
         public Currency GetOrigRewardNumber(string sku)
@@ -105,7 +110,7 @@ namespace Welrinor
 
         public void Purchase(string productId, string source)
         {
-            Initialize();
+            Subscribe();
             sources[productId] = source;
             WelrinorGoogleAnalytics.Client.SendEventHit("Purchase", "Initiated", productId);
             WelrinorFirebaseAnalytics.SendPurchaseHit("Initiated", productId);

@@ -27,9 +27,10 @@ namespace Welrinor
         /// </summary>
         public void SaleViewed()
         {
-            if (GetIAPSale() > 0)
+            int sale = GetIAPSale();
+            if (sale > 0)
             {
-                WelrinorGoogleAnalytics.Client.SendEventHit("Viewed", Constants.Firebase.ViewedNameValues.SALE, GetIAPSale().ToString());
+                WelrinorGoogleAnalytics.Client.SendEventHit("Viewed", Constants.Firebase.ViewedNameValues.SALE, sale.ToString());
             }
         }
     }

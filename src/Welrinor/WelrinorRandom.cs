@@ -13,15 +13,15 @@ namespace Welrinor
         /// </summary>
         public static T pickRandom<T>(params T[] items)
         {
-            if (items == null || items.Length == 0)
-            {
-                WelrinorLog.Error("pickRandom: nothing to pick from");
-                return default(T);
-            }
-            return items[UnityEngine.Random.Range(0, items.Length)];
+            return Pick(items);
         }
 
         public static T pickRandom<T>(List<T> items)
+        {
+            return Pick(items);
+        }
+
+        private static T Pick<T>(IList<T> items)
         {
             if (items == null || items.Count == 0)
             {

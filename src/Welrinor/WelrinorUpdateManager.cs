@@ -20,6 +20,11 @@ namespace Welrinor
         private readonly Dictionary<int, Entry> entries = new Dictionary<int, Entry>();
 
         /// <summary>
+        /// The entries as each frame began, so callbacks may register and deregister meanwhile.
+        /// </summary>
+        private readonly List<KeyValuePair<int, Entry>> snapshot = new List<KeyValuePair<int, Entry>>();
+
+        /// <summary>
         /// The first call comes on the next frame. realTime keeps it running while game time is stopped.
         /// </summary>
         public static int? Register(IUpdate updater, float interval, bool realTime)
@@ -48,14 +53,17 @@ namespace Welrinor
 
         private void Update()
         {
-            foreach (KeyValuePair<int, Entry> pair in new List<KeyValuePair<int, Entry>>(entries))
+            snapshot.Clear();
+            snapshot.AddRange(entries);
+            foreach (KeyValuePair<int, Entry> pair in snapshot)
             {
                 Entry e = pair.Value;
-                if (!entries.ContainsKey(pair.Key) || Now(e.realTime) < e.due)
+                float now = Now(e.realTime);
+                if (!entries.ContainsKey(pair.Key) || now < e.due)
                 {
                     continue;
                 }
-                e.due = Now(e.realTime) + e.interval;
+                e.due = now + e.interval;
                 e.updater.WelrinorUpdate();
             }
         }
