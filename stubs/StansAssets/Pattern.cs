@@ -13,15 +13,11 @@ namespace SA.Common.Pattern
         {
             get
             {
-                if (instance == null)
+                if (!HasInstance)
                 {
-                    instance = FindObjectOfType<T>();
-                    if (instance == null)
-                    {
-                        var go = new GameObject(typeof(T).Name);
-                        DontDestroyOnLoad(go);
-                        instance = go.AddComponent<T>();
-                    }
+                    var go = new GameObject(typeof(T).Name);
+                    DontDestroyOnLoad(go);
+                    instance = go.AddComponent<T>();
                 }
                 return instance;
             }

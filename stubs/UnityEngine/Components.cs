@@ -49,7 +49,6 @@ namespace UnityEngine
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
         public Vector2 GetTextureOffset(string name) { return offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero; }
     }
-    public class Shader : Object { }
     public class RuntimeAnimatorController : Object { }
 
     public class Renderer : Component
@@ -199,7 +198,6 @@ namespace UnityEngine
     }
 
     public class Collider2D : Behaviour { }
-    public sealed class BoxCollider2D : Collider2D { }
 
     /// <summary>A body that gravity pulls down and forces push, moved once a frame; it collides with nothing.</summary>
     public sealed class Rigidbody2D : Component

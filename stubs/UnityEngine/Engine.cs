@@ -84,8 +84,9 @@ namespace UnityEngine
         internal static void Load()
         {
             values = new ConcurrentDictionary<string, object>();
-            if (!File.Exists(FilePath)) return;
-            foreach (var pair in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(FilePath)))
+            string file = FilePath;
+            if (!File.Exists(file)) return;
+            foreach (var pair in JsonSerializer.Deserialize<Dictionary<string, string>>(File.ReadAllText(file)))
             {
                 string v = pair.Value.Substring(2);
                 values[pair.Key] = pair.Value[0] == 'i' ? int.Parse(v, CultureInfo.InvariantCulture)
@@ -170,7 +171,7 @@ namespace UnityEngine
         static readonly Dictionary<(Type, string), Object> assets = new Dictionary<(Type, string), Object>();
         static readonly string[] textExtensions = { ".txt", ".csv", ".json", ".bytes", ".xml", ".tsv" };
 
-        public static Object Load(string path) { return (Object)Load<GameObject>(path) ?? Load<TextAsset>(path); }
+        public static Object Load(string path) { return Load(path, typeof(Object), true); }
         public static Object Load(string path, Type type) { return Load(path, type, true); }
         public static T Load<T>(string path) where T : Object { return (T)Load(path, typeof(T), true); }
 

@@ -38,10 +38,12 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public string method;
             public Action action;
-            public float due, repeat;
+            public float due;
         }
 
-        internal static IEnumerable<GameObject> Live() { return objects.Where(o => !o.destroyed).ToArray(); }
+        /// <summary>The objects not destroyed, read as they are: a caller that may create or destroy objects while
+        /// reading copies them first.</summary>
+        internal static IEnumerable<GameObject> Live() { return objects.Where(o => !o.destroyed); }
 
         /// <summary>Runs one frame of 1/60 s.</summary>
         public static void Step()
@@ -53,23 +55,23 @@ namespace UnityEngine
                 Behaviour[] all = Behaviours();
                 foreach (Behaviour b in all)
                     if (!b.started && b.isActiveAndEnabled && !b.destroyed) { b.started = true; b.Call("Start"); }
-                foreach (Behaviour b in all) if (b.started && b.isActiveAndEnabled && !b.destroyed) b.Call("Update");
+                Send(all, "Update");
                 foreach (GameObject go in Live())
                     if (go.activeInHierarchy) foreach (Rigidbody2D body in go.GetComponents<Rigidbody2D>()) body.Simulate(Time.deltaTime);
                 foreach (Invocation i in invokes.ToArray())
                 {
                     if (!invokes.Contains(i) || i.due > Time.time) continue;
                     if (!ReferenceEquals(i.owner, null) && i.owner.destroyed) { invokes.Remove(i); continue; }
-                    if (i.repeat < 0f) invokes.Remove(i); else i.due += Math.Max(i.repeat, FrameTime);
+                    invokes.Remove(i);
                     if (i.action != null) i.action();
                     else i.owner.Call(i.method);
                 }
                 foreach (Behaviour b in Behaviours())
                     if (b is MonoBehaviour mb)
                         foreach (Coroutine co in mb.routines.ToArray()) co.Tick();
-                foreach (Behaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled && !b.destroyed) b.Call("LateUpdate");
+                Send(all, "LateUpdate");
                 GuiLabels.Clear();
-                foreach (Behaviour b in Behaviours()) if (b.started && b.isActiveAndEnabled && !b.destroyed) b.Call("OnGUI");
+                Send(all, "OnGUI");
                 foreach (Coroutine co in endOfFrame.ToArray()) { endOfFrame.Remove(co); co.Resume(); }
             }
             finally
@@ -77,6 +79,13 @@ namespace UnityEngine
                 inFrame = false;
             }
             EndFrame();
+        }
+
+        /// <summary>Sends a frame message to the behaviours of the frame's start that have started and are still on;
+        /// one made during the frame has not started yet.</summary>
+        static void Send(Behaviour[] all, string message)
+        {
+            foreach (Behaviour b in all) if (b.started && b.isActiveAndEnabled && !b.destroyed) b.Call(message);
         }
 
         static void EndFrame()
@@ -133,7 +142,7 @@ namespace UnityEngine
         {
             // What the destroy messages create on the way goes in a later pass.
             for (int pass = 0; pass < 10 && objects.Count > 0; pass++)
-                foreach (GameObject go in objects.ToArray()) Kill(go, true);
+                foreach (GameObject go in objects.ToArray()) Kill(go);
             objects.Clear();
             destroyQueue.Clear();
             invokes.Clear();
@@ -188,6 +197,18 @@ namespace UnityEngine
             return go.GetComponentsInChildren<Behaviour>(false).Where(b => b.enabled && b.awake).ToList();
         }
 
+        /// <summary>Makes a change that may turn the object on or off in the hierarchy, then sends OnDisable to what was on or
+        /// wakes it, as the change turned out.</summary>
+        internal static void ChangeActive(GameObject go, Action change)
+        {
+            bool before = go.activeInHierarchy;
+            List<Behaviour> wasOn = before ? EnabledIn(go) : null;
+            change();
+            bool after = go.activeInHierarchy;
+            if (before && !after) foreach (Behaviour b in wasOn) b.Disabled();
+            else if (!before && after) Activate(go);
+        }
+
         internal static void Activate(GameObject go)
         {
             if (!go.activeInHierarchy) return;
@@ -201,31 +222,32 @@ namespace UnityEngine
 
         internal static void DestroyNow(Object o)
         {
-            if (o is GameObject go) Kill(go, true);
+            if (o is GameObject go) Kill(go);
             else if (o is Component c && !(c is Transform))
             {
-                if (c is Behaviour b && b.isActiveAndEnabled) b.Disabled(true);
-                if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); invokes.RemoveAll(i => i.owner == mb); }
-                if (c is Behaviour bb && bb.awake) bb.Call("OnDestroy");
+                if (c is Behaviour b && b.isActiveAndEnabled) b.Disabled();
+                Retire(c);
                 c.gameObject.components.Remove(c);
-                c.destroyed = true;
             }
             else o.destroyed = true;
         }
 
-        static void Kill(GameObject go, bool messages)
+        /// <summary>Ends a component: its coroutines and invokes stop, OnDestroy if it woke, and it counts as destroyed.</summary>
+        static void Retire(Component c)
+        {
+            if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); mb.CancelInvoke(); }
+            if (c is Behaviour b && b.awake) b.Call("OnDestroy");
+            c.destroyed = true;
+        }
+
+        static void Kill(GameObject go)
         {
             if (go.destroyed) return;
-            if (messages && go.activeInHierarchy)
-                foreach (Behaviour b in EnabledIn(go)) b.Disabled(true);
+            if (go.activeInHierarchy)
+                foreach (Behaviour b in EnabledIn(go)) b.Disabled();
             foreach (GameObject g in go.GetComponentsInChildren<Transform>(true).Select(t => t.gameObject).ToArray())
             {
-                foreach (Component c in g.components.ToArray())
-                {
-                    if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); invokes.RemoveAll(i => i.owner == mb); }
-                    if (messages && c is Behaviour b && b.awake) b.Call("OnDestroy");
-                    c.destroyed = true;
-                }
+                foreach (Component c in g.components.ToArray()) Retire(c);
                 g.destroyed = true;
                 objects.Remove(g);
             }
@@ -235,17 +257,17 @@ namespace UnityEngine
         /// <summary>Destroys every object not kept with DontDestroyOnLoad, as a scene load does.</summary>
         internal static void UnloadScene()
         {
-            foreach (GameObject go in Live().Where(g => g.transform.parent == null && !g.kept).ToArray()) Kill(go, true);
+            foreach (GameObject go in Live().Where(g => g.transform.parent == null && !g.kept).ToArray()) Kill(go);
         }
 
-        internal static void Schedule(MonoBehaviour owner, string method, float time, float repeat)
+        internal static void Schedule(MonoBehaviour owner, string method, float time)
         {
-            invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + time, repeat = repeat });
+            invokes.Add(new Invocation { owner = owner, method = method, due = Time.time + time });
         }
 
         internal static void After(float time, Action action)
         {
-            invokes.Add(new Invocation { action = action, due = Time.time + time, repeat = -1f });
+            invokes.Add(new Invocation { action = action, due = Time.time + time });
         }
     }
 

@@ -66,7 +66,6 @@ namespace UnityEngine
             return new Vector3(s.x == 0 ? 0 : v.x / s.x, s.y == 0 ? 0 : v.y / s.y, s.z == 0 ? 0 : v.z / s.z);
         }
 
-        public void Translate(Vector3 delta) { position += delta; }
         public void Rotate(Vector3 euler) { localRotation = localRotation * Quaternion.Euler(euler); }
         public void Rotate(float x, float y, float z) { Rotate(new Vector3(x, y, z)); }
         public void Rotate(Vector3 axis, float angle) { localRotation = localRotation * Quaternion.AngleAxis(angle, axis); }
@@ -74,12 +73,7 @@ namespace UnityEngine
         public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
-            bool before = gameObject.activeInHierarchy;
-            List<Behaviour> wasOn = before ? Host.EnabledIn(gameObject) : null;
-            SetParentCore(p, worldPositionStays);
-            bool after = gameObject.activeInHierarchy;
-            if (before && !after) foreach (Behaviour b in wasOn) b.Disabled(true);
-            else if (!before && after) Host.Activate(gameObject);
+            Host.ChangeActive(gameObject, () => SetParentCore(p, worldPositionStays));
         }
 
         internal void SetParentCore(Transform p, bool worldPositionStays)
@@ -120,8 +114,6 @@ namespace UnityEngine
             list.Insert(Mathf.Clamp(index, 0, list.Count), this);
         }
         public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-        public void SetAsFirstSibling() { SetSiblingIndex(0); }
-        public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.parentTransform) if (t == p) return true; return false; }
     }
 
     public class RectTransform : Transform

@@ -55,7 +55,7 @@ namespace UnityEngine.Networking
             Uri uri;
             if (!Uri.TryCreate(url, UriKind.Absolute, out uri) || !IsLoopbackHttp(uri))
             {
-                Finish(Result.ConnectionError, 0, "Cannot connect to destination host", null);
+                CannotConnect();
             }
             else
             {
@@ -88,7 +88,7 @@ namespace UnityEngine.Networking
                                 uri = location.IsAbsoluteUri ? location : new Uri(uri, location);
                                 if (!IsLoopbackHttp(uri))
                                 {
-                                    Finish(Result.ConnectionError, 0, "Cannot connect to destination host", null);
+                                    CannotConnect();
                                     return;
                                 }
                                 continue;
@@ -109,13 +109,18 @@ namespace UnityEngine.Networking
             }
             catch (HttpRequestException)
             {
-                Finish(Result.ConnectionError, 0, "Cannot connect to destination host", null);
+                CannotConnect();
             }
         }
 
         static bool IsLoopbackHttp(Uri uri)
         {
             return (uri.Scheme == Uri.UriSchemeHttp || uri.Scheme == Uri.UriSchemeHttps) && uri.IsLoopback;
+        }
+
+        void CannotConnect()
+        {
+            Finish(Result.ConnectionError, 0, "Cannot connect to destination host", null);
         }
 
         void Finish(Result outcome, long code, string failure, byte[] body)

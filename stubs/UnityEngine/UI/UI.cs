@@ -47,11 +47,6 @@ namespace UnityEngine.UI
         public void SetNativeSize() { }
     }
 
-    public class RawImage : MaskableGraphic
-    {
-        public Texture texture { get; set; }
-    }
-
     public enum TextAnchor { UpperLeft, UpperCenter, UpperRight, MiddleLeft, MiddleCenter, MiddleRight, LowerLeft, LowerCenter, LowerRight }
 
     public class Text : MaskableGraphic
@@ -92,21 +87,6 @@ namespace UnityEngine.UI
         }
     }
 
-    public class Slider : Selectable
-    {
-        public float value { get; set; }
-        public float minValue { get; set; }
-        public float maxValue { get; set; } = 1f;
-    }
-
-    public class ScrollRect : UIBehaviour
-    {
-        public RectTransform content { get; set; }
-        public Vector2 normalizedPosition { get; set; }
-        public float verticalNormalizedPosition { get; set; }
-        public float horizontalNormalizedPosition { get; set; }
-    }
-
     /// <summary>Takes the canvas's taps while enabled.</summary>
     public class GraphicRaycaster : UIBehaviour { }
 
@@ -128,11 +108,5 @@ namespace UnityEngine.UI
     }
 
     public abstract class HorizontalOrVerticalLayoutGroup : LayoutGroup { public float spacing { get; set; } }
-    public class HorizontalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
     public class VerticalLayoutGroup : HorizontalOrVerticalLayoutGroup { }
-    public class LayoutElement : UIBehaviour { }
-    public class ContentSizeFitter : UIBehaviour { }
-    public class Mask : UIBehaviour { }
-    public class Outline : UIBehaviour { public Color effectColor { get; set; } }
-    public class Shadow : UIBehaviour { public Color effectColor { get; set; } }
 }
