@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 
 /// <summary>
 /// The sales of the day. The in-app bonus sale runs every weekend, Saturday and Sunday by the game's
@@ -29,35 +28,24 @@ public static class DailySale
 
         public TimeSpan TimeRemaining()
         {
-            return IsActive() ? end - UnbiasedTime.Instance.Now() : TimeSpan.Zero;
+            DateTime now = UnbiasedTime.Instance.Now();
+            return start <= now && now < end ? end - now : TimeSpan.Zero;
         }
-    }
-
-    private static List<SaleInfo> TodaysSales()
-    {
-        var sales = new List<SaleInfo>();
-        DateTime today = UnbiasedTime.Instance.Now().Date;
-        if (today.DayOfWeek == DayOfWeek.Saturday || today.DayOfWeek == DayOfWeek.Sunday)
-        {
-            DateTime saturday = today.DayOfWeek == DayOfWeek.Saturday ? today : today.AddDays(-1);
-            sales.Add(new SaleInfo { type = SaleInfo.Type.IN_APP_BONUS, percent = WEEKEND_BONUS_PERCENT, start = saturday, end = saturday.AddDays(2) });
-        }
-        return sales;
     }
 
     /// <summary>
-    /// The running sale of that type with the largest percent, or null when none runs.
+    /// The running sale of that type with the largest percent, or null when none runs. The one sale
+    /// there is: the weekend's gem bonus, from Saturday to the end of Sunday.
     /// </summary>
     public static SaleInfo GetLargestSale(SaleInfo.Type type)
     {
-        SaleInfo largest = null;
-        foreach (SaleInfo sale in TodaysSales())
+        DateTime today = UnbiasedTime.Instance.Now().Date;
+        if (type != SaleInfo.Type.IN_APP_BONUS || (today.DayOfWeek != DayOfWeek.Saturday && today.DayOfWeek != DayOfWeek.Sunday))
         {
-            if (sale.type == type && sale.IsActive() && (largest == null || sale.percent > largest.percent))
-            {
-                largest = sale;
-            }
+            return null;
         }
-        return largest;
+        DateTime saturday = today.DayOfWeek == DayOfWeek.Saturday ? today : today.AddDays(-1);
+        var sale = new SaleInfo { type = SaleInfo.Type.IN_APP_BONUS, percent = WEEKEND_BONUS_PERCENT, start = saturday, end = saturday.AddDays(2) };
+        return sale.IsActive() ? sale : null;
     }
 }

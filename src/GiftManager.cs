@@ -47,17 +47,17 @@ public class GiftManager : WelrinorSingleton<GiftManager>
     /// <summary>
     /// The boost each boost gift gives.
     /// </summary>
-    /// <summary>
-    /// Gifts that GiftUI has still to give. Kept here, across scenes, so that a set cut short by a
-    /// closed scene is given later.
-    /// </summary>
-    public readonly List<GiftReward> pendingGifts = new List<GiftReward>();
-
     private static readonly Dictionary<GiftType, BoostType> giftBoosts = new Dictionary<GiftType, BoostType>
     {
         { GiftType.BOMB, BoostType.Bomb }, { GiftType.COLORFUL, BoostType.Magic }, { GiftType.ARROW, BoostType.Arrow },
         { GiftType.FIREBALL, BoostType.Fireball }, { GiftType.SNAKE, BoostType.Snake }
     };
+
+    /// <summary>
+    /// Gifts that GiftUI has still to give. Kept here, across scenes, so that a set cut short by a
+    /// closed scene is given later.
+    /// </summary>
+    public readonly List<GiftReward> pendingGifts = new List<GiftReward>();
 
     /// <summary>
     /// A gift of one, of a kind picked at random: gems, lives, or a boost the player has unlocked; the jackpot
@@ -83,15 +83,15 @@ public class GiftManager : WelrinorSingleton<GiftManager>
     public Sprite GetGiftIcon(GiftType type)
     {
         SpriteLoader sprites = WelrinorSingletonSafe<SpriteLoader>.Instance;
+        BoostType boost;
+        if (giftBoosts.TryGetValue(type, out boost))
+        {
+            return sprites.GetBoostIconSprite(boost);
+        }
         switch (type)
         {
             case GiftType.GEMS: return sprites.inAppItems.goldIcon;
             case GiftType.LIFE: return sprites.itemSprites.life;
-            case GiftType.BOMB: return sprites.boostIcon.bomp;
-            case GiftType.COLORFUL: return sprites.boostIcon.color;
-            case GiftType.ARROW: return sprites.boostIcon.arrow;
-            case GiftType.FIREBALL: return sprites.boostIcon.fireball;
-            case GiftType.SNAKE: return sprites.boostIcon.snake;
         }
         return sprites.others.giftBox;
     }

@@ -168,7 +168,7 @@ public class UnlockManager : WelrinorSingleton<UnlockManager>
             if (dragonLevels == null)
             {
                 dragonLevels = new List<int>();
-                for (int level = DRAGON_LEVEL_GAP; level <= 5000; level += DRAGON_LEVEL_GAP)
+                for (int level = DRAGON_LEVEL_GAP; level <= BranchPairSetup.MAXLEVEL; level += DRAGON_LEVEL_GAP)
                 {
                     dragonLevels.Add(level);
                 }

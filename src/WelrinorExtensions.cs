@@ -66,17 +66,9 @@ public static class WelrinorExtensions
     /// <summary>
     /// Debug text, e.g. "[1, 2, 3]".
     /// </summary>
-    public static string ToWelrinorString(this List<int> list)
+    public static string ToWelrinorString<T>(this IEnumerable<T> items)
     {
-        return list == null ? "null" : "[" + string.Join(", ", list) + "]";
-    }
-
-    /// <summary>
-    /// Debug text, e.g. "[a, b]".
-    /// </summary>
-    public static string ToWelrinorString(this string[] array)
-    {
-        return array == null ? "null" : "[" + string.Join(", ", array) + "]";
+        return items == null ? "null" : "[" + string.Join(", ", items) + "]";
     }
 
     /// <summary>
