@@ -48,7 +48,7 @@ namespace UnityEngine
         public static string identifier { get { return "com.welrinor.game"; } }
         public static int targetFrameRate { get; set; } = 60;
 
-        public static void OpenURL(string url) { Console.WriteLine("[OpenURL] " + url); }
+        public static void OpenURL(string url) { Debug.Log("[OpenURL] " + url); }
         public static void Quit() { Host.QuitRequested = true; }
 
         internal static void Raise(string condition, string stack, LogType type) { logMessageReceived?.Invoke(condition, stack, type); }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -206,12 +205,8 @@ namespace Game.Tests
                 Assert.Equal(("Other Pop", "Pop more"), (promo.titleText.Get(), promo.descriptionText.Get()));
                 lock (server.asked) Assert.Equal(new[] { "/icon1.png", "/icon2.png", "/inter.png", "/inter.png" }, server.asked.OrderBy(p => p));
 
-                var output = new StringWriter();
-                TextWriter console = Console.Out;
-                Console.SetOut(output);
-                try { promo.Click(); }
-                finally { Console.SetOut(console); }
-                Assert.Contains("[OpenURL] market://details?id=com.example.otherpop&referrer=utm_source", output.ToString());
+                promo.Click();
+                Assert.Contains(logs, l => l.StartsWith("[OpenURL] market://details?id=com.example.otherpop&referrer=utm_source"));
             }
         }
 

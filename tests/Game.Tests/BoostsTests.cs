@@ -14,7 +14,7 @@ namespace Game.Tests
             SoundPool();
             Make<TextStrings>();
             Make<SpriteLoader>();
-            Make<WelrinorToast>(t => t.canvasGroup = Make<CanvasGroup>(null, t.transform));
+            Toast();
             ItemManager.Instance.Initialize();
             LevelPlayerPrefs.SetUnlock(level);
             GlobalData.SetCurrentLevel(level);
@@ -25,8 +25,7 @@ namespace Game.Tests
 
         static BoostDialogUI Dialog()
         {
-            Make<ShopUI>(s => s.content = Make<PlaneTweener>(null, null, false));
-            Make<PopupCanvas>(p => { p.settingPlane = Make<PlaneTweener>(); p.lifeShop = Make<PlaneTweener>(); p.mogasLeaderboardPlane = Make<PlaneTweener>(); });
+            Popups();
             return Make<BoostDialogUI>(d =>
             {
                 d.content = Make<PlaneTweener>(null, d.transform);

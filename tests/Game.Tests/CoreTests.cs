@@ -22,7 +22,7 @@ namespace Game.Tests
         {
             SoundPool();
             Make<TextStrings>();
-            Make<WelrinorToast>(t => t.canvasGroup = Make<CanvasGroup>(null, t.transform));
+            Toast();
             return Make<WelrinorDialog>(hub =>
             {
                 hub.dialogUIPrefab = Prefab<WelrinorDialogUI>("Dialog", d =>
@@ -68,6 +68,9 @@ namespace Game.Tests
         {
             return dialog.GetComponentsInChildren<WelrinorDialogButton>().Select(b => b.myText.Get()).ToArray();
         }
+
+        /// <summary>The message dialog now showing.</summary>
+        internal static WelrinorDialogUI Dialog() { return WelrinorDialog.Instance.GetComponentInChildren<WelrinorDialogUI>(); }
 
         internal static void Tap(Component dialog, string label)
         {
@@ -252,7 +255,6 @@ namespace Game.Tests
             Assert.True(items.HasInfiniteLife);
             Assert.True(SeasonalPackManager.Instance.IsPackPurchased(SeasonalPackManager.PackType.WELCOME));
             Assert.False(AdvManager.Instance.CanShowAds());
-            ItemManager.CapOfLife = 4;
         }
 
         [Fact]

@@ -14,7 +14,7 @@ namespace Game.Tests
         {
             SoundPool();
             Make<TextStrings>();
-            Make<WelrinorToast>(t => t.canvasGroup = Make<CanvasGroup>(null, t.transform));
+            Toast();
             ItemManager.Instance.Initialize();
             return ItemManager.Instance;
         }
@@ -24,17 +24,6 @@ namespace Game.Tests
             DateTime now = DateTime.Now;
             int toSaturday = ((int)DayOfWeek.Saturday - (int)now.DayOfWeek + 7) % 7 + (saturday ? 0 : 3);
             UnbiasedTime.TestOffset = now.Date.AddDays(toSaturday).AddHours(12) - now;
-        }
-
-        static PopupCanvas Popups()
-        {
-            var shop = Make<ShopUI>(s => s.content = Make<PlaneTweener>());
-            return Make<PopupCanvas>(p =>
-            {
-                p.settingPlane = Make<PlaneTweener>();
-                p.lifeShop = Make<PlaneTweener>();
-                p.mogasLeaderboardPlane = Make<PlaneTweener>();
-            });
         }
 
         [Fact]
@@ -250,8 +239,7 @@ namespace Game.Tests
         [Fact]
         public void SeasonAndNoAdsObjectsShowAsTheCodeSays()
         {
-            DateTime now = DateTime.Now;
-            UnbiasedTime.TestOffset = new DateTime(now.Year, 12, 20) - now;
+            SetDate(12, 20);
             GameObject snow = new GameObject("snow"), sun = new GameObject("sun");
             Make<ChristmasTime>(c => { Set(c, "enableObject", new[] { snow }); Set(c, "disableObject", new[] { sun }); });
             Host.Step();

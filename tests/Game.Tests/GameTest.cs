@@ -17,6 +17,7 @@ namespace Game.Tests
         {
             Host.Reset();
             UnbiasedTime.TestOffset = TimeSpan.Zero;
+            ItemManager.CapOfLife = 4;
             Application.logMessageReceived += (text, stack, type) => logs.Add(text);
         }
 
@@ -72,6 +73,26 @@ namespace Game.Tests
                 b.mySource = b.gameObject.AddComponent<Welrinor.WelrinorAudioSource>();
                 b.sfxButton = Resources.Load<AudioClip>("Sounds/button");
             });
+        }
+
+        /// <summary>The toast that the game's messages show in.</summary>
+        protected static WelrinorToast Toast()
+        {
+            return Make<WelrinorToast>(t => t.canvasGroup = Make<CanvasGroup>(null, t.transform));
+        }
+
+        /// <summary>The popup canvas with its planes, and the gem shop closed, as the preloader holds them.</summary>
+        protected static PopupCanvas Popups()
+        {
+            Make<Welrinor.ShopUI>(s => s.content = Make<PlaneTweener>(null, null, false));
+            return Make<PopupCanvas>(p => { p.settingPlane = Make<PlaneTweener>(); p.lifeShop = Make<PlaneTweener>(); p.mogasLeaderboardPlane = Make<PlaneTweener>(); });
+        }
+
+        /// <summary>The game's clock set to that day of this year, at this time of day.</summary>
+        protected static void SetDate(int month, int day)
+        {
+            DateTime now = DateTime.Now;
+            UnbiasedTime.TestOffset = new DateTime(now.Year, month, day) - now;
         }
 
         protected static AnimationCurve Linear() { return AnimationCurve.Linear(0, 0, 1, 1); }

@@ -14,7 +14,7 @@ namespace Game.Tests
             SoundPool();
             Make<TextStrings>();
             Make<SpriteLoader>();
-            Make<WelrinorToast>(t => t.canvasGroup = Make<CanvasGroup>(null, t.transform));
+            Toast();
             ItemManager.Instance.Initialize();
             PlayGiftManager.Instance.Initialize();
             LevelPlayerPrefs.SetUnlock(9);
@@ -122,8 +122,7 @@ namespace Game.Tests
         {
             Managers();
             LevelPlayerPrefs.SetUnlock(15);
-            var popups = Make<PopupCanvas>(p => { p.settingPlane = Make<PlaneTweener>(); p.lifeShop = Make<PlaneTweener>(); p.mogasLeaderboardPlane = Make<PlaneTweener>(); });
-            var shop = Make<ShopUI>(s => s.content = Make<PlaneTweener>(null, null, false));
+            Popups();
             SpinWheelUI wheel = Wheel(new GameObject("map").transform);
             Assert.Equal(1, ItemManager.Spins);
 
@@ -135,7 +134,7 @@ namespace Game.Tests
 
             ItemManager.Instance.TrySpendGems(ItemManager.Gems, "test");
             wheel.BuySpinClicked();
-            Assert.True(shop.content.gameObject.activeSelf);
+            Assert.True(ShopUI.Instance.content.gameObject.activeSelf);
             ItemManager.Instance.AddGems(100, ReasonLabel.Purchased);
             wheel.BuySpinClicked();
             Assert.Equal((80, 1), (ItemManager.Gems, ItemManager.Spins));

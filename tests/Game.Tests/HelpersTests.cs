@@ -181,8 +181,7 @@ namespace Game.Tests
         [Fact]
         public void MusicCrossfadesFromTheMenuToTheMapTune()
         {
-            DateTime now = DateTime.Now;
-            UnbiasedTime.TestOffset = new DateTime(now.Year, 6, 15) - now;
+            SetDate(6, 15);
             BgMusicManager music = Music();
             SceneManager.LoadScene(3);
             Host.Run(1f);
@@ -196,8 +195,7 @@ namespace Game.Tests
         [Fact]
         public void MusicStaysSilentWhileItIsOffAndPlaysTheChristmasTuneInDecember()
         {
-            DateTime now = DateTime.Now;
-            UnbiasedTime.TestOffset = new DateTime(now.Year, 12, 15) - now;
+            SetDate(12, 15);
             BgMusicManager music = Music();
             WelrinorSetting.Instance.userSetting.musicOn = false;
             SceneManager.LoadScene(3);

@@ -17,19 +17,12 @@ namespace Game.Tests
         {
             CoreTests.DialogHub();
             Make<SpriteLoader>();
-            Make<WelrinorToast>(t => t.canvasGroup = Make<CanvasGroup>(null, t.transform));
             Make<WelrinorLoading>(l => { l.content = new GameObject("loading"); l.bground = l.content.AddComponent<Image>(); });
             ItemManager.Instance.Initialize();
             GlobalData.LoadLevelData(true);
             GlobalData.SetCurrentLevel(level);
             LevelPlayerPrefs.SetUnlock(level);
             return Make<GameplayController>(g => { g.gameStarted = true; g.RemainBubbleShoot = 20; });
-        }
-
-        static PopupCanvas Popups()
-        {
-            Make<ShopUI>(s => s.content = Make<PlaneTweener>(null, null, false));
-            return Make<PopupCanvas>(p => { p.settingPlane = Make<PlaneTweener>(); p.lifeShop = Make<PlaneTweener>(); p.mogasLeaderboardPlane = Make<PlaneTweener>(); });
         }
 
         static GameSceneController Scene()
@@ -52,8 +45,6 @@ namespace Game.Tests
             });
         }
 
-        static WelrinorDialogUI Dialog() { return WelrinorDialog.Instance.GetComponentInChildren<WelrinorDialogUI>(); }
-
         [Fact]
         public void PauseRestartQuitAndNextLevelDoWhatTheGameMenuSays()
         {
@@ -73,8 +64,8 @@ namespace Game.Tests
             game = Level(3);
             scene = Scene();
             scene.QuitAndGoHome();
-            Assert.Equal("Level quit title", Dialog().titleText.Get());
-            Dialog().GetComponentsInChildren<WelrinorDialogButton>().First().FireClick();
+            Assert.Equal("Level quit title", CoreTests.Dialog().titleText.Get());
+            CoreTests.Dialog().GetComponentsInChildren<WelrinorDialogButton>().First().FireClick();
             Host.Step();
             Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
         }
@@ -122,17 +113,16 @@ namespace Game.Tests
             GameplayController game = Level(3);
             GameSceneController scene = Scene();
             scene.ContinueMenu.SetActive(true);
-            cont(scene).RewardedVideoPressed();
+            var cont = scene.ContinueMenu.GetComponent<ContinueUI>();
+            cont.RewardedVideoPressed();
             Host.Run(1f);
             Assert.False(game.gameEnded);
-            cont(scene).timer.StartTimer(ContinueUI.CONTINUE_TIME, cont(scene).ClosePressed);
+            cont.timer.StartTimer(ContinueUI.CONTINUE_TIME, cont.ClosePressed);
             Host.Run(8.5f);
-            Assert.Equal("0", cont(scene).timer.timeText.text);
+            Assert.Equal("0", cont.timer.timeText.text);
             Host.Run(1f);
             Assert.True(game.gameEnded);
         }
-
-        static ContinueUI cont(GameSceneController scene) { return scene.ContinueMenu.GetComponent<ContinueUI>(); }
 
         [Fact]
         public void LevelPlayIsReportedWithItsNumber()
@@ -183,7 +173,7 @@ namespace Game.Tests
         public void TheLevelPicksItsHeroEnemyBirdsAndBackground()
         {
             GameplayController game = Level(25);
-            UnbiasedTime.TestOffset = new System.DateTime(System.DateTime.Now.Year, 6, 15) - System.DateTime.Now;
+            SetDate(6, 15);
             BubbleThemeManager.Instance.SetTheme(CharacterTheme.Kid);
             Host.Prefabs["Players/Kid"] = () => Make<CharacterItem>(c => c.spineAnimator = c.gameObject.AddComponent<SkeletonAnimation>()).gameObject;
             Host.Prefabs["Enemies/Minion_First"] = () => Make<DragonItem>().gameObject;
@@ -273,7 +263,6 @@ namespace Game.Tests
         public void BirdHelpExplainsTheBoostOpenedOnThisLevel()
         {
             Level(4);
-            Make<TextStrings>();
             var help = Make<BirdHelp>(b =>
             {
                 b.gameObject.AddComponent<Image>();

@@ -39,7 +39,7 @@ namespace Game.Tests
         static BranchPairSetup Map()
         {
             CoreTests.DialogHub();
-            Items();
+            ItemManager.Instance.Initialize();
             Sprites();
             GlobalData.LoadLevelData(true);
             WelrinorMapAchievementManager.Instance.Initialize();
@@ -71,8 +71,6 @@ namespace Game.Tests
             return Object.FindObjectsOfType<SelectLevel>().Single(s => s.ID == level);
         }
 
-        static WelrinorDialogUI Dialog() { return WelrinorDialog.Instance.GetComponentInChildren<WelrinorDialogUI>(); }
-
         [Fact]
         public void TheMapShowsEachLevelWithItsStarsAndLockAndATapOpensItsPlayDialog()
         {
@@ -89,8 +87,8 @@ namespace Game.Tests
             Assert.Equal(2, Button(1).StarContainer.GetComponentsInChildren<Image>().Count(i => i.sprite != null && i.sprite.name == "Map/star"));
 
             Button(2).FireClick();
-            Assert.Equal("Level 2", Dialog().titleText.Get());
-            Dialog().GetComponentInChildren<WelrinorDialogButton>().FireClick();
+            Assert.Equal("Level 2", CoreTests.Dialog().titleText.Get());
+            CoreTests.Dialog().GetComponentInChildren<WelrinorDialogButton>().FireClick();
             Host.Step();
             Assert.Equal(5, SceneManager.GetActiveScene().buildIndex);
             Assert.Equal(2, GlobalData.GetCurrentLevel());
@@ -105,7 +103,7 @@ namespace Game.Tests
             SceneManager.LoadScene(4);
             Map();
             Host.Run(1.2f);
-            Assert.Equal("Level 2", Dialog().titleText.Get());
+            Assert.Equal("Level 2", CoreTests.Dialog().titleText.Get());
 
             SceneManager.LoadScene(5);
             LevelSelectController.ShowPlayDialog(3);
@@ -113,7 +111,7 @@ namespace Game.Tests
             Map();
             Make<CancelAutoPlayButton>().FireClick();
             Host.Run(1.2f);
-            Assert.Null(Dialog());
+            Assert.Null(CoreTests.Dialog());
         }
 
         [Fact]
@@ -125,7 +123,7 @@ namespace Game.Tests
             Host.Run(0.5f);
             ItemManager.Instance.SpendLife(4);
             Button(1).FireClick();
-            Dialog().GetComponentInChildren<WelrinorDialogButton>().FireClick();
+            CoreTests.Dialog().GetComponentInChildren<WelrinorDialogButton>().FireClick();
             Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
             Assert.True(popups.lifeShop.gameObject.activeSelf);
         }
@@ -153,7 +151,7 @@ namespace Game.Tests
             var counter = Make<TotalStarsCounter>(c => { c.gameObject.AddComponent<Text>(); c.gameObject.AddComponent<WelrinorText>(); });
             Assert.Equal("4", counter.GetComponent<WelrinorText>().Get());
             Make<TotalStarButton>(b => b.counter = counter).FireClick();
-            Assert.Equal("You earned 4 stars in 2 levels", Dialog().mainText.Get());
+            Assert.Equal("You earned 4 stars in 2 levels", CoreTests.Dialog().mainText.Get());
         }
 
         [Fact]
@@ -203,10 +201,10 @@ namespace Game.Tests
             CoreTests.DialogHub();
             var button = Make<ComingSoonButton>();
             button.FireClick();
-            Assert.Null(Dialog());
+            Assert.Null(CoreTests.Dialog());
             LevelPlayerPrefs.SetUnlock(5000);
             button.FireClick();
-            Assert.Equal(("Thank you", "All levels completed "), (Dialog().titleText.Get(), Dialog().mainText.Get()));
+            Assert.Equal(("Thank you", "All levels completed "), (CoreTests.Dialog().titleText.Get(), CoreTests.Dialog().mainText.Get()));
         }
 
         [Fact]

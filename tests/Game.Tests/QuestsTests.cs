@@ -98,7 +98,7 @@ namespace Game.Tests
         public void ThePanelShowsEachTaskAndPaysTheRewardOnceWhenAllAreDone()
         {
             SoundPool();
-            Make<WelrinorToast>(t => t.canvasGroup = Make<CanvasGroup>(null, t.transform));
+            Toast();
             ItemManager.Instance.Initialize();
             var wiggle = Make<QuestWiggleAnimator>();
             WelrinorQuestUI panel = Panel();

@@ -12,8 +12,7 @@ namespace Game.Tests
         [Fact]
         public void TheChosenCharacterIsKeptAcrossARestartAndShownOnItsIcon()
         {
-            System.DateTime now = System.DateTime.Now;
-            UnbiasedTime.TestOffset = new System.DateTime(now.Year, 6, 15) - now;
+            SetDate(6, 15);
             var sprites = Make<SpriteLoader>(s => { s.characterIcon.chef = Resources.Load<Sprite>("Icons/chef"); s.characterIcon.kid = Resources.Load<Sprite>("Icons/kid"); });
             BubbleThemeManager.Instance.Initialize();
             Assert.Equal(CharacterTheme.Random, BubbleThemeManager.Instance.charTheme);
