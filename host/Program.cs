@@ -2,6 +2,8 @@ using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -16,7 +18,7 @@ public static class Program
 {
     public static int Main()
     {
-        Host.DataPath = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "welrinor-bubble");
+        Host.DataPath ??= Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "welrinor-bubble");
         CreatePersistentObjects();
         SceneManager.LoadScene(Constants.Levels.MENU);
 
@@ -45,6 +47,7 @@ public static class Program
             for (; frames < clock.Elapsed.TotalSeconds / Host.FrameTime; frames++) Host.Step();
             Thread.Sleep(5);
         }
+        Host.Quit();
         Console.WriteLine("Bye.");
         return 0;
     }
@@ -66,9 +69,12 @@ public static class Program
 
         BaseManager sounds = Child(root, "BaseManager").AddComponent<BaseManager>();
         sounds.mySource = sounds.gameObject.AddComponent<WelrinorAudioSource>();
-        sounds.sfxButton = Resources.Load<AudioClip>("Sounds/button");
-        sounds.open = Resources.Load<AudioClip>("Sounds/open");
-        sounds.close = Resources.Load<AudioClip>("Sounds/close");
+        foreach (FieldInfo clip in typeof(BaseManager).GetFields().Where(f => f.FieldType == typeof(AudioClip)))
+            clip.SetValue(sounds, Resources.Load<AudioClip>("Sounds/" + clip.Name));
+
+        TextStrings strings = root.GetComponentInChildren<TextStrings>(true);
+        strings.unicodeFont = Resources.Load<Font>("Fonts/unicode");
+        strings.unicodeFontPro = Resources.Load<TMPro.TMP_FontAsset>("Fonts/unicode SDF");
 
         WelrinorToast toast = Child(root, "Toast").AddComponent<WelrinorToast>();
         toast.textUI = toast.gameObject.AddComponent<Text>();
@@ -92,6 +98,7 @@ public static class Program
         popups.mogasLeaderboardPlane.gameObject.AddComponent<MogasLBCanvas>();
         ShopUI shop = Child(root, "Shop").AddComponent<ShopUI>();
         shop.content = Child(shop.gameObject, "Content").AddComponent<PlaneTweener>();
+        shop.content.gameObject.SetActive(false);
 
         root.SetActive(true);
 

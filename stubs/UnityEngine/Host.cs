@@ -128,12 +128,18 @@ namespace UnityEngine
             Random.InitState(1);
         }
 
-        /// <summary>What a new start of the app sees: the quit message sent, PlayerPrefs saved and read back,
-        /// every object destroyed and time back to zero. The scene builders and prefabs stay.</summary>
-        public static void Restart()
+        /// <summary>What the engine does when the app quits: OnApplicationQuit to every behaviour, then PlayerPrefs saved.</summary>
+        public static void Quit()
         {
             foreach (Behaviour b in Behaviours()) b.Call("OnApplicationQuit");
             PlayerPrefs.Save();
+        }
+
+        /// <summary>What a new start of the app sees: the app quit, PlayerPrefs read back,
+        /// every object destroyed and time back to zero. The scene builders and prefabs stay.</summary>
+        public static void Restart()
+        {
+            Quit();
             Wipe();
             PlayerPrefs.Load();
         }

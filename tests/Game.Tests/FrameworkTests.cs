@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -261,6 +263,27 @@ namespace Game.Tests
             Host.Run(0.1f);
             Assert.True(portrait.gameObject.activeSelf);
             Assert.False(landscape.gameObject.activeSelf);
+        }
+
+        [Fact]
+        public void QuittingTheStartSendsTheQuitMessageAndSavesForTheNextStart()
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "quit-test-" + Guid.NewGuid());
+            Host.DataPath = dir;
+            try
+            {
+                Console.SetIn(new StringReader("quit\n"));
+                Program.Main();
+                Assert.Contains("LocalAnalytics: session 1 started", logs);
+                Assert.False(ShopUI.Instance.content.gameObject.activeSelf);
+                // LocalAnalytics writes the play time only in OnApplicationQuit.
+                Assert.Contains("LocalAnalytics.TotalPlaySeconds", File.ReadAllText(Path.Combine(dir, "playerprefs.json")));
+            }
+            finally
+            {
+                Host.DataPath = null;
+                Directory.Delete(dir, true);
+            }
         }
 
         [Fact]
