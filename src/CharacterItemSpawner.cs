@@ -18,7 +18,7 @@ public class CharacterItemSpawner : MonoBehaviour
 
         GameObject obj = Instantiate(ResourceLoader.Instance.GetObj(GetPath(), true));
         obj.transform.SetParent(transform, false);
-        item = obj.GetComponentInChildren<CharacterItem>();
+        item = obj.GetComponentInChildren<CharacterItem>(true);
         if (item == null)
         {
             // Adds a CharacterItem if the prefab has none, so Spawn never returns null.

@@ -69,6 +69,31 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
     }
 
     /// <summary>
+    /// The board is not in this project, so the level starts once the game scene has started: the shots of
+    /// the level's config, then the parts that wait for the start, each where the scene holds it.
+    /// </summary>
+    private void Start()
+    {
+        int level = GlobalData.GetCurrentLevel();
+        RefreshLevelUpMinBalls();
+        RemainBubbleShoot = LevelUpMinBalls;
+        allLoadingDone = true;
+        gameStarted = true;
+        WelrinorSingleton<LevelPlayMonitor>.Instance.LevelStarted(level);
+        WelrinorSingleton<BoostManager>.Instance.LevelStarted();
+        WelrinorSingleton<LevelUpMonitor>.Instance.LevelStarted(level);
+        NewBallHelper help = FindObjectOfType<NewBallHelper>();
+        if (help != null)
+        {
+            help.ShowLevelHelp();
+        }
+        if (GameplayAnimReporter.HasInstance)
+        {
+            GameplayAnimReporter.Instance.Report(actor => actor.GameStarting());
+        }
+    }
+
+    /// <summary>
     /// Play goes on after a lost level was continued.
     /// </summary>
     public void GameContinued()
@@ -78,12 +103,19 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
     }
 
     /// <summary>
-    /// The player did not continue: the level is lost for good.
+    /// The player did not continue: the level is lost for good, reported (the board keeps no score here)
+    /// and the game scene's lose menu opens.
     /// </summary>
     public void GameOverAfterContinue()
     {
         gameEnded = true;
         GameplayAnimReporter.Instance.Report(actor => actor.GameOver());
+        WelrinorSingleton<LevelPlayMonitor>.Instance.LevelFinished(false, LevelSelectController.UsingLevelUp, 0);
+        GameSceneController scene = FindObjectOfType<GameSceneController>();
+        if (scene != null)
+        {
+            scene.LoseMenu.SetActive(true);
+        }
     }
 
     /// <summary>

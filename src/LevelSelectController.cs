@@ -4,9 +4,10 @@ using Welrinor;
 using rowIds = Google2u.Localization.rowIds;
 
 /// <summary>
-/// The choices carried between the map and a level, and the play dialog that starts a level.
+/// The choices carried between the map and a level, and the play dialog that starts a level. The map scene
+/// holds it: once the map is set up, the loading overlay shown on the way from a level is hidden.
 /// </summary>
-public static class LevelSelectController
+public class LevelSelectController : MonoBehaviour
 {
     /// <summary>
     /// Seconds the map waits before opening a play dialog asked for from a level, so the map's own popups can
@@ -41,6 +42,14 @@ public static class LevelSelectController
     public static bool needShowPlayDialog;
 
     private static int pendingLevel;
+
+    private void Start()
+    {
+        if (WelrinorSingletonSafe<WelrinorLoading>.HasInstance)
+        {
+            WelrinorSingletonSafe<WelrinorLoading>.Instance.Hide();
+        }
+    }
 
     /// <summary>
     /// Opens the play dialog of the level on the map; asked from another scene, it opens after the map loads.

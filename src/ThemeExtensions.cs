@@ -1,4 +1,6 @@
+using System;
 using System.Text.RegularExpressions;
+using rowIds = Google2u.Localization.rowIds;
 
 /// <summary>
 /// Display names of the characters, dragons, baby birds and background creatures.
@@ -13,9 +15,18 @@ public static class ThemeExtensions
         return Regex.Replace(name.Replace('_', ' '), "(?<=[a-z])(?=[A-Z])", " ");
     }
 
+    /// <summary>
+    /// The text of the string table's row of that name; the spaced name where the table has no such row.
+    /// </summary>
+    private static string FromTable(string row, string name)
+    {
+        rowIds id;
+        return Enum.TryParse(row, out id) ? TextStrings.Get(id) : Spaced(name);
+    }
+
     public static string GetName(this CharacterTheme character)
     {
-        return Spaced(character.ToString());
+        return FromTable("ID_CHARACTER_" + character.ToString().ToUpperInvariant(), character.ToString());
     }
 
     public static string GetName(this EnemyTheme dragon)
@@ -25,7 +36,7 @@ public static class ThemeExtensions
 
     public static string GetName(this RescueBirdTheme babyBird)
     {
-        return Spaced(babyBird.ToString());
+        return FromTable(babyBird.ToString().Replace("FlyAway_Bird_", "ID_BIRDY_").ToUpperInvariant(), babyBird.ToString());
     }
 
     public static string GetName(this Animals animal)

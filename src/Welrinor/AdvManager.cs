@@ -19,6 +19,11 @@ namespace Welrinor
         private float? lastAdShownAt;
 
         /// <summary>
+        /// What the rewarded video being shown gives once it was watched.
+        /// </summary>
+        private System.Action pendingReward;
+
+        /// <summary>
         /// How much of a paying player this is, from 0 (never paid) to 1 (paid PREMIUM_DOLLARS or
         /// more).
         /// </summary>
@@ -77,7 +82,17 @@ namespace Welrinor
                 WelrinorLog.Warn("No rewarded video to show");
                 return;
             }
-            onRewarded?.Invoke();
+            pendingReward = onRewarded;
+            GoogleMobileAd.OnRewardedVideoWatched -= RewardedVideoWatched;
+            GoogleMobileAd.OnRewardedVideoWatched += RewardedVideoWatched;
+            GoogleMobileAd.ShowRewardedVideo();
+        }
+
+        private void RewardedVideoWatched()
+        {
+            System.Action reward = pendingReward;
+            pendingReward = null;
+            reward?.Invoke();
         }
     }
 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
+using PurchaseAction = Welrinor.Constants.Firebase.Events.Purchase.PurchaseActionValues;
 
 namespace Welrinor
 {
@@ -112,8 +113,8 @@ namespace Welrinor
         {
             Subscribe();
             sources[productId] = source;
-            WelrinorGoogleAnalytics.Client.SendEventHit("Purchase", "Initiated", productId);
-            WelrinorFirebaseAnalytics.SendPurchaseHit("Initiated", productId);
+            WelrinorGoogleAnalytics.Client.SendEventHit("Purchase", PurchaseAction.START, productId);
+            WelrinorFirebaseAnalytics.SendPurchaseHit(PurchaseAction.START, productId);
             UM_InAppPurchaseManager.Client.Purchase(productId);
         }
 
@@ -122,8 +123,9 @@ namespace Welrinor
             if (!result.IsSucceeded)
             {
                 WelrinorLog.Warn("Purchase of " + result.ProductId + " failed: " + result.Error);
-                WelrinorGoogleAnalytics.Client.SendEventHit("Purchase", "Failed", result.ProductId);
-                WelrinorFirebaseAnalytics.SendPurchaseHit("Failed", result.ProductId, null, result.Error);
+                WelrinorGoogleAnalytics.Client.SendEventHit("Purchase", PurchaseAction.CANCELLED, result.ProductId);
+                WelrinorFirebaseAnalytics.SendPurchaseHit(PurchaseAction.CANCELLED, result.ProductId, null, result.Error);
+                WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.Get(Google2u.Localization.rowIds.ID_PURCHASE_FAILED));
                 return;
             }
             // The store may report one transaction more than once; it pays once.
@@ -137,8 +139,8 @@ namespace Welrinor
             WelrinorLog.Info("Purchased " + sku + " from " + source);
             GiveReward(sku);
             WelrinorSingleton<LocalAnalytics>.Instance.AddDollarsInAppPurchase(GetTier(sku));
-            WelrinorGoogleAnalytics.Client.SendEventHit("Purchase", "Purchased", sku, GetTier(sku));
-            WelrinorFirebaseAnalytics.SendPurchaseHit("Purchased", sku, result.TransactionId);
+            WelrinorGoogleAnalytics.Client.SendEventHit("Purchase", PurchaseAction.FINISHED, sku, GetTier(sku));
+            WelrinorFirebaseAnalytics.SendPurchaseHit(PurchaseAction.FINISHED, sku, result.TransactionId);
         }
 
         private void GiveReward(string sku)

@@ -121,11 +121,13 @@ namespace Game.Tests
             Assert.Equal(1, store.GetBoostCount(BoostType.DoubleScore));
 
             game._shootArrow = Make<ArrowController>();
-            store.LevelStarted(0f);
+            GlobalData.LoadLevelData(true);
             Host.Run(2.5f);
-            Assert.Equal(25, game.RemainBubbleShoot);
+            // Level 20's 29 shots from its config, then 5 more from the pre-level boost.
+            Assert.Equal(34, game.RemainBubbleShoot);
             Assert.False(game._shootArrow.CanIncreaseLength());
             Assert.False(store.IsPreLevelBoostActivated(BoostType.PlusBalls));
+            Assert.Equal(1, LevelUpMonitor.Instance.GetPlayCount(20));
         }
 
         [Fact]

@@ -233,6 +233,7 @@ namespace Game.Tests
             Assert.Equal(0, ItemManager.Gems);
             Assert.Equal(1f, Time.timeScale);
             Assert.Contains("[Billing] purchase of GemMedium asked: Purchase not paid", logs);
+            Assert.Contains("[Notifications] toast: Purchase failed", logs);
 
             UM_InAppPurchaseManager.TestPurchaseSucceeds("GemMedium");
             Tap((Component)BuyDialog.Instance.BuyItem("GemMedium"), "$4.99");

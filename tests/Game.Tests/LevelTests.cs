@@ -17,7 +17,7 @@ namespace Game.Tests
         {
             CoreTests.DialogHub();
             Make<SpriteLoader>();
-            Make<WelrinorLoading>(l => { l.content = new GameObject("loading"); l.bground = l.content.AddComponent<Image>(); });
+            Make<WelrinorLoading>(l => { l.bground = Make<Image>(null, l.transform); l.content = l.bground.gameObject; });
             ItemManager.Instance.Initialize();
             GlobalData.LoadLevelData(true);
             GlobalData.SetCurrentLevel(level);
@@ -31,6 +31,7 @@ namespace Game.Tests
             {
                 s.PauseMenu = Make<TweenMe>(null, s.transform, false).gameObject;
                 s.PauseButton = Make<Button>(null, s.transform);
+                s.LoseMenu = Make<CanvasGroup>(null, s.transform, false).gameObject;
                 s.ContinueMenu = Make<ContinueUI>(c =>
                 {
                     c.gameObject.AddComponent<PlaneTweener>();
@@ -62,12 +63,16 @@ namespace Game.Tests
             Assert.Equal((5, 3), (SceneManager.GetActiveScene().buildIndex, ItemManager.Lifes));
 
             game = Level(3);
+            Object.DontDestroyOnLoad(WelrinorLoading.Instance.gameObject);
+            Host.Scenes[4] = () => new GameObject("map").AddComponent<LevelSelectController>();
             scene = Scene();
             scene.QuitAndGoHome();
             Assert.Equal("Level quit title", CoreTests.Dialog().titleText.Get());
             CoreTests.Dialog().GetComponentsInChildren<WelrinorDialogButton>().First().FireClick();
-            Host.Step();
+            Assert.True(WelrinorLoading.Instance.content.activeSelf);
+            Host.Run(0.1f);
             Assert.Equal(4, SceneManager.GetActiveScene().buildIndex);
+            Assert.False(WelrinorLoading.Instance.content.activeSelf);
         }
 
         [Fact]
@@ -122,6 +127,7 @@ namespace Game.Tests
             Assert.Equal("0", cont.timer.timeText.text);
             Host.Run(1f);
             Assert.True(game.gameEnded);
+            Assert.True(scene.LoseMenu.activeSelf);
         }
 
         [Fact]
@@ -175,8 +181,8 @@ namespace Game.Tests
             GameplayController game = Level(25);
             SetDate(6, 15);
             BubbleThemeManager.Instance.SetTheme(CharacterTheme.Kid);
-            Host.Prefabs["Players/Kid"] = () => Make<CharacterItem>(c => c.spineAnimator = c.gameObject.AddComponent<SkeletonAnimation>()).gameObject;
-            Host.Prefabs["Enemies/Minion_First"] = () => Make<DragonItem>().gameObject;
+            Host.Prefabs["Players/Kid"] = () => Make<CharacterItem>(c => { c.spineAnimator = c.gameObject.AddComponent<SkeletonAnimation>(); Set(c, "shadow", Make<SpriteRenderer>(null, c.transform, false).gameObject); }).gameObject;
+            Host.Prefabs["Enemies/Minion_First"] = () => Make<DragonItem>(d => d.gameObject.AddComponent<WelrinorAudioSource>()).gameObject;
             var manager = Make<LevelCharacterManager>(m =>
             {
                 foreach (CharacterTheme hero in new[] { CharacterTheme.Kid, CharacterTheme.Chef })
@@ -188,6 +194,11 @@ namespace Game.Tests
             Assert.Equal(CharacterTheme.Kid, manager.selectedCharacter.me);
             Assert.NotNull(manager.selectedDragon);
             Assert.Equal(3, manager.dragonPath.Length);
+            Host.Step();
+            Assert.True(manager.selectedCharacter.gameObject.activeSelf);
+            Assert.Single(manager.selectedCharacter.transform.parent.GetComponentsInChildren<CharacterItem>(true));
+            game.GameContinued();
+            Assert.Equal("Idle", manager.selectedCharacter.spineAnimator.AnimationName);
             var face = Make<CharacterCryingFace>(c => c.gameObject.AddComponent<Image>(), null, false);
             SpriteLoader.Instance.characterCryingIcon.shopKeeper = Resources.Load<Sprite>("Icons/kid-crying");
             face.gameObject.SetActive(true);

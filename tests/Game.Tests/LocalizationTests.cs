@@ -136,7 +136,7 @@ namespace Game.Tests
             string[] missYou = Communicator.GetMissYouNotificationText();
             Assert.Equal(Enumerable.Range(1, 10).Select(i => "Noti msg " + i).OrderBy(x => x), missYou.OrderBy(x => x));
             TextStrings.Instance.Initialize("JA");
-            Assert.All(Communicator.GetMissYouNotificationText(), t => Assert.Equal("", t));
+            Assert.Equal(missYou.OrderBy(x => x), Communicator.GetMissYouNotificationText().OrderBy(x => x));
         }
     }
 }

@@ -144,6 +144,9 @@ namespace Game.Tests
             Host.ClickGui("Animals");
             Host.Step();
             Assert.StartsWith("Bg Creature ", unlock.nameText.Get());
+            TextStrings.Instance.Initialize("JA");
+            unlock.UnlockCharacterTheme(CharacterTheme.ShopKeeper);
+            Assert.Equal("Character shopkeeper", unlock.nameText.Get());
         }
     }
 }
