@@ -4,7 +4,7 @@ using Welrinor;
 /// <summary>
 /// A balance of coins that tells its listeners when it changes.
 /// </summary>
-public class BaseCoinManager : WelrinorSingleton<CoinManager>
+public abstract class BaseCoinManager : WelrinorSingleton<CoinManager>
 {
     public event Action NumCoinsChanged = () => { };
 
@@ -13,10 +13,7 @@ public class BaseCoinManager : WelrinorSingleton<CoinManager>
         NumCoinsChanged();
     }
 
-    public virtual int GetCoins()
-    {
-        return 0;
-    }
+    public abstract int GetCoins();
 }
 
 /// <summary>

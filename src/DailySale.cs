@@ -15,7 +15,6 @@ public static class DailySale
             IN_APP_BONUS
         }
 
-        public Type type;
         public int percent;
         public DateTime start;
         public DateTime end;
@@ -45,7 +44,7 @@ public static class DailySale
             return null;
         }
         DateTime saturday = today.DayOfWeek == DayOfWeek.Saturday ? today : today.AddDays(-1);
-        var sale = new SaleInfo { type = SaleInfo.Type.IN_APP_BONUS, percent = WEEKEND_BONUS_PERCENT, start = saturday, end = saturday.AddDays(2) };
+        var sale = new SaleInfo { percent = WEEKEND_BONUS_PERCENT, start = saturday, end = saturday.AddDays(2) };
         return sale.IsActive() ? sale : null;
     }
 }

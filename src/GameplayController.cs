@@ -34,7 +34,8 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
     private bool bonusWaitingBubble;
 
     /// <summary>
-    /// The top of the board is shown while the peek boost runs.
+    /// The peek boost was used: set by AwardPeekUp and never cleared, so the boost is refused again
+    /// until the game scene is loaded anew.
     /// </summary>
     public bool IsPeeking { get; private set; }
 

@@ -1,7 +1,8 @@
 using Welrinor;
 
 /// <summary>
-/// The gift for sharing the game, given once a day.
+/// The gift for sharing the game. Nothing registers or resets its event, so the gift always
+/// counts as ready.
 /// </summary>
 public class GiftSharingManager : WelrinorSingleton<GiftSharingManager>
 {

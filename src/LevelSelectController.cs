@@ -65,7 +65,6 @@ public static class LevelSelectController
             return;
         }
         SceneManager.sceneLoaded -= OnSceneLoaded;
-        FinishedSetup = true;
         LeanTween.delayedCall(AUTO_PLAY_DELAY, () =>
         {
             if (needShowPlayDialog)

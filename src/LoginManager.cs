@@ -23,8 +23,8 @@ public class LoginManager : WelrinorSingleton<LoginManager>
     }
 
     /// <summary>
-    /// Asks the game services to sign the player in. The answer comes later; a player who is
-    /// already signed in is left as is.
+    /// Asks the game services to sign the player in, and warns at once if that did not sign a
+    /// player in; a player who is already signed in is left as is.
     /// </summary>
     public void Connect()
     {

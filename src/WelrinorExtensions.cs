@@ -96,11 +96,6 @@ public static class WelrinorExtensions
         return WelrinorStringLib.getNumberString(number, withSeparator);
     }
 
-    public static string getNumberString(this long number, bool withSeparator = false)
-    {
-        return WelrinorStringLib.getNumberString(number, withSeparator);
-    }
-
     /// <summary>
     /// A level as analytics names it, zero padded so the names sort as text: 42 gives "Level-0042".
     /// </summary>

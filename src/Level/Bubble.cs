@@ -10,9 +10,7 @@ public class Colors
         YELLOW,
         PINK,
         GREEN,
-        BLUE,
-        RED,
-        PURPLE
+        BLUE
     }
 }
 
@@ -31,30 +29,6 @@ public class Bubble : MonoBehaviour
         {
             sprite.sprite = BubbleHolder.Instance.BubbleSprites[(int)color];
         }
-    }
-}
-
-/// <summary>
-/// The aiming line, its dots in the colour of the loaded bubble; the arrow boost lengthens it once.
-/// </summary>
-public class ArrowController : MonoBehaviour
-{
-    public Colors.ColorType dotColor;
-    private bool extended;
-
-    public bool CanIncreaseLength()
-    {
-        return !extended;
-    }
-
-    public void IncreaseArrowLength()
-    {
-        extended = true;
-    }
-
-    public void UpdateDotColor(Colors.ColorType color)
-    {
-        dotColor = color;
     }
 }
 

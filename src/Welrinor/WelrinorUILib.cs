@@ -8,13 +8,11 @@ namespace Welrinor
     public static class WelrinorUILib
     {
         /// <summary>
-        /// The screen's shape, by its long side over its short side: 4:3 tablets, 16:9 phones and
-        /// taller phones.
+        /// The screen's shape, by its long side over its short side: up to 16:9, or taller than
+        /// that.
         /// </summary>
         public enum ARRange
         {
-            IPAD,
-            IPAD_IPHONE,
             IPHONE,
             MORE_IPHONE
         }
@@ -22,7 +20,6 @@ namespace Welrinor
         private const float REF_HEIGHT = 1920f;
         private const float NARROW_ASPECT = 9f / 16f;
         private const float WIDE_ASPECT = 3f / 4f;
-        private const float IPAD_RATIO = 4f / 3f;
         private const float IPHONE_RATIO = 16f / 9f;
         private const float IPHONE_X_RATIO = 2.1f;
         private const float TOLERANCE = 0.01f;
@@ -43,14 +40,6 @@ namespace Welrinor
             get
             {
                 float ratio = LongOverShort;
-                if (ratio <= IPAD_RATIO + TOLERANCE)
-                {
-                    return ARRange.IPAD;
-                }
-                if (ratio < IPHONE_RATIO - TOLERANCE)
-                {
-                    return ARRange.IPAD_IPHONE;
-                }
                 if (ratio <= IPHONE_RATIO + TOLERANCE)
                 {
                     return ARRange.IPHONE;

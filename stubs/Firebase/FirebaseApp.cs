@@ -7,8 +7,7 @@ namespace Firebase
 {
     public enum DependencyStatus
     {
-        Available,
-        Unavailable
+        Available
     }
 
     public class FirebaseApp

@@ -10,7 +10,6 @@ namespace TMPro
     {
         public virtual string text { get; set; } = "";
         public TMP_FontAsset font { get; set; }
-        public float fontSize { get; set; } = 36f;
         public bool isRightToLeftText { get; set; }
     }
 

@@ -4,10 +4,9 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum FilterMode { Point = 0, Bilinear = 1, Trilinear = 2 }
-    public enum TextureFormat { RGB24 = 3, RGBA32 = 4 }
-    public enum AudioRolloffMode { Logarithmic = 0, Linear = 1, Custom = 2 }
-    public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
+    public enum FilterMode { Bilinear = 1 }
+    public enum TextureFormat { RGB24 = 3 }
+    public enum AudioRolloffMode { Linear = 1 }
 
     public partial class Texture : Object
     {
@@ -47,13 +46,11 @@ namespace UnityEngine
     {
         readonly Dictionary<string, Vector2> offsets = new Dictionary<string, Vector2>();
         public void SetTextureOffset(string name, Vector2 value) { offsets[name] = value; }
-        public Vector2 GetTextureOffset(string name) { return offsets.TryGetValue(name, out Vector2 v) ? v : Vector2.zero; }
     }
     public class RuntimeAnimatorController : Object { }
 
     public class Renderer : Component
     {
-        public bool enabled { get; set; } = true;
         public Material material { get; set; }
         public int sortingOrder { get; set; }
         public string sortingLayerName { get; set; } = "Default";
@@ -63,8 +60,6 @@ namespace UnityEngine
     {
         public Sprite sprite { get; set; }
         public Color color { get; set; } = Color.white;
-        public bool flipX { get; set; }
-        public bool flipY { get; set; }
     }
 
     public sealed class Camera : Behaviour
@@ -79,10 +74,6 @@ namespace UnityEngine
             }
         }
         public float orthographicSize { get; set; } = 5f;
-        public bool orthographic { get; set; } = true;
-        public Color backgroundColor { get; set; }
-        public CameraClearFlags clearFlags { get; set; }
-        public float aspect { get { return (float)Screen.width / Screen.height; } }
 
         public Vector3 WorldToScreenPoint(Vector3 p)
         {
@@ -107,44 +98,27 @@ namespace UnityEngine
     public sealed class Animator : Behaviour
     {
         readonly Dictionary<string, object> parameters = new Dictionary<string, object>();
-        public RuntimeAnimatorController runtimeAnimatorController { get; set; }
-        public float speed { get; set; } = 1f;
         /// <summary>The state last asked to play, and the triggers set since.</summary>
         public string playing { get; private set; }
         public readonly List<string> triggers = new List<string>();
 
         public void Play(string stateName) { playing = stateName; }
-        public void Play(string stateName, int layer, float normalizedTime) { playing = stateName; }
         public void SetTrigger(string name) { triggers.Add(name); }
-        public void ResetTrigger(string name) { triggers.Remove(name); }
         public void SetBool(string name, bool value) { parameters[name] = value; }
         public void SetInteger(string name, int value) { parameters[name] = value; }
-        public void SetFloat(string name, float value) { parameters[name] = value; }
         public bool GetBool(string name) { return parameters.TryGetValue(name, out object v) && (bool)v; }
-        public int GetInteger(string name) { return parameters.TryGetValue(name, out object v) ? (int)v : 0; }
-        public float GetFloat(string name) { return parameters.TryGetValue(name, out object v) ? (float)v : 0f; }
     }
 
-    public sealed class AnimationClip : Object
-    {
-        public float length { get { return 1f; } }
-    }
+    public sealed class AnimationClip : Object { }
 
     public sealed class Animation : Behaviour
     {
-        string current;
         float startedAt = -1f;
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
-        /// <summary>The clip last asked to play; a clip plays for its length (one second for a blank clip).</summary>
-        public string playing { get { return isPlaying ? current : null; } }
+        /// <summary>A clip plays for its length (one second for a blank clip).</summary>
         public bool isPlaying { get { return startedAt >= 0f && Time.time - startedAt < 1f; } }
         public bool Play() { return Play(clip != null ? clip.name : "default"); }
-        public bool Play(string animation) { current = animation; startedAt = Time.time; return true; }
-        public bool IsPlaying(string name) { return isPlaying && current == name; }
-        public void Stop() { startedAt = -1f; }
-        public void Rewind() { }
-        public void Sample() { }
+        public bool Play(string animation) { startedAt = Time.time; return true; }
     }
 
     /// <summary>Plays nothing aloud: a clip plays for its length, a looping one until stopped.</summary>
@@ -156,7 +130,6 @@ namespace UnityEngine
         public float volume { get; set; } = 1f;
         public float pitch { get; set; } = 1f;
         public bool loop { get; set; }
-        public bool mute { get; set; }
         public bool playOnAwake { get; set; } = true;
         public AudioRolloffMode rolloffMode { get; set; }
         /// <summary>The clips played with PlayOneShot, oldest first.</summary>
@@ -173,7 +146,6 @@ namespace UnityEngine
 
         public void Play() { if (clip != null) startedAt = Time.unscaledTime; }
         public void Stop() { startedAt = -1f; }
-        public void Pause() { startedAt = -1f; }
         public void PlayOneShot(AudioClip c) { PlayOneShot(c, 1f); }
         public void PlayOneShot(AudioClip c, float volumeScale)
         {
@@ -189,12 +161,7 @@ namespace UnityEngine
         public Color startColor { get; set; } = Color.white;
         public ColorOverLifetimeModule colorOverLifetime { get; } = new ColorOverLifetimeModule();
         public bool isPlaying { get; private set; }
-        public bool isStopped { get { return !isPlaying; } }
         public void Play() { isPlaying = true; }
-        public void Play(bool withChildren) { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
-        public void Stop(bool withChildren) { isPlaying = false; }
-        public void Clear() { }
     }
 
     public class Collider2D : Behaviour { }

@@ -1,9 +1,8 @@
-// Stand-in for the game engine (Unity): a text drawn in the scene; it holds its text and colour.
+// Stand-in for the game engine (Unity): a text drawn in the scene; it holds its colour.
 namespace UnityEngine
 {
     public sealed class TextMesh : Component
     {
-        public string text { get; set; } = "";
         public Color color { get; set; } = Color.white;
     }
 }

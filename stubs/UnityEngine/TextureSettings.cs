@@ -2,7 +2,7 @@
 // is drawn.
 namespace UnityEngine
 {
-    public enum TextureWrapMode { Repeat = 0, Clamp = 1, Mirror = 2, MirrorOnce = 3 }
+    public enum TextureWrapMode { Repeat = 0 }
 
     public partial class Texture
     {

@@ -4,13 +4,12 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single = 0, Additive = 1 }
+    public enum LoadSceneMode { Single = 0 }
 
     public struct Scene
     {
         public int buildIndex { get; internal set; }
         public string name { get; internal set; }
-        public bool isLoaded { get { return buildIndex >= 0; } }
     }
 
     public static class SceneManager
@@ -22,13 +21,10 @@ namespace UnityEngine.SceneManagement
         public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
         public static event UnityAction<Scene, Scene> activeSceneChanged;
 
-        public static int sceneCountInBuildSettings { get { return names.Length; } }
         public static Scene GetActiveScene() { return active; }
 
         public static void LoadScene(int sceneBuildIndex) { Request(sceneBuildIndex, false); }
-        public static void LoadScene(string sceneName) { Request(Array.IndexOf(names, sceneName), false); }
         public static AsyncOperation LoadSceneAsync(int sceneBuildIndex) { return Request(sceneBuildIndex, true); }
-        public static AsyncOperation LoadSceneAsync(string sceneName) { return Request(Array.IndexOf(names, sceneName), true); }
 
         /// <summary>Inside a frame the load happens at its end, as the engine does; outside one, at once, unless it is an
         /// asynchronous load, which always ends with a frame.</summary>
