@@ -74,7 +74,6 @@ public class LevelSelectController : MonoBehaviour
             return;
         }
         SceneManager.sceneLoaded -= OnSceneLoaded;
-        FinishedSetup = true;
         LeanTween.delayedCall(AUTO_PLAY_DELAY, () =>
         {
             if (needShowPlayDialog)
