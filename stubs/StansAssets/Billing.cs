@@ -9,7 +9,8 @@ public class UM_InAppPurchaseManager : SA.Common.Pattern.Singleton<UM_InAppPurch
 {
     /// <summary>The app's product list, as the plugin's settings hold it: lines of "id,localized price".</summary>
     const string SETTINGS_PATH = "UM_InAppProducts";
-    static readonly List<string> paidByTest = new List<string>();
+    /// <summary>Kept by the live client, so the engine's reset clears it.</summary>
+    readonly List<string> paidByTest = new List<string>();
     Dictionary<string, UM_InAppProduct> products;
     int transactions;
 
@@ -67,7 +68,7 @@ public class UM_InAppPurchaseManager : SA.Common.Pattern.Singleton<UM_InAppPurch
     /// <summary>Test only, used by no game code: lets the product's next purchase succeed.</summary>
     public static void TestPurchaseSucceeds(string productId)
     {
-        paidByTest.Add(productId);
+        Client.paidByTest.Add(productId);
     }
 }
 

@@ -11,11 +11,7 @@ namespace Game.Tests
     {
         static BoostManager Store(int level = 20)
         {
-            SoundPool();
-            Make<TextStrings>();
-            Make<SpriteLoader>();
-            Toast();
-            ItemManager.Instance.Initialize();
+            Items();
             LevelPlayerPrefs.SetUnlock(level);
             GlobalData.SetCurrentLevel(level);
             BoostManager.Instance.Initialize();
@@ -187,9 +183,10 @@ namespace Game.Tests
         {
             Store();
             ItemManager.Instance.AddGems(42, ReasonLabel.Purchased);
+            ItemManager.Instance.AddSpin(2);
             var data = new GameStoreData();
             data.Initialize();
-            Assert.Equal((42L, 4L), (data.Gems, data.Life));
+            Assert.Equal((42L, 4L, 2L), (data.Gems, data.Life, data.Spin));
             Assert.Contains("\"Gems\":42", data.ToJson());
             Assert.Equal(1, data.Boosts[BoostType.Snake]);
         }

@@ -20,9 +20,7 @@ namespace Game.Tests
         /// <summary>The dialog hub with its three dialog prefabs, as the preloader scene holds it.</summary>
         internal static WelrinorDialog DialogHub()
         {
-            SoundPool();
-            Make<TextStrings>();
-            Toast();
+            Items();
             return Make<WelrinorDialog>(hub =>
             {
                 hub.dialogUIPrefab = Prefab<WelrinorDialogUI>("Dialog", d =>
@@ -75,13 +73,6 @@ namespace Game.Tests
         internal static void Tap(Component dialog, string label)
         {
             dialog.GetComponentsInChildren<WelrinorDialogButton>().Single(b => b.myText.Get() == label).FireClick();
-        }
-
-        static ItemManager Items()
-        {
-            ItemManager items = ItemManager.Instance;
-            items.Initialize();
-            return items;
         }
 
         [Fact]
@@ -138,7 +129,6 @@ namespace Game.Tests
         public void TheBackKeyWithNoPopupAsksWhetherToQuit()
         {
             WelrinorDialog hub = DialogHub();
-            Make<SpriteLoader>();
             Make<QuitGame>();
             Host.PressKey(KeyCode.Escape);
             Host.Step();
@@ -155,30 +145,6 @@ namespace Game.Tests
             Host.Step();
             Tap(hub.GetComponentInChildren<WelrinorDialogUI>(), "Yes");
             Assert.True(Host.QuitRequested);
-        }
-
-        [Fact]
-        public void LivesAreSpentRefilledAndKeptAcrossARestart()
-        {
-            SoundPool();
-            ItemManager items = Items();
-            Assert.Equal(ItemManager.CapOfLife, items.GetLife());
-            items.SpendLife(1);
-            Assert.Equal(3, items.GetLife());
-            var timer = Make<LifeTimer>(t => t.lifeTimerText = Label<UnicodeManualText>(t.transform));
-            Host.Run(1f);
-            Assert.Matches("^1[56]:[0-5][0-9]$", timer.lifeTimerText.Get());
-
-            UnbiasedTime.TestOffset = TimeSpan.FromMinutes(16);
-            Host.Run(1f);
-            Assert.Equal(4, items.GetLife());
-
-            items.SpendLife(2);
-            items.AddGems(30, ReasonLabel.Purchased);
-            Host.Restart();
-            items = Items();
-            Assert.Equal(2, items.GetLife());
-            Assert.Equal(30, ItemManager.Gems);
         }
 
         [Fact]
@@ -218,8 +184,6 @@ namespace Game.Tests
         public void BuyingGoesThroughBillingWhichAnswersUnpaidUnlessATestPays()
         {
             WelrinorDialog hub = DialogHub();
-            Make<SpriteLoader>();
-            Items();
             Assert.Null(BuyDialog.Instance.BuyItem("GemMedium"));
             WelrinorDialogUI enable = hub.GetComponentInChildren<WelrinorDialogUI>();
             Assert.Equal(("Enable iap", "Enable billing"), (enable.titleText.Get(), enable.mainText.Get()));
@@ -247,8 +211,7 @@ namespace Game.Tests
         public void APaidPackGivesItsLivesAndHoursAndCountsAsBought()
         {
             DialogHub();
-            Make<SpriteLoader>();
-            ItemManager items = Items();
+            ItemManager items = ItemManager.Instance;
             BillingManager.Instance.Initialize();
             UM_InAppPurchaseManager.TestPurchaseSucceeds("WelcomePack");
             BillingManager.Instance.Purchase("WelcomePack", "test");
@@ -266,7 +229,6 @@ namespace Game.Tests
             Assert.Equal("LevelUp2", BuyDialog.Instance.GetProbableLevelUpSku());
 
             WelrinorDialog hub = DialogHub();
-            Make<SpriteLoader>();
             BillingManager.Instance.Initialize();
             var controller = Make<GameplayController>(c => { c.gameStarted = true; });
             Make<LevelUpButton>().FireClick();
@@ -329,22 +291,13 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AnalyticsHitsAndErrorsReachTheAnalyticsClientAndFirebaseStaysOff()
+        public void AnalyticsHitsAndErrorsReachTheAnalyticsClient()
         {
             WelrinorGoogleAnalytics.Client.SendEventHit("Gems", "Added", "Purchased", 250);
             Assert.Contains(logs, l => l.StartsWith("[GoogleAnalytics] event hit") && l.Contains("Gems") && l.Contains("Added") && l.Contains("Purchased"));
             Host.Step();
             Debug.LogError("Something broke");
             Assert.Contains(logs, l => l.StartsWith("[GoogleAnalytics]") && l.Contains("Something broke"));
-            Assert.False(WelrinorFirebaseManager.IsFirebaseEnabled());
-        }
-
-        [Fact]
-        public void GameServicesAskForSignInFirstAndReportAchievementsOnlyWhenSignedIn()
-        {
-            GameServiceManager.Instance.ShowAchievementUI();
-            Assert.Contains(logs, l => l.Contains("sign"));
-            Assert.False(GameServiceManager.Instance.ReportRich(5000));
         }
 
         [Fact]

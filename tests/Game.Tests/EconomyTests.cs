@@ -10,15 +10,6 @@ namespace Game.Tests
 {
     public class EconomyTests : GameTest
     {
-        static ItemManager Items()
-        {
-            SoundPool();
-            Make<TextStrings>();
-            Toast();
-            ItemManager.Instance.Initialize();
-            return ItemManager.Instance;
-        }
-
         static void Weekend(bool saturday)
         {
             DateTime now = DateTime.Now;
@@ -27,7 +18,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void LifeDisplaysShowLivesCapCountdownAndTheInfiniteSign()
+        public void LifeDisplaysShowLivesCapCountdownRefillAndTheInfiniteSignKeptAcrossARestart()
         {
             ItemManager items = Items();
             var counter = Make<LifeCounter>(c => { c.gameObject.AddComponent<Text>(); c.showTotal = true; });
@@ -42,12 +33,20 @@ namespace Game.Tests
             Host.Run(1.1f);
             Assert.Equal("3/4", counter.GetComponent<WelrinorText>().Get());
             Assert.Matches("^1[56]:[0-5][0-9]$", timer.lifeTimerText.Get());
+            UnbiasedTime.TestOffset = TimeSpan.FromMinutes(16);
+            Host.Run(1.1f);
+            Assert.Equal("4/4", counter.GetComponent<WelrinorText>().Get());
 
+            items.SpendLife(1);
             items.SetInfinite(90);
             Host.Run(1.1f);
             Assert.Equal("", counter.GetComponent<WelrinorText>().Get());
             Assert.Equal("∞", timer.lifeCountText.Get());
             Assert.Matches("^1:(29|30):[0-5][0-9]$", timer.lifeTimerText.Get());
+            items.AddGems(30, ReasonLabel.Purchased);
+            Host.Restart();
+            Assert.True(Items().HasInfiniteLife);
+            Assert.Equal(30, ItemManager.Gems);
         }
 
         static BuyLifeUI LifeShop()
@@ -174,7 +173,6 @@ namespace Game.Tests
         public void ShopRowsShowPriceDiscountAndTheSaleCountUp()
         {
             Items();
-            Make<SpriteLoader>();
             Weekend(saturday: false);
             BillingManager.Instance.Initialize();
             InAppItem row = ShopRow<InAppItem>("GemLarge");
@@ -199,7 +197,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ThePaidSaleGivesItsExtraGemsOnce()
+        public void ThePaidSaleGivesItsExtraGems()
         {
             Items();
             Weekend(saturday: true);
@@ -255,10 +253,9 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void BuyDialogTestBuysItsItemAndPicksAnother()
+        public void BuyDialogTestBuysItsItemAndShowsTheNextPick()
         {
             WelrinorDialog hub = CoreTests.DialogHub();
-            Make<SpriteLoader>();
             var test = Make<BuyDialogTest>(t => t.mytext = t.gameObject.AddComponent<Text>());
             test.FireClick();
             Host.Step();

@@ -268,22 +268,12 @@ namespace Game.Tests
         [Fact]
         public void QuittingTheStartSendsTheQuitMessageAndSavesForTheNextStart()
         {
-            string dir = Path.Combine(Path.GetTempPath(), "quit-test-" + Guid.NewGuid());
-            Host.DataPath = dir;
-            try
-            {
-                Console.SetIn(new StringReader("quit\n"));
-                Program.Main();
-                Assert.Contains("LocalAnalytics: session 1 started", logs);
-                Assert.False(ShopUI.Instance.content.gameObject.activeSelf);
-                // LocalAnalytics writes the play time only in OnApplicationQuit.
-                Assert.Contains("LocalAnalytics.TotalPlaySeconds", File.ReadAllText(Path.Combine(dir, "playerprefs.json")));
-            }
-            finally
-            {
-                Host.DataPath = null;
-                Directory.Delete(dir, true);
-            }
+            Console.SetIn(new StringReader("quit\n"));
+            Program.Main();
+            Assert.Contains("LocalAnalytics: session 1 started", logs);
+            Assert.False(ShopUI.Instance.content.gameObject.activeSelf);
+            // LocalAnalytics writes the play time only in OnApplicationQuit.
+            Assert.Contains("LocalAnalytics.TotalPlaySeconds", File.ReadAllText(Path.Combine(Application.persistentDataPath, "playerprefs.json")));
         }
 
         [Fact]

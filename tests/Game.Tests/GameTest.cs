@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Reflection;
 using UnityEngine;
 using Xunit;
@@ -9,16 +10,23 @@ using Xunit;
 namespace Game.Tests
 {
     /// <summary>Each test starts from an empty engine and builds the few objects its job needs, as the scene or prefab holds them.</summary>
-    public abstract class GameTest
+    public abstract class GameTest : IDisposable
     {
         protected readonly List<string> logs = new List<string>();
 
         protected GameTest()
         {
+            Host.DataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid());
             Host.Reset();
             UnbiasedTime.TestOffset = TimeSpan.Zero;
             ItemManager.CapOfLife = 4;
             Application.logMessageReceived += (text, stack, type) => logs.Add(text);
+        }
+
+        /// <summary>Deletes the test's saved-data folder.</summary>
+        public void Dispose()
+        {
+            if (Directory.Exists(Host.DataPath)) Directory.Delete(Host.DataPath, true);
         }
 
         /// <summary>An object holding the component, its fields set before it wakes, as a scene holds it.</summary>
@@ -73,6 +81,17 @@ namespace Game.Tests
                 b.mySource = b.gameObject.AddComponent<Welrinor.WelrinorAudioSource>();
                 b.sfxButton = Resources.Load<AudioClip>("Sounds/button");
             });
+        }
+
+        /// <summary>The preloader's sound pool, string table, sprites and toast, and the player's saved items loaded.</summary>
+        protected static ItemManager Items()
+        {
+            SoundPool();
+            Make<TextStrings>();
+            Make<SpriteLoader>();
+            Toast();
+            ItemManager.Instance.Initialize();
+            return ItemManager.Instance;
         }
 
         /// <summary>The toast that the game's messages show in.</summary>

@@ -11,11 +11,7 @@ namespace Game.Tests
     {
         static void Managers()
         {
-            SoundPool();
-            Make<TextStrings>();
-            Make<SpriteLoader>();
-            Toast();
-            ItemManager.Instance.Initialize();
+            Items();
             PlayGiftManager.Instance.Initialize();
             LevelPlayerPrefs.SetUnlock(9);
         }
@@ -59,14 +55,13 @@ namespace Game.Tests
             var boxes = window.GetComponentsInChildren<GiftBox>();
             Assert.Equal(3, boxes.Length);
             GiftManager.GiftReward chosen = local.Rewards[1];
-            int gems = ItemManager.Gems, lives = ItemManager.Lifes;
-            ItemManager.Instance.SpendLife(2);
+            Assert.Equal((GiftManager.GiftType.GEMS, 20), (chosen.type, chosen.quantity));
+            int gems = ItemManager.Gems;
 
             boxes[1].OnCollectReward();
             Assert.True(boxes[0].GetComponent<Animator>().GetBool("reveal") == false);
             boxes[1].SendMessage("AnimEvent_GiveSelectedReward");
-            if (chosen.type == GiftManager.GiftType.GEMS) Assert.Equal(gems + chosen.quantity, ItemManager.Gems);
-            else Assert.Equal(lives - 2 + chosen.quantity, ItemManager.Lifes);
+            Assert.Equal(gems + 20, ItemManager.Gems);
             Host.Step();
             Assert.True(boxes[0].GetComponent<Animator>().GetBool("reveal_without_flash"));
             Assert.False(boxes[1].GetComponent<Animator>().GetBool("reveal_without_flash"));
@@ -201,7 +196,7 @@ namespace Game.Tests
                 i.acceptGold = Resources.Load<Sprite>("gold");
             });
             item.Initialize(new FB_AppRequest { FromName = "Somebody", ActionType = FB_RequestActionType.Send, Object = new FB_Object { Id = "<FB_OBJECT_ID_GEMS>" } });
-            Assert.Equal("Somebody".TruncateMaxLength(5), item.playerName.Get());
+            Assert.Equal("Someb", item.playerName.Get());
             Assert.Equal("Sent gems", item.message.Get());
             Assert.Same(item.acceptGold, item.actionImage.overrideSprite);
             item.Initialize(new FB_AppRequest());

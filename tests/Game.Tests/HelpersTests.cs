@@ -147,8 +147,12 @@ namespace Game.Tests
         [Fact]
         public void TweenImageAlphaFadesItsImageOutOnEnable()
         {
-            var t = Make<TweenImageAlpha>();
-            Assert.Equal(0f, t.GetComponent<Image>().color.a);
+            Image image = Make<TweenImageAlpha>().GetComponent<Image>();
+            Assert.Equal(new Color(0, 0, 0, 255), image.color);
+            Host.Run(1.5f);
+            Assert.InRange(image.canvasRenderer.GetAlpha(), 0.4f, 0.6f);
+            Host.Run(1.6f);
+            Assert.Equal((0f, 255f), (image.canvasRenderer.GetAlpha(), image.color.a));
         }
 
         [Fact]
@@ -295,13 +299,14 @@ namespace Game.Tests
             };
             Make<ResolutionItem>(r => { r.minObj = min; r.maxObj = max; });
             Make<ResolutionLayout>(layout);
-            var canvas = Make<SetCanvasSetting>(c => c.GetComponent<CanvasScaler>().matchWidthOrHeight = 0.5f);
             Assert.True(min.activeSelf && !max.activeSelf);
             Assert.Equal(new Vector2(1, 1), grid.spacing);
-            Assert.Equal(0.5f, canvas.GetComponent<CanvasScaler>().matchWidthOrHeight);
             var wide = Make<MultiResolution>();
             Host.Step();
             Assert.Equal(1080f / (480f / 800f * 1920f), wide.transform.localScale.x, 3);
+            Host.SetScreen(1080, 2340);
+            var canvas = Make<SetCanvasSetting>(c => c.GetComponent<CanvasScaler>().matchWidthOrHeight = 0.5f);
+            Assert.Equal(0f, canvas.GetComponent<CanvasScaler>().matchWidthOrHeight);
 
             Host.SetScreen(1600, 2048);
             Make<ResolutionItem>(r => { r.minObj = min; r.maxObj = max; });

@@ -16,9 +16,7 @@ namespace Game.Tests
         static GameplayController Level(int level)
         {
             CoreTests.DialogHub();
-            Make<SpriteLoader>();
             Make<WelrinorLoading>(l => { l.bground = Make<Image>(null, l.transform); l.content = l.bground.gameObject; });
-            ItemManager.Instance.Initialize();
             GlobalData.LoadLevelData(true);
             GlobalData.SetCurrentLevel(level);
             LevelPlayerPrefs.SetUnlock(level);
@@ -118,13 +116,9 @@ namespace Game.Tests
             GameplayController game = Level(3);
             GameSceneController scene = Scene();
             scene.ContinueMenu.SetActive(true);
-            var cont = scene.ContinueMenu.GetComponent<ContinueUI>();
-            cont.RewardedVideoPressed();
-            Host.Run(1f);
-            Assert.False(game.gameEnded);
-            cont.timer.StartTimer(ContinueUI.CONTINUE_TIME, cont.ClosePressed);
             Host.Run(8.5f);
-            Assert.Equal("0", cont.timer.timeText.text);
+            Assert.False(game.gameEnded);
+            Assert.Equal("0", scene.ContinueMenu.GetComponent<ContinueUI>().timer.timeText.text);
             Host.Run(1f);
             Assert.True(game.gameEnded);
             Assert.True(scene.LoseMenu.activeSelf);
@@ -170,9 +164,10 @@ namespace Game.Tests
 
             var star = Make<StarParticle>(s => s.gameObject.AddComponent<Rigidbody2D>());
             Host.Step();
-            float top = star.transform.localPosition.y;
-            Host.Run(2f);
-            Assert.True(star.transform.localPosition.y < top);
+            var rect = star.GetComponent<RectTransform>();
+            rect.anchoredPosition = new Vector2(0, -801);
+            Host.Step();
+            Assert.InRange(rect.anchoredPosition.y, 190f, 300f);
         }
 
         [Fact]

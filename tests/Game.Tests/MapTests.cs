@@ -38,9 +38,8 @@ namespace Game.Tests
         /// <summary>The map scene: a world of five level buttons seen by the camera, the dialogs and the progress managers.</summary>
         static BranchPairSetup Map()
         {
-            CoreTests.DialogHub();
-            ItemManager.Instance.Initialize();
             Sprites();
+            CoreTests.DialogHub();
             GlobalData.LoadLevelData(true);
             WelrinorMapAchievementManager.Instance.Initialize();
             new GameObject("camera").AddComponent<Camera>().tag = "MainCamera";
@@ -57,13 +56,6 @@ namespace Game.Tests
                     for (int i = 0; i < 5; i++) Make<LevelButtonParent>(null, content.transform);
                 }, b.transform) };
             });
-        }
-
-        static ItemManager Items()
-        {
-            Make<WelrinorToast>(t => t.canvasGroup = Make<CanvasGroup>(null, t.transform));
-            ItemManager.Instance.Initialize();
-            return ItemManager.Instance;
         }
 
         static SelectLevel Button(int level)
@@ -119,7 +111,7 @@ namespace Game.Tests
         {
             SceneManager.LoadScene(4);
             Map();
-            var popups = Make<PopupCanvas>(p => { p.settingPlane = Make<PlaneTweener>(); p.lifeShop = Make<PlaneTweener>(); p.mogasLeaderboardPlane = Make<PlaneTweener>(); });
+            var popups = Popups();
             Host.Run(0.5f);
             ItemManager.Instance.SpendLife(4);
             Button(1).FireClick();
@@ -146,8 +138,8 @@ namespace Game.Tests
             LevelPlayerPrefs.SetScore(1, 3300);
             LevelPlayerPrefs.SetScore(2, 1300);
             LevelPlayerPrefs.SetUnlock(3);
-            CoreTests.DialogHub();
             Sprites();
+            CoreTests.DialogHub();
             var counter = Make<TotalStarsCounter>(c => { c.gameObject.AddComponent<Text>(); c.gameObject.AddComponent<WelrinorText>(); });
             Assert.Equal("4", counter.GetComponent<WelrinorText>().Get());
             Make<TotalStarButton>(b => b.counter = counter).FireClick();

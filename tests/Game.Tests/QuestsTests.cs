@@ -52,7 +52,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GameEventsAdvanceOnlyTheirOwnTasksUpToTheGoal()
+        public void GameEventsAdvanceOnlyTheirOwnTasksAndCompleteTheQuest()
         {
             var quest = new WelrinorQuest();
             quest.tasks.Add(new WelrinorQuestTask { type = WelrinorQuestType.STARS, identifier = "STARS", endCounter = 4 });
@@ -118,11 +118,15 @@ namespace Game.Tests
             Assert.Equal("Completed", row.progress.Get());
             Assert.True(panel.rewardButton.interactable);
 
-            int gems = ItemManager.Gems, lives = ItemManager.Lifes;
-            GiftManager.GiftReward reward = Quest().reward;
+            ItemManager.Instance.SpendLife(3);
+            Assert.Equal((GiftManager.GiftType.LIFE, 3), (Quest().reward.type, Quest().reward.quantity));
             panel.ClaimReward();
             Assert.False(panel.rewardButton.interactable);
-            Assert.True(ItemManager.Gems > gems || reward.type != GiftManager.GiftType.GEMS);
+            Assert.Equal(4, ItemManager.Lifes);
+            // Opened again, the panel offers no second claim.
+            panel.gameObject.SetActive(false);
+            panel.gameObject.SetActive(true);
+            Assert.False(panel.rewardButton.interactable);
 
             Host.Restart();
             Assert.True(Quest().IsAwarded);

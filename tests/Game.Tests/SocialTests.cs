@@ -16,12 +16,14 @@ namespace Game.Tests
             achievements.GetComponent<Button>().onClick.Invoke();
             leaderboard.FireClick();
             Assert.Equal(2, logs.FindAll(l => l == "LoginManager: not signed in to the game services").Count);
+            Assert.False(GameServiceManager.Instance.ReportRich(5000));
 
             UM_GameServiceManager.TestSignIn("player");
             achievements.GetComponent<Button>().onClick.Invoke();
             leaderboard.FireClick();
             Assert.Contains("[GameServices] achievements UI opened", logs);
             Assert.Contains("[GameServices] leaderboard UI LevelScore opened", logs);
+            Assert.True(GameServiceManager.Instance.ReportRich(5000));
         }
 
         static PhotoUI Photos()
@@ -47,12 +49,12 @@ namespace Game.Tests
             Assert.Equal("Screenshot", photos.myImageToShow.sprite.name);
             Host.Run(1.2f);
             Assert.Contains(logs, l => l.StartsWith("[Popup] Permission required"));
-            Assert.Contains(logs, l => l.StartsWith("Share [Gummy Pop] Come and play") && l.EndsWith(" without photo"));
+            Assert.Contains(logs, l => l.StartsWith("Share [" + Communicator.GAME_NAME + "] Come and play") && l.EndsWith(" without photo"));
             Assert.StartsWith("Come and play", UniPasteBoard.GetClipBoardString());
         }
 
         [Fact]
-        public void ARefusedPromptStillSharesAndTheCachePromptWaitsAWeek()
+        public void ARefusedPromptStillSharesAndTheCachePromptIsNotAskedAgainAtOnce()
         {
             Photos();
             WelrinorPermissionRequester requester = WelrinorPermissionRequester.Instance;

@@ -14,11 +14,27 @@ namespace UnityEngine.UI
         /// <summary>The default material until one is set.</summary>
         public Material material { get { return mat ?? (mat = new Material { name = "Default UI Material" }); } set { mat = value; } }
 
-        /// <summary>Sets the colour's alpha at once; the fade itself is not drawn.</summary>
+        Coroutine fade;
+
+        /// <summary>The renderer that draws this graphic, holding the alpha that CrossFadeAlpha fades.</summary>
+        public CanvasRenderer canvasRenderer { get { return GetComponent<CanvasRenderer>() ?? gameObject.AddComponent<CanvasRenderer>(); } }
+
+        /// <summary>Moves the renderer's alpha to the target over the duration; the colour stays as it is.</summary>
         public void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
         {
-            Color c = color;
-            color = new Color(c.r, c.g, c.b, alpha);
+            if (fade != null) StopCoroutine(fade);
+            fade = StartCoroutine(Fade(canvasRenderer, alpha, duration, ignoreTimeScale));
+        }
+
+        static System.Collections.IEnumerator Fade(CanvasRenderer renderer, float alpha, float duration, bool ignoreTimeScale)
+        {
+            float from = renderer.GetAlpha();
+            for (float t = 0f; t < duration; t += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime)
+            {
+                renderer.SetAlpha(Mathf.Lerp(from, alpha, t / duration));
+                yield return null;
+            }
+            renderer.SetAlpha(alpha);
         }
     }
 
