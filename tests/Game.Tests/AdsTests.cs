@@ -65,12 +65,12 @@ namespace Game.Tests
             }
         }
 
-        static ShowAdPopup MapPopups(int maxLevel, int currentLevel, int newLevel = 0)
+        static ShowAdPopup MapPopups(int maxLevel, int currentLevel, int newLevel = 0, Action<ShowAdPopup> setup = null)
         {
             LevelSelectController.NewUnlockedLevel = newLevel;
             LevelPlayerPrefs.SetUnlock(maxLevel);
             GlobalData.SetCurrentLevel(currentLevel);
-            return Make<ShowAdPopup>();
+            return Make(setup);
         }
 
         [Fact]
@@ -85,6 +85,12 @@ namespace Game.Tests
             Assert.Contains("[UniRate] OpenRatePage: asked; no store page opened", logs);
         }
 
+        /// <summary>The game's clock set to noon of that day.</summary>
+        static void SetDay(int year, int month, int day)
+        {
+            UnbiasedTime.TestOffset = new DateTime(year, month, day, 12, 0, 0) - DateTime.Now;
+        }
+
         [Fact]
         public void TheMapOffersTheWelcomePackAtItsLevelElsePurchasesOnceTheSessionIsTenSecondsOld()
         {
@@ -92,21 +98,87 @@ namespace Game.Tests
             Make<SpriteLoader>();
             ItemManager.Instance.Initialize();
             BillingManager.Instance.Initialize();
+            SetDay(2025, 3, 12); // a Wednesday: no weekend sale, no season
             LocalAnalytics.Instance.GetAppSessionCount();
             MapPopups(12, 12, 12);
             Host.Run(1f);
-            Assert.Single(hub.GetComponentsInChildren<WelrinorPackDialogUI>());
+            Assert.Equal("Welcome pack", hub.GetComponentInChildren<WelrinorPackDialogUI>().titleText.Get());
+            hub.GetComponentInChildren<WelrinorPackDialogUI>().ClosePressed();
+            Host.Run(1f);
 
+            UnbiasedTime.TestOffset += TimeSpan.FromSeconds(9);
             MapPopups(12, 12);
             Host.Run(1f);
-            Assert.Empty(hub.GetComponentsInChildren<WelrinorBuyDialogUI>());
-            Assert.Single(hub.GetComponentsInChildren<WelrinorPackDialogUI>());
+            Assert.Equal((0, 0), (hub.GetComponentsInChildren<WelrinorBuyDialogUI>().Length, hub.GetComponentsInChildren<WelrinorPackDialogUI>().Length));
 
-            // A Wednesday, so no weekend sale comes first; the session is days old by then.
-            UnbiasedTime.TestOffset = TimeSpan.FromDays(((int)DayOfWeek.Wednesday - (int)DateTime.UtcNow.DayOfWeek + 7) % 7 + 7);
+            // Past ten seconds the purchase offer comes, drawn at random: seeded, it offers gems.
+            UnbiasedTime.TestOffset += TimeSpan.FromSeconds(2);
+            UnityEngine.Random.InitState(1);
             MapPopups(12, 12);
             Host.Run(1f);
-            Assert.True(hub.GetComponentsInChildren<WelrinorBuyDialogUI>().Length + hub.GetComponentsInChildren<WelrinorPackDialogUI>().Length == 2);
+            Assert.Empty(hub.GetComponentsInChildren<WelrinorPackDialogUI>());
+            WelrinorBuyDialogUI offer = hub.GetComponentInChildren<WelrinorBuyDialogUI>();
+            Assert.Equal(("Gold", "Get 250 gems"), (offer.titleText.Get(), offer.descriptionText.Get()));
+        }
+
+        [Fact]
+        public void TheMapShowsTheLevelNineGiftTheLevelFifteenWheelACrossPromotionAndTheWeekendSale()
+        {
+            SetDay(2025, 3, 12); // a Wednesday: no weekend sale
+            WelrinorDialog hub = CoreTests.DialogHub();
+            Make<SpriteLoader>(s =>
+            {
+                s.others = new SpriteLoader.OtherSprites { giftBox = Resources.Load<Sprite>("Map/giftBox") };
+                s.mapIcon = new SpriteLoader.MapButtonIcons { spinWheel = Resources.Load<Sprite>("Map/spinWheel") };
+            });
+            CrossPromoUI promo = PromoPopup();
+            PlayGiftManager.Instance.Initialize();
+            LocalAnalytics.Instance.AddDollarsInAppPurchase(20); // a payer: the sale and the cross-promotion at their highest odds
+            var gift = Make<LocalGiftUI>(null, null, false);
+            var wheel = Make<WelrinorButtonInteractable>();
+            bool spun = false;
+            wheel.AddOnClick(() => spun = true);
+            // The dialog prefab holds the overlay that points at a map button.
+            hub.dialogUIPrefab.overlayBtnCtrl = Make<OverlayButtonController>(o =>
+            {
+                Set(o, "darkBGOverlay", o.gameObject.AddComponent<Button>());
+                Set(o, "overlayButton", Make<WelrinorButtonInteractable>(null, o.transform, false));
+            }, hub.dialogUIPrefab.transform);
+            Action<ShowAdPopup> map = p => { Set(p, "localGiftButton", gift); Set(p, "spinWheelButton", wheel); };
+            Func<WelrinorDialogUI> shown = () => hub.GetComponentsInChildren<WelrinorDialogUI>().Last();
+            Func<WelrinorButtonInteractable> overlay = () => Get<WelrinorButtonInteractable>(shown().overlayBtnCtrl, "overlayButton");
+
+            LevelSelectController.NewLevelRewardRecieved = false;
+            MapPopups(9, 9, 9, map);
+            Host.Run(1f);
+            Assert.Equal(("Treasure", "Collect gift", "Map/giftBox"), (shown().titleText.Get(), shown().mainText.Get(), shown().icon.sprite?.name));
+            Assert.Equal((true, true), (overlay().gameObject.activeSelf, PlayGiftManager.Instance.IsAvailable()));
+
+            LevelSelectController.NewLevelRewardRecieved = false;
+            MapPopups(15, 15, 15, map);
+            Host.Run(1f);
+            Assert.Equal(("Magic wheel", "Collect spinwheel", "Map/spinWheel"), (shown().titleText.Get(), shown().mainText.Get(), shown().icon.sprite?.name));
+            overlay().FireClick();
+            Assert.True(spun);
+
+            // Past ten seconds of the session one random popup comes; each visit's draw is seeded.
+            UnbiasedTime.TestOffset += TimeSpan.FromSeconds(11);
+            ConfigDownloader.Instance.config.toPromote.Add(new PromoApp { name = "Other Pop", description = "Pop more", package = "com.example.otherpop" });
+            UnityEngine.Random.InitState(1);
+            MapPopups(16, 16);
+            Host.Run(1f);
+            Assert.Equal(("Other Pop", "Pop more"), (promo.titleText.Get(), promo.descriptionText.Get()));
+
+            // The next random popup waits a minute of the app's run: the sale comes on a Saturday after a new start.
+            Host.Restart();
+            Popups();
+            SetDay(2025, 3, 15);
+            LocalAnalytics.Instance.GetAppSessionCount();
+            UnbiasedTime.TestOffset += TimeSpan.FromSeconds(11);
+            UnityEngine.Random.InitState(1);
+            MapPopups(16, 16);
+            Host.Run(1f);
+            Assert.Equal((true, "MapAdPopup.Sale"), (Welrinor.ShopUI.Instance.content.gameObject.activeSelf, Welrinor.ShopUI.Instance.ShopSource));
         }
 
         [Fact]
@@ -185,7 +257,7 @@ namespace Game.Tests
             LevelPlayerPrefs.SetUnlock(16);
             using (var server = new PictureServer())
             {
-                ConfigDownloader.Instance.config.toPromote.Add(new PromoApp { name = "Gummy Pop", package = Communicator.PACKAGE });
+                ConfigDownloader.Instance.config.toPromote.Add(new PromoApp { name = Communicator.GAME_NAME, package = Communicator.PACKAGE });
                 ConfigDownloader.Instance.config.toPromote.Add(new PromoApp
                 {
                     name = "Other Pop",
@@ -221,31 +293,22 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void APushCarryingAnAdminGiftAwardsItsCoinsOnce()
-        {
-            CoreTests.DialogHub();
-            ItemManager.Instance.Initialize();
-            WelrinorEventManager events = WelrinorEventManager.Instance;
-            WelrinorPushNotification.Instance.Initialize();
-            Assert.True(SpinWait.SpinUntil(() => !events.IsReady("WelrinorPushNotification.INIT_MESSAGING_EVENT"), 5000));
-
-            var message = new Dictionary<string, string> { { "adminGift", "{\"Id\":\"push-1\",\"AwardCoins\":50}" } };
-            FirebaseMessaging.TestReceive(message);
-            FirebaseMessaging.TestReceive(message);
-            Assert.Equal(50, ItemManager.Gems);
-        }
-
-        [Fact]
         public void AnAdminGiftIsAwardedOnceWhicheverWayItComesAndABadOneIsRefused()
         {
             CoreTests.DialogHub();
             ItemManager.Instance.Initialize();
+            WelrinorPushNotification.Instance.Initialize();
+            Assert.True(SpinWait.SpinUntil(() => !WelrinorEventManager.Instance.IsReady("WelrinorPushNotification.INIT_MESSAGING_EVENT"), 5000));
+            Action<string> push = gift => FirebaseMessaging.TestReceive(new Dictionary<string, string> { { "adminGift", gift } });
+
             ConfigDownloader.Instance.config.toAward.Add(new AdminGift { Id = "cfg-1", AwardCoins = 30 });
             Assert.True(AdminGiftChecker.Instance.AwardGiftIfAny());
             Assert.False(AdminGiftChecker.Instance.AwardGiftIfAny());
-            AdminGiftChecker.Instance.ReceivedPushAdminGift("{\"Id\":\"cfg-1\",\"AwardCoins\":30}");
-            AdminGiftChecker.Instance.ReceivedPushAdminGift("{\"AwardCoins\":30}");
-            Assert.Equal(30, ItemManager.Gems);
+            push("{\"Id\":\"push-1\",\"AwardCoins\":50}");
+            push("{\"Id\":\"push-1\",\"AwardCoins\":50}");
+            push("{\"Id\":\"cfg-1\",\"AwardCoins\":30}");
+            push("{\"AwardCoins\":30}");
+            Assert.Equal(80, ItemManager.Gems);
             Assert.Contains("Invalid admin gift: {\"AwardCoins\":30}", logs);
         }
 
@@ -253,8 +316,9 @@ namespace Game.Tests
         public void AReceivedDynamicLinkIsLogged()
         {
             WelrinorDynamicLink.Instance.Initialize();
-            DynamicLinks.TestReceive(new Uri("https://gummypop.example/invite?from=friend"));
-            Assert.Contains("Dynamic Link -->> https://gummypop.example/invite?from=friend", logs);
+            string link = "https://" + Communicator.WEBSITE_LINK + "/invite?from=friend";
+            DynamicLinks.TestReceive(new Uri(link));
+            Assert.Contains("Dynamic Link -->> " + link, logs);
         }
 
         [Fact]
@@ -264,7 +328,8 @@ namespace Game.Tests
             Host.Step();
             string[] added = logs.Where(l => l.StartsWith("[AudienceNetwork] test device added: ")).ToArray();
             Assert.Equal(3, added.Length);
-            Assert.Equal("[AudienceNetwork] test device added: " + FbAddTestDevices.Md5Sum(SystemInfo.deviceUniqueIdentifier).ToUpper(), added[2]);
+            // The MD5 of this device's android_id "standin-device-0001", in upper-case hex.
+            Assert.Equal("[AudienceNetwork] test device added: 14AF4D402D8F02763C13B390C90A781A", added[2]);
         }
     }
 }
