@@ -200,7 +200,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AMapAdIsAskedForOnlyPastTheStartDelayTheLevelAndThePlayTimeAndNeverForAPayer()
+        public void AnInterstitialShowsOnlyPastTheStartDelayTheLevelThePlayTimeAndTheGapAndNeverForAPayer()
         {
             LocalAnalytics analytics = LocalAnalytics.Instance;
             LevelPlayerPrefs.SetUnlock(99);
@@ -209,11 +209,16 @@ namespace Game.Tests
             Assert.False(AdvLocationManager.Instance.ShowAd(AdLocation.QUEST_COMPLETE));
 
             UnbiasedTime.TestOffset = TimeSpan.FromMinutes(31);
-            Assert.True(AdvLocationManager.Instance.ShowAd(AdLocation.QUEST_COMPLETE));
-            Assert.Contains("No interstitial to show", logs);
             Assert.False(AdvLocationManager.Instance.ShowAd(AdLocation.MAP_FORCE));
+            Assert.True(AdvLocationManager.Instance.ShowAd(AdLocation.QUEST_COMPLETE));
+            Host.Step();
+            Assert.Contains("[GoogleMobileAd] interstitial shown", logs);
             LevelPlayerPrefs.SetUnlock(100);
+            Host.Run(17.9f);
+            Assert.False(AdvLocationManager.Instance.ShowAd(AdLocation.MAP_FORCE));
+            Host.Run(0.2f);
             Assert.True(AdvLocationManager.Instance.ShowAd(AdLocation.MAP_FORCE));
+            Host.Run(18.1f);
             Assert.False(AdvLocationManager.Instance.ShowAd(AdLocation.MENU_SCREEN));
 
             analytics.AddDollarsInAppPurchase(1);

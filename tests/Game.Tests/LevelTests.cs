@@ -37,7 +37,7 @@ namespace Game.Tests
                     c.costText = Make<TextMeshProUGUI>(null, c.transform);
                     c.description = Label<WelrinorText>(c.transform);
                     c.videoBubbleText = Label<WelrinorText>(c.transform);
-                    Set(c, "myTweener", c.GetComponent<PlaneTweener>());
+                    Set(c, "myTweener", Make<PlaneTweener>(null, c.transform));
                     Set(c, "rewardedAd", Make<TweenMe>(null, c.transform).gameObject);
                 }, s.transform, false).gameObject;
                 s.ContinueMenu.GetComponent<ContinueUI>().gameSceneController = s;
@@ -108,6 +108,26 @@ namespace Game.Tests
             cont.ContinuePressed();
             Assert.Equal((10, 29, false), (ItemManager.Gems, game.RemainBubbleShoot, game.gameEnded));
             Assert.False(scene.ContinueMenu.activeSelf);
+        }
+
+        [Fact]
+        public void PastLevelSixteenALossOffersOneVideoContinueForMoreBalls()
+        {
+            GameplayController game = Level(20);
+            GameSceneController scene = Scene();
+            var cont = scene.ContinueMenu.GetComponent<ContinueUI>();
+            GameObject video = Get<GameObject>(cont, "rewardedAd");
+            scene.ContinueMenu.SetActive(true);
+            Assert.True(video.activeSelf);
+            int bubbles = int.Parse(cont.videoBubbleText.Get());
+            game.gameEnded = true;
+            cont.RewardedVideoPressed();
+            Assert.Equal((20 + bubbles, false, false), (game.RemainBubbleShoot, game.gameEnded, scene.ContinueMenu.activeSelf));
+            Assert.Contains("[Notifications] toast: +" + bubbles + " balls", logs);
+
+            game.gameEnded = true;
+            scene.ContinueMenu.SetActive(true);
+            Assert.False(video.activeSelf);
         }
 
         [Fact]
