@@ -233,6 +233,7 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
             yield return new WaitForSeconds(0.2f);
 
             audioSource.PlayOneShot(Welrinor.WelrinorSingletonSafe<BaseManager>.Instance.birdReached);
+            PlayAnim("Idle", true, 1f);
 
             // Hopping begins only once the landing animation has returned to Idle.
             StartCoroutine(WaitForIdle(() => { StartCoroutine(NormalJumping()); }, 0f));

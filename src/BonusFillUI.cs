@@ -56,8 +56,7 @@ public class BonusFillUI : MonoBehaviour {
 				totalSeconds = TimelyEventsManager.BonusEventInfo[(int)bonusEvent].refreshDelayInSeconds;
 			}
 			
-			// A zero total passes this check, and the fill below then divides by zero.
-			if (totalSeconds < 0) {
+			if (totalSeconds <= 0) {
 				WelrinorLog.Error(gameObject.name + " totalSeconds <= 0.");
 				enabled = false;
 			}

@@ -182,11 +182,11 @@ public class BoostDialogUI : WelrinorSingletonSafe<BoostDialogUI>
 		}
 		if (BoostManager.Instance.BuyBoost(myBoost, count, price))
 		{
+			WelrinorFirebaseAnalytics.SendBoostPackPurchased(count);
 			if (CanAwardBoost(myBoost))
 			{
 				BoostManager.Instance.SpendBoost(myBoost);
 				SpawingBubble(myBoost);
-				WelrinorFirebaseAnalytics.SendBoostPackPurchased(count);
 			}
 			ClosePressed();
 		}

@@ -89,6 +89,8 @@ public class BranchPairSetup : MonoBehaviour
         // Waits until a button with this level ID exists. OnDisable stops the wait along with the
         // coroutine.
         yield return new WaitUntil(() => FindSpawnedLevelButton(level) != null);
+        if (spawnedBoxes.ContainsKey(level))
+            yield break;
         Debug.Log("Spawning box at: " + level);
 
         GameObject myBox = Instantiate(MapAchievementBoxPrefab); 

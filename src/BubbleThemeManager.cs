@@ -22,6 +22,7 @@ public class BubbleThemeManager : WelrinorSingleton<BubbleThemeManager>
 	public void Initialize()
 	{
 		SetTheme((CharacterTheme)ObscuredPrefs.GetInt("CharacterTheme"));
+		SetTheme((EnemyTheme)ObscuredPrefs.GetInt("DragonTheme"));
 	}
 
 	public void SetTheme(CharacterTheme charTheme)

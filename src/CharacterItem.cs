@@ -31,13 +31,13 @@ public class CharacterItem : MonoBehaviour, IGameplayAnim
     const string SANTA = "Santa";
     bool isSanta = false;
     /// <summary>
-    /// The only animations the hand skeleton plays; any other name falls back to "Normal".
+    /// The hand animation for each body animation; any other name falls back to "Normal".
     /// </summary>
-    HashSet<string> handAnimations = new HashSet<string>
+    Dictionary<string, string> handAnimations = new Dictionary<string, string>
     {
-        "NormalTense",
-        "Throw",
-        "ThrowTense",
+        { "Idle_Tensed", "NormalTense" },
+        { "Shoot", "Throw" },
+        { "Shoot_Tensed", "ThrowTense" },
     };
     const string handDefaultAnim = "Normal";
 
@@ -184,7 +184,7 @@ public class CharacterItem : MonoBehaviour, IGameplayAnim
         // The hand skeleton follows the body only while active, and gets the same loop and speed.
         if (handSpineAnimator != null && handSpineAnimator.gameObject.activeInHierarchy)
         {
-            if (!handAnimations.Contains(animName))
+            if (!handAnimations.TryGetValue(animName, out animName))
             {
                 animName = handDefaultAnim;
             }

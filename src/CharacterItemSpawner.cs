@@ -32,9 +32,8 @@ public class CharacterItemSpawner : MonoBehaviour
     {
         if (item != null)
         {
-            // Item is not cleared, so a later Spawn returns the destroyed reference instead of a
-            // new copy.
             Destroy(item.gameObject);
+            item = null;
         }
     }
 

@@ -100,6 +100,12 @@ public class ContinueUI : MonoBehaviour
         GoogleMobileAd.OnRewardedVideoAdClosed -= CheckVisibility;
     }
 
+    void OnDisable()
+    {
+        GoogleMobileAd.OnRewardedVideoLoaded -= CheckVisibility;
+        GoogleMobileAd.OnRewardedVideoAdClosed -= CheckVisibility;
+    }
+
     void CheckVisibility()
     {
         // Re-run whenever an ad loads or closes, so the video button follows ad availability.

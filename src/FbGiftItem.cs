@@ -84,7 +84,8 @@ public class FbGiftItem : MonoBehaviour {
     }
 
     void FbFriendsLoaded(FB_Result res) {
-        LoadContentFromFb();
+        if (req != null)
+            LoadContentFromFb();
     }
 
     private void SetConfiguration()

@@ -122,6 +122,7 @@ public class PhotoUI : WelrinorSingletonSafe<PhotoUI>
         // Cancels the pending scale and delay tweens so SharePhoto does not run after the popup is
         // hidden.
         LeanTween.cancel(gameObject);
+        LeanTween.cancel(myImageToShow.transform.parent.gameObject);
     }
 
     public void Close()

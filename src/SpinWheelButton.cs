@@ -44,6 +44,7 @@ public class SpinWheelButton : CancelAutoPlayButton
     if (Welrinor.WelrinorSingleton<Welrinor.WelrinorEventManager>.Instance.IsReady(SpinWheelUI.MY_EVENT_KEY, true))
     {
       Welrinor.WelrinorSingleton<Welrinor.WelrinorEventManager>.Instance.ResetRegisterEventHours(SpinWheelUI.MY_EVENT_KEY, SpinWheelUI.MY_EVENT_HOURS);
+      CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(SpinWheelUI.BUY_INDEX_KEY, 0);
       Welrinor.WelrinorSingleton<ItemManager>.Instance.AddSpin(1, true);
     }
   }

@@ -43,7 +43,7 @@ public class SpinWheelUI : WelrinorUpdater
   /// and it is reset by each free spin.
   /// </summary>
   private int buyIndex;
-  private const string BUY_INDEX_KEY = "SpinWheelUI.buyIndex";
+  public const string BUY_INDEX_KEY = "SpinWheelUI.buyIndex";
 
   private float configAdjustFactor = 1;
   #endregion
@@ -57,9 +57,9 @@ public class SpinWheelUI : WelrinorUpdater
       SetEnableSpinTimer(false);
     }
     
+    configAdjustFactor = AppConfig.ConfigAdjustFactor;
     Check();
     spinNowText.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_SPIN_NOW));
-    configAdjustFactor = AppConfig.ConfigAdjustFactor;
 
     progressBar = GetComponentInChildren<ProgressBar_Controller>();
   }

@@ -35,9 +35,9 @@ public class TextEffects : MonoBehaviour {
                     return;
                 }
 
-                // The GUI speed is raised to 4 while the text moves, and the old value is restored
-                // once it hides.
-                prevSpeed = GUIAnimSystem.Instance.m_GUISpeed;
+                // The GUI speed is raised to 4 while the text moves, and the value from before any
+                // text raised it is restored once it hides.
+                if (GUIAnimSystem.Instance.m_GUISpeed != 4f) prevSpeed = GUIAnimSystem.Instance.m_GUISpeed;
                 GUIAnimSystem.Instance.m_GUISpeed = 4f;
 
                 combo.gameObject.SetActive(true);
@@ -53,7 +53,7 @@ public class TextEffects : MonoBehaviour {
                     {
                         combo.gameObject.SetActive(false);
                         GUIAnimSystem.Instance.m_GUISpeed = prevSpeed;
-                    });
+                    }).setUseEstimatedTime(true);
                 }).setUseEstimatedTime(true);
             }
         }
@@ -80,7 +80,7 @@ public class TextEffects : MonoBehaviour {
             }
             return;
         }
-        prevSpeed = GUIAnimSystem.Instance.m_GUISpeed;
+        if (GUIAnimSystem.Instance.m_GUISpeed != 4f) prevSpeed = GUIAnimSystem.Instance.m_GUISpeed;
         GUIAnimSystem.Instance.m_GUISpeed = 4f;
 
         anim.gameObject.SetActive(true);
@@ -100,7 +100,7 @@ public class TextEffects : MonoBehaviour {
                     onCompletion();
                 }
 
-            });
+            }).setUseEstimatedTime(true);
         }).setUseEstimatedTime(true);
     }
 }

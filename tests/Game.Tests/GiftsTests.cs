@@ -136,6 +136,28 @@ namespace Game.Tests
             wheel.wheel.GetComponent<Button>().onClick.Invoke();
             Host.Run(3.5f);
             Assert.Equal("30", wheel.buySpinPrice.Get());
+
+            Object.Destroy(wheel.transform.parent.gameObject);
+            Object.Destroy(Object.FindObjectOfType<SpinWheelButton>().gameObject);
+            Host.Step();
+            UnbiasedTime.TestOffset += System.TimeSpan.FromHours(25);
+            wheel = Wheel(new GameObject("map").transform);
+            Assert.Equal(1, ItemManager.Spins);
+            wheel.wheel.GetComponent<Button>().onClick.Invoke();
+            Host.Run(3.5f);
+            Assert.Equal("20", wheel.buySpinPrice.Get());
+        }
+
+        [Fact]
+        public void AWheelFirstOpenedWithNoSpinShowsThePriceThatIsCharged()
+        {
+            Managers();
+            LevelPlayerPrefs.SetUnlock(15);
+            ItemManager.Instance.AddGems(1000, ReasonLabel.Purchased);
+            WelrinorEventManager.Instance.ResetRegisterEventHours(SpinWheelUI.MY_EVENT_KEY, SpinWheelUI.MY_EVENT_HOURS);
+            SpinWheelUI wheel = Wheel(new GameObject("map").transform);
+            Assert.Equal(0, ItemManager.Spins);
+            Assert.Equal("30", wheel.buySpinPrice.Get());
         }
 
         [Fact]

@@ -120,9 +120,14 @@ namespace Game.Tests
             scene.ContinueMenu.SetActive(true);
             Assert.True(video.activeSelf);
             int bubbles = int.Parse(cont.videoBubbleText.Get());
+            Host.Run(1f);
+            Transform panel = Get<PlaneTweener>(cont, "myTweener").transform;
+            Vector3 shown = panel.localPosition;
+            int shots = game.RemainBubbleShoot;
             game.gameEnded = true;
             cont.RewardedVideoPressed();
-            Assert.Equal((20 + bubbles, false, false), (game.RemainBubbleShoot, game.gameEnded, scene.ContinueMenu.activeSelf));
+            Assert.Equal((shots + bubbles, false, false), (game.RemainBubbleShoot, game.gameEnded, scene.ContinueMenu.activeSelf));
+            Assert.Equal(shown, panel.localPosition);
             Assert.Contains("[Notifications] toast: +" + bubbles + " balls", logs);
 
             game.gameEnded = true;
@@ -172,6 +177,7 @@ namespace Game.Tests
                 t.comboText = Make<TextMeshProUGUI>(null, t.transform);
                 t.comboCountText = Make<TextMeshProUGUI>(null, t.transform);
             });
+            Time.timeScale = 0f;
             effects.Combo(4);
             Assert.True(effects.combo.gameObject.activeSelf && effects.combo.movedIn);
             Assert.Contains(effects.comboText.text, new[] { "Good", "Cute", "Wonderful", "Great", "Awesome", "Lovable" });
@@ -181,6 +187,8 @@ namespace Game.Tests
             Host.Run(4f);
             Assert.True(over);
             Assert.False(effects.combo.gameObject.activeSelf);
+            Assert.Equal(1f, GUIAnimSystem.Instance.m_GUISpeed);
+            Time.timeScale = 1f;
 
             var star = Make<StarParticle>(s => s.gameObject.AddComponent<Rigidbody2D>());
             Host.Step();
@@ -196,7 +204,12 @@ namespace Game.Tests
             GameplayController game = Level(25);
             SetDate(6, 15);
             BubbleThemeManager.Instance.SetTheme(CharacterTheme.Kid);
-            Host.Prefabs["Players/Kid"] = () => Make<CharacterItem>(c => { c.spineAnimator = c.gameObject.AddComponent<SkeletonAnimation>(); Set(c, "shadow", Make<SpriteRenderer>(null, c.transform, false).gameObject); }).gameObject;
+            Host.Prefabs["Players/Kid"] = () => Make<CharacterItem>(c =>
+            {
+                c.spineAnimator = c.gameObject.AddComponent<SkeletonAnimation>();
+                c.handSpineAnimator = Make<SkeletonAnimation>(null, c.transform);
+                Set(c, "shadow", Make<SpriteRenderer>(null, c.transform, false).gameObject);
+            }).gameObject;
             Host.Prefabs["Enemies/Minion_First"] = () => Make<DragonItem>(d => d.gameObject.AddComponent<WelrinorAudioSource>()).gameObject;
             var manager = Make<LevelCharacterManager>(m =>
             {
@@ -214,6 +227,9 @@ namespace Game.Tests
             Assert.Single(manager.selectedCharacter.transform.parent.GetComponentsInChildren<CharacterItem>(true));
             game.GameContinued();
             Assert.Equal("Idle", manager.selectedCharacter.spineAnimator.AnimationName);
+            game.RemainBubbleShoot = 3;
+            game.GameContinued();
+            Assert.Equal("NormalTense", manager.selectedCharacter.handSpineAnimator.AnimationName);
             var face = Make<CharacterCryingFace>(c => c.gameObject.AddComponent<Image>(), null, false);
             SpriteLoader.Instance.characterCryingIcon.shopKeeper = Resources.Load<Sprite>("Icons/kid-crying");
             face.gameObject.SetActive(true);
@@ -234,6 +250,26 @@ namespace Game.Tests
             Assert.Equal(Color.blue, Get<SpriteRenderer[]>(theme, "walls")[0].color);
             Host.Run(1f);
             Assert.Contains("Music/farm", new[] { music.s1.clip, music.s2.clip }.Where(c => c != null).Select(c => c.name));
+        }
+
+        [Fact]
+        public void ALandedBirdComesToRestAndIsSadWhenTheLevelIsLost()
+        {
+            GameplayController game = Level(3);
+            SoundPool();
+            var manager = Make<LevelCharacterManager>(m =>
+            {
+                Make<CharacterItem>(null, m.transform, false);
+                Make<BabyBirdItem>(b => { b.me = RescueBirdTheme.FlyAway_Bird_Red; b.gameObject.AddComponent<SkeletonAnimation>(); }, m.transform, false);
+                Make<BabyBirdController>(b => { b.gameObject.AddComponent<WelrinorAudioSource>(); b.gameObject.AddComponent<MovingQueue>(); b.landingAreas = new[] { Make<Image>(null, m.transform) }; }, m.transform, false);
+            });
+            LevelCharacterManager.SpawnBabyBirdAt(new Vector3(1, 1, 0), RescueBirdTheme.FlyAway_Bird_Red);
+            Host.Run(3f);
+            BabyBirdController bird = manager.GetComponentsInChildren<BabyBirdController>().Single();
+            Assert.Equal("Idle", bird.spineAnimator.AnimationName);
+            game.GameOverAfterContinue();
+            Host.Run(1.1f);
+            Assert.Equal("Sad", bird.spineAnimator.AnimationName);
         }
 
         [Fact]

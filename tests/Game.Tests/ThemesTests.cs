@@ -27,6 +27,7 @@ namespace Game.Tests
             Host.Restart();
             BubbleThemeManager.Instance.Initialize();
             Assert.Equal(CharacterTheme.Chef, BubbleThemeManager.Instance.charTheme);
+            Assert.Equal(EnemyTheme.Minion_First, BubbleThemeManager.Instance.dragTheme);
         }
 
         [Fact]
