@@ -10,7 +10,7 @@ public static class CanvasWorldUtility
     {
         return new Vector2()
         {
-            x = worldPosition.x * canvasScaler.referenceResolution.x / (camera.orthographicSize * 2),
+            x = worldPosition.x * canvasScaler.referenceResolution.y / (camera.orthographicSize * 2),
             y = worldPosition.y * canvasScaler.referenceResolution.y / (camera.orthographicSize * 2)
         };
     }
@@ -19,7 +19,7 @@ public static class CanvasWorldUtility
     {
         return new Vector3()
         {
-            x = screenPoint.x * camera.orthographicSize * 2 / canvasScaler.referenceResolution.x,
+            x = screenPoint.x * camera.orthographicSize * 2 / canvasScaler.referenceResolution.y,
             y = screenPoint.y * camera.orthographicSize * 2 / canvasScaler.referenceResolution.y,
             z = camera.transform.position.z
         };

@@ -366,8 +366,8 @@ public class ItemManager : WelrinorSingleton<ItemManager>
 
     void SetLifeFullNotification()
     {
-        // For example cap 4 with 2 lives gives 1920 seconds until full.
-        var totalSecondRemaining = (CapOfLife - Lifes) * LIFE_TIMER_SEC;
+        // The running timer plus 960 seconds for each further missing life, as GetTimeToFullLife.
+        var totalSecondRemaining = GetTimeToFullLife().TotalSeconds;
 
         // With under a minute to go, no notification is scheduled.
         if (totalSecondRemaining >= 60)

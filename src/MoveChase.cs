@@ -14,14 +14,15 @@ public class MoveChase : MonoBehaviour {
         // Unscaled time keeps the chase moving while timeScale is 0.
         float startTime = Time.unscaledTime;
         float lerpFactor = 0f;
-        while (lerpFactor <= 1f) {
+        while (lerpFactor < 1f) {
             float prevTime = Time.unscaledTime;
             Vector2 prevPos = (Vector2) base.transform.position;
             yield return null;
             // This frame's share of the remaining time. For example, with 1s left and a 0.1s frame
-            // it is 0.1. Once a frame reaches the deadline the factor is at least 1 and the object
+            // it is 0.1. Once a frame reaches or passes the deadline the factor is 1 and the object
             // lands on the target.
-            lerpFactor = (Time.unscaledTime - prevTime) / ((totalTime + startTime) - Time.unscaledTime);
+            float remaining = (totalTime + startTime) - Time.unscaledTime;
+            lerpFactor = remaining > 0f ? (Time.unscaledTime - prevTime) / remaining : 1f;
             base.transform.position = (Vector3) Vector2.Lerp(prevPos, (Vector2) dest.position, lerpFactor);
         }
         if (onComplete != null) {

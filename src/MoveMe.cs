@@ -73,12 +73,12 @@ public class MoveMe : MonoBehaviour
             cg.alpha = val;
         }, 0, 1, showTime).setUseEstimatedTime(unscaledTime);
 
-        // Adds showTime on every call, so the wait grows each time Show runs on the same object.
-        delay += showTime;
+        // The wait is delay plus showTime, the same on every call.
+        float wait = delay + showTime;
         LeanTween.scale(this.gameObject, Vector3.one * maxSize, 0.3f).setOnComplete(() =>
         {
             particleEffect.SetActive(true);
-            LeanTween.delayedCall(gameObject, delay, () =>
+            LeanTween.delayedCall(gameObject, wait, () =>
             {
                 LeanTween.scale(gameObject, Vector3.one * minSize, travelTime).setUseEstimatedTime(unscaledTime);
                 LeanTween.move(gameObject, destination.position, travelTime).setOnComplete(() =>
@@ -101,12 +101,12 @@ public class MoveMe : MonoBehaviour
             }).setUseEstimatedTime(unscaledTime);
         }).setUseEstimatedTime(unscaledTime);
 
-        // Fades out starting at delay + 2.05 × travelTime over 0.4 × travelTime; with travelTime 1
-        // and delay 0.5, it starts at 2.55 s.
+        // Fades out starting at wait + 2.05 × travelTime over 0.4 × travelTime; with travelTime 1
+        // and wait 0.5, it starts at 2.55 s.
         LeanTween.value(gameObject, val =>
         {
             cg.alpha = val;
-        }, 1, 0, travelTime * 0.4f).setDelay(delay + travelTime * 2.05f).setOnComplete(() =>
+        }, 1, 0, travelTime * 0.4f).setDelay(wait + travelTime * 2.05f).setOnComplete(() =>
         {
         }).setUseEstimatedTime(unscaledTime);
     }

@@ -54,7 +54,7 @@ public class PackThemeUIController : MonoBehaviour {
     [SerializeField]
     private bool applyInEditor;
 
-    private void OnDarGizmosSelected()
+    private void OnDrawGizmosSelected()
     {
         if (applyInEditor && uiTheme != SeasonalPackManager.PackType.NONE)
         {

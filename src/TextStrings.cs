@@ -55,7 +55,7 @@ public class TextStrings : WelrinorSingleton<TextStrings> {
         for (int i = 0; i < row.Length; i++) {
             // Matches the system language against the Unity-name header row. The column index i
             // then selects the language code.
-            if (string.Equals(systemLanguage, row[i], StringComparison.OrdinalIgnoreCase) && this.IsSupported(this.LanguageCode)) {
+            if (string.Equals(systemLanguage, row[i], StringComparison.OrdinalIgnoreCase) && this.IsSupported(Localization.Instance.GetRow(rowIds.HEADER_CODE).GetStringDataByIndex(i))) {
                 this.LanguageCode = Localization.Instance.GetRow(rowIds.HEADER_CODE).GetStringDataByIndex(i);
                 PlayerPrefs.SetString(PP_KEY, this.LanguageCode);
                 return true;

@@ -37,9 +37,9 @@ public class ToggleObjects : MonoBehaviour
             {
                 if (go != null)
                 {
-                    // Objects with a TweenMe are deactivated only after their close tween
-                    // finishes, and this happens on both enable and disable.
-                    if (go.GetComponent<TweenMe>() != null)
+                    // On enable, objects with a TweenMe are deactivated only after their close
+                    // tween finishes.
+                    if (value && go.GetComponent<TweenMe>() != null)
                     {           
                         go.GetComponent<TweenMe>().Close(delegate()
                         {                            

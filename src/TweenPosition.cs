@@ -90,8 +90,8 @@ public class TweenPosition : MonoBehaviour {
         endIndex = reverse ? points.Count - 2 : 1;
         //0 --> 1 (1)          1 ---> 0 (-1)
         direction = reverse ? -1 : 1;
-        //500 for 4 points (2)
-        singlePointDuration = duration / (points.Count / 2);
+        //333 for 4 points (3)
+        singlePointDuration = duration / (points.Count - 1);
         transform.localPosition = points[startIndex];
         onTweenComplete = callback;
         startTime = Time.time;

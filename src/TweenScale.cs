@@ -34,8 +34,7 @@ public class TweenScale : MonoBehaviour {
 
     // Use this for initialization
     void Start () {
-        // Replaced by Time.time as soon as any StartTween or ReverseTween runs.
-        startTime = Time.timeSinceLevelLoad;
+        startTime = Time.time;
     }
 	
 	// Update is called once per frame
@@ -95,9 +94,7 @@ public class TweenScale : MonoBehaviour {
     {
         start = to;
         end = from;
-        // Starts at from even though the lerp runs from to; with a curve starting at 0 it jumps to
-        // to on the first frame.
-        transform.localScale = from;
+        transform.localScale = to;
         onComplete = callback;
         isTweening = true;
         startTime = Time.time;

@@ -79,9 +79,9 @@ public class WelrinorDialogUI : MonoBehaviour, IWelrinorDialog {
     }
 
     public void ShowOverlayButton(Vector2 position, OverlayButtonController.OverlayItem overlayItem, Action onClick) {
-        // Keeps the current depth of the overlay and changes only x and y.
-        overlayPosition = new Vector3(position.x, position.y, overlayBtnCtrl.transform.position.z);
         if (overlayBtnCtrl != null) {
+            // Keeps the current depth of the overlay and changes only x and y.
+            overlayPosition = new Vector3(position.x, position.y, overlayBtnCtrl.transform.position.z);
             overlayBtnCtrl.Show(overlayItem, onClick);
         }
     }
@@ -89,6 +89,10 @@ public class WelrinorDialogUI : MonoBehaviour, IWelrinorDialog {
     void Awake() {
         tweener = GetComponent<PlaneTweener>();
         this.gameObject.SetActive(false);
+    }
+
+    void OnDestroy() {
+        SceneManager.activeSceneChanged -= CloseExitDialog;
     }
 
     public void CloseExitDialog(Scene current, Scene next) {

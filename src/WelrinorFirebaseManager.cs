@@ -24,6 +24,8 @@ public class WelrinorFirebaseManager : WelrinorSingleton<WelrinorFirebaseManager
 
     private string gameLanguage = string.Empty;
 
+    private Coroutine advIdWait;
+
     /// <summary>
     /// Always false here, so every analytics call in this code sends nothing.
     /// </summary>
@@ -41,7 +43,7 @@ public class WelrinorFirebaseManager : WelrinorSingleton<WelrinorFirebaseManager
         UM_GameServiceManager.OnPlayerConnected += SetFirebaseUserProperties;
         FacebookManager.OnLogin += OnFbLogin;
         TextStrings.LanguageChanged += SetFirebaseUserProperties;
-        StartCoroutine(WaitForAdvId());
+        advIdWait = StartCoroutine(WaitForAdvId());
         SetFirebaseUserProperties();
     }
 
@@ -58,8 +60,10 @@ public class WelrinorFirebaseManager : WelrinorSingleton<WelrinorFirebaseManager
         UM_GameServiceManager.OnPlayerConnected -= SetFirebaseUserProperties;
         FacebookManager.OnLogin -= OnFbLogin;
         TextStrings.LanguageChanged -= SetFirebaseUserProperties;
-        // StopCoroutine with a fresh iterator does not match the coroutine started in Initialize.
-        StopCoroutine(WaitForAdvId());
+        if (advIdWait != null)
+        {
+            StopCoroutine(advIdWait);
+        }
     }
 
     private IEnumerator WaitForAdvId()

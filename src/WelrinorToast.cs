@@ -96,6 +96,7 @@ public class WelrinorToast : WelrinorSingletonSafe<WelrinorToast>, IUpdate {
     /// later update.
     /// </summary>
     private void OnSceneLoaded(Scene scene, LoadSceneMode mode) {
+        LeanTween.cancel(gameObject);
         ClearToast();
     }
 

@@ -46,7 +46,7 @@ namespace Welrinor {
         /// </summary>
         protected virtual void OnClick() {
             BaseManager.Instance.CreatePlayAudioObject(BaseManager.Instance.sfxButton, 0.5f);
-            foreach (Action a in dynamicActions) {
+            foreach (Action a in dynamicActions.ToArray()) {
                 if (a != null) {
                     a();
                 }

@@ -31,6 +31,7 @@ namespace Welrinor
         public bool BlockAll;
 
         public string UserId { get; private set; }
+        private Coroutine advIdWait;
 
         /// <summary>
         /// Holds payloads passed to Send while BlockAll is set; they go out in arrival order after
@@ -58,10 +59,11 @@ namespace Welrinor
             BlockAll = WelrinorSingleton<LocalAnalytics>.Instance.IsNewFreshUser(100f);
             UserId = string.Empty;
             UpdateGAVersionAndName();
-            // This stop call uses a new enumerator, so it does not halt a WaitForAdvId that is
-            // already running.
-            StopCoroutine(WaitForAdvId());
-            StartCoroutine(WaitForAdvId());
+            if (advIdWait != null)
+            {
+                StopCoroutine(advIdWait);
+            }
+            advIdWait = StartCoroutine(WaitForAdvId());
         }
 
         /// <summary>

@@ -94,6 +94,13 @@ namespace Game.Tests
             Assert.Equal("No", subscribed);
             Assert.Equal(("Really?", "No"), (reportedText, reported));
             Assert.True(dialog == null);
+
+            hub.Show("Gone?", "Title", new[] { "Yes" }).SubscribeClosed(b => subscribed = b);
+            Host.Step();
+            UnityEngine.Object.Destroy(Dialog().gameObject);
+            Host.Step();
+            UnityEngine.SceneManagement.SceneManager.LoadScene(4);
+            Assert.Equal("No", subscribed);
         }
 
         [Fact]

@@ -126,7 +126,7 @@ namespace Game.Tests
             Make<LocalNotifications>();
             var toggle = Make<LifeNotificationToggleButton>(t => t.gameObject.AddComponent<Image>());
             items.SpendLife(1);
-            Assert.Contains(logs, l => l.StartsWith("[Notifications] schedule local notification") && l.Contains(" in 960 s"));
+            Assert.Contains(logs, l => l.StartsWith("[Notifications] schedule local notification") && l.Contains(" in 959 s"));
 
             toggle.FireClick();
             Host.Restart();

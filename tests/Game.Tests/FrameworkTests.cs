@@ -168,6 +168,9 @@ namespace Game.Tests
             Make<WelrinorTween>();
             int clicks = 0;
             var button = Make<WelrinorButtonInteractable>(b => b.time = 1f);
+            Action once = null;
+            once = () => button.RemoveOnClick(once);
+            button.AddOnClick(once);
             button.AddOnClick(() => clicks++);
             button.GetComponent<Button>().onClick.Invoke();
             Assert.Equal(1, clicks);

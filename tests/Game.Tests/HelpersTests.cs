@@ -64,13 +64,13 @@ namespace Game.Tests
         [Fact]
         public void TweenPositionWalksItsPointsAndTheBKeyReplaysThemReversed()
         {
-            var points = new List<Vector3> { Vector3.zero, new Vector3(10, 0, 0) };
+            var points = new List<Vector3> { Vector3.zero, new Vector3(10, 0, 0), new Vector3(10, 5, 0) };
             var t = Make<TweenPosition>(s => Set(s, "animCurve", Linear()));
             bool done = false;
             t.Tween(points, 1f, () => done = true);
             Host.Run(1.1f);
             Assert.True(done);
-            Assert.Equal(new Vector3(10, 0, 0), t.transform.localPosition);
+            Assert.Equal(new Vector3(10, 5, 0), t.transform.localPosition);
             Host.PressKey(KeyCode.B);
             Host.Run(1.1f);
             Assert.Equal(Vector3.zero, t.transform.localPosition);
@@ -84,7 +84,7 @@ namespace Game.Tests
                 Set(s, "animCurveX", Linear()); Set(s, "animCurveY", Linear()); Set(s, "animCurveZ", Linear());
                 Set(s, "deactiveOnEnd", true);
             });
-            t.Tween(new List<Vector3> { Vector3.zero, new Vector3(0, 4, 0) }, 0.5f);
+            t.Tween(new List<Vector3> { Vector3.zero, new Vector3(2, 0, 0), new Vector3(0, 4, 0) }, 0.5f);
             Host.Run(0.6f);
             Assert.Equal(new Vector3(0, 4, 0), t.transform.localPosition);
             Assert.False(t.gameObject.activeSelf);
@@ -102,6 +102,13 @@ namespace Game.Tests
             Host.Run(0.6f);
             Assert.True(done);
             Assert.Equal(new Vector3(6, 3, 0), m.transform.position);
+
+            done = false;
+            target.position = new Vector3(1, 1, 0);
+            m.Chase(target, 0.01f, () => done = true);
+            Host.Run(0.1f);
+            Assert.True(done);
+            Assert.Equal(new Vector3(1, 1, 0), m.transform.position);
         }
 
         [Fact]
@@ -121,7 +128,7 @@ namespace Game.Tests
             var scaler = Make<CanvasScaler>(c => c.referenceResolution = new Vector2(1080, 1920));
             var cam = new GameObject("cam").AddComponent<Camera>();
             Vector2 canvas = CanvasWorldUtility.WorldToCanvasPoint(new Vector3(1, 2, 0), scaler, cam);
-            Assert.Equal(108f, canvas.x, 3);
+            Assert.Equal(new Vector2(192, 384), canvas);
             Vector3 world = CanvasWorldUtility.CanvasToWorldPoint(canvas, scaler, cam);
             Assert.Equal(new Vector3(1, 2, 0), world);
         }
@@ -370,6 +377,7 @@ namespace Game.Tests
             toggle.gameObject.SetActive(false);
             Assert.False(on.activeSelf);
             Assert.True(off.activeSelf);
+            Assert.True(tweened.gameObject.activeSelf);
 
             var state = Make<ManageGameObjectState>(m => { Set(m, "enableObjects", new[] { off }); Set(m, "disableObjects", new[] { on }); }, null, false);
             on.SetActive(true);
