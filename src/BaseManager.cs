@@ -59,7 +59,7 @@ public class BaseManager : WelrinorSingletonSafe<BaseManager>
 
 	public static BaseManager GetInstance()
     {
-        return WelrinorSingletonSafe<BaseManager>.Instance;
+        return BaseManager.Instance;
     }
 
     public void CreatePlayAudioObject(AudioClip aClip)

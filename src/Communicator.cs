@@ -131,14 +131,14 @@ public class Communicator{
 	/// A first call with a null last language always clears the caches.
 	/// </summary>
 	static void CheckLanguage(){
-		if (lastLanguage != WelrinorSingleton<TextStrings>.Instance.LanguageCode){
+		if (lastLanguage != TextStrings.Instance.LanguageCode){
 			missYouText   = null;
 			sharingText   = null;
 			rateMeText    = null;
 			inviteFacebook= null;
 		}
 		// Store the recent language code
-		lastLanguage = WelrinorSingleton<TextStrings>.Instance.LanguageCode;
+		lastLanguage = TextStrings.Instance.LanguageCode;
 	}
     static string GAME_LINK{
 		get{

@@ -23,7 +23,7 @@ public class LanguageButton : WelrinorButtonInteractable {
 	{
 		base.OnClick ();
 		// Clicking reloads strings in the chosen language and then runs the close callback.
-		WelrinorSingleton<TextStrings>.Instance.Initialize(value);
+		TextStrings.Instance.Initialize(value);
 		if (onClose != null)
 		{
 			onClose();

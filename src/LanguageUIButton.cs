@@ -9,6 +9,6 @@ public class LanguageUIButton : WelrinorButtonInteractable {
 	protected override void OnClick ()
 	{
 		base.OnClick ();
-		WelrinorSingletonSafe<LanguagePopup>.Instance.Show();
+		LanguagePopup.Instance.Show();
     }
 }

@@ -23,14 +23,14 @@ public class PopupCanvas : WelrinorSingletonSafe<PopupCanvas>
         switch (popup)
         {
             case PopupType.DIAMOND_SHOP:
-                WelrinorSingleton<SaleManager>.Instance.SaleViewed();
+                SaleManager.Instance.SaleViewed();
                 // Starts billing if the store client is not connected, so the shop can load
                 // products.
                 if (!UM_InAppPurchaseManager.Client.IsConnected)
                 {
-                    WelrinorSingleton<BillingManager>.Instance.Initialize();
+                    BillingManager.Instance.Initialize();
                 }
-                WelrinorSingletonSafe<ShopUI>.Instance.Show(source);
+                ShopUI.Instance.Show(source);
                 break;
 
             case PopupType.LIFE_SHOP:
@@ -44,7 +44,7 @@ public class PopupCanvas : WelrinorSingletonSafe<PopupCanvas>
             case PopupType.MOGAS_LEADERBOARD:
                 if (WelrinorSingleton<Mogas.Mogas>.Instance.ENABLED)
                 {
-                    if (WelrinorSingleton<FacebookManager>.Instance.IsLoggedIn)
+                    if (FacebookManager.Instance.IsLoggedIn)
                     {
                         // Resets the plane without disabling it so the leaderboard can load, then
                         // shows it from the callback.

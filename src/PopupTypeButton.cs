@@ -7,8 +7,8 @@ public class PopupTypeButton : WelrinorButtonInteractable {
 	protected override void OnClick() {
 		base.OnClick ();
 		// Does nothing when no PopupCanvas exists; the empty string is passed as the popup text.
-		if (WelrinorSingletonSafe<PopupCanvas>.HasInstance) {
-			WelrinorSingletonSafe<PopupCanvas>.Instance.Show (myType, string.Empty);
+		if (PopupCanvas.HasInstance) {
+			PopupCanvas.Instance.Show (myType, string.Empty);
 		}
 	}
 }

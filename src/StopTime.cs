@@ -8,15 +8,15 @@ public class StopTime : MonoBehaviour
 {
   void OnEnable()
   {
-    WelrinorSingleton<TimeScalor>.Instance.StopTime();
+    TimeScalor.Instance.StopTime();
   }
 
   void OnDisable()
   {
     // HasInstance avoids creating the singleton during teardown.
-    if (WelrinorSingleton<TimeScalor>.HasInstance)
+    if (TimeScalor.HasInstance)
     {
-      WelrinorSingleton<TimeScalor>.Instance.StartTime();
+      TimeScalor.Instance.StartTime();
     }
   }
 }

@@ -134,8 +134,8 @@ public class TextStrings : WelrinorSingleton<TextStrings> {
             Debug.LogError("TextString Id is invalid: " + id);
         }
         // Returns empty text when the singleton or the table is missing.
-        if (WelrinorSingleton<TextStrings>.HasInstance && (Localization.Instance != null)) {
-            return Localization.Instance.GetRow(id).GetStringData(WelrinorSingleton<TextStrings>.Instance.LanguageCode);
+        if (TextStrings.HasInstance && (Localization.Instance != null)) {
+            return Localization.Instance.GetRow(id).GetStringData(TextStrings.Instance.LanguageCode);
         }
         return string.Empty;
     }

@@ -16,7 +16,7 @@ public class UnicodeFontColorController : MonoBehaviour {
     {
         var text = GetComponent<TextMeshProUGUI>();
         // Without a TextStrings instance the colour set in the prefab stays.
-        if (text != null && WelrinorSingleton<TextStrings>.HasInstance)
-            text.color = WelrinorSingleton<TextStrings>.Instance.IsUnicode ? unicodeColor : normalColor;
+        if (text != null && TextStrings.HasInstance)
+            text.color = TextStrings.Instance.IsUnicode ? unicodeColor : normalColor;
     }
 }

@@ -8,18 +8,18 @@ public class UnicodeManualText : WelrinorText {
         base.Awake();
         isUnicode = false;
         // Treats the text as already Unicode when its current font is the shared Unicode font.
-        if ((GetFont() != null) && WelrinorSingleton<TextStrings>.HasInstance) {
-            this.isUnicode = base.GetFont() == WelrinorSingleton<TextStrings>.Instance.unicodeFont;
+        if ((GetFont() != null) && TextStrings.HasInstance) {
+            this.isUnicode = base.GetFont() == TextStrings.Instance.unicodeFont;
         } else if (GetFontPro() != null) {
-            this.isUnicode = base.GetFontPro() == WelrinorSingleton<TextStrings>.Instance.unicodeFontPro;
+            this.isUnicode = base.GetFontPro() == TextStrings.Instance.unicodeFontPro;
         }
     }
 
     public void SetUnicode(string val) {
         // Swaps to the Unicode fonts only in play mode and only once. SetPlain restores the
         // original fonts.
-        if (WelrinorSingleton<TextStrings>.Instance.IsUnicode && Application.isPlaying && !this.isUnicode) {
-            this.SetFont(WelrinorSingleton<TextStrings>.Instance.unicodeFont, WelrinorSingleton<TextStrings>.Instance.unicodeFontPro);
+        if (TextStrings.Instance.IsUnicode && Application.isPlaying && !this.isUnicode) {
+            this.SetFont(TextStrings.Instance.unicodeFont, TextStrings.Instance.unicodeFontPro);
             this.isUnicode = true;
         }
         this.Set(val);

@@ -31,7 +31,7 @@ public class WelrinorButtonAnimated : WelrinorButtonInteractable {
     /// its isActiveAndEnabled check.
     /// </summary>
     void Start() {
-        if (WelrinorSingleton<WelrinorSetting>.Instance.userSetting.animationOn) {
+        if (WelrinorSetting.Instance.userSetting.animationOn) {
             anim.enabled = true;
             button.transition = UnityEngine.UI.Selectable.Transition.Animation;
         } else {

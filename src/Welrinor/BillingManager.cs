@@ -87,7 +87,7 @@ namespace Welrinor
         public Currency GetRewardNumber(string sku)
         {
             Currency reward = GetOrigRewardNumber(sku);
-            reward.Gold += reward.Gold * WelrinorSingleton<SaleManager>.Instance.GetIAPSale() / 100;
+            reward.Gold += reward.Gold * SaleManager.Instance.GetIAPSale() / 100;
             return reward;
         }
 
@@ -125,7 +125,7 @@ namespace Welrinor
                 WelrinorLog.Warn("Purchase of " + result.ProductId + " failed: " + result.Error);
                 WelrinorGoogleAnalytics.Client.SendEventHit("Purchase", PurchaseAction.CANCELLED, result.ProductId);
                 WelrinorFirebaseAnalytics.SendPurchaseHit(PurchaseAction.CANCELLED, result.ProductId, null, result.Error);
-                WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.Get(Google2u.Localization.rowIds.ID_PURCHASE_FAILED));
+                WelrinorToast.Instance.Show(TextStrings.Get(Google2u.Localization.rowIds.ID_PURCHASE_FAILED));
                 return;
             }
             // The store may report one transaction more than once; it pays once.
@@ -138,7 +138,7 @@ namespace Welrinor
             sources.TryGetValue(sku, out source);
             WelrinorLog.Info("Purchased " + sku + " from " + source);
             GiveReward(sku);
-            WelrinorSingleton<LocalAnalytics>.Instance.AddDollarsInAppPurchase(GetTier(sku));
+            LocalAnalytics.Instance.AddDollarsInAppPurchase(GetTier(sku));
             WelrinorGoogleAnalytics.Client.SendEventHit("Purchase", PurchaseAction.FINISHED, sku, GetTier(sku));
             WelrinorFirebaseAnalytics.SendPurchaseHit(PurchaseAction.FINISHED, sku, result.TransactionId);
         }
@@ -148,28 +148,28 @@ namespace Welrinor
             Currency reward = GetRewardNumber(sku);
             if (reward.Gold > 0)
             {
-                WelrinorSingleton<ItemManager>.Instance.AddGems(reward.Gold, ReasonLabel.Purchased);
+                ItemManager.Instance.AddGems(reward.Gold, ReasonLabel.Purchased);
             }
             if (reward.Hearts > 0)
             {
-                WelrinorSingleton<ItemManager>.Instance.IncrementCapOfLife(reward.Hearts, true);
+                ItemManager.Instance.IncrementCapOfLife(reward.Hearts, true);
             }
             if (reward.Bomb > 0)
             {
-                WelrinorSingleton<BoostManager>.Instance.AddBoost(BoostType.Bomb, reward.Bomb, false, ReasonLabel.Purchased);
+                BoostManager.Instance.AddBoost(BoostType.Bomb, reward.Bomb, false, ReasonLabel.Purchased);
             }
             if (reward.Colorful > 0)
             {
-                WelrinorSingleton<BoostManager>.Instance.AddBoost(BoostType.Magic, reward.Colorful, false, ReasonLabel.Purchased);
+                BoostManager.Instance.AddBoost(BoostType.Magic, reward.Colorful, false, ReasonLabel.Purchased);
             }
             if (reward.InfiniteLifeHours > 0)
             {
-                WelrinorSingleton<ItemManager>.Instance.SetInfinite(reward.InfiniteLifeHours * 60f);
+                ItemManager.Instance.SetInfinite(reward.InfiniteLifeHours * 60f);
             }
             SeasonalPackManager.PackType pack;
             if (SeasonalPackManager.TryGetPack(sku, out pack))
             {
-                WelrinorSingleton<SeasonalPackManager>.Instance.SetPackPurchased(pack);
+                SeasonalPackManager.Instance.SetPackPurchased(pack);
             }
             if (sku.StartsWith("LevelUp"))
             {

@@ -18,11 +18,11 @@ namespace Welrinor
         private void Refresh()
         {
             bool flag = false;
-            if (WelrinorSingleton<DeviceOrientationMonitor>.Instance.orientation == DeviceOrientationMonitor.Orientation.AnyOrientation)
+            if (DeviceOrientationMonitor.Instance.orientation == DeviceOrientationMonitor.Orientation.AnyOrientation)
             {
                 flag = true;
             }
-            else if (WelrinorSingleton<DeviceOrientationMonitor>.Instance.orientation == this.visibleOrientation)
+            else if (DeviceOrientationMonitor.Instance.orientation == this.visibleOrientation)
             {
                 flag = true;
             }
@@ -33,8 +33,8 @@ namespace Welrinor
         {
             // Removing before adding keeps a single subscription even though Awake has already
             // registered.
-            WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged -= new Action(this.Refresh);
-            WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged += new Action(this.Refresh);
+            DeviceOrientationMonitor.Instance.OrientationChanged -= new Action(this.Refresh);
+            DeviceOrientationMonitor.Instance.OrientationChanged += new Action(this.Refresh);
             this.Refresh();
         }
 
@@ -42,16 +42,16 @@ namespace Welrinor
         {
             // Registering in Awake lets orientation changes still reach this object after Refresh
             // has deactivated it.
-            WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged -= new Action(this.Refresh);
-            WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged += new Action(this.Refresh);
+            DeviceOrientationMonitor.Instance.OrientationChanged -= new Action(this.Refresh);
+            DeviceOrientationMonitor.Instance.OrientationChanged += new Action(this.Refresh);
         }
 
         private void OnDestroy()
         {
             // Checks HasInstance so teardown does not touch the monitor once it no longer exists.
-            if (WelrinorSingleton<DeviceOrientationMonitor>.HasInstance)
+            if (DeviceOrientationMonitor.HasInstance)
             {
-                WelrinorSingleton<DeviceOrientationMonitor>.Instance.OrientationChanged -= new Action(this.Refresh);
+                DeviceOrientationMonitor.Instance.OrientationChanged -= new Action(this.Refresh);
             }
         }
     }
