@@ -123,7 +123,7 @@ public class AppConfig
 	/// </summary>
 	static float GetLevelMulti()
 	{
-		int maxLevel = WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked;
+		int maxLevel = UnlockManager.Instance.MaxLevelUnlocked;
 		if(maxLevel <= BASE_GOLD_VALUE) return 0.6f;
 		else if(maxLevel <= 250) return 1f;
 		else if(maxLevel <= 500) return 1.2f;
@@ -144,9 +144,9 @@ public class AppConfig
 	{
 		// Falls back to 1 whenever the downloader, its config or its setting is missing, so this
 		// works before any download finishes.
-		if (WelrinorSingleton<ConfigDownloader>.HasInstance && WelrinorSingleton<ConfigDownloader>.Instance.config != null && WelrinorSingleton<ConfigDownloader>.Instance.config.setting != null)
+		if (ConfigDownloader.HasInstance && ConfigDownloader.Instance.config != null && ConfigDownloader.Instance.config.setting != null)
 		{
-			return Mathf.Clamp(WelrinorSingleton<ConfigDownloader>.Instance.config.setting.Adjust, 0.5f, 2f);
+			return Mathf.Clamp(ConfigDownloader.Instance.config.setting.Adjust, 0.5f, 2f);
 		}
 
 		return 1;
@@ -175,11 +175,11 @@ public class AppConfig
 
 	static float GetRichMultiplier()
 	{
-		if (WelrinorSingleton<LocalAnalytics>.HasInstance)
+		if (LocalAnalytics.HasInstance)
 		{
 			// Thresholds are 100, 200 and 500 in the units GetDollarsInAppPurchase returns; with
 			// no analytics instance the multiplier stays 1.
-			long dollarsSpent = WelrinorSingleton<LocalAnalytics>.Instance.GetDollarsInAppPurchase();
+			long dollarsSpent = LocalAnalytics.Instance.GetDollarsInAppPurchase();
 
 			if (dollarsSpent >= 5 * 100)
 			{

@@ -38,7 +38,7 @@ public class CoinManager : BaseCoinManager
 
     public void Add(int count)
     {
-        WelrinorSingleton<ItemManager>.Instance.AddGems(count, ReasonLabel.Unknown);
+        ItemManager.Instance.AddGems(count, ReasonLabel.Unknown);
     }
 
     /// <summary>
@@ -46,6 +46,6 @@ public class CoinManager : BaseCoinManager
     /// </summary>
     public bool Subtract(int count)
     {
-        return WelrinorSingleton<ItemManager>.Instance.TrySpendGems(count, ReasonLabel.Unknown);
+        return ItemManager.Instance.TrySpendGems(count, ReasonLabel.Unknown);
     }
 }

@@ -67,7 +67,7 @@ public class GameServiceManager : Welrinor.WelrinorSingleton<GameServiceManager>
 	/// Unlocks at most one wealth tier per call, checking the lowest tier first.
 	/// </summary>
 	public bool ReportRich( int gems ) {
-		if (!Welrinor.WelrinorSingleton<LoginManager>.Instance.IsConnected) {
+		if (!LoginManager.Instance.IsConnected) {
 			return false;
 		}
 		// The || chain stops at the first tier that unlocks. A player who is already past several
@@ -79,7 +79,7 @@ public class GameServiceManager : Welrinor.WelrinorSingleton<GameServiceManager>
 	}
 
 	public bool ReportAllLevelAchievements(int level) {
-		if (!Welrinor.WelrinorSingleton<LoginManager>.Instance.IsConnected) {
+		if (!LoginManager.Instance.IsConnected) {
 			return false;
 		}
 		// Same one-per-call rule as ReportRich. The thresholds repeat AchievementValues, so both
@@ -112,7 +112,7 @@ public class GameServiceManager : Welrinor.WelrinorSingleton<GameServiceManager>
 	}
 
 	bool Check( string id ) {
-		return Welrinor.WelrinorSingleton<LoginManager>.Instance.IsConnected &&
+		return LoginManager.Instance.IsConnected &&
 			SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.GetAchievementProgress( id ) < 100;
 	}
 
@@ -121,8 +121,8 @@ public class GameServiceManager : Welrinor.WelrinorSingleton<GameServiceManager>
 	/// after signing in.
 	/// </summary>
 	bool PromptConnect() {
-		if (!Welrinor.WelrinorSingleton<LoginManager>.Instance.IsConnected) {
-			Welrinor.WelrinorSingleton<LoginManager>.Instance.Connect();
+		if (!LoginManager.Instance.IsConnected) {
+			LoginManager.Instance.Connect();
 			return false;
 		}
 		return true;

@@ -80,9 +80,9 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
         RemainBubbleShoot = LevelUpMinBalls;
         allLoadingDone = true;
         gameStarted = true;
-        WelrinorSingleton<LevelPlayMonitor>.Instance.LevelStarted(level);
-        WelrinorSingleton<BoostManager>.Instance.LevelStarted();
-        WelrinorSingleton<LevelUpMonitor>.Instance.LevelStarted(level);
+        LevelPlayMonitor.Instance.LevelStarted(level);
+        BoostManager.Instance.LevelStarted();
+        LevelUpMonitor.Instance.LevelStarted(level);
         NewBallHelper help = FindObjectOfType<NewBallHelper>();
         if (help != null)
         {
@@ -111,7 +111,7 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
     {
         gameEnded = true;
         GameplayAnimReporter.Instance.Report(actor => actor.GameOver());
-        WelrinorSingleton<LevelPlayMonitor>.Instance.LevelFinished(false, LevelSelectController.UsingLevelUp, 0);
+        LevelPlayMonitor.Instance.LevelFinished(false, LevelSelectController.UsingLevelUp, 0);
         GameSceneController scene = FindObjectOfType<GameSceneController>();
         if (scene != null)
         {

@@ -63,7 +63,7 @@ public class GlobalData
 
 	public static bool IsDragonLevel(int level)
 	{
-		return WelrinorSingleton<UnlockManager>.HasInstance && WelrinorSingleton<UnlockManager>.Instance.DragonLevels.Contains(level);
+		return UnlockManager.HasInstance && UnlockManager.Instance.DragonLevels.Contains(level);
 
 	}
 
@@ -88,7 +88,7 @@ public class GlobalData
 
 		LevelConfigDataMap.Clear();
 
-		LevelConfigDataMap = WelrinorSingleton<LevelsConfigDownloader>.Instance.GetRawData();
+		LevelConfigDataMap = LevelsConfigDownloader.Instance.GetRawData();
 
 		// A short config only logs an error. Loading goes on with whatever entries exist.
 		if (LevelConfigDataMap.Count < 5000)

@@ -72,7 +72,7 @@ public class LevelsConfigDownloader : WelrinorSingleton<LevelsConfigDownloader>
 
     public void DownloadNow()
     {
-        WelrinorSingleton<DownloadText>.Instance.Download(CLOUD_PATH, FileDownloaded, true);
+        DownloadText.Instance.Download(CLOUD_PATH, FileDownloaded, true);
     }
 
     /// <summary>

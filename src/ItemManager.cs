@@ -98,7 +98,7 @@ public class ItemManager : WelrinorSingleton<ItemManager>
 
         Spins += count;
         SaveSpins();
-        WelrinorSingletonSafe<BaseManager>.Instance.CreatePlayAudioObject(BaseManager.GetInstance()
+        BaseManager.Instance.CreatePlayAudioObject(BaseManager.GetInstance()
                                                                                 .fullLife);
 
 
@@ -126,15 +126,15 @@ public class ItemManager : WelrinorSingleton<ItemManager>
         WelrinorGoogleAnalytics.Client.SendEventHit(PP_KEY_GEMS, "Added", reasonLabel.ToString(), count);
         WelrinorFirebaseAnalytics.SendCurrencyAddedHit(count, reasonLabel.ToString());
         Gems += count;
-        WelrinorSingletonSafe<BaseManager>.Instance.CreatePlayAudioObject(BaseManager.GetInstance()
+        BaseManager.Instance.CreatePlayAudioObject(BaseManager.GetInstance()
                                                                                 .coinAdded);
         SaveGems();
-        WelrinorSingleton<GameServiceManager>.Instance.ReportRich(Gems);
+        GameServiceManager.Instance.ReportRich(Gems);
         // The toast waits 1.5 seconds in unscaled time, so it still shows while the game is
         // paused.
         LeanTween.delayedCall(1.5f, () =>
         {
-            WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_ADDED_GOLD, count), 2.5f);
+            WelrinorToast.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_ADDED_GOLD, count), 2.5f);
         }).setUseEstimatedTime(true);
     }
 
@@ -218,7 +218,7 @@ public class ItemManager : WelrinorSingleton<ItemManager>
         {
             LeanTween.delayedCall(1.5f, () =>
             {
-                WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_ADDED_LIFE, num), 2f);
+                WelrinorToast.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_ADDED_LIFE, num), 2f);
             }).setUseEstimatedTime(true);
         }
 
@@ -228,7 +228,7 @@ public class ItemManager : WelrinorSingleton<ItemManager>
     public void IncrementCapOfLife(int count, bool showToast = false)
     {
         if (showToast)
-            WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_ADDED_LIFE, count), 4.00f);
+            WelrinorToast.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_ADDED_LIFE, count), 4.00f);
 
         // The new cap is saved but current lives are not raised to match.
         CapOfLife += count;
@@ -237,7 +237,7 @@ public class ItemManager : WelrinorSingleton<ItemManager>
 
     public void FullLife()
     {
-        WelrinorSingletonSafe<BaseManager>.Instance.CreatePlayAudioObject(BaseManager.GetInstance()
+        BaseManager.Instance.CreatePlayAudioObject(BaseManager.GetInstance()
                                                                                 .fullLife);
         Lifes = CapOfLife;
         SaveLife();
@@ -387,11 +387,11 @@ public class ItemManager : WelrinorSingleton<ItemManager>
 
             lastFullTime = DateTime.Now;
             lastFullTime = lastFullTime.AddSeconds(totalSecondRemaining);
-            if (WelrinorSingleton<WelrinorSetting>.HasInstance && WelrinorSingleton<LocalNotifications>.HasInstance
-                && WelrinorSingleton<WelrinorSetting>.Instance.userSetting.notificationOn
-                && WelrinorSingleton<WelrinorSetting>.Instance.userSetting.lifeNotificationOn)
+            if (WelrinorSetting.HasInstance && LocalNotifications.HasInstance
+                && WelrinorSetting.Instance.userSetting.notificationOn
+                && WelrinorSetting.Instance.userSetting.lifeNotificationOn)
             {
-                lifeNotificationId = WelrinorSingleton<LocalNotifications>.Instance.ScheduleFullLife((int)totalSecondRemaining);
+                lifeNotificationId = LocalNotifications.Instance.ScheduleFullLife((int)totalSecondRemaining);
             }
         }
     }
@@ -407,11 +407,11 @@ public class ItemManager : WelrinorSingleton<ItemManager>
         {
             Singleton<UM_NotificationController>.Instance.CancelLocalNotification(spinNotificationId.Value);
         }
-        if (WelrinorSingleton<WelrinorSetting>.HasInstance && WelrinorSingleton<LocalNotifications>.HasInstance
-            && WelrinorSingleton<WelrinorSetting>.Instance.userSetting.notificationOn
-            && WelrinorSingleton<WelrinorSetting>.Instance.userSetting.spinNotificationOn)
+        if (WelrinorSetting.HasInstance && LocalNotifications.HasInstance
+            && WelrinorSetting.Instance.userSetting.notificationOn
+            && WelrinorSetting.Instance.userSetting.spinNotificationOn)
         {
-            spinNotificationId = WelrinorSingleton<LocalNotifications>.Instance.ScheduleSpinWheel((int)startT);
+            spinNotificationId = LocalNotifications.Instance.ScheduleSpinWheel((int)startT);
         }
     }
 }

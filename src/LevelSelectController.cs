@@ -45,9 +45,9 @@ public class LevelSelectController : MonoBehaviour
 
     private void Start()
     {
-        if (WelrinorSingletonSafe<WelrinorLoading>.HasInstance)
+        if (WelrinorLoading.HasInstance)
         {
-            WelrinorSingletonSafe<WelrinorLoading>.Instance.Hide();
+            WelrinorLoading.Instance.Hide();
         }
     }
 
@@ -92,18 +92,18 @@ public class LevelSelectController : MonoBehaviour
         string play = TextStrings.Get(rowIds.ID_PLAY);
         string title = TextStrings.Get(rowIds.ID_LEVEL) + " " + level;
         string best = TextStrings.Get(rowIds.ID_BEST) + " " + LevelPlayerPrefs.GetScore(level);
-        WelrinorSingletonSafe<WelrinorDialog>.Instance.Show(best, title, new string[] { play }).Closed += buttonText =>
+        WelrinorDialog.Instance.Show(best, title, new string[] { play }).Closed += buttonText =>
         {
             if (buttonText != play)
             {
                 return;
             }
-            if (!WelrinorSingleton<ItemManager>.Instance.HasInfiniteLife && ItemManager.Lifes <= 0)
+            if (!ItemManager.Instance.HasInfiniteLife && ItemManager.Lifes <= 0)
             {
-                WelrinorSingletonSafe<PopupCanvas>.Instance.Show(PopupCanvas.PopupType.LIFE_SHOP, string.Empty);
+                PopupCanvas.Instance.Show(PopupCanvas.PopupType.LIFE_SHOP, string.Empty);
                 return;
             }
-            WelrinorSingleton<ItemManager>.Instance.SpendLife(1);
+            ItemManager.Instance.SpendLife(1);
             GlobalData.SetCurrentLevel(level);
             SceneManager.LoadSceneAsync(Constants.Levels.GAME);
         };

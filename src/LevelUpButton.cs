@@ -8,7 +8,7 @@ public class LevelUpButton : WelrinorButtonInteractable
 {
     List<int> ValidBoosters;
 
-    public GameplayController controller{ get { return WelrinorSingletonScene<GameplayController>.Instance; }}
+    public GameplayController controller{ get { return GameplayController.Instance; }}
 
     int minBalls{ get { return controller.LevelUpMinBalls; }}
     protected override void OnClick()
@@ -17,7 +17,7 @@ public class LevelUpButton : WelrinorButtonInteractable
 		// Ignored while a level-up is already in use or the game is not active, so the offer
 		// cannot be stacked.
 		if (!LevelSelectController.UsingLevelUp && controller.IsGameActive()) {
-			var d = WelrinorSingleton<BuyDialog>.Instance.BuyItem(WelrinorSingleton<BuyDialog>.Instance.GetProbableLevelUpSku(), null, null, true, "LevelUpButton");
+			var d = BuyDialog.Instance.BuyItem(BuyDialog.Instance.GetProbableLevelUpSku(), null, null, true, "LevelUpButton");
             if (d != null) {
                 // Touch stays off while the buy dialog is open and for one more second after it
                 // closes, so the closing tap does not fire a shot.
@@ -41,11 +41,11 @@ public class LevelUpButton : WelrinorButtonInteractable
         ValidBoosters = new List<int>();
 		ValidBoosters.Add((int)BoostType.Bomb);
         ValidBoosters.Add((int)BoostType.Star);
-        if (WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(BoostType.Fireball))
+        if (UnlockManager.Instance.IsUnlocked(BoostType.Fireball))
         {
             ValidBoosters.Add((int)BoostType.Fireball);
         }
-        if (WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(BoostType.Snake))
+        if (UnlockManager.Instance.IsUnlocked(BoostType.Snake))
         {
             ValidBoosters.Add((int)BoostType.Snake);
         }

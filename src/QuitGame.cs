@@ -16,9 +16,9 @@ public class QuitGame : MonoBehaviour, IEscape {
     /// Falls back to the store publisher search when the config downloader is absent or its URL is
     /// empty.
     /// </summary>
-    private string PLAY_STORE => !WelrinorSingleton<ConfigDownloader>.HasInstance || string.IsNullOrEmpty(WelrinorSingleton<ConfigDownloader>.Instance.config.setting.GoogleDevUrl)
+    private string PLAY_STORE => !ConfigDownloader.HasInstance || string.IsNullOrEmpty(ConfigDownloader.Instance.config.setting.GoogleDevUrl)
         ? "market://search?q=pub:ExampleStudio"
-        : WelrinorSingleton<ConfigDownloader>.Instance.config.setting.GoogleDevUrl;
+        : ConfigDownloader.Instance.config.setting.GoogleDevUrl;
 
     private void OpenDevPage() {
         // Amazon builds open the web page instead of the Play Store.
@@ -29,13 +29,13 @@ public class QuitGame : MonoBehaviour, IEscape {
     }
 
     private void OnEnable() {
-        WelrinorSingleton<WelrinorEscape>.Instance.Add(this);
+        WelrinorEscape.Instance.Add(this);
     }
 
     private void OnDisable() {
         // Checks HasInstance so the escape handler is not touched during shutdown.
-        if (WelrinorSingleton<WelrinorEscape>.HasInstance) {
-            WelrinorSingleton<WelrinorEscape>.Instance.Remove(this);
+        if (WelrinorEscape.HasInstance) {
+            WelrinorEscape.Instance.Remove(this);
         }
     }
 
@@ -47,7 +47,7 @@ public class QuitGame : MonoBehaviour, IEscape {
     }
 
     private void Close() {
-        WelrinorSingletonSafe<WelrinorDialog>.Instance.Show(TextStrings.Get(rowIds.ID_EXIT_DIALOG), "Gummy Pop".FixRTL(), new string[] { TextStrings.Get(rowIds.ID_YES), TextStrings.Get(rowIds.ID_NO) }, false, WelrinorSingletonSafe<SpriteLoader>.Instance.others.warningIcon, ShowEffect.FromBottom).Closed += (string buttonText) => {
+        WelrinorDialog.Instance.Show(TextStrings.Get(rowIds.ID_EXIT_DIALOG), "Gummy Pop".FixRTL(), new string[] { TextStrings.Get(rowIds.ID_YES), TextStrings.Get(rowIds.ID_NO) }, false, SpriteLoader.Instance.others.warningIcon, ShowEffect.FromBottom).Closed += (string buttonText) => {
             // The choice is identified by comparing localized labels, so the Yes and No strings
             // must differ. Any other text only gets logged.
             if (buttonText == TextStrings.Get(rowIds.ID_YES)) {

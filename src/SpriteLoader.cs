@@ -223,7 +223,7 @@ public class SpriteLoader : WelrinorSingletonSafe<SpriteLoader>
   /// </summary>
   public SpriteLoader.LevelButtonThemeSet GetLevel(int level)
   {
-    var index = Welrinor.WelrinorSingleton<UnlockManager>.Instance.GetMyRegion(level);
+    var index = UnlockManager.Instance.GetMyRegion(level);
     if (index < 0 || index >= views.Length)
     {
       WelrinorLog.Error("Invalid Index: " + index + " for level : " + level);
@@ -298,7 +298,7 @@ public class SpriteLoader : WelrinorSingletonSafe<SpriteLoader>
     {
       case CharacterTheme.Kid: 
         // During Christmas, the kid is shown as the santa sprite.
-        return WelrinorSingleton<SeasonalPackManager>.Instance.IsChristmas ? others.santa : characterIcon.kid;
+        return SeasonalPackManager.Instance.IsChristmas ? others.santa : characterIcon.kid;
       case CharacterTheme.CandyMaker: return characterIcon.candyMaker;
       case CharacterTheme.ShopKeeper: return characterIcon.shopKeeper;
       case CharacterTheme.Waitress: return characterIcon.waitress;

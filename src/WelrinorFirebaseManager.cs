@@ -104,9 +104,9 @@ public class WelrinorFirebaseManager : WelrinorSingleton<WelrinorFirebaseManager
         }
         // Each source is read only when its singleton exists and, for services and Facebook, has a
         // player or user.
-        if (WelrinorSingleton<Mogas>.HasInstance && NeedUpdate(userId, WelrinorSingleton<Mogas>.Instance.UserId))
+        if (Mogas.HasInstance && NeedUpdate(userId, Mogas.Instance.UserId))
         {
-            userId = WelrinorSingleton<Mogas>.Instance.UserId;
+            userId = Mogas.Instance.UserId;
             WelrinorFirebaseAnalytics.SetUserProperty("mogas_id", userId);
         }
         if (Singleton<UM_GameServiceManager>.HasInstance && Singleton<UM_GameServiceManager>.Instance.Player != null && NeedUpdate(gameServiceId, Singleton<UM_GameServiceManager>.Instance.Player.PlayerId))
@@ -119,9 +119,9 @@ public class WelrinorFirebaseManager : WelrinorSingleton<WelrinorFirebaseManager
             fbId = Singleton<SPFacebook>.Instance.userInfo.Id;
             WelrinorFirebaseAnalytics.SetUserProperty("fb_id", fbId);
         }
-        if (WelrinorSingleton<TextStrings>.HasInstance && NeedUpdate(gameLanguage, WelrinorSingleton<TextStrings>.Instance.LanguageValue))
+        if (TextStrings.HasInstance && NeedUpdate(gameLanguage, TextStrings.Instance.LanguageValue))
         {
-            gameLanguage = WelrinorSingleton<TextStrings>.Instance.LanguageValue;
+            gameLanguage = TextStrings.Instance.LanguageValue;
             WelrinorFirebaseAnalytics.SetUserProperty("game_language", gameLanguage);
         }
         // Screen size and aspect ratio are set once per app run, on the first call.

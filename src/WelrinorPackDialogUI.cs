@@ -42,7 +42,7 @@ public class WelrinorPackDialogUI : MonoBehaviour, IWelrinorDialog {
         heartNew.text = (ItemManager.CapOfLife + packReward.Hearts).getNumberString(true);
         heartIncrease.text = "+" + packReward.Hearts.getNumberString(true);
         heartIncDescription.Set(TextStrings.GetFmt(Localization.rowIds.ID_WELCOME_PACK_LIVES, heartOld.text, heartNew.text));
-        infiniteLifeDescription.Set(WelrinorSingleton<AdvManager>.Instance.CanShowAds() ? TextStrings.Get(Localization.rowIds.ID_WELCOME_PACK_RED) : TextStrings.Get(Localization.rowIds.ID_WELCOME_PACK_BLUE));
+        infiniteLifeDescription.Set(AdvManager.Instance.CanShowAds() ? TextStrings.Get(Localization.rowIds.ID_WELCOME_PACK_RED) : TextStrings.Get(Localization.rowIds.ID_WELCOME_PACK_BLUE));
         bombCount.text = "x" + packReward.Bomb.getNumberString(true);
         colorCount.text = "x" + packReward.Colorful.getNumberString(true);
         infiniteLifeText.text = packReward.InfiniteLifeHours + "h";
@@ -58,13 +58,13 @@ public class WelrinorPackDialogUI : MonoBehaviour, IWelrinorDialog {
                 saleFooter.StartCounter();
                 // The no-ads badge appears only on the WELCOME pack and only while ads can be
                 // shown.
-                noadsObj.gameObject.SetActive(theme == SeasonalPackManager.PackType.WELCOME && WelrinorSingleton<AdvManager>.Instance.CanShowAds());
+                noadsObj.gameObject.SetActive(theme == SeasonalPackManager.PackType.WELCOME && AdvManager.Instance.CanShowAds());
             });
         }
         else {
             saleFooter.gameObject.SetActive(false);
             tweener.Show();
-            noadsObj.gameObject.SetActive(theme == SeasonalPackManager.PackType.WELCOME && WelrinorSingleton<AdvManager>.Instance.CanShowAds());
+            noadsObj.gameObject.SetActive(theme == SeasonalPackManager.PackType.WELCOME && AdvManager.Instance.CanShowAds());
         }
 
         SetTheme(theme);

@@ -25,7 +25,7 @@ public class Bubble : MonoBehaviour
     {
         this.color = color;
         SpriteRenderer sprite = GetComponent<SpriteRenderer>();
-        if (sprite != null && Welrinor.WelrinorSingletonSafe<BubbleHolder>.HasInstance && (int)color < BubbleHolder.Instance.BubbleSprites.Length)
+        if (sprite != null && BubbleHolder.HasInstance && (int)color < BubbleHolder.Instance.BubbleSprites.Length)
         {
             sprite.sprite = BubbleHolder.Instance.BubbleSprites[(int)color];
         }

@@ -29,7 +29,7 @@ namespace Welrinor
         /// </summary>
         public float GetPremimumFactor()
         {
-            return Mathf.Clamp01(WelrinorSingleton<LocalAnalytics>.Instance.GetDollarsInAppPurchase() / PREMIUM_DOLLARS);
+            return Mathf.Clamp01(LocalAnalytics.Instance.GetDollarsInAppPurchase() / PREMIUM_DOLLARS);
         }
 
         /// <summary>

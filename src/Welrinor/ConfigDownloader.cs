@@ -17,8 +17,8 @@ namespace Welrinor {
           public const String ConfigColName = "Config";
           public Config config {
               get {
-                  if(WelrinorSingleton<MogasAPIUserDeviceManager>.HasInstance && WelrinorSingleton<MogasAPIUserDeviceManager>.Instance.lastFetchConfig != null){
-                      return WelrinorSingleton<MogasAPIUserDeviceManager>.Instance.lastFetchConfig;
+                  if(MogasAPIUserDeviceManager.HasInstance && MogasAPIUserDeviceManager.Instance.lastFetchConfig != null){
+                      return MogasAPIUserDeviceManager.Instance.lastFetchConfig;
                   }
                   if (defaultConfig == null) {
                       defaultConfig = new Config();

@@ -14,7 +14,7 @@ namespace Welrinor
     {
         public static WelrinorGoogleAnalytics Client
         {
-            get { return WelrinorSingleton<WelrinorGoogleAnalytics>.Instance; }
+            get { return WelrinorGoogleAnalytics.Instance; }
         }
 
         /// <summary>
@@ -56,7 +56,7 @@ namespace Welrinor
         {
             // New users start blocked; the block lifts only in SendCampaignData, after campaign
             // data has been set.
-            BlockAll = WelrinorSingleton<LocalAnalytics>.Instance.IsNewFreshUser(100f);
+            BlockAll = LocalAnalytics.Instance.IsNewFreshUser(100f);
             UserId = string.Empty;
             UpdateGAVersionAndName();
             if (advIdWait != null)
@@ -73,7 +73,7 @@ namespace Welrinor
         protected override void RefreshPause()
         {
             base.RefreshPause();
-            if (!WelrinorSingleton<LocalAnalytics>.Instance.IsContinuedSession)
+            if (!LocalAnalytics.Instance.IsContinuedSession)
             {
                 Initialize();
             }
@@ -92,11 +92,11 @@ namespace Welrinor
             else
             {
                 float start = Time.realtimeSinceStartup;
-                while (!WelrinorSingleton<WelrinorIdentifiers>.Instance.HasAdvId && Time.realtimeSinceStartup - start < wait)
+                while (!WelrinorIdentifiers.Instance.HasAdvId && Time.realtimeSinceStartup - start < wait)
                 {
                     yield return null;
                 }
-                SaveUserId(WelrinorSingleton<WelrinorIdentifiers>.Instance.GetIdentifier());
+                SaveUserId(WelrinorIdentifiers.Instance.GetIdentifier());
             }
 
             // Blocked users wait 10 more seconds before campaign data is sent and the block is
@@ -157,10 +157,10 @@ namespace Welrinor
                 SetCampaignName(WelrinorSingleton<AppsFlyerTrackerCallbacks>.Instance.CampaignName);
                 SetCampaignMedium(WelrinorSingleton<AppsFlyerTrackerCallbacks>.Instance.FromAppName);
             }
-            else if (WelrinorSingleton<MogasAPIUserDeviceManager>.HasInstance && WelrinorSingleton<MogasAPIUserDeviceManager>.Instance.lastFetchDevice != null && SetCampaignSource(WelrinorSingleton<MogasAPIUserDeviceManager>.Instance.lastFetchDevice.CBCampSource))
+            else if (MogasAPIUserDeviceManager.HasInstance && MogasAPIUserDeviceManager.Instance.lastFetchDevice != null && SetCampaignSource(MogasAPIUserDeviceManager.Instance.lastFetchDevice.CBCampSource))
             {
-                SetCampaignName(WelrinorSingleton<MogasAPIUserDeviceManager>.Instance.lastFetchDevice.CBCampName);
-                SetCampaignMedium(WelrinorSingleton<MogasAPIUserDeviceManager>.Instance.lastFetchDevice.CBFromAppName);
+                SetCampaignName(MogasAPIUserDeviceManager.Instance.lastFetchDevice.CBCampName);
+                SetCampaignMedium(MogasAPIUserDeviceManager.Instance.lastFetchDevice.CBFromAppName);
             }
             else if (SetCampaignSource(Manager.Instance.CampaignSource))
             {
@@ -238,13 +238,13 @@ namespace Welrinor
         public void DeleteCache(bool reDownloadNow = false)
         {
             WelrinorLog.Warn("--- Delete Cache configs. ReDownloadNow: " + reDownloadNow);
-            WelrinorSingleton<LevelsConfigDownloader>.Instance.DeleteCache();
-            WelrinorSingleton<WelrinorEventManager>.Instance.NowEvent("MogasAPIDeviceManager.EVENT_LAST_FETCH_GAME");
+            LevelsConfigDownloader.Instance.DeleteCache();
+            WelrinorEventManager.Instance.NowEvent("MogasAPIDeviceManager.EVENT_LAST_FETCH_GAME");
             CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.DeleteKey("MogasAPIDeviceManager.PP_KEY_LAST_GAME");
             if (reDownloadNow)
             {
-                WelrinorSingleton<LevelsConfigDownloader>.Instance.DownloadNow();
-                WelrinorSingleton<MogasAPIUserDeviceManager>.Instance.GetUserNow();
+                LevelsConfigDownloader.Instance.DownloadNow();
+                MogasAPIUserDeviceManager.Instance.GetUserNow();
             }
         }
 
@@ -275,7 +275,7 @@ namespace Welrinor
                 );
                 SendEventHit("SystemInfo", "Device", dimension, -1, default(string), default(string), default(string), true);
                 WelrinorFirebaseAnalytics.SendSystemInfo();
-                WelrinorSingleton<GoalManager>.Instance.GameOpened();
+                GoalManager.Instance.GameOpened();
                 PlayerPrefs.SetString(PP_KEY_CLIENT_ID, Manager.Client.ClientID);
             }
         }
@@ -329,7 +329,7 @@ namespace Welrinor
         /// </summary>
         public void SendTransactionHit(string id, string affiliation = "", string currencyCode = "", float revenue = 0, float shipping = 0, float tax = 0)
         {
-            if (WelrinorSingleton<AppInfoReader>.Instance.IsBetaVersion())
+            if (AppInfoReader.Instance.IsBetaVersion())
                 revenue = 0;
             Manager.Client.CreateHit(HitType.TRANSACTION);
             SetCustomHitDimensions();
@@ -360,7 +360,7 @@ namespace Welrinor
         public void SendItemHit(string transactionId, string name, string SKU, float price, int quantity = 1, string category = "", string currencyCode = "")
         {
             // Beta builds report zero price and quantity, so test purchases add no sales.
-            if (WelrinorSingleton<AppInfoReader>.Instance.IsBetaVersion())
+            if (AppInfoReader.Instance.IsBetaVersion())
             {
                 price = 0;
                 quantity = 0;
@@ -402,22 +402,22 @@ namespace Welrinor
                 Manager.Client.SetScreenName(Manager.Client.LastScreenName, false);
             }
             // Zero padded to five digits, so 42 becomes "00042" and the values sort as text.
-            Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.SESSION_COUNT, WelrinorSingleton<LocalAnalytics>.Instance.GetAppSessionCount().ToString("D5"));
+            Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.SESSION_COUNT, LocalAnalytics.Instance.GetAppSessionCount().ToString("D5"));
             Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.LEVEL_NUM, GetCurrentOrMaxLevel().ToLevelString());
             // Zero padded to three digits, so 7 becomes "007".
-            Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.LEVEL_CONFIG_VERSION, WelrinorSingleton<LevelsConfigDownloader>.Instance.levelConfigVersion.ToString("D3"));
+            Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.LEVEL_CONFIG_VERSION, LevelsConfigDownloader.Instance.levelConfigVersion.ToString("D3"));
 
-            if (!string.IsNullOrEmpty(WelrinorSingleton<TextStrings>.Instance.LanguageValue))
+            if (!string.IsNullOrEmpty(TextStrings.Instance.LanguageValue))
             {
-                Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.GAME_LANGUAGE, WelrinorSingleton<TextStrings>.Instance.LanguageValue);
+                Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.GAME_LANGUAGE, TextStrings.Instance.LanguageValue);
             }
-            if (!string.IsNullOrEmpty(WelrinorSingleton<WelrinorIdentifiers>.Instance.WelrinorAdvertiserId))
+            if (!string.IsNullOrEmpty(WelrinorIdentifiers.Instance.WelrinorAdvertiserId))
             {
-                Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.ADVERTISTING_ID, WelrinorSingleton<WelrinorIdentifiers>.Instance.WelrinorAdvertiserId);
+                Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.ADVERTISTING_ID, WelrinorIdentifiers.Instance.WelrinorAdvertiserId);
             }
-            if (!string.IsNullOrEmpty(WelrinorSingleton<WelrinorIdentifiers>.Instance.DeviceId))
+            if (!string.IsNullOrEmpty(WelrinorIdentifiers.Instance.DeviceId))
             {
-                Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.DEVICE_ID, WelrinorSingleton<WelrinorIdentifiers>.Instance.DeviceId);
+                Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.DEVICE_ID, WelrinorIdentifiers.Instance.DeviceId);
             }
             if (!string.IsNullOrEmpty(WelrinorSingleton<Mogas.Mogas>.Instance.UserId))
             {
@@ -439,14 +439,14 @@ namespace Welrinor
 
         public int GetMaxLevel()
         {
-            return WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked;
+            return UnlockManager.Instance.MaxLevelUnlocked;
         }
 
         public int GetCurrentOrMaxLevel()
         {
             // Falls back to the highest unlocked level when no level is being played (current
             // level zero or less).
-            return GlobalData.GetCurrentLevel() > 0 ? GlobalData.GetCurrentLevel() : WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked;
+            return GlobalData.GetCurrentLevel() > 0 ? GlobalData.GetCurrentLevel() : UnlockManager.Instance.MaxLevelUnlocked;
         }
 
         /// <summary>
@@ -492,7 +492,7 @@ namespace Welrinor
             {
                 // Errors are dropped when the network is down or no client exists, so offline
                 // errors are never reported.
-                if (!WelrinorSingleton<WelrinorReachability>.Instance.IsReachable || Manager.Client == null || IsInvalidLogError(logString))
+                if (!WelrinorReachability.Instance.IsReachable || Manager.Client == null || IsInvalidLogError(logString))
                     return;
                 stackTrace = ValidateStackTrace(stackTrace);
                 WelrinorFirebaseAnalytics.SendErrorHit(logString, stackTrace, type);
