@@ -37,12 +37,12 @@ public class BgMusicManager : WelrinorSingletonSafe<BgMusicManager>
 
 	public void UnMute ()
 	{
-		MusicSettingChanged (WelrinorSingleton<WelrinorSetting>.Instance.userSetting.musicOn);
+		MusicSettingChanged (WelrinorSetting.Instance.userSetting.musicOn);
 	}
 	
 	public void PlayMenuClip()
 	{
-		if (WelrinorSingleton<SeasonalPackManager>.Instance.IsChristmas)
+		if (SeasonalPackManager.Instance.IsChristmas)
 		{
 			PlayChristmasClip ();
 		}
@@ -56,7 +56,7 @@ public class BgMusicManager : WelrinorSingletonSafe<BgMusicManager>
 	public void PlayMapClip()
 	{
 		
-		if (WelrinorSingleton<SeasonalPackManager>.Instance.IsChristmas)
+		if (SeasonalPackManager.Instance.IsChristmas)
 		{
 			PlayChristmasClip ();
 		}
@@ -68,7 +68,7 @@ public class BgMusicManager : WelrinorSingletonSafe<BgMusicManager>
 	
 	public void PlayChristmasClip ()
 	{
-		Play(WelrinorSingleton<ResourceLoader>.Instance.GetAudio(CHRISTMAS_MUSIC_PATH, true), 0.75f, FADE_TIME, 1);
+		Play(ResourceLoader.Instance.GetAudio(CHRISTMAS_MUSIC_PATH, true), 0.75f, FADE_TIME, 1);
 	}
 	
 	public void PlayGameClip(AudioClip clip)
@@ -106,7 +106,7 @@ public class BgMusicManager : WelrinorSingletonSafe<BgMusicManager>
 		
 		// With music off the clip is only assigned, not played; MusicSettingChanged later plays
 		// that assigned source.
-		if(!WelrinorSingleton<WelrinorSetting>.Instance.userSetting.musicOn)
+		if(!WelrinorSetting.Instance.userSetting.musicOn)
 		{
 			prevClip = clip;
 			if(toggle)

@@ -20,10 +20,10 @@ public class PlayPlaneSound : MonoBehaviour
 
     private void PlayPlaneOpen()
     {
-        if (WelrinorSingletonSafe<BaseManager>.HasInstance && this.canPlayOpen)
+        if (BaseManager.HasInstance && this.canPlayOpen)
         {
             this.canPlayOpen = false;
-            WelrinorSingletonSafe<BaseManager>.Instance.PlaneOpen();
+            BaseManager.Instance.PlaneOpen();
             this.canPlayClose = true;
         }
     }
@@ -35,10 +35,10 @@ public class PlayPlaneSound : MonoBehaviour
             // Cancels the pending open sound so a quick disable does not play it later.
             LeanTween.cancel(this.tweenId.Value);
         }
-        if (WelrinorSingletonSafe<BaseManager>.HasInstance && this.canPlayClose)
+        if (BaseManager.HasInstance && this.canPlayClose)
         {
             this.canPlayClose = false;
-            WelrinorSingletonSafe<BaseManager>.Instance.PlaneClose();
+            BaseManager.Instance.PlaneClose();
         }
     }
 }
