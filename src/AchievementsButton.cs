@@ -11,7 +11,7 @@ public class AchievementsButton : WelrinorButtonBase
 	void OnEnable()
 	{
 		base.OnEnable();
-		if (WelrinorSingleton<LoginManager>.Instance.IsEnabled == false)
+		if (LoginManager.Instance.IsEnabled == false)
 		{
 			this.gameObject.SetActive(false);
 		}
@@ -21,13 +21,13 @@ public class AchievementsButton : WelrinorButtonBase
 	{
 		base.OnClick();
 
-		if (WelrinorSingleton<LoginManager>.Instance.IsConnected)
+		if (LoginManager.Instance.IsConnected)
 		{
 			SA.Common.Pattern.Singleton<UM_GameServiceManager>.Instance.ShowAchievementsUI();
 		}
 		else
 		{
-			WelrinorSingleton<LoginManager>.Instance.Connect();
+			LoginManager.Instance.Connect();
 		}
 	}
 }

@@ -39,7 +39,7 @@ public class BranchPairSetup : MonoBehaviour
     /// </summary>
     public SelectLevel GetLevelButton(int id = 1)
     {
-        var thisTheme = WelrinorSingletonSafe<SpriteLoader>.Instance.GetLevel(id).theme;
+        var thisTheme = SpriteLoader.Instance.GetLevel(id).theme;
         foreach (var s in spawnedButtons)
         {
             if (!s.IsActive && s.theme == thisTheme)
@@ -54,9 +54,9 @@ public class BranchPairSetup : MonoBehaviour
 
     public SelectLevel SpawnLevelButton(int id = 1)
     {
-        var thisTheme = WelrinorSingletonSafe<SpriteLoader>.Instance.GetLevel(id).theme;
+        var thisTheme = SpriteLoader.Instance.GetLevel(id).theme;
 
-        var button = GameObject.Instantiate(WelrinorSingletonSafe<SpriteLoader>.Instance.GetLevel(id).buttonPrefab);
+        var button = GameObject.Instantiate(SpriteLoader.Instance.GetLevel(id).buttonPrefab);
         var selectLevel = button.GetComponentInChildren<SelectLevel>();
         selectLevel.theme = thisTheme;
         selectLevel.IsActive = true;

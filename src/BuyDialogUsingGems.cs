@@ -67,7 +67,7 @@ public class BuyDialogUsingGems : MonoBehaviour
 		}
 		else
 		{
-			WelrinorSingletonSafe<PopupCanvas>.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP);
+			PopupCanvas.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP);
 		}
 	}
 }

@@ -9,9 +9,9 @@ public class BuyDiamondButton : WelrinorButtonInteractable
 	{
 		base.OnClick();
 		// Does nothing when no popup canvas exists in the scene.
-		if (WelrinorSingletonSafe<PopupCanvas>.HasInstance)
+		if (PopupCanvas.HasInstance)
 		{
-			WelrinorSingletonSafe<PopupCanvas>.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP);
+			PopupCanvas.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP);
 		}
 	}
 }

@@ -7,9 +7,9 @@ public class BuyLifeButton : WelrinorButtonInteractable
 	{
 		base.OnClick();
 		// Silent when no popup canvas is present.
-		if (WelrinorSingletonSafe<PopupCanvas>.HasInstance)
+		if (PopupCanvas.HasInstance)
 		{
-			WelrinorSingletonSafe<PopupCanvas>.Instance.Show(PopupCanvas.PopupType.LIFE_SHOP);
+			PopupCanvas.Instance.Show(PopupCanvas.PopupType.LIFE_SHOP);
 		}
 	}
 }

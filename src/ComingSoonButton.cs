@@ -27,7 +27,7 @@ public class ComingSoonButton : WelrinorButtonInteractable
         {
             tail += time.Subtract(System.DateTime.UtcNow).ToWelrinorString();
         }
-        WelrinorSingletonSafe<WelrinorDialog>.Instance.Show(TextStrings.Get(rowIds.ID_ALL_LEVELS_COMPLETED) + tail, TextStrings.Get(rowIds.ID_THANK_YOU),
+        WelrinorDialog.Instance.Show(TextStrings.Get(rowIds.ID_ALL_LEVELS_COMPLETED) + tail, TextStrings.Get(rowIds.ID_THANK_YOU),
             showClose: true, showEffect: TweenMe.ShowEffect.FromBottom);
     }
 }

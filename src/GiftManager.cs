@@ -68,7 +68,7 @@ public class GiftManager : WelrinorSingleton<GiftManager>
         var types = new List<GiftType> { GiftType.GEMS, GiftType.LIFE };
         foreach (KeyValuePair<GiftType, BoostType> pair in giftBoosts)
         {
-            if (WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(pair.Value))
+            if (UnlockManager.Instance.IsUnlocked(pair.Value))
             {
                 types.Add(pair.Key);
             }
@@ -82,7 +82,7 @@ public class GiftManager : WelrinorSingleton<GiftManager>
 
     public Sprite GetGiftIcon(GiftType type)
     {
-        SpriteLoader sprites = WelrinorSingletonSafe<SpriteLoader>.Instance;
+        SpriteLoader sprites = SpriteLoader.Instance;
         BoostType boost;
         if (giftBoosts.TryGetValue(type, out boost))
         {
@@ -116,7 +116,7 @@ public class GiftManager : WelrinorSingleton<GiftManager>
                 WelrinorLog.Error("The jackpot is not a single gift: " + gift.reason);
                 break;
             default:
-                WelrinorSingleton<BoostManager>.Instance.AddBoost(giftBoosts[gift.type], gift.quantity, true, gift.reason);
+                BoostManager.Instance.AddBoost(giftBoosts[gift.type], gift.quantity, true, gift.reason);
                 break;
         }
         if (onAwarded != null)
@@ -129,7 +129,7 @@ public class GiftManager : WelrinorSingleton<GiftManager>
     public void AddLife(int count, ReasonLabel reason)
     {
         WelrinorGoogleAnalytics.Client.SendEventHit("Lifes", "Added", reason.ToString(), count);
-        WelrinorSingleton<ItemManager>.Instance.AddLife(count, false, true);
+        ItemManager.Instance.AddLife(count, false, true);
     }
 
     /// <summary>
@@ -137,13 +137,13 @@ public class GiftManager : WelrinorSingleton<GiftManager>
     /// </summary>
     public void AddGems(int count, ReasonLabel reason, Vector3? from = null)
     {
-        if (from.HasValue && WelrinorSingletonSafe<GlobalCoinsUI>.HasInstance)
+        if (from.HasValue && GlobalCoinsUI.HasInstance)
         {
-            WelrinorSingletonSafe<GlobalCoinsUI>.Instance.AddCoins(from.Value, count);
+            GlobalCoinsUI.Instance.AddCoins(from.Value, count);
         }
         else
         {
-            WelrinorSingleton<ItemManager>.Instance.AddGems(count, reason);
+            ItemManager.Instance.AddGems(count, reason);
         }
     }
 }

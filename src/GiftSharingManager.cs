@@ -10,6 +10,6 @@ public class GiftSharingManager : WelrinorSingleton<GiftSharingManager>
 
     public bool CanAwardGift()
     {
-        return WelrinorSingleton<WelrinorEventManager>.Instance.IsReady(EVENT_SHARE_GIFT, true);
+        return WelrinorEventManager.Instance.IsReady(EVENT_SHARE_GIFT, true);
     }
 }

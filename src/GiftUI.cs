@@ -31,13 +31,13 @@ public class GiftUI : WelrinorSingletonScene<GiftUI>
 
     public void GiveGifts(List<GiftManager.GiftReward> gifts)
     {
-        WelrinorSingleton<GiftManager>.Instance.pendingGifts.AddRange(gifts);
+        GiftManager.Instance.pendingGifts.AddRange(gifts);
         AwardPendingGifts();
     }
 
     public void AwardPendingGifts()
     {
-        if (!awarding && WelrinorSingleton<GiftManager>.Instance.pendingGifts.Count > 0)
+        if (!awarding && GiftManager.Instance.pendingGifts.Count > 0)
         {
             StartCoroutine(Give());
         }
@@ -46,12 +46,12 @@ public class GiftUI : WelrinorSingletonScene<GiftUI>
     private IEnumerator Give()
     {
         awarding = true;
-        List<GiftManager.GiftReward> pending = WelrinorSingleton<GiftManager>.Instance.pendingGifts;
+        List<GiftManager.GiftReward> pending = GiftManager.Instance.pendingGifts;
         while (pending.Count > 0)
         {
             GiftManager.GiftReward gift = pending[0];
             pending.RemoveAt(0);
-            WelrinorSingleton<GiftManager>.Instance.GiveGift(gift, transform.position);
+            GiftManager.Instance.GiveGift(gift, transform.position);
             yield return new WaitForSeconds(GIFT_GAP);
         }
         awarding = false;

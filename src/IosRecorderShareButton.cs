@@ -19,11 +19,11 @@ public class IosRecorderShareButton : ShareScreenshotButton{
 		Check();
 	}
 	void Check(){
-        if (WelrinorSingleton<WelrinorIosRecorder>.Instance.IsRecording){
-			WelrinorSingleton<WelrinorIosRecorder>.Instance.StopRec();
+        if (WelrinorIosRecorder.Instance.IsRecording){
+			WelrinorIosRecorder.Instance.StopRec();
 			// The sprite override shows the video share look while a recording exists.
 			GetComponent<Image>().overrideSprite = videoShareSprite;
-            giftIcon.gameObject.SetActive(WelrinorSingleton<GiftSharingManager>.Instance.CanAwardGift());
+            giftIcon.gameObject.SetActive(GiftSharingManager.Instance.CanAwardGift());
 		}else{
 			GetComponent<Image>().overrideSprite = null;
 			SetImage();
@@ -32,8 +32,8 @@ public class IosRecorderShareButton : ShareScreenshotButton{
 	}
     protected override void OnClick()
     {
-        if (WelrinorSingleton<WelrinorIosRecorder>.Instance.HasRecording){
-            WelrinorSingleton<WelrinorIosRecorder>.Instance.ShareRec();
+        if (WelrinorIosRecorder.Instance.HasRecording){
+            WelrinorIosRecorder.Instance.ShareRec();
 			// Refreshes the button a second later; the delayed call is tied to this object and
 			// cancelled in OnDestroy.
 			LeanTween.delayedCall(gameObject,1,()=>{Check();});

@@ -9,13 +9,13 @@ public class IosRecordingToggle : WelrinorToggle{
 	void OnEnable(){
 		base.OnEnable();
         // Hides the toggle on devices that can't record; CanRecord is currently always false.
-        gameObject.SetActive(WelrinorSingleton<WelrinorIosRecorder>.Instance.CanRecord);
-		SetToggle(WelrinorSingleton<WelrinorSetting>.Instance.userSetting.recordingOn);
+        gameObject.SetActive(WelrinorIosRecorder.Instance.CanRecord);
+		SetToggle(WelrinorSetting.Instance.userSetting.recordingOn);
 	}
     public override void SetToggle(bool value)
     {
         base.SetToggle(value);
 		// Each toggle change is written straight back to the user setting.
-		WelrinorSingleton<WelrinorSetting>.Instance.userSetting.recordingOn = value;		
+		WelrinorSetting.Instance.userSetting.recordingOn = value;		
     }
 }

@@ -10,13 +10,13 @@ public class LeaderboardButton : WelrinorButtonInteractable
     protected override void OnClick()
     {
         base.OnClick();
-        if (WelrinorSingleton<LoginManager>.Instance.IsConnected)
+        if (LoginManager.Instance.IsConnected)
         {
-            WelrinorSingleton<GameServiceManager>.Instance.ShowLeaderboardHighScoreUI();
+            GameServiceManager.Instance.ShowLeaderboardHighScoreUI();
         }
         else
         {
-            WelrinorSingleton<LoginManager>.Instance.Connect();
+            LoginManager.Instance.Connect();
         }
     }
 }

@@ -14,9 +14,9 @@ public class LevelStars : MonoBehaviour
     /// </summary>
     private void Awake()
     {
-        stars[0].sprite = WelrinorSingletonSafe<SpriteLoader>.Instance.emptyStar;
-        stars[1].sprite = WelrinorSingletonSafe<SpriteLoader>.Instance.emptyStar;
-        stars[2].sprite = WelrinorSingletonSafe<SpriteLoader>.Instance.emptyStar;
+        stars[0].sprite = SpriteLoader.Instance.emptyStar;
+        stars[1].sprite = SpriteLoader.Instance.emptyStar;
+        stars[2].sprite = SpriteLoader.Instance.emptyStar;
     }
 
     /// <summary>
@@ -28,7 +28,7 @@ public class LevelStars : MonoBehaviour
         for (int i = 0; i < star; i++)
         {
             Image img = stars[i].transform.GetChild(0).GetComponent<Image>();
-            img.sprite = WelrinorSingletonSafe<SpriteLoader>.Instance.fillStar;
+            img.sprite = SpriteLoader.Instance.fillStar;
             img.gameObject.SetActive(true);
         }
     }
@@ -46,16 +46,16 @@ public class LevelStars : MonoBehaviour
         }
         if (star == 1)
         {
-            return WelrinorSingletonSafe<SpriteLoader>.Instance.GetLevel(level).oneStar;
+            return SpriteLoader.Instance.GetLevel(level).oneStar;
         }
         else if (star == 2)
         {
-            return WelrinorSingletonSafe<SpriteLoader>.Instance.GetLevel(level).twoStar;
+            return SpriteLoader.Instance.GetLevel(level).twoStar;
         }
         else if (star == 3)
         {
-            return WelrinorSingletonSafe<SpriteLoader>.Instance.GetLevel(level).threeStar;
+            return SpriteLoader.Instance.GetLevel(level).threeStar;
         }
-        return WelrinorSingletonSafe<SpriteLoader>.Instance.GetLevel(level).zeroStar;
+        return SpriteLoader.Instance.GetLevel(level).zeroStar;
     }
 }

@@ -9,11 +9,11 @@ public class LevelUpShop : InAppItem
         // Offer tier rises with past spend: none gives LevelUp1, up to 10 dollars LevelUp2, above
         // that LevelUp5.
         string sku = "LevelUp1";
-        if (WelrinorSingleton<LocalAnalytics>.Instance.GetDollarsInAppPurchase() == 0)
+        if (LocalAnalytics.Instance.GetDollarsInAppPurchase() == 0)
         {
             sku = "LevelUp1";
         }
-        else if (WelrinorSingleton<LocalAnalytics>.Instance.GetDollarsInAppPurchase() <= 10)
+        else if (LocalAnalytics.Instance.GetDollarsInAppPurchase() <= 10)
         {
             sku = "LevelUp2";
         }

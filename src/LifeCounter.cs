@@ -45,9 +45,9 @@ public class LifeCounter : MonoBehaviour
 
     void Set()
     {
-        if (label != null && WelrinorSingleton<ItemManager>.HasInstance)
+        if (label != null && ItemManager.HasInstance)
         {
-            currentLife = WelrinorSingleton<ItemManager>.Instance.GetLife();
+            currentLife = ItemManager.Instance.GetLife();
             if (showTotal)
             {
                 label.Set(currentLife + "/" + ItemManager.CapOfLife);
@@ -57,7 +57,7 @@ public class LifeCounter : MonoBehaviour
                 label.Set(currentLife.ToString());
             }
             // Infinite life clears the label after it was set, so no number shows.
-            if (WelrinorSingleton<ItemManager>.Instance.HasInfiniteLife)
+            if (ItemManager.Instance.HasInfiniteLife)
             {
                 label.Set(string.Empty);
             }

@@ -24,7 +24,7 @@ public class LifeNotificationToggleButton : WelrinorButtonInteractable
         isOn = true;
         // Defaults to on when no user setting exists yet.
         if (WelrinorSetting.HasUserSetting) {
-            isOn = WelrinorSingleton<WelrinorSetting>.Instance.userSetting.lifeNotificationOn;
+            isOn = WelrinorSetting.Instance.userSetting.lifeNotificationOn;
         }
         SetSprite();
     }
@@ -35,7 +35,7 @@ public class LifeNotificationToggleButton : WelrinorButtonInteractable
         isOn = !isOn;
         SetSprite();
         // Clicking assumes a settings instance exists even though OnEnable tolerates its absence.
-        WelrinorSingleton<WelrinorSetting>.Instance.userSetting.lifeNotificationOn = isOn;
+        WelrinorSetting.Instance.userSetting.lifeNotificationOn = isOn;
     }
 
     void SetSprite() {

@@ -23,21 +23,21 @@ public class LifeTimer : WelrinorUpdater
     /// </summary>
     void AddLifesFromTimer()
     {
-        int count = WelrinorSingleton<WelrinorEventManager>.Instance.GetReadyCount(EVENT_LIFE_TIMER);
+        int count = WelrinorEventManager.Instance.GetReadyCount(EVENT_LIFE_TIMER);
         if (count > 0)
         {
-            WelrinorSingleton<ItemManager>.Instance.AddLife(count, true);
+            ItemManager.Instance.AddLife(count, true);
         }
     }
 
     protected override void WelrinorUpdate()
     {
         base.WelrinorUpdate();
-        if (WelrinorSingleton<ItemManager>.Instance.HasInfiniteLife)
+        if (ItemManager.Instance.HasInfiniteLife)
         {
             // Infinite life shows its remaining time instead of the refill countdown, and no lives
             // are added meanwhile.
-            lifeTimerText.SetPlain(WelrinorSingleton<ItemManager>.Instance.GetInfiniteTimeRemaining().ToWelrinorString());
+            lifeTimerText.SetPlain(ItemManager.Instance.GetInfiniteTimeRemaining().ToWelrinorString());
             if (heartIcon != null && infiniteIcon != null)
             {
                 if (infiniteImg != null)
@@ -63,14 +63,14 @@ public class LifeTimer : WelrinorUpdater
             }
             if (lifeCountText != null)
             {
-                lifeCountText.Set(WelrinorSingleton<ItemManager>.Instance.GetLife().ToString());
+                lifeCountText.Set(ItemManager.Instance.GetLife().ToString());
                 if (infiniteImg != null)
                 {
                     infiniteImg.gameObject.SetActive(false);
                 }
             }
             // While lives are full the timer is not advanced.
-            if (WelrinorSingleton<ItemManager>.Instance.IsLifeFull())
+            if (ItemManager.Instance.IsLifeFull())
             {
                 lifeTimerText.SetUnicode(TextStrings.Get(Google2u.Localization.rowIds.ID_FULL));
                 isFull = true;
@@ -82,10 +82,10 @@ public class LifeTimer : WelrinorUpdater
                 if (isFull)
                 {
                     isFull = false;
-                    WelrinorSingleton<WelrinorEventManager>.Instance.ResetEvent(EVENT_LIFE_TIMER);
+                    WelrinorEventManager.Instance.ResetEvent(EVENT_LIFE_TIMER);
                 }
                 AddLifesFromTimer();
-                lifeTimerText.SetPlain(WelrinorSingleton<WelrinorEventManager>.Instance.GetTimeRemaining(EVENT_LIFE_TIMER).ToWelrinorString());
+                lifeTimerText.SetPlain(WelrinorEventManager.Instance.GetTimeRemaining(EVENT_LIFE_TIMER).ToWelrinorString());
             }
         }
     }

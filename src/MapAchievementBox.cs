@@ -21,7 +21,7 @@ public class MapAchievementBox : MonoBehaviour
 
     public void Initialize(int level)
     {
-        myAchievement = WelrinorSingleton<WelrinorMapAchievementManager>.Instance.GetAchievement(level);
+        myAchievement = WelrinorMapAchievementManager.Instance.GetAchievement(level);
         Refresh();
     }
 

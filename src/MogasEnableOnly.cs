@@ -10,7 +10,7 @@ public class MogasEnableOnly : MonoBehaviour
     private void OnEnable()
     {
         // Only show the button if Mogas is enabled
-        if (!WelrinorSingleton<Mogas>.Instance.ENABLED)
+        if (!Mogas.Instance.ENABLED)
         {
             gameObject.SetActive(false);
         }

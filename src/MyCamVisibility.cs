@@ -17,7 +17,7 @@ public class MyCamVisibility : MonoBehaviour
     {
         first = true;
         // Waits one frame before the first check, so the camera has its start position.
-        WelrinorSingleton<WelrinorTween>.Instance.DelayFrame(Check);
+        WelrinorTween.Instance.DelayFrame(Check);
     }
 
     public void Check()

@@ -11,7 +11,7 @@ public class NoAdsObjectOnly : MonoBehaviour
 
     void Awake()
     {
-        if (!Welrinor.WelrinorSingleton<Welrinor.AdvManager>.Instance.CanShowAds())
+        if (!Welrinor.AdvManager.Instance.CanShowAds())
         {
             if (disableOnly)
             {

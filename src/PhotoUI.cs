@@ -42,13 +42,13 @@ public class PhotoUI : WelrinorSingletonSafe<PhotoUI>
         // Captures only when sharing a photo is allowed and storage permission is already granted
         // or can still be requested; otherwise only the text is shared.
         if (this.canSharePhoto &&
-            (WelrinorSingleton<WelrinorPermissionRequester>.Instance.HasExtPermission() ||
-            WelrinorSingleton<WelrinorPermissionRequester>.Instance.CanPromptForExtPermission(true)))
+            (WelrinorPermissionRequester.Instance.HasExtPermission() ||
+            WelrinorPermissionRequester.Instance.CanPromptForExtPermission(true)))
         {
             isCapturing = true;
-            WelrinorSingleton<WelrinorScreenshot>.Instance.ScreenCaptured += this.HandleScreenCaptured;
+            WelrinorScreenshot.Instance.ScreenCaptured += this.HandleScreenCaptured;
             screenshotItems.SetActive(true);
-            WelrinorSingleton<WelrinorScreenshot>.Instance.CaptureScreen(0);
+            WelrinorScreenshot.Instance.CaptureScreen(0);
         }
         else
         {
@@ -59,7 +59,7 @@ public class PhotoUI : WelrinorSingletonSafe<PhotoUI>
     void HandleScreenCaptured(Texture2D screenCapture)
     {
         // Unsubscribes first so each capture is handled only once.
-        WelrinorSingleton<WelrinorScreenshot>.Instance.ScreenCaptured -= HandleScreenCaptured;
+        WelrinorScreenshot.Instance.ScreenCaptured -= HandleScreenCaptured;
         isCapturing = false;
         screenshotItems.SetActive(false);
         if (screenCapture != null)
@@ -77,7 +77,7 @@ public class PhotoUI : WelrinorSingletonSafe<PhotoUI>
             LeanTween.scale(scaledObject.gameObject, Vector3.one, scaleTweenTime).setOnStart( ()=>
             {
                 scaledObject.localScale = initialScale * Vector3.one;
-                WelrinorSingletonSafe<BaseManager>.Instance.CreatePlayAudioObject(cameraClicked); 
+                BaseManager.Instance.CreatePlayAudioObject(cameraClicked); 
             }).setOnComplete(()=>{
                 LeanTween.delayedCall(scaledObject.gameObject,0.15f,()=>{
                     scaledObject.localScale = Vector3.one;
@@ -92,7 +92,7 @@ public class PhotoUI : WelrinorSingletonSafe<PhotoUI>
     
     public void SharePhoto()
     {
-        WelrinorSingleton<WelrinorPermissionRequester>.Instance.RequestExtPermForPhoto(ShareNow);
+        WelrinorPermissionRequester.Instance.RequestExtPermForPhoto(ShareNow);
     }
     
     void ShareNow()
@@ -106,7 +106,7 @@ public class PhotoUI : WelrinorSingletonSafe<PhotoUI>
         // The image is attached only when photo sharing is on, permission is granted and a capture
         // exists; otherwise only text is shared.
         if(canSharePhoto 
-           && WelrinorSingleton<WelrinorPermissionRequester>.Instance.HasExtPermission()
+           && WelrinorPermissionRequester.Instance.HasExtPermission()
            && prevTex != null)
         {
             WelrinorSocialShareUtility.ShareMedia("Gummy Pop", sharingText, prevTex);

@@ -34,7 +34,7 @@ public class SelectLevel : WelrinorButtonInteractable
         {
             // Level 5000 counts as played once it has a score. Any other level counts as played
             // once the max unlocked level is past it.
-            return ID == 5000 ? LevelPlayerPrefs.GetScore(ID) > 0 : WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked > ID;
+            return ID == 5000 ? LevelPlayerPrefs.GetScore(ID) > 0 : UnlockManager.Instance.MaxLevelUnlocked > ID;
         }
     }
 
@@ -81,7 +81,7 @@ public class SelectLevel : WelrinorButtonInteractable
         // it.
         if (myAchievementBox == null)
         {
-            var isCurrentLevel = WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked == ID;
+            var isCurrentLevel = UnlockManager.Instance.MaxLevelUnlocked == ID;
             MapName.gameObject.SetActive(false);
             StarContainer.gameObject.SetActive(isCurrentLevel || IsUnlocked);
             StarContainer.SetStars(LevelPlayerPrefs.GetStar(ID), ID);
@@ -103,7 +103,7 @@ public class SelectLevel : WelrinorButtonInteractable
         if (btn == null) btn = GetComponent<Button>();
         this.ID = id;
 
-        if (WelrinorSingleton<WelrinorMapAchievementManager>.Instance.IsAchievementLevel(ID))
+        if (WelrinorMapAchievementManager.Instance.IsAchievementLevel(ID))
         {
             SpawnAchievementBox();
         }
@@ -112,10 +112,10 @@ public class SelectLevel : WelrinorButtonInteractable
             if (myAnimation == null) myAnimation = bgroundSprite.GetComponent<Animation>();
             this.MapName.Set(ID.ToString());
             var isPower = (ID == 5000) ||
-            WelrinorSingleton<UnlockManager>.Instance.ToUnlockAnimal(ID, false) != Animals.None ||
-            WelrinorSingleton<UnlockManager>.Instance.ToUnlockBoost(ID, false) != BoostType.None ||
-            WelrinorSingleton<UnlockManager>.Instance.ToUnlockCharacterTheme(ID, false) != CharacterTheme.None ||
-            WelrinorSingleton<UnlockManager>.Instance.ToUnlockBabyBirdTheme(ID, false) != RescueBirdTheme.None;
+            UnlockManager.Instance.ToUnlockAnimal(ID, false) != Animals.None ||
+            UnlockManager.Instance.ToUnlockBoost(ID, false) != BoostType.None ||
+            UnlockManager.Instance.ToUnlockCharacterTheme(ID, false) != CharacterTheme.None ||
+            UnlockManager.Instance.ToUnlockBabyBirdTheme(ID, false) != RescueBirdTheme.None;
             // Level 1 never gets the power look, even when it unlocks something.
             isPower = isPower && ID > 1;
             this.btn.interactable = this.IsUnlocked;
@@ -145,7 +145,7 @@ public class SelectLevel : WelrinorButtonInteractable
         MogasFriendsMap.FriendsUpdated -= AddFriends;
         // Unity's overloaded null check catches a destroyed button still reached through the
         // static event.
-        if ((this) != null && WelrinorSingletonScene<MogasFriendsMap>.HasInstance)
+        if ((this) != null && MogasFriendsMap.HasInstance)
         {
             // Old avatars are destroyed first so friends are not duplicated on refresh.
             var lbUIs = transform.GetComponentsInChildren<MogasLBFriendUI>(true);
@@ -154,10 +154,10 @@ public class SelectLevel : WelrinorButtonInteractable
                 GameObject.Destroy(lbUI.gameObject);
             }
 
-            var list = WelrinorSingletonScene<MogasFriendsMap>.Instance.GetMapFriends(ID);
+            var list = MogasFriendsMap.Instance.GetMapFriends(ID);
             for (int i = 0; i < list.Count; i++)
             {
-                var friend = WelrinorSingletonScene<MogasFriendsMap>.Instance.GetNewFriend();
+                var friend = MogasFriendsMap.Instance.GetNewFriend();
                 friend.gameObject.SetActive(true);
                 friend.Initialize(list[i]);
                 SetFriendPosition(friend.transform, transform, i);
@@ -167,7 +167,7 @@ public class SelectLevel : WelrinorButtonInteractable
 
     private void SetFriendPosition(Transform friendTransform, Transform levelTransform, int friendNumberAtLevel)
     {
-        if (WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked == ID)
+        if (UnlockManager.Instance.MaxLevelUnlocked == ID)
         {
             // On the current level, slot 0 is skipped, which leaves the centre free. Friends fan
             // out to the sides.
@@ -187,10 +187,10 @@ public class SelectLevel : WelrinorButtonInteractable
 
     private void SetButtonSprite(bool isPower)
     {
-        var themes = WelrinorSingletonSafe<SpriteLoader>.Instance.GetLevel(ID);
+        var themes = SpriteLoader.Instance.GetLevel(ID);
         // Off by default. Only the current non-dragon level pulses.
         myAnimation.enabled = false;
-        var isCurrentLevel = WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked == ID;
+        var isCurrentLevel = UnlockManager.Instance.MaxLevelUnlocked == ID;
         if (IsUnlocked)
         {
             if (isCurrentLevel)
@@ -225,18 +225,18 @@ public class SelectLevel : WelrinorButtonInteractable
         {
             if (GlobalData.IsDragonWitchLevel(ID))
             {
-                spawnObj = !IsPlayed ? WelrinorSingletonSafe<SpriteLoader>.Instance.effects.WitchMapButton
-                : WelrinorSingletonSafe<SpriteLoader>.Instance.effects.bossMapButtonDestroyed;
+                spawnObj = !IsPlayed ? SpriteLoader.Instance.effects.WitchMapButton
+                : SpriteLoader.Instance.effects.bossMapButtonDestroyed;
             }
             else
             {
-                spawnObj = !IsPlayed ? WelrinorSingletonSafe<SpriteLoader>.Instance.effects.DragonMapButton
-                    : WelrinorSingletonSafe<SpriteLoader>.Instance.effects.miniBossMapButtonDestroyed;
+                spawnObj = !IsPlayed ? SpriteLoader.Instance.effects.DragonMapButton
+                    : SpriteLoader.Instance.effects.miniBossMapButtonDestroyed;
             }
         }
-        else if (isPower && ID >= WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked)
+        else if (isPower && ID >= UnlockManager.Instance.MaxLevelUnlocked)
         {
-            spawnObj = WelrinorSingletonSafe<SpriteLoader>.Instance.effects.PowerMapButton;
+            spawnObj = SpriteLoader.Instance.effects.PowerMapButton;
         }
 
         if (spawnObj != null)

@@ -29,6 +29,6 @@ public class ShareScreenshotButton : WelrinorButtonInteractable
     protected override void OnClick()
     {
         base.OnClick();
-        WelrinorSingletonSafe<PhotoUI>.Instance.Show(true);
+        PhotoUI.Instance.Show(true);
     }
 }

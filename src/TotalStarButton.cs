@@ -9,6 +9,6 @@ public class TotalStarButton : Welrinor.WelrinorButtonInteractable
         base.OnClick();
         // Formats the earned-star text from the counter's totals and shows it in a dialog with the
         // star icon, sliding in from above.
-        Welrinor.WelrinorSingletonSafe<WelrinorDialog>.Instance.Show( TextStrings.GetFmt(Google2u.Localization.rowIds.ID_EARNED_STARS_TEXT, counter.totalStars, counter.totalLevels),  TextStrings.Get(Google2u.Localization.rowIds.ID_EARNED_STARS), null, true, Welrinor.WelrinorSingletonSafe<SpriteLoader>.Instance.iconStarPopUp, TweenMe.ShowEffect.FromUp );
+        WelrinorDialog.Instance.Show( TextStrings.GetFmt(Google2u.Localization.rowIds.ID_EARNED_STARS_TEXT, counter.totalStars, counter.totalLevels),  TextStrings.Get(Google2u.Localization.rowIds.ID_EARNED_STARS), null, true, SpriteLoader.Instance.iconStarPopUp, TweenMe.ShowEffect.FromUp );
     }
 }

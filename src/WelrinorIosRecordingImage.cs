@@ -9,7 +9,7 @@ using UnityEngine.UI;
 public class WelrinorIosRecordingImage : WelrinorButtonInteractable
 {
     private Image img;
-    private GameplayController controller { get { return WelrinorSingletonScene<GameplayController>.Instance; } }
+    private GameplayController controller { get { return GameplayController.Instance; } }
 
     private void Awake()
     {
