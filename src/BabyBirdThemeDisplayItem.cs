@@ -12,13 +12,13 @@ public class BabyBirdThemeDisplayItem : MonoBehaviour {
 	void OnEnable () {
 		// In TEST builds locked birds stay visible, while the lock marker below still reflects the
 		// real state.
-		if( !AppConfig.TEST && unlockedOnly && !WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(me)) {
+		if( !AppConfig.TEST && unlockedOnly && !UnlockManager.Instance.IsUnlocked(me)) {
 			gameObject.SetActive(false);
 			return;
 		}
 
 		if( lockOnlyObj != null )
-			lockOnlyObj.SetActive(!WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(me));
+			lockOnlyObj.SetActive(!UnlockManager.Instance.IsUnlocked(me));
 
 		if( playDisplayAnim ) {
 			PlayRandomAnim ();

@@ -12,7 +12,7 @@ public class CharacterThemeDisplayItem : MonoBehaviour {
 	// Use this for initialization
 	void OnEnable () {
 		// A hidden locked item skips Validate, so no prefab is loaded for it.
-		if( !AppConfig.TEST && unlockedOnly && !WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(me))
+		if( !AppConfig.TEST && unlockedOnly && !UnlockManager.Instance.IsUnlocked(me))
 			gameObject.SetActive(false);
 		else
 			Validate ();
@@ -24,8 +24,8 @@ public class CharacterThemeDisplayItem : MonoBehaviour {
 
 	public int GetMyUnlockLevel() {
 		// Returns 0 when there is no manager, no map or no entry for this theme.
-		if( WelrinorSingleton<UnlockManager>.HasInstance && WelrinorSingleton<UnlockManager>.Instance.characterThemeUnlockMap != null && WelrinorSingleton<UnlockManager>.Instance.characterThemeUnlockMap.ContainsKey(me) ) {
-			return WelrinorSingleton<UnlockManager>.Instance.characterThemeUnlockMap [me];
+		if( UnlockManager.HasInstance && UnlockManager.Instance.characterThemeUnlockMap != null && UnlockManager.Instance.characterThemeUnlockMap.ContainsKey(me) ) {
+			return UnlockManager.Instance.characterThemeUnlockMap [me];
 		}
 		return 0;
 	}
@@ -47,6 +47,6 @@ public class CharacterThemeDisplayItem : MonoBehaviour {
 
 	private string GetPath() {
 		// At Christmas the Kid theme loads the Santa prefab; other themes load by enum name.
-		return "CharacterUI/Players/" + (me == CharacterTheme.Kid && WelrinorSingleton<SeasonalPackManager>.Instance.IsChristmas ? "Santa" : me.ToString());
+		return "CharacterUI/Players/" + (me == CharacterTheme.Kid && SeasonalPackManager.Instance.IsChristmas ? "Santa" : me.ToString());
 	}
 }

@@ -14,7 +14,7 @@ public class DragonThemeDisplayItem : MonoBehaviour {
 	// Use this for initialization
 	void OnEnable () {
 		// In TEST builds locked enemies are shown and built anyway.
-		if( !AppConfig.TEST && unlockedOnly && !WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(me))
+		if( !AppConfig.TEST && unlockedOnly && !UnlockManager.Instance.IsUnlocked(me))
 			gameObject.SetActive(false);
 		else
 			Validate ();
@@ -22,7 +22,7 @@ public class DragonThemeDisplayItem : MonoBehaviour {
 		// Runs even after the object was deactivated above, so the marker stays correct for the
 		// next enable.
 		if( lockOnlyObj != null )
-			lockOnlyObj.SetActive(!WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(me));
+			lockOnlyObj.SetActive(!UnlockManager.Instance.IsUnlocked(me));
 	}
 
 	private void Validate() {

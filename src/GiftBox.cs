@@ -65,7 +65,7 @@ public class GiftBox : MonoBehaviour
         myRewardIndex = index;
         // A quantity of 1 shows no number, only the icon.
         rewardQuantityText.text = giftReward.quantity == 1 ? string.Empty : giftReward.quantity.ToString();
-        rewardImage.sprite = WelrinorSingleton<GiftManager>.Instance.GetGiftIcon(giftReward.type);
+        rewardImage.sprite = GiftManager.Instance.GetGiftIcon(giftReward.type);
         // The reward stays hidden until the reveal animation event turns it on.
         rewardObj.SetActive(false);
     }

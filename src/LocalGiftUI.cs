@@ -28,7 +28,7 @@ public class LocalGiftUI : WelrinorUpdater
     {
         // Hidden until level 9 is unlocked except in test builds. ResetGift still runs on the
         // hidden object.
-        if (!AppConfig.TEST && WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked < 9)
+        if (!AppConfig.TEST && UnlockManager.Instance.MaxLevelUnlocked < 9)
         {
             gameObject.SetActive(false);
         }
@@ -40,13 +40,13 @@ public class LocalGiftUI : WelrinorUpdater
         // Once ready it stops polling until a gift is given, which clears the flag.
         if (!isGiftReady)
         {
-            if (WelrinorSingleton<PlayGiftManager>.Instance.IsAvailable())
+            if (PlayGiftManager.Instance.IsAvailable())
             {
                 MarkGiftAsReady();
             }
             else
             {
-                timerText.SetPlain(WelrinorSingleton<PlayGiftManager>.Instance.GetRemainingTimeString());
+                timerText.SetPlain(PlayGiftManager.Instance.GetRemainingTimeString());
             }
         }
     }
@@ -73,7 +73,7 @@ public class LocalGiftUI : WelrinorUpdater
 
     public void ButtonClicked()
     {
-        WelrinorSingleton<Welrinor.WelrinorGoogleAnalytics>.Instance.SendEventHit("Button", "MapButtonClicked", "MapLocalGift", -1);
+        Welrinor.WelrinorGoogleAnalytics.Instance.SendEventHit("Button", "MapButtonClicked", "MapLocalGift", -1);
         WelrinorFirebaseAnalytics.SendButtonHit("LocalGift", "MapButton");
         if (isGiftReady)
         {
@@ -81,8 +81,8 @@ public class LocalGiftUI : WelrinorUpdater
         }
         else
         {
-            WelrinorSingletonSafe<WelrinorDialog>.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_NEXT_GIFT_IN, WelrinorSingleton<PlayGiftManager>.Instance.GetRemainingTimeString()),
-                TextStrings.Get(Google2u.Localization.rowIds.ID_TREASURE), null, true, WelrinorSingletonSafe<SpriteLoader>.Instance.others.giftBox, TweenMe.ShowEffect.FromBottom);
+            WelrinorDialog.Instance.Show(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_NEXT_GIFT_IN, PlayGiftManager.Instance.GetRemainingTimeString()),
+                TextStrings.Get(Google2u.Localization.rowIds.ID_TREASURE), null, true, SpriteLoader.Instance.others.giftBox, TweenMe.ShowEffect.FromBottom);
         }
     }
 
@@ -108,8 +108,8 @@ public class LocalGiftUI : WelrinorUpdater
     {
         isGiftReady = false;
         ResetGift();
-        WelrinorSingleton<PlayGiftManager>.Instance.Reset();
-        WelrinorSingleton<GiftManager>.Instance.GiveGift(gift, initialPos, onAwarded);
+        PlayGiftManager.Instance.Reset();
+        GiftManager.Instance.GiveGift(gift, initialPos, onAwarded);
     }
 
     /// <summary>
@@ -141,7 +141,7 @@ public class LocalGiftUI : WelrinorUpdater
 
     private GiftManager.GiftReward NewLocalGift()
     {
-        var result = WelrinorSingleton<GiftManager>.Instance.GetRandomGift();
+        var result = GiftManager.Instance.GetRandomGift();
         result.quantity = GetMyQuantity(result.type);
         result.reason = ReasonLabel.LocalGift;
         return result;

@@ -15,7 +15,7 @@ public class QuestButton : CancelAutoPlayButton
     private void OnEnable()
     {
         base.OnEnable();
-        if (!AppConfig.TEST && (WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked < 15))
+        if (!AppConfig.TEST && (UnlockManager.Instance.MaxLevelUnlocked < 15))
         {
             base.gameObject.SetActive(false);
         }
@@ -24,7 +24,7 @@ public class QuestButton : CancelAutoPlayButton
     protected override void OnClick()
     {
         base.OnClick();
-        WelrinorSingleton<WelrinorGoogleAnalytics>.Instance.SendEventHit("Button", "MapButtonClicked", "MapQuest", -1, null, null, null, false);
+        WelrinorGoogleAnalytics.Instance.SendEventHit("Button", "MapButtonClicked", "MapQuest", -1, null, null, null, false);
         WelrinorFirebaseAnalytics.SendButtonHit("Quest", "MapButton");
         // The quest UI is loaded from Resources on the first click only and reused after that.
         if (this.questUI == null)

@@ -20,7 +20,7 @@ public class QuestWiggleAnimator : WelrinorUpdater
     protected override void WelrinorUpdate()
     {
         base.WelrinorUpdate();
-        this.isAnimating = WelrinorSingleton<WelrinorQuestManager>.Instance.ActiveQuest.IsCompleted() && !WelrinorSingleton<WelrinorQuestManager>.Instance.ActiveQuest.IsAwarded;
+        this.isAnimating = WelrinorQuestManager.Instance.ActiveQuest.IsCompleted() && !WelrinorQuestManager.Instance.ActiveQuest.IsAwarded;
         if (this.isAnimating != this.anim.enabled)
         {
             this.anim.enabled = this.isAnimating;

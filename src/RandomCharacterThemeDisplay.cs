@@ -13,7 +13,7 @@ public class RandomCharacterThemeDisplay : MonoBehaviour
         var unlocked = new List<CharacterThemeDisplayItem>();
         foreach (CharacterThemeDisplayItem item in characters)
         {
-            if (item != null && WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(item.me))
+            if (item != null && UnlockManager.Instance.IsUnlocked(item.me))
             {
                 unlocked.Add(item);
             }

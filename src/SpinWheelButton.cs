@@ -19,7 +19,7 @@ public class SpinWheelButton : CancelAutoPlayButton
   void OnEnable()
   {
     base.OnEnable();
-    if (!AppConfig.TEST && Welrinor.WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked < 15)
+    if (!AppConfig.TEST && UnlockManager.Instance.MaxLevelUnlocked < 15)
     {
       gameObject.SetActive(false);
       return;
@@ -41,11 +41,11 @@ public class SpinWheelButton : CancelAutoPlayButton
 
   private void CheckAddSpin()
   {
-    if (Welrinor.WelrinorSingleton<Welrinor.WelrinorEventManager>.Instance.IsReady(SpinWheelUI.MY_EVENT_KEY, true))
+    if (Welrinor.WelrinorEventManager.Instance.IsReady(SpinWheelUI.MY_EVENT_KEY, true))
     {
-      Welrinor.WelrinorSingleton<Welrinor.WelrinorEventManager>.Instance.ResetRegisterEventHours(SpinWheelUI.MY_EVENT_KEY, SpinWheelUI.MY_EVENT_HOURS);
+      Welrinor.WelrinorEventManager.Instance.ResetRegisterEventHours(SpinWheelUI.MY_EVENT_KEY, SpinWheelUI.MY_EVENT_HOURS);
       CodeStage.AntiCheat.ObscuredTypes.ObscuredPrefs.SetInt(SpinWheelUI.BUY_INDEX_KEY, 0);
-      Welrinor.WelrinorSingleton<ItemManager>.Instance.AddSpin(1, true);
+      ItemManager.Instance.AddSpin(1, true);
     }
   }
 
@@ -66,7 +66,7 @@ public class SpinWheelButton : CancelAutoPlayButton
     base.OnClick();
 
     // ANALYTICS...
-    Welrinor.WelrinorSingleton<Welrinor.WelrinorGoogleAnalytics>.Instance.SendEventHit("Button", "MapButtonClicked", "MapSpinWheel");
+    Welrinor.WelrinorGoogleAnalytics.Instance.SendEventHit("Button", "MapButtonClicked", "MapSpinWheel");
     WelrinorFirebaseAnalytics.SendButtonHit("SpinWheel", "MapButton");
 
     // SPIN WHEEL UI...

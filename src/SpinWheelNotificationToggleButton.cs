@@ -29,7 +29,7 @@ public class SpinWheelNotificationToggleButton : Welrinor.WelrinorButtonInteract
         isOn = true;
         if (Welrinor.WelrinorSetting.HasUserSetting)
         {
-            isOn = Welrinor.WelrinorSingleton<Welrinor.WelrinorSetting>.Instance.userSetting.spinNotificationOn;
+            isOn = Welrinor.WelrinorSetting.Instance.userSetting.spinNotificationOn;
         }
         SetSprite();
     }
@@ -39,7 +39,7 @@ public class SpinWheelNotificationToggleButton : Welrinor.WelrinorButtonInteract
         base.OnClick();
         isOn = !isOn;
         SetSprite();
-        Welrinor.WelrinorSingleton<Welrinor.WelrinorSetting>.Instance.userSetting.spinNotificationOn = isOn;
+        Welrinor.WelrinorSetting.Instance.userSetting.spinNotificationOn = isOn;
     }
 
     void SetSprite()

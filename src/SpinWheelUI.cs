@@ -80,7 +80,7 @@ public class SpinWheelUI : WelrinorUpdater
 
   private GiftManager.GiftType GetExpectedPrize()
   {
-    return Welrinor.WelrinorSingleton<GiftManager>.Instance.GetRandomGift(true).type;
+    return GiftManager.Instance.GetRandomGift(true).type;
   }
 
   private int GetMyQuantity(GiftManager.GiftType myGiftType)
@@ -151,7 +151,7 @@ public class SpinWheelUI : WelrinorUpdater
     isWheelSpinning = true;
     spinNowText.Set(string.Empty);
     // The spin is spent only once the wheel actually starts, not on tap.
-    Welrinor.WelrinorSingleton<ItemManager>.Instance.SpendSpin(1);
+    ItemManager.Instance.SpendSpin(1);
   }
   
   private GiftManager.GiftReward newGiftReward(GiftManager.GiftType giftType)
@@ -173,12 +173,12 @@ public class SpinWheelUI : WelrinorUpdater
       {
         arrPs.Add(CheckUnlockedGift());
       }
-      Welrinor.WelrinorSingletonScene<GiftUI>.Instance.GiveGifts(arrPs);
+      GiftUI.Instance.GiveGifts(arrPs);
     }
     else
     {
       var rw = newGiftReward(reward);
-      Welrinor.WelrinorSingleton<GiftManager>.Instance.GiveGift(rw, spawnPoint.position);
+      GiftManager.Instance.GiveGift(rw, spawnPoint.position);
     }
     Check();
     spinNowText.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_SPIN_NOW));
@@ -188,23 +188,23 @@ public class SpinWheelUI : WelrinorUpdater
   private GiftManager.GiftReward CheckUnlockedGift()
   {
     var gifts = new List<GiftManager.GiftType>();
-    if (Welrinor.WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(BoostType.Bomb))
+    if (UnlockManager.Instance.IsUnlocked(BoostType.Bomb))
     {
       gifts.Add(GiftManager.GiftType.BOMB);
     }
-    if (Welrinor.WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(BoostType.Arrow))
+    if (UnlockManager.Instance.IsUnlocked(BoostType.Arrow))
     {
       gifts.Add(GiftManager.GiftType.ARROW);
     }
-    if (Welrinor.WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(BoostType.Snake))
+    if (UnlockManager.Instance.IsUnlocked(BoostType.Snake))
     {
       gifts.Add(GiftManager.GiftType.SNAKE);
     }
-    if (Welrinor.WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(BoostType.Fireball))
+    if (UnlockManager.Instance.IsUnlocked(BoostType.Fireball))
     {
       gifts.Add(GiftManager.GiftType.FIREBALL);
     }
-    if (Welrinor.WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(BoostType.Magic))
+    if (UnlockManager.Instance.IsUnlocked(BoostType.Magic))
     {
       gifts.Add(GiftManager.GiftType.COLORFUL);
     }
@@ -217,9 +217,9 @@ public class SpinWheelUI : WelrinorUpdater
     // Re-read each time because the index may have been changed and persisted elsewhere.
     ReadBuyIndex();
 
-    if (Welrinor.WelrinorSingleton<Welrinor.WelrinorEventManager>.Instance.IsReady(MY_EVENT_KEY, true))
+    if (Welrinor.WelrinorEventManager.Instance.IsReady(MY_EVENT_KEY, true))
     {
-      Welrinor.WelrinorSingleton<Welrinor.WelrinorEventManager>.Instance.ResetRegisterEventHours(MY_EVENT_KEY, MY_EVENT_HOURS);
+      Welrinor.WelrinorEventManager.Instance.ResetRegisterEventHours(MY_EVENT_KEY, MY_EVENT_HOURS);
       AddFreeSpin();
     }
 
@@ -255,7 +255,7 @@ public class SpinWheelUI : WelrinorUpdater
   {
     int price = GetSpinPrice();
     // If there are not enough gems, the diamond shop opens instead of buying.
-    if (Welrinor.WelrinorSingleton<ItemManager>.Instance.TrySpendGems(price, ReasonLabel.SpinWheelBuy))
+    if (ItemManager.Instance.TrySpendGems(price, ReasonLabel.SpinWheelBuy))
     {
       AddPurchasedSpin();
       Check();
@@ -268,7 +268,7 @@ public class SpinWheelUI : WelrinorUpdater
     }
     else
     {
-      Welrinor.WelrinorSingletonSafe<PopupCanvas>.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP, "SpinWheel");
+      PopupCanvas.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP, "SpinWheel");
     }
   }
 
@@ -278,7 +278,7 @@ public class SpinWheelUI : WelrinorUpdater
     base.WelrinorUpdate();
     // Passes false where the other calls pass true; Check then re-tests with true and grants the
     // spin.
-    if (Welrinor.WelrinorSingleton<Welrinor.WelrinorEventManager>.Instance.IsReady(MY_EVENT_KEY, false))
+    if (Welrinor.WelrinorEventManager.Instance.IsReady(MY_EVENT_KEY, false))
     {
       Check();
     }
@@ -289,7 +289,7 @@ public class SpinWheelUI : WelrinorUpdater
     else
     {
       SetEnableSpinTimer(true);
-      nextFreeSpinText.Set(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_WHEEL_FREE_SPIN, Welrinor.WelrinorSingleton<Welrinor.WelrinorEventManager>.Instance.GetTimeRemaining(MY_EVENT_KEY).ToWelrinorString()));
+      nextFreeSpinText.Set(TextStrings.GetFmt(Google2u.Localization.rowIds.ID_WHEEL_FREE_SPIN, Welrinor.WelrinorEventManager.Instance.GetTimeRemaining(MY_EVENT_KEY).ToWelrinorString()));
     }
 
     // Closing stays disabled while the wheel spins.
@@ -301,14 +301,14 @@ public class SpinWheelUI : WelrinorUpdater
   {
     buyIndex = 0;
 
-    Welrinor.WelrinorSingleton<ItemManager>.Instance.AddSpin(1, true);
+    ItemManager.Instance.AddSpin(1, true);
     BuyIndexChanged();
   }
   private void AddPurchasedSpin()
   {
     buyIndex++;
 
-    Welrinor.WelrinorSingleton<ItemManager>.Instance.AddSpin(1, false);
+    ItemManager.Instance.AddSpin(1, false);
     BuyIndexChanged();
   }
 

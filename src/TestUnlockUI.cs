@@ -10,7 +10,7 @@ public class TestUnlockUI : MonoBehaviour {
 		// vertical centre.
 		if (GUI.Button(new Rect(Screen.width - buttonWidth, centerY, 80, 50), "Photo"))
 		{
-			WelrinorSingletonSafe<PhotoUI>.Instance.Show(true);
+			PhotoUI.Instance.Show(true);
 		}
 
 		if (GUI.Button(new Rect(Screen.width - buttonWidth, centerY - buttonWidth, 80, 50), "Witches"))
@@ -18,7 +18,7 @@ public class TestUnlockUI : MonoBehaviour {
 			// Random is included, so the unlock path for the Random theme is exercised too.
 			CharacterTheme ct = WelrinorRandom.pickRandom<CharacterTheme>(new CharacterTheme[] {CharacterTheme.Random, CharacterTheme.Waitress, CharacterTheme.Vendor, CharacterTheme.ShopKeeper, CharacterTheme.Kid, CharacterTheme.CandyMaker, CharacterTheme.Chef});
 			Debug.Log ("Unlocking character theme"+ct);
-			WelrinorSingletonSafe<UnlockUI>.Instance.UnlockCharacterTheme(ct);
+			UnlockUI.Instance.UnlockCharacterTheme(ct);
 		}
 
 		if (GUI.Button(new Rect(Screen.width - buttonWidth, centerY + buttonWidth, 80, 50), "BabyBird"))
@@ -27,7 +27,7 @@ public class TestUnlockUI : MonoBehaviour {
 			// well.
 			RescueBirdTheme birdTheme = WelrinorRandom.pickRandom<RescueBirdTheme>(new RescueBirdTheme[] {RescueBirdTheme.FlyAway_Bird_Green, RescueBirdTheme.FlyAway_Bird_Pink, RescueBirdTheme.FlyAway_Bird_Purple,RescueBirdTheme.FlyAway_Bird_Red, RescueBirdTheme.FlyAway_Bird_Blue,RescueBirdTheme.Bird_DarkGreen_Obsolete,RescueBirdTheme.Bird_LightGreen_Obsolete,RescueBirdTheme.FlyAway_Bird_Yellow, RescueBirdTheme.Attacking_Bird_First,RescueBirdTheme.Attacking_Bird_Second});
 			Debug.Log ("Unlocking flying bird: "+birdTheme);
-			WelrinorSingletonSafe<UnlockUI>.Instance.UnlockBabyBirdTheme( birdTheme );
+			UnlockUI.Instance.UnlockBabyBirdTheme( birdTheme );
 		}
 
 		if (GUI.Button(new Rect(Screen.width - buttonWidth, centerY + 2 * buttonWidth, 80, 50), "Dragon"))
@@ -35,13 +35,13 @@ public class TestUnlockUI : MonoBehaviour {
 			// Each click picks one enemy theme at random, so repeated clicks cover all five.
 			EnemyTheme dragon = WelrinorRandom.pickRandom<EnemyTheme>(new EnemyTheme[] {EnemyTheme.Minion_First, EnemyTheme.Minion_Second, EnemyTheme.Minion_Third, EnemyTheme.MiniBoss_Darla, EnemyTheme.Boss_MadDoc});
 			Debug.Log ("Unlocking Dragon: "+dragon);
-			WelrinorSingletonSafe<UnlockUI>.Instance.UnlockDragonTheme( dragon );
+			UnlockUI.Instance.UnlockDragonTheme( dragon );
 		}
 
 		if (GUI.Button(new Rect(Screen.width - buttonWidth, centerY - 2 * buttonWidth, 80, 50), "Animals"))
 		{
 			// Only four background creatures are offered here.
-			WelrinorSingletonSafe<UnlockUI>.Instance.UnlockAnimal(WelrinorRandom.pickRandom<Animals>(new Animals[] {
+			UnlockUI.Instance.UnlockAnimal(WelrinorRandom.pickRandom<Animals>(new Animals[] {
 				Animals.Bg_Creature_2, Animals.Bg_Creature_1,
 				Animals.Bg_Creature_4, Animals.Bg_Creature_3,
 			}));

@@ -5,8 +5,8 @@ public class ThemeButton : CancelAutoPlayButton {
 	protected override void OnClick () {
 		base.OnClick ();
 		// Both analytics events are sent before the theme screen opens.
-		Welrinor.WelrinorSingleton<Welrinor.WelrinorGoogleAnalytics>.Instance.SendEventHit("Button", "MapButtonClicked", "MapTheme");
+		Welrinor.WelrinorGoogleAnalytics.Instance.SendEventHit("Button", "MapButtonClicked", "MapTheme");
 		WelrinorFirebaseAnalytics.SendButtonHit("Theme", "MapButton");
-		Welrinor.WelrinorSingletonSafe<ThemeUI>.Instance.Show ();
+		ThemeUI.Instance.Show ();
 	}
 }

@@ -17,24 +17,24 @@ public class UnlockUI : WelrinorSingletonSafe<UnlockUI>
     public void UnlockCharacterTheme(CharacterTheme character)
     {
         Show(character.GetName());
-        WelrinorSingletonSafe<CharactersUI>.Instance.Show(character);
+        CharactersUI.Instance.Show(character);
     }
 
     public void UnlockBabyBirdTheme(RescueBirdTheme babyBird)
     {
         Show(babyBird.GetName());
-        WelrinorSingletonSafe<CharactersUI>.Instance.Show(babyBird);
+        CharactersUI.Instance.Show(babyBird);
     }
 
     public void UnlockDragonTheme(EnemyTheme dragon)
     {
         Show(dragon.GetName());
-        WelrinorSingletonSafe<CharactersUI>.Instance.Show(dragon);
+        CharactersUI.Instance.Show(dragon);
     }
 
     public void UnlockAnimal(Animals animal)
     {
         Show(animal.GetName());
-        WelrinorSingletonSafe<CharactersUI>.Instance.Show(animal);
+        CharactersUI.Instance.Show(animal);
     }
 }

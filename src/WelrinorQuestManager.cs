@@ -53,7 +53,7 @@ public class WelrinorQuestManager : WelrinorSingleton<WelrinorQuestManager>{
             }
         }
         // Quantity and reason are written onto the gift returned here before the quest is saved.
-        activeQuest.reward = WelrinorSingleton<GiftManager>.Instance.GetRandomGift();
+        activeQuest.reward = GiftManager.Instance.GetRandomGift();
         activeQuest.reward.quantity = GetMyQuantity(activeQuest.reward.type);
         activeQuest.reward.reason = ReasonLabel.QuestGift;
         Save();
@@ -111,7 +111,7 @@ public class WelrinorQuestManager : WelrinorSingleton<WelrinorQuestManager>{
         task.type = WelrinorQuestType.DRAGON;
         List<EnemyTheme> dragons = new List<EnemyTheme>();
         // Only one boss is a candidate; until it is unlocked no dragon task can be made.
-        if (WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(EnemyTheme.Boss_MadDoc))
+        if (UnlockManager.Instance.IsUnlocked(EnemyTheme.Boss_MadDoc))
             dragons.Add(EnemyTheme.Boss_MadDoc);
         if (dragons.Count == 0)
             return null;
@@ -123,11 +123,11 @@ public class WelrinorQuestManager : WelrinorSingleton<WelrinorQuestManager>{
         WelrinorQuestTask task =  new WelrinorQuestTask();
         task.type = WelrinorQuestType.BOOST;
         List<BoostType> boosts = new List<BoostType>();
-        if (WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(BoostType.Arrow)) boosts.Add(BoostType.Arrow);
-        if (WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(BoostType.Bomb)) boosts.Add(BoostType.Bomb);
-        if (WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(BoostType.Magic)) boosts.Add(BoostType.Magic);
-        if (WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(BoostType.Fireball)) boosts.Add(BoostType.Fireball);
-        if (WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(BoostType.Snake)) boosts.Add(BoostType.Snake);
+        if (UnlockManager.Instance.IsUnlocked(BoostType.Arrow)) boosts.Add(BoostType.Arrow);
+        if (UnlockManager.Instance.IsUnlocked(BoostType.Bomb)) boosts.Add(BoostType.Bomb);
+        if (UnlockManager.Instance.IsUnlocked(BoostType.Magic)) boosts.Add(BoostType.Magic);
+        if (UnlockManager.Instance.IsUnlocked(BoostType.Fireball)) boosts.Add(BoostType.Fireball);
+        if (UnlockManager.Instance.IsUnlocked(BoostType.Snake)) boosts.Add(BoostType.Snake);
 
         if (boosts.Count == 0)
             return null;
@@ -138,7 +138,7 @@ public class WelrinorQuestManager : WelrinorSingleton<WelrinorQuestManager>{
     }
     WelrinorQuestTask newStarsTask(){
         // No stars task once the highest unlocked level equals the level cap.
-        if (LevelPlayerPrefs.GetMaxUnlockedLevel() == WelrinorSingleton<ScoreManager>.Instance.MAX_LEVELS)
+        if (LevelPlayerPrefs.GetMaxUnlockedLevel() == ScoreManager.Instance.MAX_LEVELS)
             return null;
         return new WelrinorQuestTask() {
             type = WelrinorQuestType.STARS,

@@ -34,35 +34,35 @@ public class WelrinorQuestTaskUI : MonoBehaviour{
             // icon and text as they were.
             switch(task.identifier){
                 case "1":
-                    icon.sprite = WelrinorSingletonSafe<BubbleHolder>.Instance.BubbleSprites[0];
+                    icon.sprite = BubbleHolder.Instance.BubbleSprites[0];
                     mission.Set(TextStrings.GetFmt(rowIds.ID_QUEST_POP_YELLOW_BUBBLE,task.endCounter));
                     break;
                 case "2":
-                    icon.sprite = WelrinorSingletonSafe<BubbleHolder>.Instance.BubbleSprites[1];
+                    icon.sprite = BubbleHolder.Instance.BubbleSprites[1];
                     mission.Set(TextStrings.GetFmt(rowIds.ID_QUEST_POP_PINK_BUBBLE,task.endCounter));
                     break;
                 case "3":
-                    icon.sprite = WelrinorSingletonSafe<BubbleHolder>.Instance.BubbleSprites[2];
+                    icon.sprite = BubbleHolder.Instance.BubbleSprites[2];
                     mission.Set(TextStrings.GetFmt(rowIds.ID_QUEST_POP_GREEN_BUBBLE,task.endCounter));
                     break;
             }
         }
         else if (task.type == WelrinorQuestType.BABY_BIRD){
             var crittersColor = task.identifier.ToEnum<RescueBirdTheme>();
-            icon.sprite = WelrinorSingletonSafe<SpriteLoader>.Instance.GetBabyBirdIcon(crittersColor);
+            icon.sprite = SpriteLoader.Instance.GetBabyBirdIcon(crittersColor);
             mission.Set(string.Format("{0} {1} {2}", TextStrings.Get(rowIds.ID_RESCUE), task.endCounter,crittersColor.GetName()));
         }
         else if (task.type == WelrinorQuestType.BOOST){
             var boostType = task.identifier.ToEnum<BoostType>();
-            icon.sprite = WelrinorSingletonSafe<SpriteLoader>.Instance.GetBoostIconSprite(boostType);
+            icon.sprite = SpriteLoader.Instance.GetBoostIconSprite(boostType);
             mission.Set(string.Format("{0} {1} {2} {3}", TextStrings.Get(rowIds.ID_USE), task.endCounter, boostType.GetName(),TextStrings.Get(rowIds.ID_BOOST)));
         }
         else if (task.type == WelrinorQuestType.DRAGON){
             var dragon = task.identifier.ToEnum<EnemyTheme>();
-            icon.sprite = WelrinorSingletonSafe<SpriteLoader>.Instance.GetDragonIcon(dragon);
+            icon.sprite = SpriteLoader.Instance.GetDragonIcon(dragon);
             mission.Set(string.Format("{0} {1} {2} {3}", TextStrings.Get(rowIds.ID_KILL), task.endCounter, dragon.GetName(),TextStrings.Get(rowIds.ID_DRAGON)));
         }else if (task.type == WelrinorQuestType.STARS){
-            icon.sprite = WelrinorSingletonSafe<SpriteLoader>.Instance.others.questStar;
+            icon.sprite = SpriteLoader.Instance.others.questStar;
             // This text is replaced at once by the localized string on the next line.
             mission.Set("Collect " + task.endCounter + " stars");
             mission.Set(string.Format("{0} {1} {2}", TextStrings.Get(rowIds.ID_COLLECT), task.endCounter, TextStrings.Get(rowIds.ID_STARS)));

@@ -30,7 +30,7 @@ public class WelrinorQuestUI : WelrinorUpdater{
 
     WelrinorQuest quest{
         get{
-            return  WelrinorSingleton<WelrinorQuestManager>.Instance.ActiveQuest;
+            return  WelrinorQuestManager.Instance.ActiveQuest;
         }
     }
     void EnsureTaskItems(int size){
@@ -80,14 +80,14 @@ public class WelrinorQuestUI : WelrinorUpdater{
         collectWinText.gameObject.SetActive(quest.IsCompleted() && !quest.IsAwarded);
         // Exactly one of the two texts is visible, depending on the one above.
         collectedWinText.gameObject.SetActive(!collectWinText.gameObject.activeInHierarchy);
-        rewardIcon.sprite = WelrinorSingleton<GiftManager>.Instance.GetGiftIcon(quest.reward.type);
+        rewardIcon.sprite = GiftManager.Instance.GetGiftIcon(quest.reward.type);
         rewardQuantity.Set(quest.reward.quantity > 1 ? quest.reward.quantity.ToString() : "1");
     }
     public void ClaimReward(){
         // Disabled before granting so a second tap can't claim the reward again.
         rewardButton.interactable = false;
         quest.IsAwarded = true;
-        WelrinorSingleton<GiftManager>.Instance.GiveGift(WelrinorSingleton<WelrinorQuestManager>.Instance.ActiveQuest.reward);
+        GiftManager.Instance.GiveGift(WelrinorQuestManager.Instance.ActiveQuest.reward);
         CheckQuest();
     }
 
