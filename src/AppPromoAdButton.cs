@@ -34,12 +34,12 @@ public class AppPromoAdButton : CancelAutoPlayButton
 	public void Start ()
 	{
 		// Below the level gate the button hides and never asks for an app to promote.
-		if(WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked < GetMinCrossPromoteLevel()){
+		if(UnlockManager.Instance.MaxLevelUnlocked < GetMinCrossPromoteLevel()){
 			gameObject.SetActive(false);
 			return;
 		}
 		if(newGameFooter != null) newGameFooter.SetActive(false);
-		myApp = WelrinorSingleton<AppInstallChecker>.Instance.GetAppToPromote();
+		myApp = AppInstallChecker.Instance.GetAppToPromote();
 		// Stays hidden until an icon has downloaded; IconDownloaded shows it again.
 		gameObject.SetActive(false);
 		if(myApp != null) DownloadPromoAppIcons(myApp);
@@ -54,8 +54,8 @@ public class AppPromoAdButton : CancelAutoPlayButton
 			}
 		}
 		// Picks the least-viewed icon so repeated shows cycle through the app's icons.
-		iconUrl = WelrinorSingleton<AppInstallChecker>.Instance.GetLowestViewed(app.iconUrls);
-		if(!string.IsNullOrEmpty(iconUrl)) WelrinorSingleton<DownloadImage>.Instance.Download(iconUrl, IconDownloaded, false);
+		iconUrl = AppInstallChecker.Instance.GetLowestViewed(app.iconUrls);
+		if(!string.IsNullOrEmpty(iconUrl)) DownloadImage.Instance.Download(iconUrl, IconDownloaded, false);
 	}
 
     void CacheOnFile(Texture2D icon) {
@@ -74,39 +74,39 @@ public class AppPromoAdButton : CancelAutoPlayButton
 			if(anim != null) anim.Play();
 
 			// icon has been downloaded.. marked as viewed.
-			if(!string.IsNullOrEmpty(iconUrl)) WelrinorSingleton<AppInstallChecker>.Instance.Viewed(iconUrl);
+			if(!string.IsNullOrEmpty(iconUrl)) AppInstallChecker.Instance.Viewed(iconUrl);
 
 			// Find Lowest viewed icon, if, found then download it so that it will be cached and picked up later.
-			string lowestViewedIconUrl = WelrinorSingleton<AppInstallChecker>.Instance.GetLowestViewed(myApp.iconUrls);
+			string lowestViewedIconUrl = AppInstallChecker.Instance.GetLowestViewed(myApp.iconUrls);
 			// Fetches the next least-viewed icon and interstitial in advance so a later show can
 			// use the cached copies.
-			if(!string.IsNullOrEmpty(lowestViewedIconUrl)) WelrinorSingleton<DownloadImage>.Instance.DownloadValid(lowestViewedIconUrl, CacheOnFile, false);
+			if(!string.IsNullOrEmpty(lowestViewedIconUrl)) DownloadImage.Instance.DownloadValid(lowestViewedIconUrl, CacheOnFile, false);
 
-			string interUrl = WelrinorSingleton<AppInstallChecker>.Instance.GetLowestViewed(myApp.interstitialUrls);
-			if(!string.IsNullOrEmpty(interUrl)) WelrinorSingleton<DownloadImage>.Instance.DownloadValid(interUrl, CacheOnFile, false);
+			string interUrl = AppInstallChecker.Instance.GetLowestViewed(myApp.interstitialUrls);
+			if(!string.IsNullOrEmpty(interUrl)) DownloadImage.Instance.DownloadValid(interUrl, CacheOnFile, false);
 		}
 	}
 	
 	protected override void OnClick ()
 	{
 		base.OnClick ();
-		WelrinorSingleton<WelrinorGoogleAnalytics>.Instance.SendEventHit("Button", "WelrinorCrossPromo", SceneManager.GetActiveScene().buildIndex == 4 ?  "MapCrossPromo" : "GameCrossPromo");
+		WelrinorGoogleAnalytics.Instance.SendEventHit("Button", "WelrinorCrossPromo", SceneManager.GetActiveScene().buildIndex == 4 ?  "MapCrossPromo" : "GameCrossPromo");
 		WelrinorFirebaseAnalytics.SendButtonHit(SceneManager.GetActiveScene().buildIndex == 4 ?  "MapCrossPromo" : "GameCrossPromo", "WelrinorCross");
 
         if (myApp != null)
 		{
             // Only with directAppStore set and max level 41 or more does the tap go straight to
             // the app; otherwise the promo dialog opens.
-            if(directAppStore && WelrinorSingleton<WelrinorGoogleAnalytics>.Instance.GetMaxLevel() >= 41){
-                WelrinorSingletonSafe<CrossPromoUI>.Instance.OpenApp(myApp);
+            if(directAppStore && WelrinorGoogleAnalytics.Instance.GetMaxLevel() >= 41){
+                CrossPromoUI.Instance.OpenApp(myApp);
             } else {
-                WelrinorSingletonSafe<CrossPromoUI>.Instance.Show(myApp);
+                CrossPromoUI.Instance.Show(myApp);
             }
 		}
 		else
 		{
 			// With no app to promote, the tap shows a rewarded video instead.
-			WelrinorSingleton<AdvManager>.Instance.ShowRewardedVideo(null);
+			AdvManager.Instance.ShowRewardedVideo(null);
 		}
 	}
 }

@@ -35,7 +35,7 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
     /// Looked up only after a landing bird lands, so the jump methods do nothing until then.
     /// </summary>
     MovingQueue movingQueue; // used to make birds jump
-    public Transform[] dragonPath { get { return Welrinor.WelrinorSingletonScene<LevelCharacterManager>.Instance.dragonPath; } }
+    public Transform[] dragonPath { get { return LevelCharacterManager.Instance.dragonPath; } }
 
     /// <summary>
     /// Dragon levels take priority: every bird attacks there, even one whose child is marked to fly
@@ -186,16 +186,16 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
         {
             // Only landing birds stay in the scene, so only they register to receive win, lose and
             // continue reactions.
-            Welrinor.WelrinorSingletonScene<GameplayAnimReporter>.Instance.Add(this);
+            GameplayAnimReporter.Instance.Add(this);
         }
 
         audioSource.loop = false;
-        audioSource.PlayOneShot(Welrinor.WelrinorSingletonSafe<BaseManager>.Instance.birdFree);
+        audioSource.PlayOneShot(BaseManager.Instance.birdFree);
 
         yield return new WaitForSeconds(0.5f);
 
         audioSource.loop = true;
-        audioSource.clip = Welrinor.WelrinorSingletonSafe<BaseManager>.Instance.birdFlying;
+        audioSource.clip = BaseManager.Instance.birdFlying;
         audioSource.Play();
 
         Vector2 targetPosition = GetTarget();
@@ -228,11 +228,11 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
 
             movingQueue = this.gameObject.GetComponent<MovingQueue>();
 
-            Welrinor.WelrinorSingletonScene<GameplayAnimReporter>.Instance.BirdLanded();
+            GameplayAnimReporter.Instance.BirdLanded();
 
             yield return new WaitForSeconds(0.2f);
 
-            audioSource.PlayOneShot(Welrinor.WelrinorSingletonSafe<BaseManager>.Instance.birdReached);
+            audioSource.PlayOneShot(BaseManager.Instance.birdReached);
             PlayAnim("Idle", true, 1f);
 
             // Hopping begins only once the landing animation has returned to Idle.
@@ -248,7 +248,7 @@ public class BabyBirdController : MonoBehaviour, IGameplayAnim
             PlayAnim(AnimName.AttackingBirdAnimationName.Flying, true, 1);
             yield return new WaitForSeconds(FlyMe(GetSecondTarget(), 0.1f, 0.1f, Vector2.zero, easeInBack: false));
             PlayAnim(AnimName.AttackingBirdAnimationName.Attack, true, 1.2f);
-            Welrinor.WelrinorSingletonScene<GameplayAnimReporter>.Instance.BirdLanded();
+            GameplayAnimReporter.Instance.BirdLanded();
             yield return new WaitForSeconds(0.5f);
             PlayAnim(AnimName.AttackingBirdAnimationName.Flying, true, 1);
             yield return new WaitForSeconds(FlyMe(getThirdTarget(), flyTime, 0.1f, Vector2.zero, easeInBack: false));

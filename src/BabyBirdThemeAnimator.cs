@@ -14,8 +14,8 @@ public class BabyBirdThemeAnimator : MonoBehaviour
 	{
 		// Falls back to the purple fly-away theme when there is no character manager or the pick
 		// is NONE_RANDOMIZE.
-		if (WelrinorSingletonScene<LevelCharacterManager>.HasInstance && WelrinorSingletonScene<LevelCharacterManager>.Instance.selectedBabyBird.me != RescueBirdTheme.NONE_RANDOMIZE)
-			return WelrinorSingletonScene<LevelCharacterManager>.Instance.selectedBabyBird.me.ToString();
+		if (LevelCharacterManager.HasInstance && LevelCharacterManager.Instance.selectedBabyBird.me != RescueBirdTheme.NONE_RANDOMIZE)
+			return LevelCharacterManager.Instance.selectedBabyBird.me.ToString();
 		else
 			return RescueBirdTheme.FlyAway_Bird_Purple.ToString();
 	}

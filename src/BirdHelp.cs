@@ -21,37 +21,37 @@ public class BirdHelp : MonoBehaviour {
 		if(blinker == null) blinker = GetComponent<ImageBlinker>();
 			
 		// Set the character actors:
-		EnemyTheme toUnlock = WelrinorSingleton<UnlockManager>.Instance.ToUnlockDragonTheme(GlobalData.GetCurrentLevel(),true);
-		Animals toUnlockA = WelrinorSingleton<UnlockManager>.Instance.ToUnlockAnimal(GlobalData.GetCurrentLevel(),true);
-		RescueBirdTheme toUnlockB = WelrinorSingleton<UnlockManager>.Instance.ToUnlockBabyBirdTheme(GlobalData.GetCurrentLevel(),true);
-		BoostType toUnlockC = WelrinorSingleton<UnlockManager>.Instance.ToUnlockBoost(GlobalData.GetCurrentLevel(),true);
+		EnemyTheme toUnlock = UnlockManager.Instance.ToUnlockDragonTheme(GlobalData.GetCurrentLevel(),true);
+		Animals toUnlockA = UnlockManager.Instance.ToUnlockAnimal(GlobalData.GetCurrentLevel(),true);
+		RescueBirdTheme toUnlockB = UnlockManager.Instance.ToUnlockBabyBirdTheme(GlobalData.GetCurrentLevel(),true);
+		BoostType toUnlockC = UnlockManager.Instance.ToUnlockBoost(GlobalData.GetCurrentLevel(),true);
 
 		// Checks run in order and only the first match shows, so dragon takes priority over
 		// animals, baby birds and boosts.
 		if (toUnlock.IsSpecific())
 		{
-			WelrinorSingletonSafe<CharactersUI>.Instance.Show (toUnlock);
+			CharactersUI.Instance.Show (toUnlock);
 			t1.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_DRAGON_1));
 			t2.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_DRAGON_2));
 			heading.Set(toUnlock.GetName());
 		}
 		else if (toUnlockA.IsWalkAnimal())
 		{
-			WelrinorSingletonSafe<CharactersUI>.Instance.Show(toUnlockA);
+			CharactersUI.Instance.Show(toUnlockA);
 			t1.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_ANIMAL_1));
 			t2.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_ANIMAL_2));
 			heading.Set(toUnlockA.GetName ());
 		}
 		else if (toUnlockA.IsFlyBird())
 		{
-			WelrinorSingletonSafe<CharactersUI>.Instance.Show(toUnlockA);
+			CharactersUI.Instance.Show(toUnlockA);
 			t1.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_ANIMAL_BIRD_1));
 			t2.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_ANIMAL_BIRD_2));
 			heading.Set(toUnlockA.GetName ());
 		}
 		else if (toUnlockB.IsFlyBird())
 		{
-			WelrinorSingletonSafe<CharactersUI>.Instance.Show(toUnlockB);
+			CharactersUI.Instance.Show(toUnlockB);
 			t1.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_BABY_BIRDS_FLY_1));
 			t2.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_BABY_BIRDS_FLY_2));
 			heading.Set(toUnlockB.GetName ());
@@ -59,7 +59,7 @@ public class BirdHelp : MonoBehaviour {
 		else if (toUnlockC.IsSpecific())
 		{
 			// A boost has no character to show, so its icon is blinked instead.
-			blinker.images = new Sprite [] { WelrinorSingletonSafe<SpriteLoader>.Instance.GetBoostIconSprite(toUnlockC) };
+			blinker.images = new Sprite [] { SpriteLoader.Instance.GetBoostIconSprite(toUnlockC) };
 			t1.Set(toUnlockC.GetDescription ());
 			t2.Set(string.Empty);
 			heading.Set(toUnlockC.GetName ());
@@ -70,7 +70,7 @@ public class BirdHelp : MonoBehaviour {
 			// Used when nothing is about to unlock: a random fly-away bird shows the general help
 			// text.
 			RescueBirdTheme me = WelrinorRandom.pickRandom(RescueBirdTheme.FlyAway_Bird_Pink,RescueBirdTheme.FlyAway_Bird_Green,RescueBirdTheme.FlyAway_Bird_Purple);
-			WelrinorSingletonSafe<CharactersUI>.Instance.Show(me);
+			CharactersUI.Instance.Show(me);
 			
 			t1.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_HELP_1));
 			t2.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_HELP_2));

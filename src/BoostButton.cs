@@ -43,18 +43,18 @@ public class BoostButton : WelrinorButtonInteractable
 	{
 		base.OnClick ();
 		// Edge, multiple taps
-		if(!WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(myBoost)){
-			if(!toastShown && !WelrinorSingletonSafe<WelrinorToast>.Instance.IsVisible)
+		if(!UnlockManager.Instance.IsUnlocked(myBoost)){
+			if(!toastShown && !WelrinorToast.Instance.IsVisible)
 			{
 				// Shows the locked toast at most once per button instance, and never while another
 				// toast is visible.
 				toastShown = true;
-				WelrinorSingletonSafe<WelrinorToast>.Instance.ShowWelrinor(TextStrings.Get(Google2u.Localization.rowIds.ID_PLAY_MORE), 1.5f);
+				WelrinorToast.Instance.ShowWelrinor(TextStrings.Get(Google2u.Localization.rowIds.ID_PLAY_MORE), 1.5f);
 			}
 		}
 		else{
-			if (WelrinorSingletonSafe<BoostDialogUI>.HasInstance)
-				WelrinorSingletonSafe<BoostDialogUI>.Instance.BoostButtonPressed(myBoost, transform);
+			if (BoostDialogUI.HasInstance)
+				BoostDialogUI.Instance.BoostButtonPressed(myBoost, transform);
 		}
 	}
 	
@@ -63,7 +63,7 @@ public class BoostButton : WelrinorButtonInteractable
 		// HACK: When quitting ...
 		if (this == null) return;
 		
-		bool unlocked = WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(myBoost);
+		bool unlocked = UnlockManager.Instance.IsUnlocked(myBoost);
 
 		if(!unlocked) {
 			myImg.enabled = false;
@@ -90,7 +90,7 @@ public class BoostButton : WelrinorButtonInteractable
 		if(unlockInfo != null)
 			unlockInfo.SetActive(! unlocked);
 
-		int count = WelrinorSingleton<BoostManager>.Instance.GetBoostCount(myBoost);
+		int count = BoostManager.Instance.GetBoostCount(myBoost);
 		if(counterObj != null) counterObj.SetActive(count > 0 && unlocked);
 		
 		if(counterText != null) counterText.Set (count.getNumberString());
@@ -101,7 +101,7 @@ public class BoostButton : WelrinorButtonInteractable
 		// that is switched on shows the marker and hides the count, which overrides the count > 0
 		// check above.
 		if(selectedObj != null) {
-			bool preBoostActivated = myBoost.IsPreLevelBoost() && WelrinorSingleton<BoostManager>.Instance.IsPreLevelBoostActivated(myBoost);
+			bool preBoostActivated = myBoost.IsPreLevelBoost() && BoostManager.Instance.IsPreLevelBoostActivated(myBoost);
 			selectedObj.SetActive(preBoostActivated && unlocked);
 			if(counterObj != null) counterObj.SetActive(!preBoostActivated && unlocked);
 		}

@@ -139,7 +139,7 @@ public class BoostDialogUI : WelrinorSingletonSafe<BoostDialogUI>
 		}
 		else if (boost.IsGameplayBoost() && !CanAwardBoost(myBoost))
 		{
-			WelrinorSingletonSafe<WelrinorToast>.Instance.Show(GetBlockingReason(myBoost), 2.5f);
+			WelrinorToast.Instance.Show(GetBlockingReason(myBoost), 2.5f);
 		}
 		else if (boost.IsGameplayBoost() && BoostManager.Instance.SpendBoost(myBoost))
 		{
@@ -192,7 +192,7 @@ public class BoostDialogUI : WelrinorSingletonSafe<BoostDialogUI>
 		}
 		else
 		{
-			WelrinorSingletonSafe<PopupCanvas>.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP, "Boost." + myBoost);
+			PopupCanvas.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP, "Boost." + myBoost);
 		}
 	}
 
@@ -304,7 +304,7 @@ public class BoostDialogUI : WelrinorSingletonSafe<BoostDialogUI>
 			arrowController.IncreaseArrowLength();
 			if (showToast)
 			{
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.Get(rowIds.ID_ARROW_INCREASED));
+				WelrinorToast.Instance.Show(TextStrings.Get(rowIds.ID_ARROW_INCREASED));
 			}
 			break;
 		case BoostType.ThreeBubbles:
@@ -313,7 +313,7 @@ public class BoostDialogUI : WelrinorSingletonSafe<BoostDialogUI>
 			controller.ActivateBonusWaitingBubbleBoost();
 			if (showToast)
 			{
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.Get(rowIds.ID_THREE_BUBBLE_AWARDED));
+				WelrinorToast.Instance.Show(TextStrings.Get(rowIds.ID_THREE_BUBBLE_AWARDED));
 			}
 			break;
 		case BoostType.DoubleScore:
@@ -321,7 +321,7 @@ public class BoostDialogUI : WelrinorSingletonSafe<BoostDialogUI>
 			controller.ActivateDoubleScoreBoost();
 			if (showToast)
 			{
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.Get(rowIds.ID_DOUBLE_SCORE_DETAILS));
+				WelrinorToast.Instance.Show(TextStrings.Get(rowIds.ID_DOUBLE_SCORE_DETAILS));
 			}
 			break;
 		case BoostType.PlusBalls:
@@ -329,7 +329,7 @@ public class BoostDialogUI : WelrinorSingletonSafe<BoostDialogUI>
 			controller.ActivatePlusBallsBoost();
 			if (showToast)
 			{
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(rowIds.ID_PLUS_BALLS_AWARDED, 5));
+				WelrinorToast.Instance.Show(TextStrings.GetFmt(rowIds.ID_PLUS_BALLS_AWARDED, 5));
 			}
 			break;
 		default:
@@ -372,7 +372,7 @@ public class BoostDialogUI : WelrinorSingletonSafe<BoostDialogUI>
 			case BoostType.PeekUp:
 				LevelPlayMonitor.Instance.BoostUsed(0);
 				controller.AwardPeekUp();
-				WelrinorSingletonSafe<BaseManager>.Instance.CreatePlayAudioObject(BaseManager.GetInstance().sfxPeek);
+				BaseManager.Instance.CreatePlayAudioObject(BaseManager.GetInstance().sfxPeek);
 				break;
 			case BoostType.Fireball:
 				LevelPlayMonitor.Instance.BoostUsed(4);

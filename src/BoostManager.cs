@@ -171,34 +171,34 @@ public class BoostManager : WelrinorSingleton<BoostManager>
 			switch (boost)
 			{
 			case BoostType.Bomb:
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_BOMB, quantity));
+				WelrinorToast.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_BOMB, quantity));
 				break;
 			case BoostType.Magic:
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_MAGIC, quantity));
+				WelrinorToast.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_MAGIC, quantity));
 				break;
 			case BoostType.Arrow:
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_ARROW, quantity));
+				WelrinorToast.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_ARROW, quantity));
 				break;
 			case BoostType.PeekUp:
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_PEEK, quantity));
+				WelrinorToast.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_PEEK, quantity));
 				break;
 			case BoostType.ThreeBubbles:
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_THREE_BUBBLE, quantity));
+				WelrinorToast.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_THREE_BUBBLE, quantity));
 				break;
 			case BoostType.Fireball:
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_FIREBALL, quantity));
+				WelrinorToast.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_FIREBALL, quantity));
 				break;
 			case BoostType.Snake:
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_SNAKE, quantity));
+				WelrinorToast.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_SNAKE, quantity));
 				break;
 			case BoostType.PlusBalls:
-				WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_PLUS_BALLS, quantity, 5));
+				WelrinorToast.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_PLUS_BALLS, quantity, 5));
 				break;
 			}
 		}
 		if (playAudio)
 		{
-			WelrinorSingletonSafe<BaseManager>.Instance.CreatePlayAudioObject(BaseManager.GetInstance().boostAdded);
+			BaseManager.Instance.CreatePlayAudioObject(BaseManager.GetInstance().boostAdded);
 		}
 		BoostChanged();
 	}

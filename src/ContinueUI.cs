@@ -137,7 +137,7 @@ public class ContinueUI : MonoBehaviour
         {
             videoContinueCounter++;
             controller.AddMoreBall(videoBubbles);
-            WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_BALLS, videoBubbles));
+            WelrinorToast.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_BALLS, videoBubbles));
             // Each continue raises the next price tier, clamped to the last entry.
             continueCounter = Mathf.Clamp(continueCounter + 1, 0, AppConfig.ContinueCost.Length - 1);
 
@@ -152,7 +152,7 @@ public class ContinueUI : MonoBehaviour
         {
             // A gem continue always grants 9 balls.
             controller.AddMoreBall(9);
-            WelrinorSingletonSafe<WelrinorToast>.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_BALLS, 9));
+            WelrinorToast.Instance.Show(TextStrings.GetFmt(rowIds.ID_ADDED_BALLS, 9));
             continueCounter = Mathf.Clamp(continueCounter + 1, 0, AppConfig.ContinueCost.Length - 1);
 
             gameSceneController.ContinueMenu.gameObject.SetActive(false);
@@ -163,7 +163,7 @@ public class ContinueUI : MonoBehaviour
             // The timer stops when the shop opens, so the countdown does not end the game while
             // the player buys gems.
             timer.Stop();
-            WelrinorSingletonSafe<PopupCanvas>.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP, "Continue");
+            PopupCanvas.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP, "Continue");
         }
     }
 }

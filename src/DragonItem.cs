@@ -250,7 +250,7 @@ public class DragonItem : MonoBehaviour, IGameplayAnim {
     /// <returns></returns>
     public AudioClip GetAudioClip(int clipIndex)
     {
-        BaseManager baseManager = WelrinorSingletonSafe<BaseManager>.Instance;
+        BaseManager baseManager = BaseManager.Instance;
 
         switch (clipIndex)
         {

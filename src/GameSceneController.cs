@@ -59,14 +59,14 @@ public class GameSceneController : MonoBehaviour
         // actually spent.
         if (ItemManager.Lifes > 0)
         {
-            WelrinorSingleton<ItemManager>.Instance.SpendLife(1);
+            ItemManager.Instance.SpendLife(1);
             LevelSelectController.UsingLevelUp = false;
             LevelSelectController.IsSecondWitchAttack = false;
             SceneManager.LoadSceneAsync(5);
         }
         else
         {
-            WelrinorSingletonSafe<PopupCanvas>.Instance.Show(PopupCanvas.PopupType.LIFE_SHOP, string.Empty);
+            PopupCanvas.Instance.Show(PopupCanvas.PopupType.LIFE_SHOP, string.Empty);
         }
     }
 
@@ -92,7 +92,7 @@ public class GameSceneController : MonoBehaviour
         // The flags are reset before the scene load starts.
         BranchPairSetup.ResetAllValue();
         SceneManager.LoadSceneAsync(4);
-        WelrinorSingletonSafe<WelrinorLoading>.Instance.Show(true);
+        WelrinorLoading.Instance.Show(true);
     }
 
     void OnDestroy()
@@ -115,7 +115,7 @@ public class GameSceneController : MonoBehaviour
         }
 
         string yes = TextStrings.Get(Google2u.Localization.rowIds.ID_YES);
-        WelrinorSingletonSafe<WelrinorDialog>.Instance.Show(restartButton ? TextStrings.Get(Google2u.Localization.rowIds.ID_RESTART_LEVEL_DESC) : TextStrings.Get(Google2u.Localization.rowIds.ID_LEVEL_QUIT_DESC), restartButton ? TextStrings.Get(Google2u.Localization.rowIds.ID_RESTART_LEVEL_TITLE) : TextStrings.Get(Google2u.Localization.rowIds.ID_LEVEL_QUIT_TITLE), new[]
+        WelrinorDialog.Instance.Show(restartButton ? TextStrings.Get(Google2u.Localization.rowIds.ID_RESTART_LEVEL_DESC) : TextStrings.Get(Google2u.Localization.rowIds.ID_LEVEL_QUIT_DESC), restartButton ? TextStrings.Get(Google2u.Localization.rowIds.ID_RESTART_LEVEL_TITLE) : TextStrings.Get(Google2u.Localization.rowIds.ID_LEVEL_QUIT_TITLE), new[]
             {
                 yes,
                 TextStrings.Get(Google2u.Localization.rowIds.ID_NO)

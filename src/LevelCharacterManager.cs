@@ -131,7 +131,7 @@ public class LevelCharacterManager : WelrinorSingletonScene<LevelCharacterManage
 
     CharacterTheme GetRandomUnlockedCharacter()
     {
-        return WelrinorSingleton<UnlockManager>.Instance.GetRandomUnlockedCharacter();
+        return UnlockManager.Instance.GetRandomUnlockedCharacter();
     }
 
     EnemyTheme GetRandomUnlockedDragon()
@@ -141,12 +141,12 @@ public class LevelCharacterManager : WelrinorSingletonScene<LevelCharacterManage
         // Minion_First is always an option, so the list is never empty.
         options.Add(EnemyTheme.Minion_First);
 
-        if (WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(EnemyTheme.Minion_Third))
+        if (UnlockManager.Instance.IsUnlocked(EnemyTheme.Minion_Third))
         {
             options.Add(EnemyTheme.Minion_Third);
         }
 
-        if (WelrinorSingleton<UnlockManager>.Instance.IsUnlocked(EnemyTheme.Minion_Second))
+        if (UnlockManager.Instance.IsUnlocked(EnemyTheme.Minion_Second))
         {
             options.Add(EnemyTheme.Minion_Second);
         }
@@ -159,17 +159,17 @@ public class LevelCharacterManager : WelrinorSingletonScene<LevelCharacterManage
         selectedCharacter = null;
 
         // A character unlocked at this level takes priority over the player's chosen theme.
-        CharacterTheme current = WelrinorSingleton<UnlockManager>.Instance.ToUnlockCharacterTheme(GlobalData.GetCurrentLevel(), false);
+        CharacterTheme current = UnlockManager.Instance.ToUnlockCharacterTheme(GlobalData.GetCurrentLevel(), false);
 
         if (!current.IsSpecific())
         {
-            if (WelrinorSingleton<BubbleThemeManager>.Instance.charTheme == CharacterTheme.Random)
+            if (BubbleThemeManager.Instance.charTheme == CharacterTheme.Random)
             {
                 current = GetRandomUnlockedCharacter();
             }
             else
             {
-                current = WelrinorSingleton<BubbleThemeManager>.Instance.charTheme;
+                current = BubbleThemeManager.Instance.charTheme;
             }
 
             if (!current.IsSpecific())
@@ -218,7 +218,7 @@ public class LevelCharacterManager : WelrinorSingletonScene<LevelCharacterManage
         }
 
 
-        EnemyTheme current = WelrinorSingleton<UnlockManager>.Instance.ToUnlockDragonTheme(GlobalData.GetCurrentLevel(), false);
+        EnemyTheme current = UnlockManager.Instance.ToUnlockDragonTheme(GlobalData.GetCurrentLevel(), false);
 
 		// Witch levels override the unlock theme, choosing a witch by the attack flag.
 		if (GlobalData.IsDragonWitchLevel ()) {
@@ -227,13 +227,13 @@ public class LevelCharacterManager : WelrinorSingletonScene<LevelCharacterManage
 
         if (!current.IsSpecific())
         {
-            if (WelrinorSingleton<BubbleThemeManager>.Instance.dragTheme == EnemyTheme.Random)
+            if (BubbleThemeManager.Instance.dragTheme == EnemyTheme.Random)
             {
                 current = GetRandomUnlockedDragon();
             }
             else
             {
-                current = WelrinorSingleton<BubbleThemeManager>.Instance.dragTheme;
+                current = BubbleThemeManager.Instance.dragTheme;
             }
 
             if (!current.IsSpecific())

@@ -25,7 +25,7 @@ public class LevelPlayMonitor : WelrinorSingleton<LevelPlayMonitor>
             WelrinorLog.Error("LevelStarted: Invalid level: " + level);
             return;
         }
-        WelrinorSingleton<LocalAnalytics>.Instance.ReportLevelPlay(level);
+        LocalAnalytics.Instance.ReportLevelPlay(level);
         WelrinorFirebaseAnalytics.SendLevelStartHit(level);
     }
 

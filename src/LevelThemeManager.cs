@@ -19,7 +19,7 @@ public class LevelThemeManager : MonoBehaviour
     {
         get
         {
-            return Welrinor.WelrinorSingletonSafe<SpriteLoader>.Instance.views;
+            return SpriteLoader.Instance.views;
         }
     }
 
@@ -29,7 +29,7 @@ public class LevelThemeManager : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        int regionId = Welrinor.WelrinorSingleton<UnlockManager>.Instance.GetMyRegion(GlobalData.GetCurrentLevel());
+        int regionId = UnlockManager.Instance.GetMyRegion(GlobalData.GetCurrentLevel());
         if (regionId < 0 || regionId >= views.Length)
         {
             WelrinorLog.Error("Invalid Index: " + regionId + " for level : " + GlobalData.GetCurrentLevel(), null);
@@ -48,9 +48,9 @@ public class LevelThemeManager : MonoBehaviour
         if (index < 0 || index >= views.Length)
         {
             WelrinorLog.Error("Invalid index to activate: " + index, null);
-            topBgs[0].sprite = WelrinorSingleton<ResourceLoader>.Instance.GetSprite(DEFAULT_BG);
-            topBgs[1].sprite = WelrinorSingleton<ResourceLoader>.Instance.GetSprite(DEFAULT_BG);
-            topBgs[2].sprite = WelrinorSingleton<ResourceLoader>.Instance.GetSprite(DEFAULT_BG);
+            topBgs[0].sprite = ResourceLoader.Instance.GetSprite(DEFAULT_BG);
+            topBgs[1].sprite = ResourceLoader.Instance.GetSprite(DEFAULT_BG);
+            topBgs[2].sprite = ResourceLoader.Instance.GetSprite(DEFAULT_BG);
             return;
         }
         SpriteLoader.GameView v = views[index];
@@ -66,10 +66,10 @@ public class LevelThemeManager : MonoBehaviour
             WelrinorLog.Error("Top bg clip name is empty: " + index, null);
             v.bgClipName = DEFAULT_CLIP;
         }
-        topBgs[0].sprite = WelrinorSingleton<ResourceLoader>.Instance.GetSprite(v.topBgName);
-        topBgs[1].sprite = WelrinorSingleton<ResourceLoader>.Instance.GetSprite(v.topBgName);
-        topBgs[2].sprite = WelrinorSingleton<ResourceLoader>.Instance.GetSprite(v.topBgName);
-        WelrinorSingletonSafe<BgMusicManager>.Instance.PlayGameClip(WelrinorSingleton<ResourceLoader>.Instance.GetAudio(v.bgClipName));
+        topBgs[0].sprite = ResourceLoader.Instance.GetSprite(v.topBgName);
+        topBgs[1].sprite = ResourceLoader.Instance.GetSprite(v.topBgName);
+        topBgs[2].sprite = ResourceLoader.Instance.GetSprite(v.topBgName);
+        BgMusicManager.Instance.PlayGameClip(ResourceLoader.Instance.GetAudio(v.bgClipName));
 
         // A wallColor outside these four values leaves each wall's current color untouched.
         foreach (var w in walls) {

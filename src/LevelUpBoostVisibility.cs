@@ -19,7 +19,7 @@ public class LevelUpBoostVisibility : WelrinorUpdater
     /// </summary>
     int origBubble = 50;
 
-    public GameplayController controller{ get { return WelrinorSingletonScene<GameplayController>.Instance; }}
+    public GameplayController controller{ get { return GameplayController.Instance; }}
 
     void Awake()
     {
@@ -33,7 +33,7 @@ public class LevelUpBoostVisibility : WelrinorUpdater
         // sampled. Cancelled in OnDestroy so the callback cannot run on a destroyed object.
         LeanTween.delayedCall(gameObject, 1f, () => {
             if (GlobalData.IsValidLevel()) {
-                canShowLevelUp = WelrinorSingleton<LevelUpMonitor>.Instance.CheckLevelUpPopup(GlobalData.GetCurrentLevel());
+                canShowLevelUp = LevelUpMonitor.Instance.CheckLevelUpPopup(GlobalData.GetCurrentLevel());
                 if (controller != null) {
                     origBubble = controller.RemainBubbleShoot;
                 }
@@ -77,7 +77,7 @@ public class LevelUpBoostVisibility : WelrinorUpdater
         }
         // Runs after the show check, so a zero remaining count hides it even in the same frame it
         // was shown.
-        if (WelrinorSingletonScene<GameplayController>.Instance.RealRemain == 0)
+        if (GameplayController.Instance.RealRemain == 0)
         {
             Hide();
         }

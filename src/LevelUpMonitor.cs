@@ -52,7 +52,7 @@ public class LevelUpMonitor : WelrinorSingleton<LevelUpMonitor> {
 				minimumPlayCountToShowLevelUp = Math.Min(minimumPlayCountToShowLevelUp, 1);
 			}
 
-			var dolarsSpent = WelrinorSingleton<LocalAnalytics>.Instance.GetDollarsInAppPurchase();
+			var dolarsSpent = LocalAnalytics.Instance.GetDollarsInAppPurchase();
 			if (dolarsSpent >= 5) {
 				minimumPlayCountToShowLevelUp = Math.Min(minimumPlayCountToShowLevelUp, 1);
 			}

@@ -32,7 +32,7 @@ public class NewBallHelper : MonoBehaviour
     private const string AnimTutorialIndex = "Tutorial_Index";
 
     private Animator animController;
-    private GameplayController gamePlayController { get { return WelrinorSingletonScene<GameplayController>.Instance; } }
+    private GameplayController gamePlayController { get { return GameplayController.Instance; } }
     public PlaneTweener content;
     public Image icon;
     public WelrinorText title;
@@ -312,14 +312,14 @@ public class NewBallHelper : MonoBehaviour
         {
             gamePlayController.gamePaused = false;
             TimeScalor.Instance.StartTime();
-            WelrinorSingletonScene<GameplayController>.Instance.ResetArrow();
+            GameplayController.Instance.ResetArrow();
             Destroy(gameObject);
         }
     }
 
     private void Set(NewBall newBall)
     {
-        icon.sprite = WelrinorSingletonSafe<SpriteLoader>.Instance.GetBubbleSprite(newBall.bubbleType);
+        icon.sprite = SpriteLoader.Instance.GetBubbleSprite(newBall.bubbleType);
         description.Set(GetBubbleHelp(newBall.bubbleType));
     
         title.Set(TextStrings.Get(rowIds.ID_NEW_BALL));
@@ -327,7 +327,7 @@ public class NewBallHelper : MonoBehaviour
 
     private void Set(EnemyTheme dragon)
     {
-        icon.sprite = WelrinorSingletonSafe<SpriteLoader>.Instance.GetDragonIcon(dragon);
+        icon.sprite = SpriteLoader.Instance.GetDragonIcon(dragon);
         title.Set(TextStrings.Get(rowIds.ID_NEW_DRAGON));
         description.Set(TextStrings.Get(rowIds.ID_DRAGON_LEVEL_HELP) + dragon.GetName());
     }
@@ -381,7 +381,7 @@ public class NewBallHelper : MonoBehaviour
             Vector3 clickPosition = Camera.main.ScreenToWorldPoint(Input.mousePosition);
             Collider2D hit = Physics2D.OverlapPoint(clickPosition);
 
-            if (WelrinorSingletonScene<GameplayController>.Instance.CheckSwap(hit))
+            if (GameplayController.Instance.CheckSwap(hit))
             {
                 UnPauseGame();
             }

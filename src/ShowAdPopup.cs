@@ -67,7 +67,7 @@ public class ShowAdPopup : MonoBehaviour
 
 		// With the toggle enabled on iPhone, the flag flips on each visit, so low-level players
 		// see the interstitial only every other time; everywhere else it is always true.
-		if( WelrinorSingleton<ConfigDownloader>.Instance.config.setting.EnableAdShowIosToggle && Application.platform == RuntimePlatform.IPhonePlayer ){
+		if( ConfigDownloader.Instance.config.setting.EnableAdShowIosToggle && Application.platform == RuntimePlatform.IPhonePlayer ){
 			adShowIosToggle = !adShowIosToggle;
 		}
 		else {
@@ -229,7 +229,7 @@ public class ShowAdPopup : MonoBehaviour
 	bool ShowAdvertisement() {
 		// The required gap is the configured MinGap scaled by AdvGapMulti, e.g. 100 s * 0.85 = 85
 		// s.
-		if( AdvManager.Instance.GetLastAdShownDeltaSec() > WelrinorSingleton<ConfigDownloader>.Instance.config.setting.MinGap*AdvGapMulti ) {
+		if( AdvManager.Instance.GetLastAdShownDeltaSec() > ConfigDownloader.Instance.config.setting.MinGap*AdvGapMulti ) {
 			if( adShowIosToggle || UnlockManager.Instance.MaxLevelUnlocked > 50 ){
 				AdvManager.Instance.ShowInterstitial();
 			}

@@ -74,7 +74,7 @@ public class TextEffects : MonoBehaviour {
     /// </summary>
     private void Play(GEAnim anim, float delay, Action onCompletion = null) {
         winsfxEffect.gameObject.SetActive(true);
-        if (WelrinorSingleton<TextStrings>.Instance.IsEnglish() == false) {
+        if (TextStrings.Instance.IsEnglish() == false) {
             if (null != onCompletion) {
                 onCompletion();
             }

@@ -19,7 +19,7 @@ public class WelrinorDynamicLink : Welrinor.WelrinorSingleton<WelrinorDynamicLin
     {
         base.RefreshPause();
         // Re-subscribes on resume only when a new session starts, not a continued one.
-        if (!Welrinor.WelrinorSingleton<Welrinor.LocalAnalytics>.Instance.IsContinuedSession)
+        if (!Welrinor.LocalAnalytics.Instance.IsContinuedSession)
         {
             Initialize();
         }

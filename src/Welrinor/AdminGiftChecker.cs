@@ -15,7 +15,7 @@ namespace Welrinor
         /// </summary>
         public bool AwardGiftIfAny()
         {
-            foreach (AdminGift gift in WelrinorSingleton<ConfigDownloader>.Instance.config.toAward)
+            foreach (AdminGift gift in ConfigDownloader.Instance.config.toAward)
             {
                 if (Award(gift))
                 {
@@ -47,7 +47,7 @@ namespace Welrinor
             }
             ObscuredPrefs.SetInt(PP_KEY_AWARDED + gift.Id, 1);
             WelrinorLog.Info("Admin gift " + gift.Id + ": " + gift.AwardCoins + " coins");
-            WelrinorSingleton<ItemManager>.Instance.AddGems(gift.AwardCoins, ReasonLabel.AdminGift);
+            ItemManager.Instance.AddGems(gift.AwardCoins, ReasonLabel.AdminGift);
             WelrinorFirebaseAnalytics.SendAdminGiftHit(gift);
             return true;
         }

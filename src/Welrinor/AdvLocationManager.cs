@@ -14,7 +14,7 @@ namespace Welrinor
         {
             get
             {
-                return WelrinorSingleton<UnlockManager>.Instance.MaxLevelUnlocked;
+                return UnlockManager.Instance.MaxLevelUnlocked;
             }
         }
 
@@ -23,15 +23,15 @@ namespace Welrinor
             switch (loc)
             {
                 case AdLocation.QUEST_COMPLETE:
-                    return WelrinorSingleton<ConfigDownloader>.Instance.config.setting.AdLevelQuest;
+                    return ConfigDownloader.Instance.config.setting.AdLevelQuest;
                 case AdLocation.SPIN_WHEEL:
-                    return WelrinorSingleton<ConfigDownloader>.Instance.config.setting.AdLevelSpinWheel;
+                    return ConfigDownloader.Instance.config.setting.AdLevelSpinWheel;
                 case AdLocation.LOCAL_GIFT:
-                    return WelrinorSingleton<ConfigDownloader>.Instance.config.setting.AdLevelLocalGift;
+                    return ConfigDownloader.Instance.config.setting.AdLevelLocalGift;
                 case AdLocation.MAP_FORCE:
-                    return WelrinorSingleton<ConfigDownloader>.Instance.config.setting.AdLevelMap;
+                    return ConfigDownloader.Instance.config.setting.AdLevelMap;
                 case AdLocation.MENU_SCREEN:
-                    return WelrinorSingleton<ConfigDownloader>.Instance.config.setting.AdLevelMenu;
+                    return ConfigDownloader.Instance.config.setting.AdLevelMenu;
                 default:
                     // An unknown location logs an error and gives level 0, so level alone never
                     // blocks it.
@@ -61,14 +61,14 @@ namespace Welrinor
 
         bool CanShowAd(AdLocation location)
         {
-            if (WelrinorSingleton<ConfigDownloader>.Instance.config.setting == null)
+            if (ConfigDownloader.Instance.config.setting == null)
             {
-                WelrinorLog.Error("Setting is null: " + WelrinorSingleton<ConfigDownloader>.Instance.config.ToString());
+                WelrinorLog.Error("Setting is null: " + ConfigDownloader.Instance.config.ToString());
                 return false;
             }
 
             // With the default MinGap of 90, any location must wait 18 seconds after the last ad.
-            if (WelrinorSingleton<AdvManager>.Instance.GetLastAdShownDeltaSec() < WelrinorSingleton<ConfigDownloader>.Instance.config.setting.MinGapAdLocation)
+            if (AdvManager.Instance.GetLastAdShownDeltaSec() < ConfigDownloader.Instance.config.setting.MinGapAdLocation)
             {
                 return false;
             }
@@ -77,7 +77,7 @@ namespace Welrinor
             // per-location checks are skipped.
             if (WelrinorLibSetting.IsAmazonUnderground())
             {
-                return MaxLevel >= WelrinorSingleton<ConfigDownloader>.Instance.config.setting.AdLevelUnderground;
+                return MaxLevel >= ConfigDownloader.Instance.config.setting.AdLevelUnderground;
             }
 
             // No ad in the first 30 seconds of app runtime.
@@ -87,13 +87,13 @@ namespace Welrinor
             }
 
             // Any premium factor turns location ads off entirely.
-            if (WelrinorSingleton<AdvManager>.Instance.GetPremimumFactor() > 0)
+            if (AdvManager.Instance.GetPremimumFactor() > 0)
             {
                 return false;
             }
 
             return MaxLevel >= GetUnlockLevel(location)
-                && WelrinorSingleton<LocalAnalytics>.Instance.GetTotalTimePlayed() >= GetUnlockTotalMinutes(location);
+                && LocalAnalytics.Instance.GetTotalTimePlayed() >= GetUnlockTotalMinutes(location);
         }
 
         public bool ShowAd(AdLocation location, float delay = 0)
@@ -102,7 +102,7 @@ namespace Welrinor
             {
                 // Returns true once the ad is requested. Whether it is shown is left to
                 // AdvManager.
-                WelrinorSingleton<AdvManager>.Instance.ShowInterstitial(delay);
+                AdvManager.Instance.ShowInterstitial(delay);
                 return true;
             }
 

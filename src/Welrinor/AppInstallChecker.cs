@@ -23,7 +23,7 @@ namespace Welrinor
         /// </summary>
         public PromoApp GetAppToPromote()
         {
-            List<PromoApp> apps = WelrinorSingleton<ConfigDownloader>.Instance.config.toPromote;
+            List<PromoApp> apps = ConfigDownloader.Instance.config.toPromote;
             return apps == null ? null : apps.FirstOrDefault(app => app != null && !IsInstalled(app.package));
         }
 

@@ -18,9 +18,9 @@ namespace Welrinor
             this.Gems = ItemManager.Gems;
             this.Life = ItemManager.Lifes;
             this.Spin = ItemManager.Spins;
-            if (WelrinorSingleton<BoostManager>.HasInstance)
+            if (BoostManager.HasInstance)
             {
-                this.Boosts = WelrinorSingleton<BoostManager>.Instance.boostPurchased;
+                this.Boosts = BoostManager.Instance.boostPurchased;
             }
         }
 

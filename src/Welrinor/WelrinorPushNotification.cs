@@ -32,7 +32,7 @@ namespace Welrinor
                     FirebaseMessaging.TokenReceived += new EventHandler<TokenReceivedEventArgs>(this.OnTokenReceived);
                     // Re-arms the re-init timer, so RefreshPause calls Initialize again roughly
                     // every 12 hours.
-                    WelrinorSingleton<WelrinorEventManager>.Instance.ResetRegisterEventHours("WelrinorPushNotification.INIT_MESSAGING_EVENT", 12f);
+                    WelrinorEventManager.Instance.ResetRegisterEventHours("WelrinorPushNotification.INIT_MESSAGING_EVENT", 12f);
                 }
                 else
                 {
@@ -46,7 +46,7 @@ namespace Welrinor
             base.RefreshPause();
             // The second argument is passed as true. The event becomes ready once its registered
             // hours have elapsed.
-            if (WelrinorSingleton<WelrinorEventManager>.Instance.IsReady("WelrinorPushNotification.INIT_MESSAGING_EVENT", true))
+            if (WelrinorEventManager.Instance.IsReady("WelrinorPushNotification.INIT_MESSAGING_EVENT", true))
             {
                 this.Initialize();
             }
@@ -68,7 +68,7 @@ namespace Welrinor
                         // duplicate key delivers the gift payload more than once.
                         if (string.Equals(pair.Key, "AdminGift", StringComparison.OrdinalIgnoreCase))
                         {
-                            WelrinorSingleton<AdminGiftChecker>.Instance.ReceivedPushAdminGift(pair.Value);
+                            AdminGiftChecker.Instance.ReceivedPushAdminGift(pair.Value);
                         }
                     }
                 }
