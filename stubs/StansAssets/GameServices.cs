@@ -6,10 +6,10 @@ using UnityEngine;
 
 public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceManager>
 {
-    /// <summary>Raised when a player signs in, which does not happen here.</summary>
+    /// <summary>Raised when a player signs in, which only a test's own TestSignIn call does.</summary>
     public static event Action OnPlayerConnected;
 
-    /// <summary>The signed-in player; null, as nobody is signed in.</summary>
+    /// <summary>The signed-in player; null until a test's own TestSignIn call signs one in.</summary>
     public UM_Player Player { get; private set; }
 
     public void Connect() { Refuse("sign-in"); }
@@ -32,7 +32,7 @@ public class UM_GameServiceManager : SA.Common.Pattern.Singleton<UM_GameServiceM
     public void UnlockAchievement(string achievementId) { Refuse("unlock achievement " + achievementId); }
     public void RevealAchievement(string achievementId) { Refuse("reveal achievement " + achievementId); }
 
-    /// <summary>Progress in percent: no achievement is ever unlocked without a signed-in player, so 0.</summary>
+    /// <summary>Progress in percent: every unlock is refused, so no achievement is ever unlocked and this is 0.</summary>
     public float GetAchievementProgress(string achievementId)
     {
         return 0f;
