@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
-using Advertisements;
+using UnityEngine.Advertisements;
 using Welrinor;
 
 /// <summary>
