@@ -9,9 +9,9 @@ public class UnicodeManualText : WelrinorText {
         isUnicode = false;
         // Treats the text as already Unicode when its current font is the shared Unicode font.
         if ((GetFont() != null) && TextStrings.HasInstance) {
-            this.isUnicode = base.GetFont() == TextStrings.Instance.unicodeFont;
+            this.isUnicode = GetFont() == TextStrings.Instance.unicodeFont;
         } else if (GetFontPro() != null) {
-            this.isUnicode = base.GetFontPro() == TextStrings.Instance.unicodeFontPro;
+            this.isUnicode = GetFontPro() == TextStrings.Instance.unicodeFontPro;
         }
     }
 

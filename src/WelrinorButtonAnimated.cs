@@ -49,7 +49,7 @@ public class WelrinorButtonAnimated : WelrinorButtonInteractable {
         // The arrow is created once and reused afterwards; with mode NONE no arrow is ever
         // created.
         if (helpArrow == null && mode != Mode.NONE) {
-            helpArrow = GameObject.Instantiate(arrowPrefab);
+            helpArrow = Instantiate(arrowPrefab);
             helpArrow.transform.SetParent(transform, false);
             RectTransform arrowRect = helpArrow.GetComponent<RectTransform>();
             // The pivot sits at the top centre, so UP hangs the arrow below the button and DOWN

@@ -9,10 +9,10 @@ namespace Welrinor
     {
         private void Awake()
         {
-            if (Application.isPlaying && base.gameObject != null)
+            if (Application.isPlaying && gameObject != null)
             {
-                WelrinorLog.Dbg("Destroying: " + base.gameObject.name);
-                Object.Destroy(base.gameObject);
+                WelrinorLog.Dbg("Destroying: " + gameObject.name);
+                Destroy(gameObject);
             }
         }
     }

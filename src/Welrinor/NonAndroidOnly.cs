@@ -14,9 +14,9 @@ namespace Welrinor
         /// </summary>
         private void Awake()
         {
-            if (base.gameObject != null)
+            if (gameObject != null)
             {
-                UnityEngine.Object.Destroy(base.gameObject);
+                Destroy(gameObject);
             }
         }
     }

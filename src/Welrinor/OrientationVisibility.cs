@@ -26,7 +26,7 @@ namespace Welrinor
             {
                 flag = true;
             }
-            base.gameObject.SetActive(flag);
+            gameObject.SetActive(flag);
         }
 
         private void Start()

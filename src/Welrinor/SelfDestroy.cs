@@ -20,19 +20,19 @@ namespace Welrinor
 
         private void DeActivateMe()
         {
-            base.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
 
         private void Kickoff()
         {
             if (this.killType == KillType.DESTROY)
             {
-                UnityEngine.Object.Destroy(base.gameObject, this.life);
+                Destroy(gameObject, this.life);
             }
             else if (this.killType == KillType.DEACTIVATE)
             {
                 // Invoked by name, so renaming DeActivateMe breaks deactivation.
-                base.Invoke("DeActivateMe", this.life);
+                Invoke("DeActivateMe", this.life);
             }
         }
 
