@@ -5,10 +5,6 @@ namespace Welrinor
 
     public class NonAndroidOnly : MonoBehaviour
     {
-        public NonAndroidOnly()
-        {
-        }
-
         /// <summary>
         /// Removes its GameObject as soon as it wakes.
         /// </summary>

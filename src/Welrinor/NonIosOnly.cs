@@ -7,8 +7,5 @@ namespace Welrinor
     /// </summary>
     public class NonIosOnly : MonoBehaviour
     {
-        public NonIosOnly()
-        {
-        }
     }
 }

@@ -7,10 +7,6 @@ namespace Welrinor
     {
         public DeviceOrientationMonitor.Orientation visibleOrientation;
 
-        public OrientationVisibility()
-        {
-        }
-
         /// <summary>
         /// The object is shown when the monitor reports AnyOrientation or the configured
         /// orientation, and hidden otherwise.
