@@ -49,10 +49,10 @@ public class PopupCanvas : WelrinorSingletonSafe<PopupCanvas>
                         // Resets the plane without disabling it so the leaderboard can load, then
                         // shows it from the callback.
                         mogasLeaderboardPlane.CloseWithoutDisable();
-                        mogasLeaderboardPlane.GetComponent<MogasLBCanvas>().Show(new System.Action(() =>
+                        mogasLeaderboardPlane.GetComponent<MogasLBCanvas>().Show(() =>
                         {
                             this.mogasLeaderboardPlane.Show(null);
-                        }));
+                        });
                     }
                     else
                     {

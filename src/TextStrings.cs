@@ -9,7 +9,7 @@ public class TextStrings : WelrinorSingleton<TextStrings> {
     /// <summary>
     /// Starts as an empty delegate, so it can be invoked without a null check.
     /// </summary>
-    public static Action LanguageChanged = new Action(() => {});
+    public static Action LanguageChanged = () => {};
     public string LanguageCode = "EN";
     public string LanguageValue = "English";
     private static string[] UnicodeLanguages = new string[] { "JA", "KO", "ZH", "ZH-TW", "ZH-CN", "AR" };

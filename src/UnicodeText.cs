@@ -5,12 +5,12 @@ public class UnicodeText : WelrinorText {
     private void Awake() {
         base.Awake();
         // Every instance re-renders when the language changes. OnDestroy removes the handler.
-        TextStrings.LanguageChanged += new Action(this.Refresh);
+        TextStrings.LanguageChanged += this.Refresh;
         this.Refresh();
     }
 
     protected void OnDestroy() {
-        TextStrings.LanguageChanged -= new Action(this.Refresh);
+        TextStrings.LanguageChanged -= this.Refresh;
     }
 
     public virtual void Refresh() {

@@ -29,8 +29,8 @@ namespace Welrinor
         {
             // Removing before adding keeps a single subscription even though Awake has already
             // registered.
-            DeviceOrientationMonitor.Instance.OrientationChanged -= new Action(this.Refresh);
-            DeviceOrientationMonitor.Instance.OrientationChanged += new Action(this.Refresh);
+            DeviceOrientationMonitor.Instance.OrientationChanged -= this.Refresh;
+            DeviceOrientationMonitor.Instance.OrientationChanged += this.Refresh;
             this.Refresh();
         }
 
@@ -38,8 +38,8 @@ namespace Welrinor
         {
             // Registering in Awake lets orientation changes still reach this object after Refresh
             // has deactivated it.
-            DeviceOrientationMonitor.Instance.OrientationChanged -= new Action(this.Refresh);
-            DeviceOrientationMonitor.Instance.OrientationChanged += new Action(this.Refresh);
+            DeviceOrientationMonitor.Instance.OrientationChanged -= this.Refresh;
+            DeviceOrientationMonitor.Instance.OrientationChanged += this.Refresh;
         }
 
         private void OnDestroy()
@@ -47,7 +47,7 @@ namespace Welrinor
             // Checks HasInstance so teardown does not touch the monitor once it no longer exists.
             if (DeviceOrientationMonitor.HasInstance)
             {
-                DeviceOrientationMonitor.Instance.OrientationChanged -= new Action(this.Refresh);
+                DeviceOrientationMonitor.Instance.OrientationChanged -= this.Refresh;
             }
         }
     }
