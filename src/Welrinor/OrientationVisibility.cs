@@ -13,16 +13,16 @@ namespace Welrinor
         /// </summary>
         private void Refresh()
         {
-            bool flag = false;
+            bool visible = false;
             if (DeviceOrientationMonitor.Instance.orientation == DeviceOrientationMonitor.Orientation.AnyOrientation)
             {
-                flag = true;
+                visible = true;
             }
             else if (DeviceOrientationMonitor.Instance.orientation == this.visibleOrientation)
             {
-                flag = true;
+                visible = true;
             }
-            gameObject.SetActive(flag);
+            gameObject.SetActive(visible);
         }
 
         private void Start()
