@@ -37,7 +37,7 @@ public class WelrinorLoading : WelrinorSingletonSafe<WelrinorLoading>
     private void OnSceneLoaded(Scene scene, LoadSceneMode mode)
     {
         // Any other scene loaded while showing leaves the overlay up until Hide is called.
-        if (scene.buildIndex == 5)
+        if (scene.buildIndex == Constants.Levels.GAME)
         {
             Hide();
         }

@@ -56,15 +56,15 @@ public class WelrinorSceneActivator : MonoBehaviour
     {
         if (level == LevelEnum.MENU)
         {
-            return 3;
+            return Constants.Levels.MENU;
         }
         else if (level == LevelEnum.MAP)
         {
-            return 4;
+            return Constants.Levels.MAP;
         }
         else if (level == LevelEnum.GAME)
         {
-            return 5;
+            return Constants.Levels.GAME;
         }
 
         return -1;
