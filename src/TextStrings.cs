@@ -63,7 +63,7 @@ public class TextStrings : WelrinorSingleton<TextStrings> {
         }
         // Any unmatched Chinese variant falls back to ZH-CN.
         if (systemLanguage.Contains("Chinese")) {
-            this.LanguageCode = "ZH-CN";
+            this.LanguageCode = Communicator.DEFAULT_CHINESE_CODE;
             PlayerPrefs.SetString(PP_KEY, this.LanguageCode);
             return true;
         }
