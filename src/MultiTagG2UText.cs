@@ -69,7 +69,7 @@ public class MultiTagG2UText : WelrinorText
                 return (Localization.rowIds)(index);
             }
         }
-        WelrinorLog.Error("Invalid text Row Id :" + rID + " on " + WelrinorStringLib.GetPath(transform, true), null);
+        WelrinorLog.Error("Invalid text Row Id :" + rID + " on " + WelrinorStringLib.GetPath(transform, true));
         // An unknown name logs an error and falls back to HEADER_CODE.
         return Localization.rowIds.HEADER_CODE;
     }

@@ -75,7 +75,7 @@ public class TextStrings : WelrinorSingleton<TextStrings> {
     }
 
     public static bool IsRTLLanguageCode(string langCode) {
-        return Array.Exists<string>(RTLLanguages, (x) => x == langCode);
+        return Array.Exists(RTLLanguages, (x) => x == langCode);
     }
 
     public void Initialize(string lang) {
@@ -85,7 +85,7 @@ public class TextStrings : WelrinorSingleton<TextStrings> {
         if (!string.IsNullOrEmpty(stringData)) {
             this.LanguageCode = lang;
             this.LanguageValue = GetLanguageDisplayValue(this.LanguageCode);
-            this.IsUnicode = Array.Exists<string>(UnicodeLanguages, (x) => x == this.LanguageCode);
+            this.IsUnicode = Array.Exists(UnicodeLanguages, (x) => x == this.LanguageCode);
             IsRTL = IsRTLLanguageCode(LanguageCode);
             if (this.IsUnicode) {
                 this.ValidateUnicodeFont();
@@ -95,7 +95,7 @@ public class TextStrings : WelrinorSingleton<TextStrings> {
             // state.
             LanguageChanged();
         }
-        WelrinorLog.Warn(string.Format("System = {0}, User Requested = {1}, Game Language = {2}, IsUnicode={3}", new object[] { Application.systemLanguage, lang, this.LanguageCode, this.IsUnicode }), null);
+        WelrinorLog.Warn(string.Format("System = {0}, User Requested = {1}, Game Language = {2}, IsUnicode={3}", Application.systemLanguage, lang, this.LanguageCode, this.IsUnicode));
     }
 
     public static string GetLanguageDisplayValue(string langCode) {
