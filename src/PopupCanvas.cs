@@ -42,7 +42,7 @@ public class PopupCanvas : WelrinorSingletonSafe<PopupCanvas>
                 break;
 
             case PopupType.MOGAS_LEADERBOARD:
-                if (WelrinorSingleton<Mogas.Mogas>.Instance.ENABLED)
+                if (Mogas.Mogas.Instance.ENABLED)
                 {
                     if (FacebookManager.Instance.IsLoggedIn)
                     {
