@@ -10,9 +10,9 @@ namespace Welrinor
         private bool isStarted;
 
         /// <summary>
-        /// The default 0 is DESTROY.
+        /// By default the object is destroyed when its life ends.
         /// </summary>
-        public void Initialize(float life, KillType killType = 0)
+        public void Initialize(float life, KillType killType = KillType.DESTROY)
         {
             this.life = life;
             this.killType = killType;
