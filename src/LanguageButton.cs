@@ -5,7 +5,7 @@ using Welrinor;
 public class LanguageButton : WelrinorButtonInteractable {
 	public WelrinorText displayText;
 
-	string value;
+	string languageCode;
 	System.Action onClose;
 
 	/// <summary>
@@ -15,7 +15,7 @@ public class LanguageButton : WelrinorButtonInteractable {
 	{
 		this.displayText.allowRTL = TextStrings.IsRTLLanguageCode(languageCode);
 		this.displayText.Set(displayText);
-		value = languageCode;
+		this.languageCode = languageCode;
 		this.onClose = onClose;
 	}
 
@@ -23,7 +23,7 @@ public class LanguageButton : WelrinorButtonInteractable {
 	{
 		base.OnClick ();
 		// Clicking reloads strings in the chosen language and then runs the close callback.
-		TextStrings.Instance.Initialize(value);
+		TextStrings.Instance.Initialize(languageCode);
 		if (onClose != null)
 		{
 			onClose();
