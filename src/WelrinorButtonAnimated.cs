@@ -41,9 +41,9 @@ public class WelrinorButtonAnimated : WelrinorButtonInteractable {
     }
 
 
-    public void ShowHelp(bool anim = true) {
-        if (anim && this.anim.isActiveAndEnabled) {
-            this.anim.SetTrigger("Help");
+    public void ShowHelp(bool playAnimation = true) {
+        if (playAnimation && anim.isActiveAndEnabled) {
+            anim.SetTrigger("Help");
         }
 
         // The arrow is created once and reused afterwards; with mode NONE no arrow is ever
