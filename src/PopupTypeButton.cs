@@ -6,7 +6,7 @@ public class PopupTypeButton : WelrinorButtonInteractable {
 
 	protected override void OnClick() {
 		base.OnClick ();
-		// Does nothing when no PopupCanvas exists; the empty string is passed as the popup text.
+		// Does nothing when no PopupCanvas exists; the empty string is passed as the source.
 		if (PopupCanvas.HasInstance) {
 			PopupCanvas.Instance.Show (myType, string.Empty);
 		}

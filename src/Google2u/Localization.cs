@@ -98,8 +98,8 @@ namespace Google2u
 				
 			try
 			{
-				// A numeric string that names no member still parses. For example, "470" works,
-				// and a larger number only fails once it passes the end of Rows.
+				// A numeric string that names no member still parses. For example, "477" parses,
+				// and only fails once it passes the end of Rows.
 				_ret = Rows[(int)(rowIds)Enum.Parse(typeof(rowIds), in_RowString)];
 			}
 			catch(ArgumentException)
@@ -110,7 +110,7 @@ namespace Google2u
 		}
 		
 		/// <summary>
-		/// Values run without gaps from 0 to 470, so a full table holds 471 rows. For example,
+		/// Values run without gaps from 0 to 476, so a full table holds 477 rows. For example,
 		/// ID_PLAY = 7 reads Rows[7]. Inserting, removing or reordering a member shifts every later
 		/// index, so Rows must be rebuilt to match. The string overloads look members up by name,
 		/// so renaming one breaks callers that pass the old name as a string.

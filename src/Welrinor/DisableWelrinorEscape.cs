@@ -3,7 +3,7 @@ using UnityEngine;
 namespace Welrinor
 {
     /// <summary>
-    /// WELRINOR version of DisableEscape. But this destroys from a central place so that its not using Unity's OnDestroy to manage lifecycle.
+    /// Registered with WelrinorEscape while enabled; the back key does nothing while this is the newest one registered.
     /// </summary>
     public class DisableWelrinorEscape : MonoBehaviour, IEscape
     {
