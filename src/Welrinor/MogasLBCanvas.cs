@@ -3,13 +3,13 @@ using System;
 namespace Welrinor
 {
     /// <summary>
-    /// The friends leaderboard inside its popup plane, and the player's own photo. The game server can't be
+    /// The friends leaderboard inside its popup plane, and the player's own photo. The game server is never
     /// reached, so there are no friends to list and no photo.
     /// </summary>
     public class MogasLBCanvas : WelrinorSingletonSafe<MogasLBCanvas>
     {
         /// <summary>
-        /// Raised when the server sends the board; never, here.
+        /// Raised when the server sends the board, which it never does, as the server is never reached.
         /// </summary>
         public static Action DataRefreshed = () => { };
 

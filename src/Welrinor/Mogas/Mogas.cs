@@ -3,13 +3,12 @@ using System;
 namespace Welrinor.Mogas
 {
     /// <summary>
-    /// Client of the game's own server (friends, leaderboards). The server can't be reached from here,
-    /// so the client never connects.
+    /// Client of the game's own server (friends, leaderboards). This client never connects to it.
     /// </summary>
     public class Mogas : WelrinorSingleton<Mogas>
     {
         /// <summary>
-        /// Raised when the client connects to the server, which never happens here.
+        /// Raised when the client connects to the server, which this client never does.
         /// </summary>
         public static Action OnConnected = delegate { };
 
