@@ -72,9 +72,9 @@ public class GameServiceManager : Welrinor.WelrinorSingleton<GameServiceManager>
 		}
 		// The || chain stops at the first tier that unlocks. A player who is already past several
 		// tiers gets one more tier on each later call.
-		return SubmitAchievement(gems, 200, AchievementIds.RICH, AchievementIds.RICHER) ||
-			SubmitAchievement(gems, 500, AchievementIds.RICHER, AchievementIds.RICHEST) ||
-			SubmitAchievement(gems, 2000, AchievementIds.RICHEST)
+		return SubmitAchievement(gems, AchievementValues.RICH, AchievementIds.RICH, AchievementIds.RICHER) ||
+			SubmitAchievement(gems, AchievementValues.RICHER, AchievementIds.RICHER, AchievementIds.RICHEST) ||
+			SubmitAchievement(gems, AchievementValues.RICHEST, AchievementIds.RICHEST)
 			;
 	}
 
@@ -82,17 +82,16 @@ public class GameServiceManager : Welrinor.WelrinorSingleton<GameServiceManager>
 		if (!LoginManager.Instance.IsConnected) {
 			return false;
 		}
-		// Same one-per-call rule as ReportRich. The thresholds repeat AchievementValues, so both
-		// must change together.
-		return SubmitAchievement(level, 18, AchievementIds.COTTONCANDY, AchievementIds.SODA) ||
-			SubmitAchievement(level, 88, AchievementIds.SODA, AchievementIds.FRUITCREAM) ||
-			SubmitAchievement(level, 341, AchievementIds.FRUITCREAM, AchievementIds.BUBBLEGUM) ||
-			SubmitAchievement(level, 496, AchievementIds.BUBBLEGUM, AchievementIds.ICECREAM) ||
-			SubmitAchievement(level, 695, AchievementIds.ICECREAM, AchievementIds.EASTEREGG) ||
-			SubmitAchievement(level, 897, AchievementIds.EASTEREGG, AchievementIds.CAKEPASTRIES) ||
-			SubmitAchievement(level, 1087, AchievementIds.CAKEPASTRIES, AchievementIds.SMOOTHIESSHAKES) ||
-			SubmitAchievement(level, 1196, AchievementIds.SMOOTHIESSHAKES, AchievementIds.CANDY) ||
-			SubmitAchievement(level, 1493, AchievementIds.CANDY)
+		// Same one-per-call rule as ReportRich.
+		return SubmitAchievement(level, AchievementValues.COTTONCANDY, AchievementIds.COTTONCANDY, AchievementIds.SODA) ||
+			SubmitAchievement(level, AchievementValues.SODA, AchievementIds.SODA, AchievementIds.FRUITCREAM) ||
+			SubmitAchievement(level, AchievementValues.FRUITCREAM, AchievementIds.FRUITCREAM, AchievementIds.BUBBLEGUM) ||
+			SubmitAchievement(level, AchievementValues.BUBBLEGUM, AchievementIds.BUBBLEGUM, AchievementIds.ICECREAM) ||
+			SubmitAchievement(level, AchievementValues.ICECREAM, AchievementIds.ICECREAM, AchievementIds.EASTEREGG) ||
+			SubmitAchievement(level, AchievementValues.EASTEREGG, AchievementIds.EASTEREGG, AchievementIds.CAKEPASTRIES) ||
+			SubmitAchievement(level, AchievementValues.CAKEPASTRIES, AchievementIds.CAKEPASTRIES, AchievementIds.SMOOTHIESSHAKES) ||
+			SubmitAchievement(level, AchievementValues.SMOOTHIESSHAKES, AchievementIds.SMOOTHIESSHAKES, AchievementIds.CANDY) ||
+			SubmitAchievement(level, AchievementValues.CANDY, AchievementIds.CANDY)
 			;
 	}
 
