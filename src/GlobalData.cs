@@ -48,7 +48,7 @@ public class GlobalData
 	public static bool IsValidLevel()
 	{
 		// The valid range is 1 to 5000 inclusive.
-		return GetCurrentLevel() > 0 && GetCurrentLevel() <= 5000;
+		return GetCurrentLevel() > 0 && GetCurrentLevel() <= BranchPairSetup.MAXLEVEL;
 	}
 
 	public static bool IsDragonLevel()
@@ -91,9 +91,9 @@ public class GlobalData
 		LevelConfigDataMap = LevelsConfigDownloader.Instance.GetRawData();
 
 		// A short config only logs an error. Loading goes on with whatever entries exist.
-		if (LevelConfigDataMap.Count < 5000)
+		if (LevelConfigDataMap.Count < BranchPairSetup.MAXLEVEL)
 		{
-			WelrinorLog.Error(string.Concat(new object[]{ "Invalid data. Max level = ", 5000, " but configured data for ", LevelConfigDataMap.Count }), null);
+			WelrinorLog.Error("Invalid data. Max level = " + BranchPairSetup.MAXLEVEL + " but configured data for " + LevelConfigDataMap.Count, null);
 		}
 
 		PointReward = MyUtilities.ParseFile("MapData/config_high_score_rules", 4);

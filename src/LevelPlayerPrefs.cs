@@ -155,7 +155,7 @@ public class LevelPlayerPrefs : MonoBehaviour
             int totalStars = 0;
             // A recompute reads the scores of all 5000 levels, so it runs only when marked
             // pending.
-            for (int i = 1; i <= 5000; ++i)
+            for (int i = 1; i <= BranchPairSetup.MAXLEVEL; ++i)
             {
                 totalStars += GetStar(i);
             }
