@@ -11,7 +11,7 @@ public class BuyDialog : WelrinorSingleton<BuyDialog>
 	/// </summary>
 	public bool ShowEnableInternet() {
 		if (WelrinorReachability.Instance.IsOffline) {
-			WelrinorDialog.Instance.Show( TextStrings.Get( rowIds.ID_NO_INTERNET ), "Gummy Pop".FixRTL(), null, true, null, TweenMe.ShowEffect.FromBottom );
+			WelrinorDialog.Instance.Show( TextStrings.Get( rowIds.ID_NO_INTERNET ), Communicator.GAME_NAME.FixRTL(), null, true, null, TweenMe.ShowEffect.FromBottom );
 			return true;
 		}
 		return false;

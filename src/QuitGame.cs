@@ -23,7 +23,7 @@ public class QuitGame : MonoBehaviour, IEscape {
     private void OpenDevPage() {
         // Amazon builds open the web page instead of the Play Store.
         Application.OpenURL(WelrinorLibSetting.IsAmazon()
-            ? "http://games.example/games.html"
+            ? AMAZON
             : PLAY_STORE
         );
     }
@@ -47,7 +47,7 @@ public class QuitGame : MonoBehaviour, IEscape {
     }
 
     private void Close() {
-        WelrinorDialog.Instance.Show(TextStrings.Get(rowIds.ID_EXIT_DIALOG), "Gummy Pop".FixRTL(), new string[] { TextStrings.Get(rowIds.ID_YES), TextStrings.Get(rowIds.ID_NO) }, false, SpriteLoader.Instance.others.warningIcon, ShowEffect.FromBottom).Closed += (string buttonText) => {
+        WelrinorDialog.Instance.Show(TextStrings.Get(rowIds.ID_EXIT_DIALOG), Communicator.GAME_NAME.FixRTL(), new string[] { TextStrings.Get(rowIds.ID_YES), TextStrings.Get(rowIds.ID_NO) }, false, SpriteLoader.Instance.others.warningIcon, ShowEffect.FromBottom).Closed += (string buttonText) => {
             // The choice is identified by comparing localized labels, so the Yes and No strings
             // must differ. Any other text only gets logged.
             if (buttonText == TextStrings.Get(rowIds.ID_YES)) {
