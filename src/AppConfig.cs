@@ -234,6 +234,4 @@ public class AppConfig
 			return Welrinor.BillingManager.Currency.Empty();
 		}
 	}
-
-	private static Dictionary<string, int> uf;
 }

@@ -7,7 +7,6 @@ using rowIds = Google2u.Localization.rowIds;
 
 public class QuitGame : MonoBehaviour, IEscape {
     private const string APPLE = "https://itunes.apple.com/developer/id0000000000";
-    private static Action<string> sc;
     private const string WSA = "http://games.example/games.html";
     private const string DEFAULT = "http://games.example/games.html";
     private const string AMAZON = "http://games.example/games.html";
