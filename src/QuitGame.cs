@@ -42,10 +42,10 @@ public class QuitGame : MonoBehaviour, IEscape {
     /// Back or escape opens the quit confirmation.
     /// </summary>
     void IEscape.Escaped() {
-        this.Close();
+        ShowQuitDialog();
     }
 
-    private void Close() {
+    private void ShowQuitDialog() {
         WelrinorDialog.Instance.Show(TextStrings.Get(rowIds.ID_EXIT_DIALOG), Communicator.GAME_NAME.FixRTL(), new string[] { TextStrings.Get(rowIds.ID_YES), TextStrings.Get(rowIds.ID_NO) }, false, SpriteLoader.Instance.others.warningIcon, ShowEffect.FromBottom).Closed += (string buttonText) => {
             // The choice is identified by comparing localized labels, so the Yes and No strings
             // must differ. Any other text only gets logged.
