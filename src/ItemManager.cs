@@ -123,7 +123,7 @@ public class ItemManager : WelrinorSingleton<ItemManager>
     {
         WelrinorLog.Warn("Adding Gems: " + count + " Reason: " + reasonLabel);
 
-        WelrinorGoogleAnalytics.Client.SendEventHit(PP_KEY_GEMS, "Added", reasonLabel.ToString(), count);
+        WelrinorGoogleAnalytics.Client.SendEventHit(Constants.Analytics.Currency.GEMS, Constants.Analytics.Currency.ADD, reasonLabel.ToString(), count);
         WelrinorFirebaseAnalytics.SendCurrencyAddedHit(count, reasonLabel.ToString());
         Gems += count;
         BaseManager.Instance.CreatePlayAudioObject(BaseManager.GetInstance()
@@ -148,7 +148,7 @@ public class ItemManager : WelrinorSingleton<ItemManager>
         // On too few gems nothing is changed or reported and false is returned.
         if (Gems >= count)
         {
-            WelrinorGoogleAnalytics.Client.SendEventHit(PP_KEY_GEMS, "Spend", reasonLabel, count);
+            WelrinorGoogleAnalytics.Client.SendEventHit(Constants.Analytics.Currency.GEMS, Constants.Analytics.Currency.SPEND, reasonLabel, count);
             WelrinorFirebaseAnalytics.SendCurrencySpendHit(count, reasonLabel);
             Gems -= count;
             SaveGems();
