@@ -13,7 +13,7 @@ using SA.Common.Pattern;
 /// </summary>
 public class ItemManager : WelrinorSingleton<ItemManager>
 {
-    public static int CapOfLife = 4;
+    public static int CapOfLife = AppConfig.INITIAL_LIFE_CAP;
 
     public const int MAX_INFINITE_LIFE_HOURS = 100;
 
@@ -63,7 +63,7 @@ public class ItemManager : WelrinorSingleton<ItemManager>
         // The life timer must be registered before any refill or spend resets it.
         WelrinorEventManager.Instance.RegisterEvent(EVENT_LIFE_TIMER, 0, LIFE_TIMER_SEC);
 
-        CapOfLife = ObscuredPrefs.GetInt(PP_KEY_CAP_OF_LIFE, 4);
+        CapOfLife = ObscuredPrefs.GetInt(PP_KEY_CAP_OF_LIFE, AppConfig.INITIAL_LIFE_CAP);
 
         // If any one of the three keys is missing, all three are rewritten, so a partial store
         // resets gems and spins to 0 and lives to the cap.
