@@ -86,7 +86,7 @@ public class WelrinorFirebaseManager : WelrinorSingleton<WelrinorFirebaseManager
 
     private void OnFbLogin()
     {
-        WelrinorFirebaseAnalytics.Log("login");
+        WelrinorFirebaseAnalytics.Log(Constants.Firebase.Events.Login.EVENT_NAME);
         SetFirebaseUserProperties();
     }
 
@@ -95,41 +95,41 @@ public class WelrinorFirebaseManager : WelrinorSingleton<WelrinorFirebaseManager
         if (NeedUpdate(advertiserId, WelrinorIdentifiers.Instance.WelrinorAdvertiserId))
         {
             advertiserId = WelrinorIdentifiers.Instance.WelrinorAdvertiserId;
-            WelrinorFirebaseAnalytics.SetUserProperty("adv_id", advertiserId);
+            WelrinorFirebaseAnalytics.SetUserProperty(Constants.Firebase.UserProperties.ADVERTISTING_ID, advertiserId);
         }
         if (NeedUpdate(deviceId, WelrinorIdentifiers.Instance.DeviceId))
         {
             deviceId = WelrinorIdentifiers.Instance.DeviceId;
-            WelrinorFirebaseAnalytics.SetUserProperty("device_id", deviceId);
+            WelrinorFirebaseAnalytics.SetUserProperty(Constants.Firebase.UserProperties.DEVICE_ID, deviceId);
         }
         // Each source is read only when its singleton exists and, for services and Facebook, has a
         // player or user.
         if (Mogas.HasInstance && NeedUpdate(userId, Mogas.Instance.UserId))
         {
             userId = Mogas.Instance.UserId;
-            WelrinorFirebaseAnalytics.SetUserProperty("mogas_id", userId);
+            WelrinorFirebaseAnalytics.SetUserProperty(Constants.Firebase.UserProperties.MOGAS_ID, userId);
         }
         if (Singleton<UM_GameServiceManager>.HasInstance && Singleton<UM_GameServiceManager>.Instance.Player != null && NeedUpdate(gameServiceId, Singleton<UM_GameServiceManager>.Instance.Player.PlayerId))
         {
             gameServiceId = Singleton<UM_GameServiceManager>.Instance.Player.PlayerId;
-            WelrinorFirebaseAnalytics.SetUserProperty("game_service_id", gameServiceId);
+            WelrinorFirebaseAnalytics.SetUserProperty(Constants.Firebase.UserProperties.GAME_SERVICE_ID, gameServiceId);
         }
         if (Singleton<SPFacebook>.HasInstance && Singleton<SPFacebook>.Instance.IsLoggedIn && Singleton<SPFacebook>.Instance.userInfo != null && NeedUpdate(fbId, Singleton<SPFacebook>.Instance.userInfo.Id))
         {
             fbId = Singleton<SPFacebook>.Instance.userInfo.Id;
-            WelrinorFirebaseAnalytics.SetUserProperty("fb_id", fbId);
+            WelrinorFirebaseAnalytics.SetUserProperty(Constants.Firebase.UserProperties.FB_ID, fbId);
         }
         if (TextStrings.HasInstance && NeedUpdate(gameLanguage, TextStrings.Instance.LanguageValue))
         {
             gameLanguage = TextStrings.Instance.LanguageValue;
-            WelrinorFirebaseAnalytics.SetUserProperty("game_language", gameLanguage);
+            WelrinorFirebaseAnalytics.SetUserProperty(Constants.Firebase.UserProperties.GAME_LANGUAGE, gameLanguage);
         }
         // Screen size and aspect ratio are set once per app run, on the first call.
         if (!oneTimeSend)
         {
             oneTimeSend = true;
-            WelrinorFirebaseAnalytics.SetUserProperty("screen_resolution", Screen.width + "x" + Screen.height);
-            WelrinorFirebaseAnalytics.SetUserProperty("aspect_ratio", ((double)Screen.height / (double)Screen.width).ToString("N2"));
+            WelrinorFirebaseAnalytics.SetUserProperty(Constants.Firebase.UserProperties.SCREEN_RESOLUTION, Screen.width + "x" + Screen.height);
+            WelrinorFirebaseAnalytics.SetUserProperty(Constants.Firebase.UserProperties.ASPECT_RATIO, ((double)Screen.height / (double)Screen.width).ToString("N2"));
         }
     }
 }
