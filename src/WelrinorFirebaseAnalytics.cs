@@ -27,12 +27,12 @@ public class WelrinorFirebaseAnalytics
     {
         if (WelrinorFirebaseManager.IsFirebaseEnabled())
         {
-            Log("level_monitor", new Firebase.Analytics.Parameter[4]
+            Log(Constants.Firebase.Events.LevelMonitor.EVENT_NAME, new Firebase.Analytics.Parameter[4]
             {
-                new Firebase.Analytics.Parameter("level", levelNum),
-                new Firebase.Analytics.Parameter("balls", balls),
-                new Firebase.Analytics.Parameter("score", score),
-                new Firebase.Analytics.Parameter("result", resultValue)
+                new Firebase.Analytics.Parameter(Constants.Firebase.Events.LevelMonitor.LEVEL_KEY, levelNum),
+                new Firebase.Analytics.Parameter(Constants.Firebase.Events.LevelMonitor.BALLS_KEY, balls),
+                new Firebase.Analytics.Parameter(Constants.Firebase.Events.LevelMonitor.SCORE_KEY, score),
+                new Firebase.Analytics.Parameter(Constants.Firebase.Events.LevelMonitor.RESULT_KEY, resultValue)
             });
         }
         if (WelrinorFirebaseManager.IsFirebaseEnabled())
@@ -71,7 +71,7 @@ public class WelrinorFirebaseAnalytics
             // plus the boost name.
             Log("spend_virtual_currency", new Firebase.Analytics.Parameter[3]
             {
-                new Firebase.Analytics.Parameter("virtual_currency_name", "Boost_" + boost),
+                new Firebase.Analytics.Parameter("virtual_currency_name", Constants.Firebase.VirtualCurrencyNames.BOOST_PRE + boost),
                 new Firebase.Analytics.Parameter("value", 1L),
                 new Firebase.Analytics.Parameter("item_name", level.ToLevelString())
             });
@@ -84,7 +84,7 @@ public class WelrinorFirebaseAnalytics
         {
             Log("spend_virtual_currency", new Firebase.Analytics.Parameter[3]
             {
-                new Firebase.Analytics.Parameter("virtual_currency_name", "Gems"),
+                new Firebase.Analytics.Parameter("virtual_currency_name", Constants.Firebase.VirtualCurrencyNames.GEMS),
                 new Firebase.Analytics.Parameter("value", num),
                 new Firebase.Analytics.Parameter("item_name", source)
             });
@@ -99,11 +99,11 @@ public class WelrinorFirebaseAnalytics
         }
         Log("earn_virtual_currency", new Firebase.Analytics.Parameter[2]
         {
-            new Firebase.Analytics.Parameter("virtual_currency_name", "Boost_" + boost),
+            new Firebase.Analytics.Parameter("virtual_currency_name", Constants.Firebase.VirtualCurrencyNames.BOOST_PRE + boost),
             new Firebase.Analytics.Parameter("value", num)
         });
         // Also sent as select_content so boost gains appear in content reports with their source.
-        SendContentSelected("BoostAdded", source, num);
+        SendContentSelected(Constants.Firebase.ContentCategoryValues.BOOST_ADDED, source, num);
     }
 
     public static void SendCurrencyAddedHit(int num, string source)
@@ -114,11 +114,11 @@ public class WelrinorFirebaseAnalytics
         }
         Log("earn_virtual_currency", new Firebase.Analytics.Parameter[3]
         {
-            new Firebase.Analytics.Parameter("virtual_currency_name", "Gems"),
+            new Firebase.Analytics.Parameter("virtual_currency_name", Constants.Firebase.VirtualCurrencyNames.GEMS),
             new Firebase.Analytics.Parameter("value", num),
             new Firebase.Analytics.Parameter("item_name", source)
         });
-        SendContentSelected("GemsAdded", source, num);
+        SendContentSelected(Constants.Firebase.ContentCategoryValues.GEMS_ADDED, source, num);
     }
 
     public static void SendLoginHit(string platform)
@@ -152,7 +152,7 @@ public class WelrinorFirebaseAnalytics
         if (WelrinorFirebaseManager.IsFirebaseEnabled())
         {
             // Pack size goes in as text through ToBallsString, with value zero.
-            SendContentSelected("BoostPackSize", packCount.ToBallsString(), 0L);
+            SendContentSelected(Constants.Firebase.ContentCategoryValues.BOOST_PACK_SIZE, packCount.ToBallsString(), 0L);
         }
     }
 
@@ -160,7 +160,7 @@ public class WelrinorFirebaseAnalytics
     {
         if (WelrinorFirebaseManager.IsFirebaseEnabled())
         {
-            SendContentSelected("ThemeCharacter", character.ToString(), 0L);
+            SendContentSelected(Constants.Firebase.ContentCategoryValues.THEME_CHARACTER, character.ToString(), 0L);
         }
     }
 
@@ -176,7 +176,7 @@ public class WelrinorFirebaseAnalytics
     {
         if (WelrinorFirebaseManager.IsFirebaseEnabled())
         {
-            SendContentSelected("AdminGift", gift.Id, gift.AwardCoins);
+            SendContentSelected(Constants.Firebase.ViewedCategoryValues.ADMIN_GIFT, gift.Id, gift.AwardCoins);
         }
     }
 
@@ -185,7 +185,7 @@ public class WelrinorFirebaseAnalytics
         if (WelrinorFirebaseManager.IsFirebaseEnabled())
         {
             // Only the description is sent; the title is not used.
-            SendContentSelected("Notification", description, 0L);
+            SendContentSelected(Constants.Firebase.ViewedCategoryValues.NOTIFICATION, description, 0L);
         }
     }
 
@@ -195,7 +195,7 @@ public class WelrinorFirebaseAnalytics
         {
             // The API path becomes part of the content type, so each path is a separate category;
             // requestJson is not sent.
-            SendContentSelected("CloudError_" + apiPath, error, 0L);
+            SendContentSelected(Constants.Firebase.ViewedCategoryValues.CLOUD_ERROR_PRE + apiPath, error, 0L);
         }
     }
 
@@ -203,7 +203,7 @@ public class WelrinorFirebaseAnalytics
     {
         if (WelrinorFirebaseManager.IsFirebaseEnabled())
         {
-            SendContentSelected("LambdaError_" + functionName, error, 0L);
+            SendContentSelected(Constants.Firebase.ViewedCategoryValues.LAMBDA_ERROR_PRE + functionName, error, 0L);
         }
     }
 
@@ -212,7 +212,7 @@ public class WelrinorFirebaseAnalytics
         if (WelrinorFirebaseManager.IsFirebaseEnabled())
         {
             // The message and stack trace are joined with "::" into one item id.
-            SendContentSelected("Unity_" + type, logString + "::" + stackTrace, 0L);
+            SendContentSelected(Constants.Firebase.ViewedCategoryValues.UNITY_PRE + type, logString + "::" + stackTrace, 0L);
         }
     }
 
@@ -236,23 +236,23 @@ public class WelrinorFirebaseAnalytics
         }
         // Optional fields are added only when non-empty, so absent data sends no parameter at all.
         List<Firebase.Analytics.Parameter> list = new List<Firebase.Analytics.Parameter>();
-        list.Add(new Firebase.Analytics.Parameter("action", action));
-        list.Add(new Firebase.Analytics.Parameter("sku", sku));
+        list.Add(new Firebase.Analytics.Parameter(Constants.Firebase.Events.Purchase.ACTION_KEY, action));
+        list.Add(new Firebase.Analytics.Parameter(Constants.Firebase.Events.Purchase.SKU_KEY, sku));
         // Tier comes from BillingManager for the given sku.
-        list.Add(new Firebase.Analytics.Parameter("tier", Welrinor.BillingManager.GetTier(sku)));
+        list.Add(new Firebase.Analytics.Parameter(Constants.Firebase.Events.Purchase.TIER_KEY, Welrinor.BillingManager.GetTier(sku)));
         if (!string.IsNullOrEmpty(transactionId))
         {
-            list.Add(new Firebase.Analytics.Parameter("transaction_id", transactionId));
+            list.Add(new Firebase.Analytics.Parameter(Constants.Firebase.Events.Purchase.TRANSACTION_ID_KEY, transactionId));
         }
         if (!string.IsNullOrEmpty(error))
         {
-            list.Add(new Firebase.Analytics.Parameter("error", error));
+            list.Add(new Firebase.Analytics.Parameter(Constants.Firebase.Events.Purchase.ERROR_KEY, error));
         }
         if (!string.IsNullOrEmpty(purchaseObj))
         {
-            list.Add(new Firebase.Analytics.Parameter("purchase_obj", purchaseObj));
+            list.Add(new Firebase.Analytics.Parameter(Constants.Firebase.Events.Purchase.PURCHASE_OBJ_KEY, purchaseObj));
         }
-        Log("purchase", list.ToArray());
+        Log(Constants.Firebase.Events.Purchase.EVENT_NAME, list.ToArray());
     }
 
     public static void SendSystemInfo()
@@ -260,16 +260,16 @@ public class WelrinorFirebaseAnalytics
         if (WelrinorFirebaseManager.IsFirebaseEnabled())
         {
             // Aspect ratio is height over width, e.g. 1920/1080 gives about 1.78.
-            Log("system_info", new Firebase.Analytics.Parameter[8]
+            Log(Constants.Firebase.Events.SystemInfo.EVENT_NAME, new Firebase.Analytics.Parameter[8]
             {
-                new Firebase.Analytics.Parameter("width", Screen.width),
-                new Firebase.Analytics.Parameter("height", Screen.height),
-                new Firebase.Analytics.Parameter("aspect_ratio", (double)Screen.height / (double)Screen.width),
-                new Firebase.Analytics.Parameter("system_language", Application.systemLanguage.ToString()),
-                new Firebase.Analytics.Parameter("operating_system", SystemInfo.operatingSystem),
-                new Firebase.Analytics.Parameter("device_model", SystemInfo.deviceModel),
-                new Firebase.Analytics.Parameter("device_name", SystemInfo.deviceName),
-                new Firebase.Analytics.Parameter("device_type", SystemInfo.deviceType.ToString())
+                new Firebase.Analytics.Parameter(Constants.Firebase.Events.SystemInfo.WIDTH_KEY, Screen.width),
+                new Firebase.Analytics.Parameter(Constants.Firebase.Events.SystemInfo.HEIGHT_KEY, Screen.height),
+                new Firebase.Analytics.Parameter(Constants.Firebase.Events.SystemInfo.ASPECT_RATIO_KEY, (double)Screen.height / (double)Screen.width),
+                new Firebase.Analytics.Parameter(Constants.Firebase.Events.SystemInfo.SYSTEM_LANGUAGE_KEY, Application.systemLanguage.ToString()),
+                new Firebase.Analytics.Parameter(Constants.Firebase.Events.SystemInfo.OPERATING_SYSTEM_KEY, SystemInfo.operatingSystem),
+                new Firebase.Analytics.Parameter(Constants.Firebase.Events.SystemInfo.DEVICE_MODEL_KEY, SystemInfo.deviceModel),
+                new Firebase.Analytics.Parameter(Constants.Firebase.Events.SystemInfo.DEVICE_NAME_KEY, SystemInfo.deviceName),
+                new Firebase.Analytics.Parameter(Constants.Firebase.Events.SystemInfo.DEVICE_TYPE_KEY, SystemInfo.deviceType.ToString())
             });
         }
     }
