@@ -419,9 +419,9 @@ namespace Welrinor
             {
                 Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.DEVICE_ID, WelrinorIdentifiers.Instance.DeviceId);
             }
-            if (!string.IsNullOrEmpty(WelrinorSingleton<Mogas.Mogas>.Instance.UserId))
+            if (!string.IsNullOrEmpty(Mogas.Mogas.Instance.UserId))
             {
-                Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.MOGAS_ID, WelrinorSingleton<Mogas.Mogas>.Instance.UserId);
+                Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.MOGAS_ID, Mogas.Mogas.Instance.UserId);
             }
             if (Singleton<UM_GameServiceManager>.HasInstance &&
                 Singleton<UM_GameServiceManager>.Instance.Player != null &&
@@ -431,9 +431,9 @@ namespace Welrinor
             }
             // Sets the same dimension as the earlier Mogas check but first checks that an instance
             // exists.
-            if (WelrinorSingleton<Mogas.Mogas>.HasInstance && !string.IsNullOrEmpty(WelrinorSingleton<Mogas.Mogas>.Instance.UserId))
+            if (Mogas.Mogas.HasInstance && !string.IsNullOrEmpty(Mogas.Mogas.Instance.UserId))
             {
-                Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.MOGAS_ID, WelrinorSingleton<Mogas.Mogas>.Instance.UserId);
+                Manager.Client.SetCustomDimension(Constants.Analytics.CustomDimensions.MOGAS_ID, Mogas.Mogas.Instance.UserId);
             }
         }
 
