@@ -118,13 +118,12 @@ public class AppConfig
 	}
 
 	/// <summary>
-	/// The first band compares against BASE_GOLD_VALUE, so its limit is 50 and moves if that gold
-	/// value changes.
+	/// Stepped by the highest level unlocked: up to 50 gives 0.6, above 1000 gives 1.8.
 	/// </summary>
 	static float GetLevelMulti()
 	{
 		int maxLevel = UnlockManager.Instance.MaxLevelUnlocked;
-		if(maxLevel <= BASE_GOLD_VALUE) return 0.6f;
+		if(maxLevel <= 50) return 0.6f;
 		else if(maxLevel <= 250) return 1f;
 		else if(maxLevel <= 500) return 1.2f;
 		else if(maxLevel <= 750) return 1.4f;
@@ -213,7 +212,7 @@ public class AppConfig
 		case "GemExtraExtraLarge":
 			return Welrinor.BillingManager.Currency.FromGold(2800);
 		case "WelcomePack":
-			return Welrinor.BillingManager.Currency.FromBoost(2, PLUS_BALLS_BOOST_BALLS, PLUS_BALLS_BOOST_BALLS, PLUS_BALLS_BOOST_BALLS);
+			return Welrinor.BillingManager.Currency.FromBoost(2, 5, 5, 5);
 		case "PremiumPack":
 			return Welrinor.BillingManager.Currency.FromBoost(5, 25, 25, 25);
 		case "IndependencePack":
