@@ -83,7 +83,7 @@ public class BuyDialog : WelrinorSingleton<BuyDialog>
 			showBonusInPrice = bonusCoin > 0;
 			dialog = WelrinorDialog.Instance.ShowBuy(GetItemIcon(itemSku), title, message, buyText, BillingManager.Instance.GetRewardNumber( itemSku ), bonusCoin.ToString(), showBonusInPrice );
 		}
-		dialog.SubscribeClosed((Action<string>)(buttonText => {
+		dialog.SubscribeClosed(buttonText => {
 			// Only the price button buys. Any other close, including a null button text, just
 			// resumes time.
 			if (!string.IsNullOrEmpty(buttonText) && buttonText.Equals(buyText)) {
@@ -92,7 +92,7 @@ public class BuyDialog : WelrinorSingleton<BuyDialog>
 			if (stopTime) {
 				TimeScalor.Instance.StartTime();
 			}
-		}));
+		});
 		return dialog;
 	}
 

@@ -13,8 +13,7 @@ public class MyUtilities
     {
 		fname = filename; // hold it for debugging
         var textAsset = (TextAsset)Resources.Load( filename, typeof( TextAsset ) );
-        var res = ParseFileData( textAsset.ToString(), arrayLength );
-		return res;
+        return ParseFileData( textAsset.ToString(), arrayLength );
     }
 
     private static int[,] ParseFileData( string input, int arrayLength )

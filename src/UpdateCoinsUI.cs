@@ -27,11 +27,11 @@ public class UpdateCoinsUI : MonoBehaviour
     {
         if (uiText == null)
         {
-            uiText = base.gameObject.GetComponent<WelrinorText>();
+            uiText = gameObject.GetComponent<WelrinorText>();
         }
         if (uiText == null)
         {
-            WelrinorLog.Error(base.gameObject.name + " : uiText is null in UpdateCoinsUI.");
+            WelrinorLog.Error(gameObject.name + " : uiText is null in UpdateCoinsUI.");
         }
         coinManager = CoinManager.Instance;
         // Seeds the start of the first count-up, so the first refresh shows the balance without
@@ -78,7 +78,7 @@ public class UpdateCoinsUI : MonoBehaviour
             LeanTween.value(uiText.gameObject, delegate (float val)
             {
                 uiText.Set(WelrinorStringLib.getNumberString((long)val, true));
-            }, currentCoins, value, 1f).setEase(LeanTweenType.linear);
+            }, currentCoins, value, SCORE_ANIM_TIME).setEase(LeanTweenType.linear);
             // Stored before the tween runs, so a later change counts up from the new target, not
             // from the shown value.
             currentCoins = value;
