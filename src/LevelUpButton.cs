@@ -17,13 +17,13 @@ public class LevelUpButton : WelrinorButtonInteractable
 		// Ignored while a level-up is already in use or the game is not active, so the offer
 		// cannot be stacked.
 		if (!LevelSelectController.UsingLevelUp && controller.IsGameActive()) {
-			var d = BuyDialog.Instance.BuyItem(BuyDialog.Instance.GetProbableLevelUpSku(), null, null, true, "LevelUpButton");
-            if (d != null) {
+			var dialog = BuyDialog.Instance.BuyItem(BuyDialog.Instance.GetProbableLevelUpSku(), null, null, true, "LevelUpButton");
+            if (dialog != null) {
                 // Touch stays off while the buy dialog is open and for one more second after it
                 // closes, so the closing tap does not fire a shot.
                 controller.IsGameTouchActive = false;
                 controller.RefreshLevelUpMinBalls();
-                d.SubscribeClosed(delegate(string buttonText) {
+                dialog.SubscribeClosed(delegate(string buttonText) {
                     StartCoroutine(ActivateScreen());
                 });
             }

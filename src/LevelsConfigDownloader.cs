@@ -198,13 +198,13 @@ public class LevelsConfigDownloader : WelrinorSingleton<LevelsConfigDownloader>
                 int star1 = int.Parse(tokens[COL_STAR1]);
                 int star2 = int.Parse(tokens[COL_STAR2]);
                 int star3 = int.Parse(tokens[COL_STAR3]);
-                // The average win-balls column and difficulty score are summed into one difficulty
-                // value, e.g. 12 plus 3 gives 15. Category, balls and range columns are not read.
-                int difficulty = int.Parse(tokens[COL_AVG_WINBALLS]);
+                // The average win-balls column and difficulty score are summed into the level's balls,
+                // e.g. 12 plus 3 gives 15. Category, balls and range columns are not read.
+                int avgWinBalls = int.Parse(tokens[COL_AVG_WINBALLS]);
                 int diffScore = int.Parse(tokens[COL_DIFF_SCORE]);
                 int birds = int.Parse(tokens[COL_BIRDS]);
 
-                var levelData = new GlobalData.LevelConfigData(level, birds, difficulty + diffScore, star1, star2, star3);
+                var levelData = new GlobalData.LevelConfigData(level, birds, avgWinBalls + diffScore, star1, star2, star3);
                 // A repeated level number overwrites the earlier row; bad rows are logged and
                 // skipped.
                 data.Data[level] = levelData;

@@ -21,7 +21,7 @@ public class MyUtilities
         // Blank lines, including the empty pieces from CRLF, are dropped, so they take no row.
         string[] rows = input.Split( new char[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries );
         int size = rows.Length;
-        int[,] array = new int[size, arrayLength];
+        int[,] grid = new int[size, arrayLength];
         for ( int i = 0; i < size; i++ )
         {
             string data = rows[i];
@@ -36,18 +36,18 @@ public class MyUtilities
 				int value;
 				if (int.TryParse(values[j], out value))
 				{
-					array[i, j] = value;
+					grid[i, j] = value;
 				}
 				else
 				{
 					// A token that is not an integer becomes -1, which differs from a missing cell
 					// (0).
-					array[i, j] = -1; // - empty = error
+					grid[i, j] = -1; // - empty = error
 				}
             }
         }
 
-        return array;
+        return grid;
     }
     
     //http://answers.unity3d.com/questions/1130125/detecting-missing-textures-with-code.html

@@ -230,11 +230,11 @@ public class SpriteLoader : WelrinorSingletonSafe<SpriteLoader>
       index = 0;
     }
 
-    foreach (var lvl in levelSprites)
+    foreach (var themeSet in levelSprites)
     {
-      if (lvl.theme == views[index].levelButton)
+      if (themeSet.theme == views[index].levelButton)
       {
-        return lvl;
+        return themeSet;
       }
     }
 
