@@ -70,8 +70,8 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
     }
 
     /// <summary>
-    /// The board is not in this project, so the level starts once the game scene has started: the shots of
-    /// the level's config, then the parts that wait for the start, each where the scene holds it.
+    /// The level starts once the game scene has started: the shots of the level's config, then the parts
+    /// that wait for the start, each where the scene holds it.
     /// </summary>
     private void Start()
     {
@@ -104,8 +104,8 @@ public class GameplayController : WelrinorSingletonScene<GameplayController>
     }
 
     /// <summary>
-    /// The player did not continue: the level is lost for good, reported (the board keeps no score here)
-    /// and the game scene's lose menu opens.
+    /// The player did not continue: the level is lost for good, reported with a score of 0, and the game
+    /// scene's lose menu opens.
     /// </summary>
     public void GameOverAfterContinue()
     {

@@ -25,7 +25,7 @@ public class LevelsConfigDownloader : WelrinorSingleton<LevelsConfigDownloader>
     const int REFRESH_HOURS = 6;
 
     /// <summary>
-    /// Declared but not read by the shown parser; rows are only required to reach column COL_BIRDS.
+    /// Declared but not read by the parser; rows are only required to reach column COL_BIRDS.
     /// </summary>
     const int EXPECTED_LENGTH = 10;
 

@@ -27,7 +27,7 @@ public class WelrinorFirebaseManager : WelrinorSingleton<WelrinorFirebaseManager
     private Coroutine advIdWait;
 
     /// <summary>
-    /// Always false here, so every analytics call in this code sends nothing.
+    /// Always false, so no Firebase analytics call sends anything.
     /// </summary>
     public static bool IsFirebaseEnabled()
     {
