@@ -398,9 +398,9 @@ public class ItemManager : WelrinorSingleton<ItemManager>
 
     void ScheduleSpinWheelNotification()
     {
-        var startT = WelrinorEventManager.Instance.GetTimeRemaining("SpinWheelEvent").TotalSeconds;
+        var secondsToSpin = WelrinorEventManager.Instance.GetTimeRemaining(SpinWheelUI.MY_EVENT_KEY).TotalSeconds;
         // No notification is set when the spin wheel is due in under a minute.
-        if (startT < 60)
+        if (secondsToSpin < 60)
             return;
 
         if (spinNotificationId.HasValue)
@@ -411,7 +411,7 @@ public class ItemManager : WelrinorSingleton<ItemManager>
             && WelrinorSetting.Instance.userSetting.notificationOn
             && WelrinorSetting.Instance.userSetting.spinNotificationOn)
         {
-            spinNotificationId = LocalNotifications.Instance.ScheduleSpinWheel((int)startT);
+            spinNotificationId = LocalNotifications.Instance.ScheduleSpinWheel((int)secondsToSpin);
         }
     }
 }
