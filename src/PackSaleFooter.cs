@@ -21,7 +21,7 @@ public class PackSaleFooter : WelrinorUpdater
     private static float startTime;
     private static float duration;
 
-    private float Duration
+    private float RandomDuration
     {
         get
         {
@@ -82,7 +82,7 @@ public class PackSaleFooter : WelrinorUpdater
         // now.
         durationComplete = Mathf.Min(Time.unscaledTime - startTime, duration) == duration;
         startTime = !durationComplete ? startTime : Time.unscaledTime;
-        StartCounter(!durationComplete ? duration : Duration);
+        StartCounter(!durationComplete ? duration : RandomDuration);
     }
 
     private void StartCounter(float d)
