@@ -89,10 +89,10 @@ public class BgMusicManager : WelrinorSingletonSafe<BgMusicManager>
 	
 	void OnSceneLoaded(Scene scene, LoadSceneMode mode)
 	{
-		// Only build indexes 3 and 4 start music on load; other scenes keep whatever is playing.
-		if (SceneManager.GetActiveScene ().buildIndex == 3)
+		// Only the menu and map scenes start music on load; other scenes keep whatever is playing.
+		if (SceneManager.GetActiveScene ().buildIndex == Constants.Levels.MENU)
 			PlayMenuClip ();
-		else if (SceneManager.GetActiveScene ().buildIndex == 4)
+		else if (SceneManager.GetActiveScene ().buildIndex == Constants.Levels.MAP)
 			PlayMapClip ();
 	}
 	
