@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 
 /// <summary>
@@ -14,14 +13,13 @@ public class DelayedDisable : MonoBehaviour
     {
         if (toDisable != null)
         {
-            GameObject[] array = toDisable;
-            foreach (GameObject gameObject in array)
+            foreach (GameObject target in toDisable)
             {
-                if (gameObject != null)
+                if (target != null)
                 {
                     // Re-enabling restarts the show-then-hide cycle for every listed object.
-                    gameObject.SetActive(value: true);
-                    Schedule(gameObject);
+                    target.SetActive(true);
+                    Schedule(target);
                 }
             }
         }
@@ -30,24 +28,23 @@ public class DelayedDisable : MonoBehaviour
     private void Schedule(GameObject obj)
     {
         // Estimated time keeps the timer running while the time scale is zero.
-        LeanTween.delayedCall(obj, delay, new Action(delegate
+        LeanTween.delayedCall(obj, delay, () =>
         {
-            obj.SetActive(value: false);
-        })).setUseEstimatedTime(useEstimatedTime: true);
+            obj.SetActive(false);
+        }).setUseEstimatedTime(true);
     }
 
     private void OnDisable()
     {
         if (toDisable != null)
         {
-            GameObject[] array = toDisable;
-            foreach (GameObject gameObject in array)
+            foreach (GameObject target in toDisable)
             {
-                if (gameObject != null)
+                if (target != null)
                 {
                     // Cancels all LeanTween work on the object, so hiding this stops the pending
                     // hide and leaves the objects shown.
-                    LeanTween.cancel(gameObject);
+                    LeanTween.cancel(target);
                 }
             }
         }
