@@ -1,4 +1,3 @@
-using System;
 using UnityEngine;
 using Welrinor;
 
@@ -15,7 +14,7 @@ public class PlayPlaneSound : MonoBehaviour
     private void OnEnable()
     {
         this.canPlayOpen = true;
-        this.tweenId = new int?(LeanTween.delayedCall(this.gameObject, 0.1f, new Action(this.PlayPlaneOpen)).id);
+        this.tweenId = LeanTween.delayedCall(this.gameObject, 0.1f, this.PlayPlaneOpen).id;
     }
 
     private void PlayPlaneOpen()
