@@ -7,6 +7,6 @@ public class DoNotDestroy : MonoBehaviour
 {
     private void Awake()
     {
-        Object.DontDestroyOnLoad(base.gameObject);
+        DontDestroyOnLoad(gameObject);
     }
 }

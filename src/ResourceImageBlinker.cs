@@ -8,8 +8,8 @@ public class ResourceImageBlinker : ImageBlinker {
     /// Sprites assigned in the inspector win. The folder is loaded only when the list is empty.
     /// </summary>
     private void Initialize() {
-        if (base.images == null || (base.images.Length == 0)) {
-            base.images = Resources.LoadAll<Sprite>(this.folderPath);
+        if (images == null || (images.Length == 0)) {
+            images = Resources.LoadAll<Sprite>(this.folderPath);
         }
     }
 

@@ -8,7 +8,7 @@ public class SetBorder : MonoBehaviour {
     public float border = 100f;
 
     private void Awake() {
-        this.rt = base.GetComponent<RectTransform>();
+        this.rt = GetComponent<RectTransform>();
     }
 
     private void OnEnable() {
