@@ -9,9 +9,9 @@ public class ResolutionItem : MonoBehaviour {
     private void Check() {
         // Width divided by height. A 1080x1920 screen gives 0.5625, which is below 0.74 and shows
         // minObj. This only runs on enable.
-        float num = ((float) Screen.width) / ((float) Screen.height);
-        this.minObj.SetActive(num < this.threshold);
-        this.maxObj.SetActive(num >= this.threshold);
+        float ratio = (float) Screen.width / Screen.height;
+        this.minObj.SetActive(ratio < this.threshold);
+        this.maxObj.SetActive(ratio >= this.threshold);
     }
 
     private void OnEnable() {

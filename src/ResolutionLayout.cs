@@ -19,16 +19,16 @@ public class ResolutionLayout : MonoBehaviour {
     private float threshold = 0.74f;
 
     private void Check() {
-        float num = ((float) Screen.width) / ((float) Screen.height);
+        float ratio = (float) Screen.width / Screen.height;
         // Grid layouts use the full Vector2 spacing, while other layouts use only its x.
         if (this.isGridLayout) {
-            ((GridLayoutGroup) this.layoutGroup).spacing = (num < this.threshold) ? this.minSpacing : this.maxSpacing;
+            ((GridLayoutGroup) this.layoutGroup).spacing = (ratio < this.threshold) ? this.minSpacing : this.maxSpacing;
         } else {
-            ((HorizontalOrVerticalLayoutGroup) this.layoutGroup).spacing = (num < this.threshold) ? this.minSpacing.x : this.maxSpacing.x;
+            ((HorizontalOrVerticalLayoutGroup) this.layoutGroup).spacing = (ratio < this.threshold) ? this.minSpacing.x : this.maxSpacing.x;
         }
         // The RectTransform comes from the layout group's object and not from this one. The check
         // only runs on enable.
-        this.layoutGroup.GetComponent<RectTransform>().anchoredPosition = (num < this.threshold) ? this.minPosition : this.maxPosition;
+        this.layoutGroup.GetComponent<RectTransform>().anchoredPosition = (ratio < this.threshold) ? this.minPosition : this.maxPosition;
     }
 
     private void OnEnable() {

@@ -9,9 +9,9 @@ public class ResolutionPotraitItem : MonoBehaviour {
     private void Check() {
         // Height divided by width, the inverse of ResolutionItem. A 1920x1080 screen gives 0.5625
         // and shows minObj.
-        float num = ((float) Screen.height) / ((float) Screen.width);
-        this.minObj.SetActive(num < this.threshold);
-        this.maxObj.SetActive(num >= this.threshold);
+        float ratio = (float) Screen.height / Screen.width;
+        this.minObj.SetActive(ratio < this.threshold);
+        this.maxObj.SetActive(ratio >= this.threshold);
     }
 
     private void OnEnable() {

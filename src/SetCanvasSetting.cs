@@ -48,7 +48,7 @@ public class SetCanvasSetting : MonoBehaviour {
     private void ValidateMatching() {
         if (Application.isPlaying) {
             CanvasScaler scaler = GetComponent<CanvasScaler>();
-            var ratio = (float)Screen.height / (float)Screen.width;
+            var ratio = (float)Screen.height / Screen.width;
             // Tall screens (16:9 or taller, e.g. 1920/1080 = 1.78) match width, and squarer
             // screens (4:3 or less) match height. Ratios in between keep the value already set.
             if (ratio >= 1.7778f) {
