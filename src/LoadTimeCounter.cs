@@ -19,7 +19,7 @@ public class LoadTimeCounter : WelrinorSingletonSafe<LoadTimeCounter>
     public void StopTime()
     {
         // Seconds since the last StartTime; meaningless if StartTime was never called.
-        float end = Time.realtimeSinceStartup - start;
-        Debug.LogWarning("Time taken = " + end);
+        float elapsed = Time.realtimeSinceStartup - start;
+        Debug.LogWarning("Time taken = " + elapsed);
     }
 }

@@ -35,19 +35,19 @@ public class iPhoneXViewManager : MonoBehaviour
 
     private void UpdateUElements()
     {
-        var a = headerRT.anchoredPosition;
+        var position = headerRT.anchoredPosition;
         headerRT.anchorMin = new Vector2(0, 0.5f);
         headerRT.anchorMax = new Vector2(1, 0.5f);
         // 960 is half of REF_HEIGHT; with the anchors now at the vertical centre it keeps the
         // header at the same spot relative to the top.
-        a.y += 960;
-        headerRT.anchoredPosition = a;
-        a = footerRT.anchoredPosition;
+        position.y += 960;
+        headerRT.anchoredPosition = position;
+        position = footerRT.anchoredPosition;
         footerRT.anchorMin = new Vector2(0, 0.5f);
         footerRT.anchorMax = new Vector2(1, 0.5f);
         // Likewise keeps the footer at the same spot relative to the bottom, now that it is
         // anchored at the centre.
-        a.y -= 960;
-        footerRT.anchoredPosition = a;
+        position.y -= 960;
+        footerRT.anchoredPosition = position;
     }
 }
