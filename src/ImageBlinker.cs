@@ -8,7 +8,7 @@ public class ImageBlinker : WelrinorImage, IUpdate
 {
     public Sprite[] images;
 
-    public float blinkTime = 0.5f;
+    public float blinkTime = BLINK_TIME;
 
     private const float BLINK_TIME = 0.5f;
 
