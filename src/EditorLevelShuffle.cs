@@ -100,13 +100,13 @@ public class EditorLevelShuffle : MonoBehaviour {
             allLevelFiles.Add(i, File.ReadAllText(string.Format(LEVEL_FILE_PRE, i)));
         }
 
-        string[] dat = data.Clone() as string[];
-        for (int i = 1; i < dat.Length; i++)
+        string[] shuffledData = data.Clone() as string[];
+        for (int i = 1; i < shuffledData.Length; i++)
         {
-            int level = GetLevel(dat[i]);
+            int level = GetLevel(shuffledData[i]);
             if (level > 0 && start <= level && level <= end && !GlobalData.IsDragonWitchLevel(level))
             {
-                Debug.Log(" [" +level + "] Processing level: " + dat[i]);
+                Debug.Log(" [" +level + "] Processing level: " + shuffledData[i]);
 
                
 
@@ -124,14 +124,14 @@ public class EditorLevelShuffle : MonoBehaviour {
                 }
                 // The missing-key checks above only log; the indexing itself throws if the key is
                 // absent.
-                dat[i] = existing[shuffledLevel];
+                shuffledData[i] = existing[shuffledLevel];
 
-                if (!dat[i].StartsWith(shuffledLevel.ToString())) {
-                    Debug.LogError("Newline = " + dat[i] +" must start with : " + shuffledLevel);
+                if (!shuffledData[i].StartsWith(shuffledLevel.ToString())) {
+                    Debug.LogError("Newline = " + shuffledData[i] +" must start with : " + shuffledLevel);
                 }
                 // The row keeps the donor's data but takes the slot's level number, for example
                 // "137,..." placed in slot 120 becomes "120,...".
-                dat[i] = level + dat[i].Substring(shuffledLevel.ToString().Length);
+                shuffledData[i] = level + shuffledData[i].Substring(shuffledLevel.ToString().Length);
 
                 if (!isDryRun) {
                     File.WriteAllText(string.Format(LEVEL_FILE_PRE,level), allLevelFiles[shuffledLevel]);
@@ -141,7 +141,7 @@ public class EditorLevelShuffle : MonoBehaviour {
 
 
         if (!isDryRun) {
-            File.WriteAllLines(CONFIG_FILE, dat);
+            File.WriteAllLines(CONFIG_FILE, shuffledData);
         }
     }
 }
