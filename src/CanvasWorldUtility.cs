@@ -15,12 +15,12 @@ public static class CanvasWorldUtility
         };
     }
 
-    public static Vector3 CanvasToWorldPoint(Vector2 screenPoint, CanvasScaler canvasScaler, Camera camera)
+    public static Vector3 CanvasToWorldPoint(Vector2 canvasPoint, CanvasScaler canvasScaler, Camera camera)
     {
         return new Vector3()
         {
-            x = screenPoint.x * camera.orthographicSize * 2 / canvasScaler.referenceResolution.y,
-            y = screenPoint.y * camera.orthographicSize * 2 / canvasScaler.referenceResolution.y,
+            x = canvasPoint.x * camera.orthographicSize * 2 / canvasScaler.referenceResolution.y,
+            y = canvasPoint.y * camera.orthographicSize * 2 / canvasScaler.referenceResolution.y,
             z = camera.transform.position.z
         };
     }
