@@ -9,17 +9,17 @@ public class ShowRandomHost : MonoBehaviour {
     private void Awake() {
         // An empty list is filled from the direct children.
         if ((this.hosts == null) || (this.hosts.Count == 0)) {
-            foreach (Transform transform in base.transform) {
-                this.hosts.Add(transform.gameObject);
+            foreach (Transform child in transform) {
+                this.hosts.Add(child.gameObject);
             }
         }
     }
 
     private void OnDisable() {
         if (!((this == null) || (this.hosts == null))) {
-            foreach (GameObject obj2 in this.hosts) {
-                if (obj2 != null) {
-                    obj2.SetActive(false);
+            foreach (GameObject host in this.hosts) {
+                if (host != null) {
+                    host.SetActive(false);
                 }
             }
         }
@@ -30,7 +30,7 @@ public class ShowRandomHost : MonoBehaviour {
         this.OnDisable();
         WelrinorRandom.pickRandom<GameObject>(this.hosts).SetActive(true);
         if ((this.randomPositions != null) && (this.randomPositions.Length > 0)) {
-            base.transform.localPosition = WelrinorRandom.pickRandom<Vector3>(this.randomPositions);
+            transform.localPosition = WelrinorRandom.pickRandom<Vector3>(this.randomPositions);
         }
     }
 }
