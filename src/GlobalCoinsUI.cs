@@ -23,12 +23,7 @@ public class GlobalCoinsUI : WelrinorSingletonSafe<GlobalCoinsUI>
     /// </summary>
     public void AddCoinsDefault(int value, int saleCoins = 0, float animationStartDelay = 0f, bool ignoreTimeScale = false)
     {
-        Vector3 vector = defaultPosition.position;
-        int value2 = value;
-        int saleCoins2 = saleCoins;
-        float animationStartDelay2 = animationStartDelay;
-        bool ignoreTimeScale2 = ignoreTimeScale;
-        AddCoins(vector, value2, saleCoins2, animationStartDelay2, 2f, 0f, 1.25f, ignoreTimeScale2);
+        AddCoins(defaultPosition.position, value, saleCoins, animationStartDelay, 2f, 0f, 1.25f, ignoreTimeScale);
     }
 
     public void AddCoins(Vector3 spawnPosition, int value, int saleCoins = 0, float animationStartDelay = 0f, float animationTime = 2f, float spawnDelay = 0f, float saleAddSpawnDelay = 1.25f, bool ignoreTimeScale = false)
@@ -37,7 +32,7 @@ public class GlobalCoinsUI : WelrinorSingletonSafe<GlobalCoinsUI>
         // coins are added either.
         if (value <= 0)
         {
-            WelrinorLog.Error(base.gameObject.name + " : asking me to add zero coins at: " + StackTraceUtility.ExtractStackTrace());
+            WelrinorLog.Error(gameObject.name + " : asking me to add zero coins at: " + StackTraceUtility.ExtractStackTrace());
             return;
         }
         SpawnBonusCoins(spawnPosition, value, spawnDelay, animationStartDelay, animationTime, ignoreTimeScale);
@@ -45,8 +40,8 @@ public class GlobalCoinsUI : WelrinorSingletonSafe<GlobalCoinsUI>
         {
             // Sale coins start half a unit lower and later, so the two piles do not overlap on
             // screen.
-            Vector3 spawnPosition2 = spawnPosition + 0.5f * Vector3.down;
-            SpawnBonusCoins(spawnPosition2, saleCoins, spawnDelay + saleAddSpawnDelay, animationStartDelay, animationTime, ignoreTimeScale);
+            Vector3 saleSpawnPosition = spawnPosition + 0.5f * Vector3.down;
+            SpawnBonusCoins(saleSpawnPosition, saleCoins, spawnDelay + saleAddSpawnDelay, animationStartDelay, animationTime, ignoreTimeScale);
         }
     }
 
@@ -54,14 +49,14 @@ public class GlobalCoinsUI : WelrinorSingletonSafe<GlobalCoinsUI>
     {
         // The spawn itself is delayed, so a coinsUIPrefab cleared before the call fires spawns
         // nothing.
-        LeanTween.delayedCall(spawnDelay, new Action(delegate
+        LeanTween.delayedCall(spawnDelay, delegate
         {
             if (coinsUIPrefab != null)
             {
-                CoinsUI coinsUI = UnityEngine.Object.Instantiate(coinsUIPrefab);
+                CoinsUI coinsUI = Instantiate(coinsUIPrefab);
                 // Parented with worldPositionStays false first so the instance takes this canvas's
                 // scale, then placed in world space.
-                coinsUI.transform.SetParent(base.transform, false);
+                coinsUI.transform.SetParent(transform, false);
                 coinsUI.transform.position = spawnPosition;
                 coinsUI.transform.rotation = Quaternion.Euler(Vector3.zero);
                 coinsUI.Set(value);
@@ -70,7 +65,7 @@ public class GlobalCoinsUI : WelrinorSingletonSafe<GlobalCoinsUI>
                 coinsUI.transform.SetParent(GetFinalPosition());
                 StartTweening(coinsUI.GetComponent<CanvasGroup>(), value, animationStartDelay, animationTime, ignoreTimeScale);
             }
-        })).setIgnoreTimeScale(ignoreTimeScale);
+        }).setIgnoreTimeScale(ignoreTimeScale);
     }
 
     /// <summary>
@@ -85,7 +80,7 @@ public class GlobalCoinsUI : WelrinorSingletonSafe<GlobalCoinsUI>
             canvasGroup.alpha = v;
         }, 0f, 1f, alphaCoinsTime).setIgnoreTimeScale(ignoreTimeScale);
         // Flight never starts before the fade-in ends, even with a zero start delay.
-        LeanTween.delayedCall(base.gameObject, Mathf.Max(startAnimationDelay, alphaCoinsTime), new Action(delegate
+        LeanTween.delayedCall(gameObject, Mathf.Max(startAnimationDelay, alphaCoinsTime), delegate
         {
             LeanTween.move(canvasGroup.gameObject, GetFinalPosition().position, animationTime).setEase(LeanTweenType.easeOutExpo).setIgnoreTimeScale(ignoreTimeScale);
             LeanTween.value(canvasGroup.gameObject, delegate (float v)
@@ -94,15 +89,15 @@ public class GlobalCoinsUI : WelrinorSingletonSafe<GlobalCoinsUI>
             }, 1f, 0f, Mathf.Max(0.5f * animationTime, alphaCoinsTime)).setDelay(0.5f * animationTime).setIgnoreTimeScale(ignoreTimeScale);
             // Credit comes before Destroy, so the wallet is updated even though the fade-out is
             // cut short.
-            LeanTween.delayedCall(0.8f * animationTime, new Action(delegate
+            LeanTween.delayedCall(0.8f * animationTime, delegate
             {
                 AddCurrency(value);
-            })).setIgnoreTimeScale(ignoreTimeScale);
-            LeanTween.delayedCall(0.9f * animationTime, new Action(delegate
+            }).setIgnoreTimeScale(ignoreTimeScale);
+            LeanTween.delayedCall(0.9f * animationTime, delegate
             {
-                UnityEngine.Object.Destroy(canvasGroup.gameObject);
-            })).setIgnoreTimeScale(ignoreTimeScale);
-        })).setIgnoreTimeScale(ignoreTimeScale);
+                Destroy(canvasGroup.gameObject);
+            }).setIgnoreTimeScale(ignoreTimeScale);
+        }).setIgnoreTimeScale(ignoreTimeScale);
     }
 
     /// <summary>
