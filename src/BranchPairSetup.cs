@@ -56,7 +56,7 @@ public class BranchPairSetup : MonoBehaviour
     {
         var thisTheme = SpriteLoader.Instance.GetLevel(id).theme;
 
-        var button = GameObject.Instantiate(SpriteLoader.Instance.GetLevel(id).buttonPrefab);
+        var button = Instantiate(SpriteLoader.Instance.GetLevel(id).buttonPrefab);
         var selectLevel = button.GetComponentInChildren<SelectLevel>();
         selectLevel.theme = thisTheme;
         selectLevel.IsActive = true;

@@ -50,11 +50,11 @@ public class BuyDialogUsingGems : MonoBehaviour
 	{
 		Result(false);
 		myAnim.MoveOut();
-		LeanTween.delayedCall(gameObject, myAnim.m_MoveOut.Time, (Action)delegate
+		LeanTween.delayedCall(gameObject, myAnim.m_MoveOut.Time, delegate
 		{
-			UnityEngine.Object.Destroy(gameObject);
+			Destroy(gameObject);
 		});
-		base.gameObject.SetActive(false);
+		gameObject.SetActive(false);
 	}
 
 	public void Purchased()

@@ -88,7 +88,7 @@ public class SelectLevel : WelrinorButtonInteractable
             // Nearly transparent rather than disabled, so the button image stays active while the
             // box covers it.
             bgroundSprite.color = new Color(1, 1, 1, 0.01f);
-            var boxObj = Object.Instantiate(BranchPairSetup.Instance.MapAchievementBoxPrefab);
+            var boxObj = Instantiate(BranchPairSetup.Instance.MapAchievementBoxPrefab);
             boxObj.transform.SetParent(transform, true);
             boxObj.transform.position = this.transform.position;
             boxObj.SetActive(true);
@@ -151,7 +151,7 @@ public class SelectLevel : WelrinorButtonInteractable
             var lbUIs = transform.GetComponentsInChildren<MogasLBFriendUI>(true);
             foreach (var lbUI in lbUIs)
             {
-                GameObject.Destroy(lbUI.gameObject);
+                Destroy(lbUI.gameObject);
             }
 
             var list = MogasFriendsMap.Instance.GetMapFriends(ID);
