@@ -10,7 +10,7 @@ public class ComingSoonButton : WelrinorButtonInteractable
 {
     protected override void OnClick()
     {
-        if (UnlockManager.Instance.MaxLevelUnlocked >= 5000)
+        if (UnlockManager.Instance.MaxLevelUnlocked >= BranchPairSetup.MAXLEVEL)
         {
             base.OnClick();
             ShowComingSoonDialog();

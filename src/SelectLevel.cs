@@ -34,7 +34,7 @@ public class SelectLevel : WelrinorButtonInteractable
         {
             // Level 5000 counts as played once it has a score. Any other level counts as played
             // once the max unlocked level is past it.
-            return ID == 5000 ? LevelPlayerPrefs.GetScore(ID) > 0 : UnlockManager.Instance.MaxLevelUnlocked > ID;
+            return ID == BranchPairSetup.MAXLEVEL ? LevelPlayerPrefs.GetScore(ID) > 0 : UnlockManager.Instance.MaxLevelUnlocked > ID;
         }
     }
 
@@ -111,7 +111,7 @@ public class SelectLevel : WelrinorButtonInteractable
         {
             if (myAnimation == null) myAnimation = bgroundSprite.GetComponent<Animation>();
             this.MapName.Set(ID.ToString());
-            var isPower = (ID == 5000) ||
+            var isPower = (ID == BranchPairSetup.MAXLEVEL) ||
             UnlockManager.Instance.ToUnlockAnimal(ID, false) != Animals.None ||
             UnlockManager.Instance.ToUnlockBoost(ID, false) != BoostType.None ||
             UnlockManager.Instance.ToUnlockCharacterTheme(ID, false) != CharacterTheme.None ||

@@ -68,7 +68,7 @@ public class WelrinorMapAchievementManager : WelrinorSingleton<WelrinorMapAchiev
     public bool IsAchievementLevel(int level)
     {
         // 1 <= level <= 5000
-        if (0 < level && level <= 5000)
+        if (0 < level && level <= BranchPairSetup.MAXLEVEL)
         {
             foreach (WelrinorMapAchievement achievement in achievements)
             {
