@@ -16,7 +16,7 @@ public class LifeTimer : WelrinorUpdater
     /// <summary>
     /// Event key shared with the life refill timer; must match the name it is registered under.
     /// </summary>
-    string EVENT_LIFE_TIMER { get { return "ItemManager.EVENT_LIFE_TIMER"; } }
+    string EVENT_LIFE_TIMER { get { return ItemManager.EVENT_LIFE_TIMER; } }
 
     /// <summary>
     /// Claims every interval that has elapsed, so several lives can be added after time away.

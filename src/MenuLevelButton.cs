@@ -7,6 +7,6 @@ public class MenuLevelButton : WelrinorButtonInteractable
     {
         base.OnClick();
         // Scene with build index 3, the menu scene as WelrinorSceneActivator maps it.
-        SceneManager.LoadSceneAsync(3);
+        SceneManager.LoadSceneAsync(Constants.Levels.MENU);
     }
 }

@@ -109,11 +109,11 @@ public class PhotoUI : WelrinorSingletonSafe<PhotoUI>
            && WelrinorPermissionRequester.Instance.HasExtPermission()
            && prevTex != null)
         {
-            WelrinorSocialShareUtility.ShareMedia("Gummy Pop", sharingText, prevTex);
+            WelrinorSocialShareUtility.ShareMedia(Communicator.GAME_NAME, sharingText, prevTex);
         }
         else
         {
-            WelrinorSocialShareUtility.ShareMedia("Gummy Pop", sharingText);
+            WelrinorSocialShareUtility.ShareMedia(Communicator.GAME_NAME, sharingText);
         }
      }
 
