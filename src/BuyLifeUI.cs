@@ -108,7 +108,7 @@ public class BuyLifeUI : WelrinorUpdater
         }
         else
         {
-            PopupCanvas.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP, "Life");
+            PopupCanvas.Instance.Show(PopupCanvas.PopupType.DIAMOND_SHOP, Constants.Analytics.PurchaseSource.LIFE);
         }
     }
 
@@ -116,6 +116,6 @@ public class BuyLifeUI : WelrinorUpdater
     {
         // Base price of 40 gems scaled by the config factor and truncated; a factor of 1.5 gives
         // 60.
-        return (int)(configAdjustFactor * 40);
+        return (int)(configAdjustFactor * AppConfig.FULL_LIFE_COST);
     }
 }

@@ -49,7 +49,7 @@ public class InAppItem : WelrinorButtonInteractable
 		if ( BuyDialog.Instance.ShowEnableBilling( false ) ) {
 			return;
 		}
-		string shopSource = "Shop";
+		string shopSource = Constants.Analytics.PurchaseSource.SHOP;
 		if( !string.IsNullOrEmpty( ShopUI.Instance.ShopSource ) ){
 			shopSource = ShopUI.Instance.ShopSource;
 		}
