@@ -128,24 +128,24 @@ public class MapWorld : MonoBehaviour
         }
     }
 
-    private void InitializeLevels(bool val)
+    private void InitializeLevels(bool activate)
     {
         if (content != null)
         {
-            content.SetActive(val);
+            content.SetActive(activate);
         }
 
-        if (val && !initialized)
+        if (activate && !initialized)
         {
             // Stopping by name does not halt a coroutine started from an IEnumerator, so this call
             // does not cancel a running setup.
             StopCoroutine("InitLevelCor");
-            StartCoroutine(InitLevelCor(val));
+            StartCoroutine(InitLevelCor(activate));
         }
     }
 
 
-    private IEnumerator InitLevelCor(bool val)
+    private IEnumerator InitLevelCor(bool activate)
     {
         CheckLevelInitialized();
 
@@ -159,7 +159,7 @@ public class MapWorld : MonoBehaviour
             }
 
             // Button i gets level minLevel + i, so child order must match level order.
-            levels[i].SetLevel(this.minLevel + i, val);
+            levels[i].SetLevel(this.minLevel + i, activate);
         }
 
         initialized = true;
