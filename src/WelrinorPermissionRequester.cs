@@ -12,7 +12,7 @@ public class WelrinorPermissionRequester : WelrinorSingleton<WelrinorPermissionR
     /// <summary>
     /// Hours between reminders: 168 = 7 × 24.
     /// </summary>
-    private const int EXT_PROMPT_GAP_PERF = 168; //1 week
+    private const int EXT_PROMPT_GAP_HOURS = 168; //1 week
 
     private const string EXT_PERMISSION_REQUESTED_KEY = "WelrinorPermissionRequester.EXT_PERMISSION_REQUESTED_KEY";
     private const string EXT_PERMISSION_PHONE_SETTING_KEY = "WelrinorPermissionRequester.EXT_PERMISSION_PHONE_SETTING_KEY";
@@ -52,7 +52,7 @@ public class WelrinorPermissionRequester : WelrinorSingleton<WelrinorPermissionR
         else
         {
             // A missing date defaults to DateTime.MinValue, so the first reminder always passes.
-            return DateTime.UtcNow.Subtract(WelrinorPlayerPrefs.GetDate(EXT_PROMPT_TIME_PERF, DateTime.MinValue)).TotalHours > EXT_PROMPT_GAP_PERF;
+            return DateTime.UtcNow.Subtract(WelrinorPlayerPrefs.GetDate(EXT_PROMPT_TIME_PERF, DateTime.MinValue)).TotalHours > EXT_PROMPT_GAP_HOURS;
         }
     }
 
