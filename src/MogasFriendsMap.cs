@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Welrinor;
 
 /// <summary>
-/// The player's friends on the map, from the game server. The server can't be reached, so no friend is
+/// The player's friends on the map, from the game server. Nothing fills the list, so no friend is
 /// ever listed.
 /// </summary>
 public class MogasFriendsMap : WelrinorSingletonScene<MogasFriendsMap>
@@ -11,7 +11,7 @@ public class MogasFriendsMap : WelrinorSingletonScene<MogasFriendsMap>
     public MogasLBFriendUI friendPrefab;
 
     /// <summary>
-    /// Raised when the server sends friends; never, here.
+    /// Raised when the server sends friends; nothing raises it.
     /// </summary>
     public static Action FriendsUpdated = () => { };
 

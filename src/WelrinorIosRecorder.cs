@@ -3,7 +3,7 @@ using UnityEngine;
 using Welrinor;
 
 /// <summary>
-/// Stub recorder: every flag returns false and every action does nothing, so callers always take
+/// Recorder that never records: every flag returns false and every action does nothing, so callers always take
 /// their non-recording paths.
 /// </summary>
 public class WelrinorIosRecorder : WelrinorSingleton<WelrinorIosRecorder>{
