@@ -21,15 +21,15 @@ public class BubbleThemeManager : WelrinorSingleton<BubbleThemeManager>
 	/// </summary>
 	public void Initialize()
 	{
-		SetTheme((CharacterTheme)ObscuredPrefs.GetInt("CharacterTheme"));
-		SetTheme((EnemyTheme)ObscuredPrefs.GetInt("DragonTheme"));
+		SetTheme((CharacterTheme)ObscuredPrefs.GetInt(PP_KEY_CHARACTER_THEME));
+		SetTheme((EnemyTheme)ObscuredPrefs.GetInt(PP_KEY_DRAGON_THEME));
 	}
 
 	public void SetTheme(CharacterTheme charTheme)
 	{
 		this.charTheme = charTheme;
 		CheckTheme();
-		ObscuredPrefs.SetInt("CharacterTheme", (int)this.charTheme);
+		ObscuredPrefs.SetInt(PP_KEY_CHARACTER_THEME, (int)this.charTheme);
 		ThemeChanged();
 	}
 
@@ -37,7 +37,7 @@ public class BubbleThemeManager : WelrinorSingleton<BubbleThemeManager>
 	{
 		this.dragTheme = dragTheme;
 		CheckTheme();
-		ObscuredPrefs.SetInt("DragonTheme", (int)this.dragTheme);
+		ObscuredPrefs.SetInt(PP_KEY_DRAGON_THEME, (int)this.dragTheme);
 		ThemeChanged();
 	}
 
