@@ -39,7 +39,7 @@ public class CharacterThemeDisplayItem : MonoBehaviour {
 			item = GetComponentInChildren<SkeletonAnimation> ();
 		}
 		if (item == null) {
-			GameObject clone = UnityEngine.Object.Instantiate (UnityEngine.Resources.Load (GetPath ())) as GameObject;
+			GameObject clone = Instantiate (Resources.Load (GetPath ())) as GameObject;
 			clone.transform.SetParent (transform, false);
 			item = clone.GetComponent<SkeletonAnimation> ();
 		}

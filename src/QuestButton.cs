@@ -17,7 +17,7 @@ public class QuestButton : CancelAutoPlayButton
         base.OnEnable();
         if (!AppConfig.TEST && (UnlockManager.Instance.MaxLevelUnlocked < 15))
         {
-            base.gameObject.SetActive(false);
+            gameObject.SetActive(false);
         }
     }
 
@@ -29,7 +29,7 @@ public class QuestButton : CancelAutoPlayButton
         // The quest UI is loaded from Resources on the first click only and reused after that.
         if (this.questUI == null)
         {
-            GameObject go = UnityEngine.Object.Instantiate(Resources.Load(this.resourceName)) as GameObject;
+            GameObject go = Instantiate(Resources.Load(this.resourceName)) as GameObject;
             go.name = this.resourceName;
             go.transform.SetParent(this.parent, false);
             // Kept inactive until set up, so the activation below triggers its OnEnable.

@@ -12,7 +12,7 @@ public class QuestWiggleAnimator : WelrinorUpdater
 
     private void Awake()
     {
-        this.anim = base.GetComponent<Animation>();
+        this.anim = GetComponent<Animation>();
         this.anim.enabled = false;
         this.isAnimating = false;
     }
