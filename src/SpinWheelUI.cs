@@ -166,19 +166,19 @@ public class SpinWheelUI : WelrinorUpdater
     // Jackpot grants lives and gems, and on a coin flip one unlocked booster too.
     if (reward == GiftManager.GiftType.JACKPOT)
     {
-      var arrPs = new List<GiftManager.GiftReward>();
-      arrPs.Add(newGiftReward(GiftManager.GiftType.LIFE));
-      arrPs.Add(newGiftReward(GiftManager.GiftType.GEMS));
+      var jackpot = new List<GiftManager.GiftReward>();
+      jackpot.Add(newGiftReward(GiftManager.GiftType.LIFE));
+      jackpot.Add(newGiftReward(GiftManager.GiftType.GEMS));
       if (WelrinorRandom.getRandomBool())
       {
-        arrPs.Add(CheckUnlockedGift());
+        jackpot.Add(CheckUnlockedGift());
       }
-      GiftUI.Instance.GiveGifts(arrPs);
+      GiftUI.Instance.GiveGifts(jackpot);
     }
     else
     {
-      var rw = newGiftReward(reward);
-      GiftManager.Instance.GiveGift(rw, spawnPoint.position);
+      var gift = newGiftReward(reward);
+      GiftManager.Instance.GiveGift(gift, spawnPoint.position);
     }
     Check();
     spinNowText.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_SPIN_NOW));
