@@ -30,10 +30,10 @@ public class BubbleThemeItem : MonoBehaviour
 		}
 		if (sr != null && sr.sprite != null)
 		{
-			Sprite sprite2 = GetSprite(sr.sprite);
-			if (sprite2 != null)
+			Sprite sprite = GetSprite(sr.sprite);
+			if (sprite != null)
 			{
-				sr.sprite = sprite2;
+				sr.sprite = sprite;
 			}
 		}
 	}
