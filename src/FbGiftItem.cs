@@ -61,13 +61,13 @@ public class FbGiftItem : MonoBehaviour {
         // The name from the request is shown first and is replaced by the friend's name once
         // friend data is available.
         playerName.Set(req.FromName);
-        FB_UserInfo obj = null;
+        FB_UserInfo friend = null;
         // Also runs again from FbFriendsLoaded, so the name and photo are filled in when friend
         // data arrives later.
-        if (SPFacebook.Instance.IsLoggedIn && SPFacebook.Instance.friends != null && SPFacebook.Instance.friends.TryGetValue(req.FromId, out obj))
+        if (SPFacebook.Instance.IsLoggedIn && SPFacebook.Instance.friends != null && SPFacebook.Instance.friends.TryGetValue(req.FromId, out friend))
         {
-            playerName.Set(obj.Name);
-            WelrinorSPFacebook.Instance.LoadFbUserPhoto(obj, SetFriendPhoto, true);
+            playerName.Set(friend.Name);
+            WelrinorSPFacebook.Instance.LoadFbUserPhoto(friend, SetFriendPhoto, true);
         }
 
         //need to refres explicitly
