@@ -79,12 +79,12 @@ public class PlayGiftManager : WelrinorSingleton<PlayGiftManager> {
         {
             // Seconds from now until the saved due date; only a positive value moves the index, to
             // the first entry longer than it, plus one.
-            int secGone = (int)(WelrinorObscuredPrefs.GetDate(PP_KEY).Subtract(DateTime.Now).TotalSeconds);
-            if (secGone > 0)
+            int secondsLeft = (int)(WelrinorObscuredPrefs.GetDate(PP_KEY).Subtract(DateTime.Now).TotalSeconds);
+            if (secondsLeft > 0)
             {
                 for (sessionHitIndex = 0; sessionHitIndex < AppConfig.LocalGiftTime.Length; sessionHitIndex++)
                 {
-                    if (secGone < AppConfig.GetLocalGiftTime(sessionHitIndex))
+                    if (secondsLeft < AppConfig.GetLocalGiftTime(sessionHitIndex))
                     {
                         break;
                     }
