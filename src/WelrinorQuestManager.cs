@@ -39,11 +39,11 @@ public class WelrinorQuestManager : WelrinorSingleton<WelrinorQuestManager>{
         }else{
             // Caps the loop at 20 rounds so it always ends, even when generators keep returning
             // null or duplicates.
-            int maxItems = 20;
+            int maxRounds = 20;
             int pickCount = WelrinorRandom.pickRandom<int>(2,3);
             // One round can add up to four tasks, so the count may pass pickCount; for example
             // pickCount 2 can end with 4 tasks, which Validate trims to 3.
-            while (maxItems-- > 0 && activeQuest.tasks.Count < pickCount){
+            while (maxRounds-- > 0 && activeQuest.tasks.Count < pickCount){
                 // Bubble tasks roll at 50 percent and the others at 20 percent, so bubble tasks
                 // are the most common.
                 if (WelrinorRandom.getRandomWeightageBool(50)) AddToQuest(newBubbleTask());
@@ -82,7 +82,7 @@ public class WelrinorQuestManager : WelrinorSingleton<WelrinorQuestManager>{
     void AddToQuest(WelrinorQuestTask task){
         if (task != null)
             if (activeQuest.tasks != null)
-                if (!activeQuest.tasks.Any(prod => prod.type == task.type && prod.identifier == task.identifier))
+                if (!activeQuest.tasks.Any(existing => existing.type == task.type && existing.identifier == task.identifier))
                     activeQuest.tasks.Add(task);
     }
     /// <summary>
