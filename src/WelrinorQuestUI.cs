@@ -57,26 +57,26 @@ public class WelrinorQuestUI : WelrinorUpdater{
         }
     }
     void CheckQuest(){
-        var rowIds = Google2u.Localization.rowIds.ID_WIN;
+        var textId = Google2u.Localization.rowIds.ID_WIN;
         preFixFooter = TextStrings.Get(Google2u.Localization.rowIds.ID_NEXT_IN);
         // Awarded takes priority over completed, since an awarded quest is also complete.
         if (quest.IsAwarded){
             backLight.SetActive(false);
             rewardButton.interactable = false;
-            rowIds = Google2u.Localization.rowIds.ID_AWARDED;
+            textId = Google2u.Localization.rowIds.ID_AWARDED;
         } else if (quest.IsCompleted()){
             backLight.SetActive(true);
             rewardButton.interactable = true;
-            rowIds = Google2u.Localization.rowIds.ID_COLLECT;
+            textId = Google2u.Localization.rowIds.ID_COLLECT;
         }else{
             backLight.SetActive(false);
             rewardButton.interactable = false;
-            rowIds = Google2u.Localization.rowIds.ID_COLLECT;
+            textId = Google2u.Localization.rowIds.ID_COLLECT;
             preFixFooter = TextStrings.Get(Google2u.Localization.rowIds.ID_ENDING_IN);
         }
         preFixFooter = preFixFooter + " ";
-        collectWinText.Set(TextStrings.Get(rowIds));
-        collectedWinText.Set(TextStrings.Get(rowIds));
+        collectWinText.Set(TextStrings.Get(textId));
+        collectedWinText.Set(TextStrings.Get(textId));
         collectWinText.gameObject.SetActive(quest.IsCompleted() && !quest.IsAwarded);
         // Exactly one of the two texts is visible, depending on the one above.
         collectedWinText.gameObject.SetActive(!collectWinText.gameObject.activeInHierarchy);
