@@ -48,9 +48,9 @@ public class WelrinorQuestTaskUI : MonoBehaviour{
             }
         }
         else if (task.type == WelrinorQuestType.BABY_BIRD){
-            var crittersColor = task.identifier.ToEnum<RescueBirdTheme>();
-            icon.sprite = SpriteLoader.Instance.GetBabyBirdIcon(crittersColor);
-            mission.Set(string.Format("{0} {1} {2}", TextStrings.Get(rowIds.ID_RESCUE), task.endCounter,crittersColor.GetName()));
+            var babyBird = task.identifier.ToEnum<RescueBirdTheme>();
+            icon.sprite = SpriteLoader.Instance.GetBabyBirdIcon(babyBird);
+            mission.Set(string.Format("{0} {1} {2}", TextStrings.Get(rowIds.ID_RESCUE), task.endCounter,babyBird.GetName()));
         }
         else if (task.type == WelrinorQuestType.BOOST){
             var boostType = task.identifier.ToEnum<BoostType>();
