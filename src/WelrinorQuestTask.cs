@@ -18,6 +18,6 @@ public class WelrinorQuestTask {
     }
 
     public override string ToString() {
-        return string.Format("[WelrinorQuestTask: type={0}, identifier={1}, counter={2}, endCounter={3}]", new object[] { this.type, this.identifier, this.counter, this.endCounter });
+        return string.Format("[WelrinorQuestTask: type={0}, identifier={1}, counter={2}, endCounter={3}]", this.type, this.identifier, this.counter, this.endCounter);
     }
 }
