@@ -86,9 +86,9 @@ public class BoostManager : WelrinorSingleton<BoostManager>
 	public void Initialize()
 	{
 		boostPurchased = null;
-		if (ObscuredPrefs.HasKey("ppKeyBoostPurchased"))
+		if (ObscuredPrefs.HasKey(PP_KEY))
 		{
-			boostPurchased = WelrinorJsonConvert.DeserializeObject<Dictionary<BoostType, int>>(ObscuredPrefs.GetString("ppKeyBoostPurchased"));
+			boostPurchased = WelrinorJsonConvert.DeserializeObject<Dictionary<BoostType, int>>(ObscuredPrefs.GetString(PP_KEY));
 		}
 		if (boostPurchased == null)
 		{
@@ -109,7 +109,7 @@ public class BoostManager : WelrinorSingleton<BoostManager>
 	protected override void Save()
 	{
 		base.Save();
-		ObscuredPrefs.SetString("ppKeyBoostPurchased", JsonConvert.SerializeObject(boostPurchased));
+		ObscuredPrefs.SetString(PP_KEY, JsonConvert.SerializeObject(boostPurchased));
 	}
 
 	private void Check()
