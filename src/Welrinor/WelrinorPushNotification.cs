@@ -26,13 +26,13 @@ namespace Welrinor
                 {
                     // Removing the handlers before adding them keeps exactly one subscription
                     // each, because Initialize runs again on every re-init.
-                    FirebaseMessaging.MessageReceived -= new EventHandler<MessageReceivedEventArgs>(this.OnMessageReceived);
-                    FirebaseMessaging.TokenReceived -= new EventHandler<TokenReceivedEventArgs>(this.OnTokenReceived);
-                    FirebaseMessaging.MessageReceived += new EventHandler<MessageReceivedEventArgs>(this.OnMessageReceived);
-                    FirebaseMessaging.TokenReceived += new EventHandler<TokenReceivedEventArgs>(this.OnTokenReceived);
+                    FirebaseMessaging.MessageReceived -= OnMessageReceived;
+                    FirebaseMessaging.TokenReceived -= OnTokenReceived;
+                    FirebaseMessaging.MessageReceived += OnMessageReceived;
+                    FirebaseMessaging.TokenReceived += OnTokenReceived;
                     // Re-arms the re-init timer, so RefreshPause calls Initialize again roughly
                     // every 12 hours.
-                    WelrinorEventManager.Instance.ResetRegisterEventHours("WelrinorPushNotification.INIT_MESSAGING_EVENT", 12f);
+                    WelrinorEventManager.Instance.ResetRegisterEventHours(INIT_MESSAGING_EVENT_NAME, INIT_MESSAGING_EVENT_HOURS);
                 }
                 else
                 {
@@ -46,7 +46,7 @@ namespace Welrinor
             base.RefreshPause();
             // The second argument is passed as true. The event becomes ready once its registered
             // hours have elapsed.
-            if (WelrinorEventManager.Instance.IsReady("WelrinorPushNotification.INIT_MESSAGING_EVENT", true))
+            if (WelrinorEventManager.Instance.IsReady(INIT_MESSAGING_EVENT_NAME, true))
             {
                 this.Initialize();
             }
@@ -66,7 +66,7 @@ namespace Welrinor
                     {
                         // The key match ignores case. Every matching pair is forwarded, so a
                         // duplicate key delivers the gift payload more than once.
-                        if (string.Equals(pair.Key, "AdminGift", StringComparison.OrdinalIgnoreCase))
+                        if (string.Equals(pair.Key, ADMIN_GIFT_KEY, StringComparison.OrdinalIgnoreCase))
                         {
                             AdminGiftChecker.Instance.ReceivedPushAdminGift(pair.Value);
                         }
