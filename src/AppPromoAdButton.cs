@@ -26,7 +26,7 @@ public class AppPromoAdButton : CancelAutoPlayButton
 	/// </summary>
 	int GetMinCrossPromoteLevel()
 	{
-		if (SceneManager.GetActiveScene().buildIndex == 5) return 21;
+		if (SceneManager.GetActiveScene().buildIndex == Constants.Levels.GAME) return 21;
 		else return 16;
 	}
 
@@ -90,8 +90,8 @@ public class AppPromoAdButton : CancelAutoPlayButton
 	protected override void OnClick ()
 	{
 		base.OnClick ();
-		WelrinorGoogleAnalytics.Instance.SendEventHit("Button", "WelrinorCrossPromo", SceneManager.GetActiveScene().buildIndex == 4 ?  "MapCrossPromo" : "GameCrossPromo");
-		WelrinorFirebaseAnalytics.SendButtonHit(SceneManager.GetActiveScene().buildIndex == 4 ?  "MapCrossPromo" : "GameCrossPromo", "WelrinorCross");
+		WelrinorGoogleAnalytics.Instance.SendEventHit("Button", "WelrinorCrossPromo", SceneManager.GetActiveScene().buildIndex == Constants.Levels.MAP ?  "MapCrossPromo" : "GameCrossPromo");
+		WelrinorFirebaseAnalytics.SendButtonHit(SceneManager.GetActiveScene().buildIndex == Constants.Levels.MAP ?  "MapCrossPromo" : "GameCrossPromo", "WelrinorCross");
 
         if (myApp != null)
 		{

@@ -40,7 +40,7 @@ public class GameSceneController : MonoBehaviour
     public void RestartLevelForBabyWitch()
     {
         // Loads build index 5, the same scene that RestartGameUsingLife loads.
-        SceneManager.LoadSceneAsync(5);
+        SceneManager.LoadSceneAsync(Constants.Levels.GAME);
     }
 
     public void QuitAndRestartGameUsingLife()
@@ -62,7 +62,7 @@ public class GameSceneController : MonoBehaviour
             ItemManager.Instance.SpendLife(1);
             LevelSelectController.UsingLevelUp = false;
             LevelSelectController.IsSecondWitchAttack = false;
-            SceneManager.LoadSceneAsync(5);
+            SceneManager.LoadSceneAsync(Constants.Levels.GAME);
         }
         else
         {
@@ -91,7 +91,7 @@ public class GameSceneController : MonoBehaviour
     {
         // The flags are reset before the scene load starts.
         BranchPairSetup.ResetAllValue();
-        SceneManager.LoadSceneAsync(4);
+        SceneManager.LoadSceneAsync(Constants.Levels.MAP);
         WelrinorLoading.Instance.Show(true);
     }
 
