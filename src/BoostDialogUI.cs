@@ -80,7 +80,7 @@ public class BoostDialogUI : WelrinorSingletonSafe<BoostDialogUI>
 	private int GetCost(BoostType myBoost)
 	{
 		// Truncates toward zero, e.g. base 35 with factor 1.5 gives 52, not 53.
-		return (int)((float)BoostManager.Instance.GetOrigCost(myBoost) * configAdjustFactor);
+		return (int)(BoostManager.Instance.GetOrigCost(myBoost) * configAdjustFactor);
 	}
 
 	private void Show()
@@ -98,8 +98,7 @@ public class BoostDialogUI : WelrinorSingletonSafe<BoostDialogUI>
 			return;
 		}
 		icon.sprite = SpriteLoader.Instance.GetBoostIconSprite(myBoost);
-		BuyBoostItemUI[] array = buyBoostItems;
-		foreach (BuyBoostItemUI buyBoostItemUI in array)
+		foreach (BuyBoostItemUI buyBoostItemUI in buyBoostItems)
 		{
 			buyBoostItemUI.Set(SpriteLoader.Instance.GetBoostIconSprite(myBoost), GetCost(myBoost));
 		}
@@ -265,28 +264,28 @@ public class BoostDialogUI : WelrinorSingletonSafe<BoostDialogUI>
 	/// </summary>
 	public void SpawnPreLevelBoost(BoostType boost)
 	{
-		GameObject gameObject = null;
+		GameObject spawned = null;
 		switch (boost)
 		{
 		case BoostType.Arrow:
-			gameObject = UnityEngine.Object.Instantiate(boostPower_Arrow);
+			spawned = Instantiate(boostPower_Arrow);
 			break;
 		case BoostType.ThreeBubbles:
-			gameObject = UnityEngine.Object.Instantiate(boostPower_ThreeBubble);
+			spawned = Instantiate(boostPower_ThreeBubble);
 			break;
 		case BoostType.DoubleScore:
-			gameObject = UnityEngine.Object.Instantiate(boostPower_DoubleScore);
+			spawned = Instantiate(boostPower_DoubleScore);
 			break;
 		case BoostType.PlusBalls:
-			gameObject = UnityEngine.Object.Instantiate(boostPower_PlusBalls);
+			spawned = Instantiate(boostPower_PlusBalls);
 			break;
 		default:
 			WelrinorLog.Error("Awarding unknown boost: " + boost);
 			break;
 		}
-		if (gameObject != null)
+		if (spawned != null)
 		{
-			UnityEngine.Object.Destroy(gameObject, 1f);
+			Destroy(spawned, 1f);
 		}
 	}
 
@@ -396,21 +395,21 @@ public class BoostDialogUI : WelrinorSingletonSafe<BoostDialogUI>
 
 	private void SpawnMoveToBubble(Sprite icon, Action onComplete)
 	{
-		GameObject temp = UnityEngine.Object.Instantiate(imgPrefab);
-		temp.transform.SetParent(base.transform, false);
-		temp.GetComponent<Image>().sprite = icon;
+		GameObject flyingIcon = Instantiate(imgPrefab);
+		flyingIcon.transform.SetParent(transform, false);
+		flyingIcon.GetComponent<Image>().sprite = icon;
 		if (spawnPos != null)
 		{
-			temp.transform.position = spawnPos.position;
+			flyingIcon.transform.position = spawnPos.position;
 		}
-		temp.SetActive(true);
+		flyingIcon.SetActive(true);
 		// Targets the loaded bubble position read at launch, 0.5 s flight. The completion handler
 		// runs the effect, then unpauses, then destroys the icon.
-		LeanTween.move(temp, controller.GetLoadedBubblePos(), 0.5f).setEase(LeanTweenType.easeInOutExpo).setOnComplete((Action)delegate
+		LeanTween.move(flyingIcon, controller.GetLoadedBubblePos(), 0.5f).setEase(LeanTweenType.easeInOutExpo).setOnComplete(delegate
 		{
 			onComplete();
 			GameplayController.Instance.gamePaused = false;
-			UnityEngine.Object.Destroy(temp);
+			Destroy(flyingIcon);
 		});
 	}
 }
