@@ -36,21 +36,21 @@ public class BuyBoostItemUI : WelrinorButtonInteractable
 	/// </summary>
 	private int GetCost(int perItemCost, int count)
 	{
-		float num = 0f;
+		float discountPercent = 0f;
 		if (count >= 5)
 		{
-			num += 5f;
+			discountPercent += 5f;
 		}
 		if (count >= 10)
 		{
-			num += 5f;
+			discountPercent += 5f;
 		}
-		float num2 = (float)count * (float)perItemCost * (1f - num / 100f);
-		int num3 = (int)num2;
-		if (num > 0f)
+		float discountedCost = (float)count * perItemCost * (1f - discountPercent / 100f);
+		int cost = (int)discountedCost;
+		if (discountPercent > 0f)
 		{
-			num3 -= num3 % 5;
+			cost -= cost % 5;
 		}
-		return num3;
+		return cost;
 	}
 }
