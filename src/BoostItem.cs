@@ -18,11 +18,11 @@ public class BoostItem : MonoBehaviour
 	{
 		if (!AppConfig.TEST && unlockedOnly && !UnlockManager.Instance.IsUnlocked(me))
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 		if (setMyIcon)
 		{
-			base.GetComponent<Image>().sprite = SpriteLoader.Instance.GetBoostIconSprite(me);
+			GetComponent<Image>().sprite = SpriteLoader.Instance.GetBoostIconSprite(me);
 		}
 	}
 }

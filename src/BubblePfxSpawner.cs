@@ -22,7 +22,7 @@ public class BubblePfxSpawner : WelrinorSingletonScene<BubblePfxSpawner>
 		// Ten bursts are pre-created; the pool grows when all are active.
 		for (int i = 0; i < 10; i++)
 		{
-			GameObject bubble = GameObject.Instantiate(bubbleBurstParticle) as GameObject;
+			GameObject bubble = Instantiate(bubbleBurstParticle);
 			bubble.transform.SetParent(transform, true);
 			bubbleBurstParticleList.Add(bubble);
 		}
@@ -30,7 +30,7 @@ public class BubblePfxSpawner : WelrinorSingletonScene<BubblePfxSpawner>
 
 	public GameObject SpawnBombParticleEffect(Vector3 spawnPosition)
 	{
-		GameObject bomb = GameObject.Instantiate(bombBurstParticle, spawnPosition, Quaternion.identity) as GameObject;
+		GameObject bomb = Instantiate(bombBurstParticle, spawnPosition, Quaternion.identity);
 		bomb.transform.SetParent(transform, true);
 		bomb.transform.position = spawnPosition;
 		bomb.SetActive(true);
@@ -64,7 +64,7 @@ public class BubblePfxSpawner : WelrinorSingletonScene<BubblePfxSpawner>
 			}
 		}
 
-		GameObject newBubble = GameObject.Instantiate(bubbleBurstParticle, spawnPosition, Quaternion.identity) as GameObject;
+		GameObject newBubble = Instantiate(bubbleBurstParticle, spawnPosition, Quaternion.identity);
 		newBubble.transform.SetParent(transform, true);
 		newBubble.transform.position = spawnPosition;
 		bubbleBurstParticleList.Add(newBubble);

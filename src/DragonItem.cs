@@ -133,7 +133,7 @@ public class DragonItem : MonoBehaviour, IGameplayAnim {
     }
 
     private void SpawnDeathPrefab() {
-        GameObject effect = GameObject.Instantiate(SpriteLoader.Instance.effects.DragonDeathEffect) as GameObject;
+        GameObject effect = Instantiate(SpriteLoader.Instance.effects.DragonDeathEffect);
         effect.transform.SetParent(this.transform, false);
     }
 

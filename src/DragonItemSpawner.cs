@@ -15,7 +15,7 @@ public class DragonItemSpawner : MonoBehaviour {
         if (item == null) {
             // Loads the prefab only once; later calls return the cached item until Free destroys
             // it.
-            GameObject itemObj = GameObject.Instantiate(Resources.Load(GetPath())) as GameObject;
+            GameObject itemObj = Instantiate(Resources.Load(GetPath())) as GameObject;
             itemObj.transform.SetParent(this.transform, false);
             item = itemObj.GetComponent<DragonItem>();
         }
@@ -26,7 +26,7 @@ public class DragonItemSpawner : MonoBehaviour {
         // Free does not clear item, but Unity's overloaded null check makes the destroyed item
         // compare as null, so the next Spawn instantiates a new one.
         if(item != null) {
-            GameObject.Destroy(item.gameObject);
+            Destroy(item.gameObject);
         }
     }
     /// <summary>

@@ -111,7 +111,7 @@ public class NewBallHelper : MonoBehaviour
     /// </summary>
     GameObject SpawnTutorial(string toSpawn)
     {
-        GameObject go = (GameObject)GameObject.Instantiate(ResourceLoader.Instance.GetObj(toSpawn, false));
+        GameObject go = Instantiate(ResourceLoader.Instance.GetObj(toSpawn, false));
         go.transform.SetParent(tutorialParent.transform, false);
 
         tutorialParent.SetActive(true);
@@ -153,7 +153,7 @@ public class NewBallHelper : MonoBehaviour
     /// </summary>
     void SpawnAnimatedTutorial(string toSpawn)
     {
-        GameObject spawned = (GameObject)GameObject.Instantiate(ResourceLoader.Instance.GetObj(toSpawn, false));
+        GameObject spawned = Instantiate(ResourceLoader.Instance.GetObj(toSpawn, false));
         spawned.transform.SetParent(tutorialParent.transform, false);
 
         tutorialParent.SetActive(true);
@@ -235,7 +235,7 @@ public class NewBallHelper : MonoBehaviour
             // The swap tutorial is parented to this object rather than tutorialParent, so
             // CloseTutorial will not find it; Update unpauses once the player swaps.
             gamePlayController.gamePaused = true;
-            GameObject swapTut = (GameObject)GameObject.Instantiate(ResourceLoader.Instance.GetObj(PrefabNames.SWAP, false));
+            GameObject swapTut = Instantiate(ResourceLoader.Instance.GetObj(PrefabNames.SWAP, false));
             swapTut.transform.SetParent(transform, false);
 
             swapTut.GetComponent<PlaneTweener>().Show(() =>

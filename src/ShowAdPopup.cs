@@ -94,7 +94,7 @@ public class ShowAdPopup : MonoBehaviour
 		if ( LevelSelectController.NewUnlockedLevel == 9 && UnlockManager.Instance.MaxLevelUnlocked == 9 && !LevelSelectController.NewLevelRewardRecieved ) {
 			PlayGiftManager.Instance.MarkReady();
 			var dialog = WelrinorDialog.Instance.Show( TextStrings.Get( rowIds.ID_COLLECT_GIFT), TextStrings.Get( rowIds.ID_TREASURE), null, false, SpriteLoader.Instance.others.giftBox, TweenMe.ShowEffect.FromBottom );
-			Vector2 highlightedItemPos = (Vector2)localGiftButton.transform.position;
+			Vector2 highlightedItemPos = localGiftButton.transform.position;
 			dialog.ShowOverlayButton( highlightedItemPos, OverlayButtonController.OverlayItem.FREE_TREASURE, ()=>{
 				localGiftButton.ButtonClicked();
 			});
