@@ -21,48 +21,48 @@ public class BirdHelp : MonoBehaviour {
 		if(blinker == null) blinker = GetComponent<ImageBlinker>();
 			
 		// Set the character actors:
-		EnemyTheme toUnlock = UnlockManager.Instance.ToUnlockDragonTheme(GlobalData.GetCurrentLevel(),true);
-		Animals toUnlockA = UnlockManager.Instance.ToUnlockAnimal(GlobalData.GetCurrentLevel(),true);
-		RescueBirdTheme toUnlockB = UnlockManager.Instance.ToUnlockBabyBirdTheme(GlobalData.GetCurrentLevel(),true);
-		BoostType toUnlockC = UnlockManager.Instance.ToUnlockBoost(GlobalData.GetCurrentLevel(),true);
+		EnemyTheme toUnlockDragon = UnlockManager.Instance.ToUnlockDragonTheme(GlobalData.GetCurrentLevel(),true);
+		Animals toUnlockAnimal = UnlockManager.Instance.ToUnlockAnimal(GlobalData.GetCurrentLevel(),true);
+		RescueBirdTheme toUnlockBabyBird = UnlockManager.Instance.ToUnlockBabyBirdTheme(GlobalData.GetCurrentLevel(),true);
+		BoostType toUnlockBoost = UnlockManager.Instance.ToUnlockBoost(GlobalData.GetCurrentLevel(),true);
 
 		// Checks run in order and only the first match shows, so dragon takes priority over
 		// animals, baby birds and boosts.
-		if (toUnlock.IsSpecific())
+		if (toUnlockDragon.IsSpecific())
 		{
-			CharactersUI.Instance.Show (toUnlock);
+			CharactersUI.Instance.Show (toUnlockDragon);
 			t1.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_DRAGON_1));
 			t2.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_DRAGON_2));
-			heading.Set(toUnlock.GetName());
+			heading.Set(toUnlockDragon.GetName());
 		}
-		else if (toUnlockA.IsWalkAnimal())
+		else if (toUnlockAnimal.IsWalkAnimal())
 		{
-			CharactersUI.Instance.Show(toUnlockA);
+			CharactersUI.Instance.Show(toUnlockAnimal);
 			t1.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_ANIMAL_1));
 			t2.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_ANIMAL_2));
-			heading.Set(toUnlockA.GetName ());
+			heading.Set(toUnlockAnimal.GetName ());
 		}
-		else if (toUnlockA.IsFlyBird())
+		else if (toUnlockAnimal.IsFlyBird())
 		{
-			CharactersUI.Instance.Show(toUnlockA);
+			CharactersUI.Instance.Show(toUnlockAnimal);
 			t1.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_ANIMAL_BIRD_1));
 			t2.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_ANIMAL_BIRD_2));
-			heading.Set(toUnlockA.GetName ());
+			heading.Set(toUnlockAnimal.GetName ());
 		}
-		else if (toUnlockB.IsFlyBird())
+		else if (toUnlockBabyBird.IsFlyBird())
 		{
-			CharactersUI.Instance.Show(toUnlockB);
+			CharactersUI.Instance.Show(toUnlockBabyBird);
 			t1.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_BABY_BIRDS_FLY_1));
 			t2.Set(TextStrings.Get(Google2u.Localization.rowIds.ID_HOW_TO_PLAY_BABY_BIRDS_FLY_2));
-			heading.Set(toUnlockB.GetName ());
+			heading.Set(toUnlockBabyBird.GetName ());
 		}
-		else if (toUnlockC.IsSpecific())
+		else if (toUnlockBoost.IsSpecific())
 		{
 			// A boost has no character to show, so its icon is blinked instead.
-			blinker.images = new Sprite [] { SpriteLoader.Instance.GetBoostIconSprite(toUnlockC) };
-			t1.Set(toUnlockC.GetDescription ());
+			blinker.images = new Sprite [] { SpriteLoader.Instance.GetBoostIconSprite(toUnlockBoost) };
+			t1.Set(toUnlockBoost.GetDescription ());
 			t2.Set(string.Empty);
-			heading.Set(toUnlockC.GetName ());
+			heading.Set(toUnlockBoost.GetName ());
 		}
 		// Local Gift
 		else

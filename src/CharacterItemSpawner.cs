@@ -16,13 +16,13 @@ public class CharacterItemSpawner : MonoBehaviour
             return item;
         }
 
-        GameObject obj = Instantiate(ResourceLoader.Instance.GetObj(GetPath(), true));
-        obj.transform.SetParent(transform, false);
-        item = obj.GetComponentInChildren<CharacterItem>(true);
+        GameObject spawned = Instantiate(ResourceLoader.Instance.GetObj(GetPath(), true));
+        spawned.transform.SetParent(transform, false);
+        item = spawned.GetComponentInChildren<CharacterItem>(true);
         if (item == null)
         {
             // Adds a CharacterItem if the prefab has none, so Spawn never returns null.
-            item = obj.AddComponent<CharacterItem>();
+            item = spawned.AddComponent<CharacterItem>();
         }
         item.me = me;
         return item;

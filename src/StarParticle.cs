@@ -35,7 +35,7 @@ public class StarParticle : MonoBehaviour
         rtransform.GetComponent<Rigidbody2D>().AddForce(
             new Vector2(Random.Range(-80, 80), 0.0f));
 
-        int a = (int)(mass * 50.0f);
-        rtransform.sizeDelta = new Vector2(a, a);
+        int size = (int)(mass * 50.0f);
+        rtransform.sizeDelta = new Vector2(size, size);
     }
 }
