@@ -226,7 +226,7 @@ public class DragonItem : MonoBehaviour, IGameplayAnim {
 
     #endregion
 
-    #region IAudioAvailable implementation
+    #region Animation names and audio clips
 
     public string GetAnimationName(string name) {
         switch(name) {
