@@ -90,8 +90,8 @@ public class AppPromoAdButton : CancelAutoPlayButton
 	protected override void OnClick ()
 	{
 		base.OnClick ();
-		WelrinorGoogleAnalytics.Instance.SendEventHit("Button", "WelrinorCrossPromo", SceneManager.GetActiveScene().buildIndex == Constants.Levels.MAP ?  "MapCrossPromo" : "GameCrossPromo");
-		WelrinorFirebaseAnalytics.SendButtonHit(SceneManager.GetActiveScene().buildIndex == Constants.Levels.MAP ?  "MapCrossPromo" : "GameCrossPromo", "WelrinorCross");
+		WelrinorGoogleAnalytics.Instance.SendEventHit(Constants.Analytics.Buttons.CATEGORY, Constants.Analytics.Buttons.CROSSPROMO, SceneManager.GetActiveScene().buildIndex == Constants.Levels.MAP ?  Constants.Analytics.Buttons.MAP_CROSSPROMO_BUTTON : Constants.Analytics.Buttons.GAME_CROSSPROMO_BUTTON);
+		WelrinorFirebaseAnalytics.SendButtonHit(SceneManager.GetActiveScene().buildIndex == Constants.Levels.MAP ?  Constants.Firebase.ViewedNameValues.MAP_CROSS_PROMO : Constants.Firebase.ViewedNameValues.GAME_CROSS_PROMO, Constants.Firebase.ViewedCategoryValues.WELRINOR_CROSS);
 
         if (myApp != null)
 		{
