@@ -126,7 +126,6 @@ public class Communicator{
 	/// </summary>
 	static string[] missYouText,sharingText,rateMeText,inviteFacebook;
 	static string lastLanguage;
-	static Dictionary<string,int> si;
 	/// <summary>
 	/// A first call with a null last language always clears the caches.
 	/// </summary>
