@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using System.Collections.Generic;
 
 
 using rowIds = Google2u.Localization.rowIds;

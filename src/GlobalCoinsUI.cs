@@ -1,4 +1,3 @@
-using System;
 using Welrinor;
 using UnityEngine;
 

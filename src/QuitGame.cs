@@ -1,6 +1,5 @@
 using Google2u;
 using Welrinor;
-using System;
 using static TweenMe;
 using UnityEngine;
 using rowIds = Google2u.Localization.rowIds;

@@ -1,5 +1,4 @@
 using Welrinor;
-using System;
 
 public class UnicodeText : WelrinorText {
     private void Awake() {

@@ -1,6 +1,5 @@
 namespace Welrinor
 {
-    using System;
     using UnityEngine;
 
     public class OrientationVisibility : MonoBehaviour
